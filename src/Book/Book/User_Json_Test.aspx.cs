@@ -1,0 +1,52 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Text;
+using System.Web;
+using System.Web.Services;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+ 
+
+
+namespace Book.Book
+{
+    public class json_users : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+            string sql = " select  staffid, staffcode, enname,displayname, sex,dept,stafftitle,tel,study,joinin,expireto, staffstatus  from v_profile    " ;
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
+            Response.Write(DateTableToJson(ds.Tables[0]));
+        }
+
+        public string DateTableToJson(DataTable tb)
+        {
+            StringBuilder JsonString = new StringBuilder();
+            JsonString.Append("{\"data\":[");
+            string item = "";
+            int rc = 1;
+            int rst = tb.Rows.Count;
+            foreach (DataRow dr in tb.Rows)
+            {
+                if (rc == rst)
+                {
+                    item = "[\"" + dr["staffid"] + "\",\"" + dr["staffcode"] + "\",\"" + dr["enname"] + "\",\"" + dr["deptname"] + "\",\"" + dr["deptid"] + "\",\"" + dr["pinyin"] + "\"]";
+                }
+                else
+                {
+                    item = "[\"" + dr["staffid"] + "\",\"" + dr["staffcode"] + "\",\"" + dr["enname"] + "\",\"" + dr["deptname"] + "\",\"" + dr["deptid"] + "\",\"" + dr["pinyin"] + "\"],";
+                }
+                JsonString.Append(item);
+                rc = rc + 1;
+            }
+            JsonString.Append("]}");
+            return JsonString.ToString();
+        }
+
+
+    }
+
+}

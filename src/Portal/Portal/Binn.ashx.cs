@@ -1,0 +1,75 @@
+using System.Data;
+using System.Linq;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.SessionState;
+using System.Data.SqlClient;
+using System.Text;
+
+namespace Portal.Portal
+{
+    public class Binn : IHttpHandler
+    {
+        public void ProcessRequest(HttpContext context)
+        {
+            context.Response.ClearContent();
+            string op = context.Request.QueryString["guid"];
+           
+            string id = context.Request.QueryString["id"];
+
+            context.Response.ClearContent();
+            this.ProcessDoc(context, id, op);
+        }
+
+        public void ProcessDoc(HttpContext context, string id, string guid)
+        {
+            this.ProcessDoc(context, id, guid, true);
+        }
+
+        public void ProcessDoc(HttpContext context, string id, string guid, bool isOpenInBroswer)
+        {
+
+            if (guid == null)
+            {
+                return;
+            }
+
+            if (guid.Length > 100)
+            {
+                guid = guid.Substring(0, 80);
+            }
+
+            SqlDataReader dr1 = DBHelper.Instance.ExeDataReader(" select * from hr_docs where id=" + int.Parse(id));
+            dr1.Read();
+
+            string contentType = dr1["contenttype"].ToString();
+            int length = int.Parse(dr1["length"].ToString());
+            byte[] photo_bits = (byte[])dr1["history"];
+            context.Response.ContentType = contentType;
+            if (isOpenInBroswer)
+            {
+                context.Response.AddHeader("Content-Disposition", "inline;filename=" + System.Web.HttpUtility.UrlEncode(Encoding.UTF8.GetBytes(dr1["filename"].ToString())));
+            }
+            else
+            {
+                context.Response.AddHeader("Content-Disposition", "attachment;filename=" + System.Web.HttpUtility.UrlEncode(Encoding.UTF8.GetBytes(dr1["filename"].ToString())));
+
+            }
+            dr1.Close();
+            context.Response.BinaryWrite(photo_bits);
+            context.Response.End();
+        }
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.IO;
+using System.Data.SqlClient;
+
+public class SimlpeUploadFile : System.Web.UI.Page
+{
+    protected HtmlForm form1;
+    protected FileUpload f;
+    protected Button Button1;
+    protected TextBox TextBox1;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+ 
+
+
+    }
+
+    protected void Button1_Click(object sender, EventArgs e)
+    {
+        string filesa = System.IO.Path.GetFileName(this.f.PostedFile.FileName);
+        string ext = System.IO.Path.GetExtension(this.f.FileName).ToLower();
+        string extsa = Helper.ReadConfigValue(Helper.ReadConfigXml("~/app_data/allow_ext.xml"), "allow_ext").ToString();
+        if (!extsa.Contains(ext))
+        {
+           
+
+            Helper.Result(this, "禁止上传" + ext + "类型的文件");
+            return;
+        }
+
+        string files = AppHelper.SaveFile(f);
+        string files2 = this.TextBox1.Text;
+ 
+        string uploadPath = files;
+        string fileName = "";
+
+        if (files2 == "")
+        {
+            fileName = " <a href=\"" + uploadPath + "\">" + filesa + "</a>";
+        }
+        else
+        {
+            fileName = " <a href=\"" + uploadPath + "\">" + files2 + "</a>";
+        }
+        #region
+        string js="<script>"
+        +"window.opener."+"tinyMCE"+".execCommand('mceReplaceContent',false,'"+fileName+"'   )  ;"
+        +"self.close(); "
+        +"</script>";
+        if(Request.QueryString["f"]=="pageform"){
+        string cid=Request.QueryString["cid"];
+        this.Page.RegisterClientScriptBlock("uploads", "<script>window.opener.document.getElementById('" + cid + "').value='" + uploadPath + "'; self.close();</script>");}
+        else if(Request.QueryString["f"]=="news"){
+         string cid=Request.QueryString["cid"];
+        this.Page.RegisterClientScriptBlock("uploads", "<script>window.opener.document.getElementById('" + cid + "').value='" + uploadPath + "'; self.close();</script>");}
+        else if(Request.QueryString["t"]=="insertimg"){fileName = " <a target=_blank href=\"" + uploadPath + "\"> <img src=" + uploadPath + " style=\"max-width:700px;\" /></a>";
+string js1="<script>"
++"window.opener."+"tinyMCE"+".execCommand('mceReplaceContent',false,'"+fileName+"'   )  ;"
++"self.close(); "
++"</script>";
+        this.Page.RegisterClientScriptBlock("uploads", js1);
+        }
+        else if (Request.QueryString["t"] == "customlist")
+        {
+
+        
+
+             string datenum=System.DateTime.Now.ToString("yyMMddHHmmss");
+        string divid="div_"+datenum;
+        string cid=Request.QueryString["cid"];
+        string js2="window.opener.AddAttach('" + cid + "','" + divid + "','" + uploadPath + "','" + filesa + "'); self.close();";
+        this.Page.RegisterStartupScript("uploads", "<script>" + js2 + "</script>");}
+
+        else
+            this.Page.RegisterClientScriptBlock("uploads", js);
+        #endregion
+    }
+} 

@@ -1,0 +1,7 @@
+namespace helpdesk.helpdesk
+{
+    public partial class HtmlEdit
+    {
+        protected global::System.Web.UI.WebControls.TextBox content;
+    }
+}

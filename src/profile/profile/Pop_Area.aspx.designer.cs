@@ -1,0 +1,8 @@
+namespace profile.profile
+{
+
+
+	public partial class Pop_Area
+	{
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+ 
+ 
+
+namespace profile.profile.ajax
+{
+    public class checkstaffcode : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string username = Request["username"];
+            if (username != "")
+            {
+                string sqlstr = " select COUNT(*) from hr_profiles where staffcode='" + (username ?? "").Replace("'", "''") + "' ";
+                object idcount = DBHelper.Instance.ExeScalar(sqlstr);
+                Response.Write(idcount.ToString());
+            }
+            
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data;
+using System.Data.SqlClient;
+using System.Security.Cryptography;
+
+namespace profile.profile.ajax
+{
+    public partial class del_img : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string id = SqlIdList(Request["id"]);
+            DBHelper.Instance.ExeNonquery(" delete from staff_images where id=" + id);
+        }
+
+        private static string SqlIdList(string ids)
+        {
+            return string.Join(",", (ids ?? "").Split(',').Where(s => { long n; return long.TryParse(s, out n); }));
+        }
+    }
+}

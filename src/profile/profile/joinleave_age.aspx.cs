@@ -1,0 +1,45 @@
+using DNHelper.Impl;
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace profile.profile
+{
+    public partial class joinleave_age : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!Page.IsPostBack)
+            {
+                string sql = " select dept from hr_profiles group  by  dept order  by dept asc ";
+                System.Data.DataSet ds = DBHelper.Instance.ExeDataSet(sql);
+                cb_depts.DataSource = ds;
+                cb_depts.DataBind();
+                ReportingHelper.InitYear2(ddl_fromyear);
+                ddl_fromyear.Text = (DateTime.Now.Year - 1).ToString();
+                ReportingHelper.InitYear2(ddl_toyear);
+                ddl_toyear.Text = DateTime.Now.Year.ToString();
+                ReportingHelper.InitMonth2(ddl_frommonth);
+                ReportingHelper.InitMonth2(ddl_tomonth);
+                ddl_tomonth.Text = DateTime.Now.Month.ToString();
+                ddl_frommonth.Visible = false;
+                ddl_tomonth.Visible = false;
+            }
+        }
+        protected void ddl_timetypes_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (ddl_timetypes.SelectedItem.Value == "year")
+            {
+                ddl_frommonth.Visible = false;
+                ddl_tomonth.Visible = false;
+            }
+            else
+            {
+                ddl_frommonth.Visible = true;
+                ddl_tomonth.Visible = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.IO;
+using System.Data.SqlClient;
+using System.Data;
+
+namespace profile.profile
+{
+    public partial class joinleave_reason : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!Page.IsPostBack)
+            {
+                string sql = @" select dept from hr_profiles group  by  dept order  by dept asc ";
+                DataSet ds = DBHelper.Instance.ExeDataSet(sql);
+                this.cb_depts.DataSource = ds;
+                cb_depts.DataBind();
+
+                //开始年
+                ReportingHelper.InitYear2(ddl_fromyear);
+                ddl_fromyear.Text = (DateTime.Now.Year - 1).ToString();
+
+                //结束年
+                ReportingHelper.InitYear2(ddl_toyear);
+                ddl_toyear.Text = DateTime.Now.Year.ToString();
+
+                //开始月和结束月
+                ReportingHelper.InitMonth2(ddl_frommonth);
+                ReportingHelper.InitMonth2(ddl_tomonth);
+                ddl_tomonth.Text = DateTime.Now.Month.ToString();
+
+                ddl_frommonth.Visible = false;
+                ddl_tomonth.Visible = false;
+
+                //初始去离职原因
+                string[] reasons = System.IO.File.ReadAllLines(Server.MapPath("~/app_data/leave_reason.txt"));
+
+                string[] zd = reasons[0].Split(' ');
+                string[] bd = reasons[1].Split(' ');
+
+                cb_zd.DataSource = zd;
+                cb_zd.DataBind();
+
+                cb_bd.DataSource = bd;
+                cb_bd.DataBind();
+            }
+        }
+
+        protected void ddl_timetypes_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (ddl_timetypes.SelectedItem.Value == "year")
+            {
+                ddl_frommonth.Visible = false;
+                ddl_tomonth.Visible = false;
+            }
+            else
+            {
+                ddl_frommonth.Visible = true;
+                ddl_tomonth.Visible = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace profile.profile
+{
+    public partial class learning : System.Web.UI.MasterPage
+    {
+        public string apppath = AppHelper.GetAppPath();
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!Page.IsPostBack)
+            {
+                if (!RoleHelper.CanViewLearning)
+                    Helper.Result(this.Page, "无权访问", "default.aspx");
+            }
+        }
+
+        public string GetCss(string url)
+        {
+            url = apppath + "profile/" + url;
+
+            if (this.Request.CurrentExecutionFilePath.StartsWith(url, StringComparison.OrdinalIgnoreCase))
+                return "selected";
+            else
+                return "";
+        }
+    }
+}

@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Data;
+using System.Data.SqlClient;
+using System.Web.UI.WebControls;
+using System.Security.Cryptography.X509Certificates;
+using System.Web.Script.Serialization;
+
+
+
+
+namespace profile.profile
+{
+    public partial class print : System.Web.UI.Page
+    {
+
+
+      
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+            int staffid = int.Parse(Request.QueryString["staffid"]);
+          
+
+            string sql_profile = " select * from hr_profiles where staffid=" + staffid + "; ";
+
+            string sql_hiss = " SELECT *  FROM  [hr_history] where uid=" + staffid + "; ";
+
+            string sql = sql_profile + " " + sql_hiss;
+
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
+
+
+            RestoreUserInfo(ds.Tables[0]);
+            RestoreDetail(ds.Tables[1]);
+
+            try
+            {
+                int age_num = DateTime.Now.Year - DateTime.Parse(ds.Tables[0].Rows[0]["birthday"].ToString()).Year;
+
+                age.Text = age_num.ToString();
+            }
+            catch { }
+
+
+
+            if (Request["filetype"] == "doc")
+            {
+                Page.RegisterStartupScript("doc", "<script>doc();</script>");
+
+            }
+        }
+
+
+
+
+
+        public void RestoreUserInfo(DataTable dt_user)
+        {
+            string part = "";
+            string i = "";
+            DataRow dr = dt_user.Rows[0];
+            if (dr != null)
+            {
+                foreach (System.Web.UI.Control c in pnl.Controls)
+                {
+                    part = c.GetType().Name;
+                    switch (part)
+                    {
+                        case "TextBox":
+                            i = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
+                            if (c.ID.StartsWith("dt_"))
+                            {
+                                if (i != "")
+                                {
+                                    ((TextBox)c).Text = DateTime.Parse(i).ToString("yyyy-MM-dd");
+                                }
+                            }
+                            else
+                            {
+                                ((TextBox)c).Text = i;
+
+                            }
+
+
+                            break;
+
+                        case "Label":
+                            i = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
+
+
+
+                            if (c.ID.StartsWith("dt_"))
+                            {
+                                if (i != "")
+                                {
+                                    ((Label)c).Text = DateTime.Parse(i).ToString("yyyy-MM-dd");
+                                }
+                            }
+                            else
+                            {
+                                ((Label)c).Text = i;
+
+                            }
+
+
+
+                            break;
+
+                        case "DropDownList":
+                            ((DropDownList)c).SelectedIndex = -1;
+                            i = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
+
+                            try
+                            {
+                                ((DropDownList)c).Items.FindByText(i).Selected = true;
+                            }
+                            catch { }
+
+
+                            break;
+
+                        case "RadioButtonList":
+
+                            i = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
+                            ((RadioButtonList)c).SelectedIndex = -1;
+                            try
+                            {
+                                ((RadioButtonList)c).Items.FindByText(i).Selected = true;
+                            }
+                            catch { }
+
+
+                            break;
+                    }
+                }//end for each
+
+
+
+                string staffcode = dr["staffcode"] + "";
+                lbl_avtor.Text = "<a target=_blank href=../uploads/staff/" + staffcode + ".jpg><img id=avtor  class='img-thumbnail' src=../uploads/staff/" + staffcode + ".jpg></a>";
+            }
+        }
+
+
+
+        public void RestoreDetail(DataTable dt)
+        {
+            if (dt.Rows.Count > 0)
+            {
+                DataRow dr = dt.Rows[0];
+                edu.Text = (dr["edu"] + "").Replace("\n", "<br>");
+                works.Text = (dr["works"] + "").Replace("\n", "<br>");
+                tech.Text = (dr["tech"] + "").Replace("\n", "<br>");
+                promote.Text = (dr["promote"] + "").Replace("\n", "<br>");
+                jc.Text = (dr["jc"] + "").Replace("\n", "<br>");
+                other.Text = (dr["other"] + "").Replace("\n", "<br>");
+            }
+
+        }
+
+
+
+
+    }
+}

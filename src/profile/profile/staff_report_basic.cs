@@ -1,0 +1,23 @@
+namespace profile.profile
+{
+    #region using
+
+    using System;
+    using System.Web;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using System.Web.UI.HtmlControls;
+    using System.Data.SqlClient;
+    #endregion
+
+    public class staff_report_basic : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+           
+        }
+       
+    }
+}

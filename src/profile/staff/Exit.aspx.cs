@@ -1,0 +1,28 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace profile.staff
+{
+ public class Exit : System.Web.UI.Page
+    {
+        protected System.Web.UI.HtmlControls.HtmlForm form1;
+    
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            Session["_staffid"] = null;
+            HttpContext.Current.Response.Cookies["staffid"].Value = "0";
+            if (Helper.GetWebconfig("apppath") == "/")
+            {
+                HttpContext.Current.Response.Cookies["staffid"].Path = "/staff/";
+            }
+            else {
+                HttpContext.Current.Response.Cookies["staffid"].Path =Helper.GetWebconfig("apppath")+ "staff/"; 
+            }
+            
+            HttpContext.Current.Response.Cookies["staffid"].Expires = DateTime.Now.AddDays(-2);
+            Response.Redirect("../login.aspx");
+        }
+    }
+}
