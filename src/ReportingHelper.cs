@@ -13,7 +13,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-public class ReportingHelper
+public partial class ReportingHelper
 {
 
     /// <summary>

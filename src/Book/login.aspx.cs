@@ -43,7 +43,7 @@ namespace Book
                     HttpContext.Current.Response.Cookies["types"].Path = "/";
                     HttpContext.Current.Response.Cookies["types"].Value = "0";
                     HttpContext.Current.Response.Cookies["types"].Expires = DateTime.Now.AddDays(7d);
-                    Response.Redirect("my/default.aspx");
+                    Response.Redirect("staff/default.aspx");
                 }
 
 

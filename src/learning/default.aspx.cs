@@ -17,7 +17,7 @@ namespace learning
             {
                 if (Request.Cookies["types"].Value == "0")
                 {
-                    Response.Redirect("my/default.aspx");
+                    Response.Redirect("staff/default.aspx");
                 }
                 else
                 {

@@ -11,7 +11,6 @@ namespace profile.staff
 {
     public partial class staff : System.Web.UI.MasterPage
     {
-        public string apppath = Helper.GetWebconfig("apppath");
         protected void Page_Load(object sender, EventArgs e)
         {
             CopyRight.Check(this.Page);
@@ -24,19 +23,6 @@ namespace profile.staff
             if (int.Parse(staffid.ToString()) <= 0)
                 this.Response.Redirect("../login.aspx");
 
-        }
-
-        public string GetCss(string url)
-        {
-            url = apppath + "my/" + url;
-            if (Request.CurrentExecutionFilePath.StartsWith(url, StringComparison.OrdinalIgnoreCase))
-            {
-                return "active";
-            }
-            else
-            {
-                return "";
-            }
         }
     }
 }

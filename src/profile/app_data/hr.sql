@@ -1,0 +1,188 @@
+-- Schema of the HR database (T-SQL, batches separated by GO lines).
+
+-- == Core: users, roles, departments, staff, look-up lists ==
+CREATE TABLE [dbo].[users_users](
+    [uid] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [username] [nvarchar](100) NOT NULL,
+    [password] [nvarchar](100) NULL,
+    [displayname] [nvarchar](100) NULL,
+    [email] [nvarchar](200) NULL,
+    [department] [nvarchar](200) NULL,
+    [tel] [nvarchar](50) NULL,
+    [fax] [nvarchar](50) NULL,
+    [mobile] [nvarchar](50) NULL,
+    [office] [nvarchar](100) NULL,
+    [title] [nvarchar](100) NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [avtor] [nvarchar](200) NULL,
+    [intro] [ntext] NULL,
+    [sex] [nvarchar](10) NULL,
+    [company] [nvarchar](200) NULL,
+    [city] [nvarchar](100) NULL,
+    [pinyin] [nvarchar](100) NULL,
+    [issec] [int] NOT NULL DEFAULT ((0)),
+    [ismgr] [int] NOT NULL DEFAULT ((0)),
+    [isstaff] [int] NOT NULL DEFAULT ((0)),
+    [createdate] [datetime] NULL DEFAULT (getdate())
+)
+GO
+CREATE TABLE [dbo].[users_roles](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [rolename] [nvarchar](100) NOT NULL
+)
+GO
+CREATE TABLE [dbo].[users_usersinroles](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [uid] [int] NOT NULL,
+    [rolename] [nvarchar](100) NOT NULL
+)
+GO
+CREATE TABLE [dbo].[hr_dept](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [pid] [int] NOT NULL DEFAULT ((0)),
+    [deptname] [nvarchar](100) NULL,
+    [fulldeptname] [nvarchar](200) NULL,
+    [path] [nvarchar](200) NULL,
+    [orderid] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_deptadmin](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [uid] [int] NOT NULL,
+    [deptid] [int] NOT NULL
+)
+GO
+CREATE TABLE [dbo].[hr_config](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [types] [nvarchar](50) NOT NULL,
+    [name] [nvarchar](100) NOT NULL,
+    [orderid] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_profiles](
+    [staffid] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [uid] [int] NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [pwd] [nvarchar](100) NULL,
+    [username] [nvarchar](100) NULL,
+    [deptid] [int] NULL,
+    [dept] [nvarchar](100) NULL,
+    [status] [nvarchar](20) NULL,
+    [prop] [nvarchar](20) NULL,
+    [displayname] [nvarchar](200) NULL,
+    [enname] [nvarchar](200) NULL,
+    [title] [nvarchar](200) NULL,
+    [sex] [nvarchar](200) NULL,
+    [office] [nvarchar](200) NULL,
+    [email] [nvarchar](200) NULL,
+    [mobile] [nvarchar](200) NULL,
+    [tel] [nvarchar](200) NULL,
+    [fax] [nvarchar](200) NULL,
+    [supermgr] [nvarchar](200) NULL,
+    [idcardtype] [nvarchar](200) NULL,
+    [idcard] [nvarchar](200) NULL,
+    [position] [nvarchar](200) NULL,
+    [rank] [nvarchar](200) NULL,
+    [politics] [nvarchar](200) NULL,
+    [graduate] [nvarchar](200) NULL,
+    [majorin] [nvarchar](200) NULL,
+    [study] [nvarchar](200) NULL,
+    [worktype] [nvarchar](200) NULL,
+    [jianlisource] [nvarchar](200) NULL,
+    [country] [nvarchar](200) NULL,
+    [province2] [nvarchar](200) NULL,
+    [nation] [nvarchar](200) NULL,
+    [marry] [nvarchar](200) NULL,
+    [haschild] [nvarchar](200) NULL,
+    [blood] [nvarchar](200) NULL,
+    [privatemobile] [nvarchar](200) NULL,
+    [privateemail] [nvarchar](200) NULL,
+    [qq] [nvarchar](200) NULL,
+    [weixin] [nvarchar](200) NULL,
+    [address] [nvarchar](200) NULL,
+    [address2] [nvarchar](200) NULL,
+    [urgentcontactpeople] [nvarchar](200) NULL,
+    [urgentcontacttel] [nvarchar](200) NULL,
+    [prev1] [nvarchar](200) NULL,
+    [urgentcontactpeople2] [nvarchar](200) NULL,
+    [urgentcontacttel2] [nvarchar](200) NULL,
+    [prev2] [nvarchar](200) NULL,
+    [shebaotype] [nvarchar](200) NULL,
+    [shebaono] [nvarchar](200) NULL,
+    [yibaono] [nvarchar](200) NULL,
+    [gjjno] [nvarchar](200) NULL,
+    [bankname] [nvarchar](200) NULL,
+    [bankcardno] [nvarchar](200) NULL,
+    [contractno] [nvarchar](200) NULL,
+    [contractbelongto] [nvarchar](200) NULL,
+    [profilecode] [nvarchar](200) NULL,
+    [prev3] [nvarchar](200) NULL,
+    [prev4] [nvarchar](200) NULL,
+    [prev5] [nvarchar](200) NULL,
+    [birthday] [datetime] NULL,
+    [joinin] [datetime] NULL,
+    [leavedate] [datetime] NULL,
+    [shiyongstart] [datetime] NULL,
+    [shiyongend] [datetime] NULL,
+    [zzdate] [datetime] NULL,
+    [htstart] [datetime] NULL,
+    [htend] [datetime] NULL,
+    [firstworkdate] [datetime] NULL,
+    [leavereason] [ntext] NULL,
+    [note] [ntext] NULL,
+    [opuid] [int] NULL,
+    [opusername] [nvarchar](100) NULL,
+    [opdate] [datetime] NULL DEFAULT (getdate()),
+    [lastopusername] [nvarchar](100) NULL,
+    [lastupdate] [datetime] NULL
+)
+GO
+CREATE VIEW [dbo].[v_profile] AS
+SELECT p.*, d.fulldeptname, p.title AS stafftitle, p.htend AS expireto, p.status AS staffstatus, p.dept AS deptname
+FROM hr_profiles p LEFT JOIN hr_dept d ON p.deptid = d.id
+GO
+
+-- == Staff records ==
+
+
+-- == Staff import, export and printing ==
+
+
+-- == Departments and department rights ==
+
+
+-- == Contracts ==
+
+
+-- == Joining, leaving and regularisation ==
+
+
+-- == Employee history records ==
+
+
+-- == Salary ==
+
+
+-- == Shifts and attendance ==
+
+
+-- == Training ==
+
+
+-- == Recruiting ==
+
+
+-- == Reports and charts ==
+
+
+-- == Settings, templates and PDF ==
+
+
+-- == Employee self-service ==
+
+
+-- == User administration ==
+
+
+-- == Other admin pages ==
+

@@ -1,0 +1,73 @@
+-- Rows the jobs need to start (T-SQL, batches separated by GO lines).
+-- == Core ==
+-- The administrator admin / 123456 (Helper.Encrypt of 123456), and the roles HrConst and RoleHelper name.
+INSERT INTO users_users(username, password, displayname, email, department) VALUES ('admin', 'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C', N'管理员', 'admin@example.com', N'总公司')
+INSERT INTO users_roles(rolename) VALUES ('administrators')
+INSERT INTO users_roles(rolename) VALUES ('hr manager')
+INSERT INTO users_roles(rolename) VALUES ('hr profile')
+INSERT INTO users_roles(rolename) VALUES ('hr salary')
+INSERT INTO users_roles(rolename) VALUES ('hr job')
+INSERT INTO users_roles(rolename) VALUES ('hr learning')
+INSERT INTO users_roles(rolename) VALUES ('kq')
+INSERT INTO users_roles(rolename) VALUES ('staff')
+INSERT INTO users_roles(rolename) VALUES ('contract')
+INSERT INTO users_roles(rolename) VALUES ('learning')
+INSERT INTO users_roles(rolename) VALUES ('job')
+INSERT INTO users_roles(rolename) VALUES ('reporting')
+INSERT INTO users_roles(rolename) VALUES ('joinleave')
+INSERT INTO users_roles(rolename) VALUES ('salary')
+INSERT INTO users_usersinroles(uid, rolename) VALUES (1, 'administrators')
+GO
+-- A root department (pid 0) and one under it.
+INSERT INTO hr_dept(pid, deptname, fulldeptname, path, orderid) VALUES (0, N'总公司', N'总公司', '1.', 0)
+INSERT INTO hr_dept(pid, deptname, fulldeptname, path, orderid) VALUES (1, N'人事部', N'总公司/人事部', '1.2.', 0)
+GO
+-- One employee, who logs in to self-service with staff code 1001 and password 123456.
+INSERT INTO hr_profiles(staffcode, pwd, displayname, sex, deptid, dept, status, prop, joinin, email)
+VALUES ('1001', 'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C', N'张三', N'男', 2, N'人事部', N'在职', N'全职', '2020-03-01', 'zhangsan@example.com')
+GO
+
+-- == Staff records ==
+
+
+-- == Staff import, export and printing ==
+
+
+-- == Departments and department rights ==
+
+
+-- == Contracts ==
+
+
+-- == Joining, leaving and regularisation ==
+
+
+-- == Employee history records ==
+
+
+-- == Salary ==
+
+
+-- == Shifts and attendance ==
+
+
+-- == Training ==
+
+
+-- == Recruiting ==
+
+
+-- == Reports and charts ==
+
+
+-- == Settings, templates and PDF ==
+
+
+-- == Employee self-service ==
+
+
+-- == User administration ==
+
+
+-- == Other admin pages ==
+

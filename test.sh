@@ -1,0 +1,9 @@
+#!/bin/bash
+# Builds everything, starts the program (start.sh), runs all tests, and stops the program again.
+set -e
+ROOT=$(cd "$(dirname "$0")" && pwd)
+cd "$ROOT"
+trap "$ROOT/stop.sh" EXIT
+./stop.sh
+./start.sh
+dotnet test tests/HrWeb.Tests/HrWeb.Tests.csproj -nologo

@@ -1,0 +1,89 @@
+using System.Net;
+using System.Text.RegularExpressions;
+
+namespace HrWeb.Tests;
+
+/// <summary>A page as the browser got it.</summary>
+public record Page(HttpStatusCode Status, string Url, string Html, string Location)
+{
+    public bool RedirectsTo(string path) => Location != null && Location.Contains(path, StringComparison.OrdinalIgnoreCase);
+}
+
+/// <summary>
+/// A browser-like client: keeps cookies, gets pages and posts their form back with the fields it holds
+/// (__VIEWSTATE, __EVENTVALIDATION, inputs, checked radios and boxes, selected options).
+/// </summary>
+public class Browser
+{
+    public const string Root = "http://127.0.0.1:8080";
+    private readonly CookieContainer cookies = new CookieContainer();
+    private readonly HttpClient http;
+
+    public Browser()
+    {
+        http = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Root) };
+    }
+
+    public async Task<Page> Get(string url) => await Send(new HttpRequestMessage(HttpMethod.Get, url));
+
+    /// <summary>Gets url and follows its redirects.</summary>
+    public async Task<Page> Open(string url)
+    {
+        Page page = await Get(url);
+        for (int i = 0; i < 5 && page.Location != null; i++)
+            page = await Get(new Uri(new Uri(Root + page.Url), page.Location).PathAndQuery);
+        return page;
+    }
+
+    /// <summary>Posts the page's form back with the given fields (a button's name with its value clicks it).</summary>
+    public async Task<Page> Post(Page page, IDictionary<string, string> fields)
+    {
+        var form = FormFields(page.Html);
+        foreach (var f in fields) form[f.Key] = f.Value;
+        string action = Regex.Match(page.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value;
+        var uri = new Uri(new Uri(Root + page.Url), WebUtility.HtmlDecode(action));
+        var req = new HttpRequestMessage(HttpMethod.Post, uri.PathAndQuery) { Content = new FormUrlEncodedContent(form) };
+        return await Send(req);
+    }
+
+    private async Task<Page> Send(HttpRequestMessage req)
+    {
+        var res = await http.SendAsync(req);
+        string html = await res.Content.ReadAsStringAsync();
+        return new Page(res.StatusCode, req.RequestUri.IsAbsoluteUri ? req.RequestUri.PathAndQuery : req.RequestUri.OriginalString, html, res.Headers.Location?.OriginalString);
+    }
+
+    public static Dictionary<string, string> FormFields(string html)
+    {
+        var form = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(html, "<input[^>]*>"))
+        {
+            string tag = m.Value, name = Attr(tag, "name"), type = Attr(tag, "type") ?? "text";
+            if (name == null || type == "submit" || type == "button" || type == "image" || type == "file") continue;
+            if ((type == "radio" || type == "checkbox") && !tag.Contains("checked")) continue;
+            form[name] = WebUtility.HtmlDecode(Attr(tag, "value") ?? (type == "checkbox" ? "on" : ""));
+        }
+        foreach (Match m in Regex.Matches(html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+        {
+            var options = Regex.Matches(m.Groups[2].Value, "<option[^>]*>");
+            var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options.FirstOrDefault();
+            if (chosen != null) form[m.Groups[1].Value] = WebUtility.HtmlDecode(Attr(chosen.Value, "value") ?? "");
+        }
+        foreach (Match m in Regex.Matches(html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+            form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
+        return form;
+    }
+
+    private static string Attr(string tag, string name)
+    {
+        var m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
+        return m.Success ? m.Groups[1].Value : null;
+    }
+
+    /// <summary>Logs in at /profile/login.aspx as a user ("user") or an employee ("staff").</summary>
+    public async Task<Page> Login(string username, string password, string type = "user")
+    {
+        var page = await Get("/profile/login.aspx");
+        return await Post(page, new Dictionary<string, string> { ["rbl_type"] = type, ["txt_username"] = username, ["txt_pwd"] = password, ["Button1"] = "登录" });
+    }
+}
