@@ -12,7 +12,7 @@ public class ADUserInfo
 /// <summary>
 /// The directory (appSetting adpath, an LDAP path) for logging in and finding users.
 /// </summary>
-public class ADHelper
+public partial class ADHelper
 {
     private static string Prop(SearchResult r, string name)
     {

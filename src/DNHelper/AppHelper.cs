@@ -3,7 +3,7 @@ using System.IO;
 using System.Web;
 using System.Web.UI.WebControls;
 
-public class AppHelper
+public partial class AppHelper
 {
     /// <summary>The application's virtual root, ending in "/".</summary>
     public static string GetAppPath()

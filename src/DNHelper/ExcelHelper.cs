@@ -10,7 +10,7 @@ using NPOI.XSSF.UserModel;
 /// Excel files (.xls and .xlsx, with NPOI) to and from DataTables; the first row holds the column names.
 /// A path may be virtual (~/ or relative to the page) or physical.
 /// </summary>
-public class ExcelHelper
+public partial class ExcelHelper
 {
     private static string MapPath(string path)
     {

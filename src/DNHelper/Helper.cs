@@ -11,7 +11,7 @@ using System.Web.UI.WebControls;
 /// <summary>
 /// Shared helpers of the web pages: configuration, messages to the browser, the password hash and a data cache.
 /// </summary>
-public class Helper
+public partial class Helper
 {
     public static string GetCon()
     {

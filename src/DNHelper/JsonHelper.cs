@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Web.Script.Serialization;
 
-public class JsonHelper
+public partial class JsonHelper
 {
     /// <summary>The rows as a JSON array of objects keyed by column name; dates as yyyy-MM-dd HH:mm:ss.</summary>
     public static string DateTableToJson(DataTable dt)

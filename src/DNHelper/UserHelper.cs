@@ -5,7 +5,7 @@ using System.Web;
 /// <summary>
 /// The user logged in through forms authentication, whose ticket holds the user id, and the user's roles.
 /// </summary>
-public class UserHelper
+public partial class UserHelper
 {
     public static int GetUserId
     {

@@ -5,7 +5,7 @@ using System.Web.Security;
 /// <summary>
 /// The users of users_users: logging in and out.
 /// </summary>
-public class UsersHelper
+public partial class UsersHelper
 {
     private static int SignIn(object uid)
     {
