@@ -7,6 +7,13 @@ public class ADUserInfo
     public string Department { get; set; }
     public string Tel { get; set; }
     public string Email { get; set; }
+    public string Username { get; set; }
+    public string City { get; set; }
+    public string Office { get; set; }
+    public string Fax { get; set; }
+    public string Title { get; set; }
+    public string Company { get; set; }
+    public string Mobile { get; set; }
 }
 
 /// <summary>
@@ -16,17 +23,27 @@ public partial class ADHelper
 {
     private static string Prop(SearchResult r, string name)
     {
-        return r.Properties[name].Count > 0 ? r.Properties[name][0].ToString() : "";
+        return r.Properties.Contains(name) && r.Properties[name].Count > 0 ? r.Properties[name][0].ToString() : "";
     }
 
+    /// <summary>Finds the account by sAMAccountName, then binds as it (by its distinguished name) with the password.</summary>
     public static bool LoginByAccount(string username, string password)
     {
         try
         {
-            using (DirectoryEntry entry = new DirectoryEntry(Helper.GetWebconfig("adpath"), username, password))
+            using (DirectoryEntry entry = new DirectoryEntry(Helper.GetWebconfig("adpath"), Helper.GetWebconfig("adusername"), Helper.GetWebconfig("adpassword")))
             {
-                DirectorySearcher searcher = new DirectorySearcher(entry, "(sAMAccountName=" + username + ")");
-                return searcher.FindOne() != null;
+                SearchResult account = new DirectorySearcher(entry, "(sAMAccountName=" + username + ")").FindOne();
+                if (account == null)
+                {
+                    return false;
+                }
+                string dn = account.Path.Substring(account.Path.IndexOf('/', "LDAP://".Length) + 1);
+                using (DirectoryEntry user = new DirectoryEntry(Helper.GetWebconfig("adpath"), dn, password))
+                {
+                    DirectorySearcher searcher = new DirectorySearcher(user, "(sAMAccountName=" + username + ")");
+                    return searcher.FindOne() != null;
+                }
             }
         }
         catch
@@ -40,10 +57,12 @@ public partial class ADHelper
         List<ADUserInfo> list = new List<ADUserInfo>();
         using (DirectoryEntry entry = new DirectoryEntry(Helper.GetWebconfig("adpath"), Helper.GetWebconfig("adusername"), Helper.GetWebconfig("adpassword")))
         {
-            DirectorySearcher searcher = new DirectorySearcher(entry, "(&(objectClass=user)(displayName=*" + search + "*))");
+            DirectorySearcher searcher = new DirectorySearcher(entry, "(&(objectClass=user)(displayName=*" + (search == "" ? "" : search + "*") + "))");
             foreach (SearchResult r in searcher.FindAll())
             {
-                list.Add(new ADUserInfo { DisplayName = Prop(r, "displayName"), Department = Prop(r, "department"), Tel = Prop(r, "telephoneNumber"), Email = Prop(r, "mail") });
+                list.Add(new ADUserInfo { DisplayName = Prop(r, "displayName"), Department = Prop(r, "department"), Tel = Prop(r, "telephoneNumber"), Email = Prop(r, "mail"),
+                    Username = Prop(r, "sAMAccountName"), City = Prop(r, "l"), Office = Prop(r, "physicalDeliveryOfficeName"), Fax = Prop(r, "facsimileTelephoneNumber"),
+                    Title = Prop(r, "title"), Company = Prop(r, "company"), Mobile = Prop(r, "mobile") });
             }
         }
         return list;

@@ -33,11 +33,11 @@ namespace Book.Book
             {
                 if (rc == rst)
                 {
-                    item = "[\"" + dr["staffid"] + "\",\"" + dr["staffcode"] + "\",\"" + dr["enname"] + "\",\"" + dr["deptname"] + "\",\"" + dr["deptid"] + "\",\"" + dr["pinyin"] + "\"]";
+                    item = "[\"" + dr["staffid"] + "\",\"" + dr["staffcode"] + "\",\"" + dr["enname"] + "\",\"" + dr["displayname"] + "\",\"" + dr["sex"] + "\",\"" + dr["dept"] + "\",\"" + dr["stafftitle"] + "\",\"" + dr["tel"] + "\",\"" + dr["study"] + "\",\"" + dr["joinin"] + "\",\"" + dr["expireto"] + "\",\"" + dr["staffstatus"] + "\"]";
                 }
                 else
                 {
-                    item = "[\"" + dr["staffid"] + "\",\"" + dr["staffcode"] + "\",\"" + dr["enname"] + "\",\"" + dr["deptname"] + "\",\"" + dr["deptid"] + "\",\"" + dr["pinyin"] + "\"],";
+                    item = "[\"" + dr["staffid"] + "\",\"" + dr["staffcode"] + "\",\"" + dr["enname"] + "\",\"" + dr["displayname"] + "\",\"" + dr["sex"] + "\",\"" + dr["dept"] + "\",\"" + dr["stafftitle"] + "\",\"" + dr["tel"] + "\",\"" + dr["study"] + "\",\"" + dr["joinin"] + "\",\"" + dr["expireto"] + "\",\"" + dr["staffstatus"] + "\"],";
                 }
                 JsonString.Append(item);
                 rc = rc + 1;

@@ -10,20 +10,6 @@ using System.Web.UI.HtmlControls;
 
 namespace Dotnet.Admin
 {
-    internal class DeptComparer : IEqualityComparer<Dept>
-    {
-        public bool Equals(Dept x, Dept y)
-        {
-            return x.Name.ToLower() == y.Name.ToLower();
-        }
-
-        public int GetHashCode(Dept dept)
-        {
-            int hs = dept.Name == null ? 0 : dept.Name.GetHashCode();
-            return hs;
-        }
-    }
-
     public class Dept
     {
         private string _name;

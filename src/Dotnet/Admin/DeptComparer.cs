@@ -19,14 +19,4 @@ namespace Dotnet.Admin
         #endregion
     }
 
-    public class Dept
-    {
-        private string name;
-        public string Name { get { return this.name; } set { this.name = value; } }
-        public Dept(string name)
-        {
-            this.Name = name;
-        }
-    }
-
 }

@@ -15,13 +15,6 @@ namespace Dotnet.Admin
     /// </summary>
     public partial class Imports_AD_Users : AdmBase
     {
-        protected void Page_Load(object sender, EventArgs e)
-        {
-           
-          
-        
-        }
-
         protected void btn_imports_Click(object sender, EventArgs e)
         {
             List<ADUserInfo> lst = ADHelper.SearchAdUsers("");

@@ -18,45 +18,6 @@ namespace Dotnet.Admin
     /// </summary>
     public partial class Users_Import_Data : AdmBase
     {
-        private string title = "";
-        private string types = "";
-        private string tablename = "";
-        private List<string[]> list = new List<string[]>();
-
-        protected void Page_Load(object sender, EventArgs e)
-        {
-            types = Request.QueryString["types"];
-            switch (types)
-            {
-                
-                case "users": //导入数据
-                    title = "导入用户数据";
-                    tablename = "users_users";
-                    list.Add(new [] { "uid", "UID" });
-                    list.Add(new [] { "username", "用户名" });
-                    list.Add(new [] { "displayname", "显示名" });
-                    list.Add(new [] { "StaffCode", "员工号" });
-                    list.Add(new [] { "Tel", "电话" });
-                    list.Add(new [] { "fax", "传真" });
-                    list.Add(new [] { "email", "邮件" });
-                    list.Add(new [] { "Title", "职务" });
-                    list.Add(new [] { "Department", "部门" });
-                    list.Add(new [] { "mobile", "私人手机" });
-                    list.Add(new [] { "sex", "性别" });
-                    list.Add(new [] { "Company", "公司组织" });
-                    list.Add(new [] { "intro", "自我简介" });
-                    
-                    break;
-                
-
-                default:
-                    break;
-            }
-            hf_tablename.Value = tablename;
-            lbl_title.Text = title;
-        }
-
-
         protected void Button1_Click(object sender, EventArgs e)
         {
             string sql = "";
@@ -172,25 +133,6 @@ namespace Dotnet.Admin
             else
             {
                 Helper.Result(this, "操作成功，如果新用户未设置密码，系统将统一重置为123456");
-            }
-        }
-
-        public void BuckCopy(string strTableName, DataTable dtData)
-
-        {
-            String destconn = Helper.GetCon("connectionString");
-            DataTable dt = new DataTable();
-
-            using (SqlBulkCopy sqlBC = new SqlBulkCopy(destconn, SqlBulkCopyOptions.KeepIdentity))
-            {
-                sqlBC.DestinationTableName = strTableName;
-
-                for (int i = 0; i < list.Count; i++)
-                {
-                    sqlBC.ColumnMappings.Add(list[i][1], list[i][0]);
-                }
-                sqlBC.WriteToServer(dtData);
-                sqlBC.Close();
             }
         }
     }

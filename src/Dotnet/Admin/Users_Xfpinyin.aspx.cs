@@ -9,10 +9,6 @@ namespace Dotnet.Admin
 {
     public partial class Users_Xfpinyin : AdmBase
     {
-        protected void Page_Load(object sender, EventArgs e)
-        {
-
-        }
         protected void btn_fix_pin_Click(object sender, EventArgs e)
         {
 
