@@ -182,6 +182,13 @@ GO
 
 
 -- == User administration ==
+CREATE TABLE [dbo].[users_dept](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [catname] [nvarchar](200) NULL,
+    [orderid] [int] NULL,
+    [parentid] [int] NULL
+)
+GO
 
 
 -- == Other admin pages ==

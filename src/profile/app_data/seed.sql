@@ -67,6 +67,10 @@ GO
 
 
 -- == User administration ==
+-- The departments users are chosen from.
+INSERT INTO users_dept(catname, orderid) VALUES (N'总公司', 0)
+INSERT INTO users_dept(catname, orderid) VALUES (N'人事部', 1)
+GO
 
 
 -- == Other admin pages ==
