@@ -25,12 +25,6 @@ namespace profile.profile
 
              
 
-            if (!UserHelper.IsInRole("administrators"))
-            {
-                add.Visible = false;
-                edit.Visible = false;
-                del.Visible = false;
-            }
          
 
             
@@ -46,6 +40,13 @@ namespace profile.profile
             else
             {
                 add.Visible = true;
+                edit.Visible = false;
+                del.Visible = false;
+            }
+
+            if (!UserHelper.IsInRole("administrators"))
+            {
+                add.Visible = false;
                 edit.Visible = false;
                 del.Visible = false;
             }
