@@ -25,9 +25,9 @@ fi
 # PostgreSQL, a cluster of its own in .run/pg, run as the postgres user.
 chown postgres "$RUN/pg"
 if [ ! -f "$RUN/pg/data/PG_VERSION" ]; then
-    runuser -u postgres -- $PGBIN/initdb -D "$RUN/pg/data" --auth=trust -U postgres -E UTF8 --locale=C.UTF-8 > "$RUN/pg.log"
+    runuser -u postgres -- $PGBIN/initdb -D "$RUN/pg/data" --auth=trust -U postgres -E UTF8 --locale=C.UTF-8 > "$RUN/pg/initdb.log"
 fi
-runuser -u postgres -- $PGBIN/pg_ctl -D "$RUN/pg/data" -o "-p 5432 -k $RUN/pg -c listen_addresses=''" -l "$RUN/pg.log" -w start > /dev/null
+runuser -u postgres -- $PGBIN/pg_ctl -D "$RUN/pg/data" -o "-p 5432 -k $RUN/pg -c listen_addresses=''" -l "$RUN/pg/pg.log" -w start > /dev/null
 
 # The SQL Server stand-in on 127.0.0.1:1433; it loads the schema and seed into an empty database.
 PGHOST=$RUN/pg PGPORT=5432 PGUSER=postgres PGDATABASE=hr nohup /usr/bin/python3 "$ROOT/stubs/sqlserver/server.py" \

@@ -8,8 +8,8 @@ public class CoreTests
     {
         var b = new Browser();
         var page = await b.Login("admin", "123456");
-        Assert.True(page.RedirectsTo("/profile/profile/default.aspx"), page.Location);
-        var home = await b.Open("/profile/profile/default.aspx");
+        var home = await b.Open(new Uri(new Uri(Browser.Root + page.Url), page.Location).PathAndQuery);
+        Assert.EndsWith("/profile/profile/default.aspx", home.Url);
         Assert.Contains("人事管理首页", home.Html);
         Assert.Contains("admin", home.Html);
         Assert.Contains("系统管理", home.Html);
@@ -32,8 +32,8 @@ public class CoreTests
     {
         var b = new Browser();
         var page = await b.Login("1001", "123456", "staff");
-        Assert.True(page.RedirectsTo("staff/default.aspx"), page.Location);
-        var home = await b.Open("/profile/staff/default.aspx");
+        var home = await b.Open(new Uri(new Uri(Browser.Root + page.Url), page.Location).PathAndQuery);
+        Assert.EndsWith("/profile/staff/default.aspx", home.Url);
         Assert.Contains("员工自助服务", home.Html);
         Assert.Contains("myprofile.aspx", home.Html);
     }
