@@ -19,8 +19,8 @@ INSERT INTO users_roles(rolename) VALUES ('salary')
 INSERT INTO users_usersinroles(uid, rolename) VALUES (1, 'administrators')
 GO
 -- A root department (pid 0) and one under it.
-INSERT INTO hr_dept(pid, deptname, fulldeptname, path, orderid) VALUES (0, N'总公司', N'总公司', '1.', 0)
-INSERT INTO hr_dept(pid, deptname, fulldeptname, path, orderid) VALUES (1, N'人事部', N'总公司/人事部', '1.2.', 0)
+INSERT INTO hr_dept(pid, deptname, fulldeptname, path, orderid) VALUES (0, N'总公司', '', '.1.', 0)
+INSERT INTO hr_dept(pid, deptname, fulldeptname, path, orderid) VALUES (1, N'人事部', N'/人事部', '.1.2.', 0)
 GO
 -- One employee, who logs in to self-service with staff code 1001 and password 123456.
 INSERT INTO hr_profiles(staffcode, pwd, displayname, sex, deptid, dept, status, prop, joinin, email)
