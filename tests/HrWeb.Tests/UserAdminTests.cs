@@ -31,8 +31,9 @@ public class UserAdminTests
         return b;
     }
 
-    private static async Task<Page> Click(Browser b, string url, params (string, string)[] fields)
-        => await b.Post(await b.Get(url), fields.ToDictionary(f => f.Item1, f => f.Item2));
+    private static Task<Page> Send(Browser b, Page page, params (string, string)[] fields) => b.Post(page, fields.ToDictionary(f => f.Item1, f => f.Item2));
+
+    private static async Task<Page> Click(Browser b, string url, params (string, string)[] fields) => await Send(b, await b.Get(url), fields);
 
     private static async Task AddDept(Browser b, string name)
     {
@@ -40,7 +41,7 @@ public class UserAdminTests
         Assert.Equal(HttpStatusCode.Found, page.Status);
     }
 
-    // Browser posts url-encoded forms only; a file goes up through its client (and its cookies) as multipart.
+    // Browser posts url-encoded forms only: files go up as multipart through its client (with its cookies).
     private static HttpClient Http(Browser b) => (HttpClient)typeof(Browser).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
 
     private static async Task<Page> PostFile(Browser b, Page page, string fileField, string fileName, byte[] data, params (string, string)[] fields)
@@ -77,9 +78,9 @@ public class UserAdminTests
         var found = await Click(b, Admin + "Users_Lists.aspx", ("txt_username", prefix), ("btnsearch", "查询"));
         Assert.Equal(20, Regex.Matches(found.Html, prefix + "_").Count);
         var pager = Regex.Match(found.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">2<");
-        var page2 = await b.Post(found, new Dictionary<string, string> { ["__EVENTTARGET"] = pager.Groups[1].Value });
+        var page2 = await Send(b, found, ("__EVENTTARGET", pager.Groups[1].Value));
         Assert.Equal(2, Regex.Matches(page2.Html, prefix + "_").Count);
-        var inDept = await b.Post(found, new Dictionary<string, string> { ["ddl_dept"] = dept, ["btnsearch"] = "查询" });
+        var inDept = await Send(b, found, ("ddl_dept", dept), ("btnsearch", "查询"));
         Assert.Single(Regex.Matches(inDept.Html, prefix + "_"));
         Assert.Contains(prefix + "_00", inDept.Html);
     }
@@ -103,8 +104,7 @@ public class UserAdminTests
         string name = U("add");
         (string, string)[] form = { ("username", name), ("password", "abc123"), ("displayname", "王芳"), ("email", "wf@example.com"), ("sex", "女"), ("add", "添加") };
         Assert.Contains("添加成功", (await Click(b, Admin + "Users_EditUser.aspx", form)).Html);
-        Assert.Equal("WF", Db.Scalar("select pinyin from users_users where username=@u", ("u", name)));
-        Assert.Equal("女", Db.Scalar("select sex from users_users where username=@u", ("u", name)));
+        Assert.Equal("WF|女", Db.Scalar("select pinyin||'|'||sex from users_users where username=@u", ("u", name)));
         var again = new Browser();
         await again.Login(name, "abc123");
         Assert.Contains(name, (await again.Open("/profile/profile/default.aspx")).Html);
@@ -121,7 +121,7 @@ public class UserAdminTests
         var page = await b.Get(Admin + "Users_EditUser.aspx?id=" + uid);
         Assert.Contains("value=\"旧名\"", page.Html);
         Assert.DoesNotContain("name=\"password\"", page.Html);
-        var done = await b.Post(page, new Dictionary<string, string> { ["displayname"] = "李娜", ["title"] = "会计", ["update"] = "更新" });
+        var done = await Send(b, page, ("displayname", "李娜"), ("title", "会计"), ("update", "更新"));
         Assert.Contains("更新成功", done.Html);
         Assert.Equal("李娜|会计|LN|" + Hash123456, Db.Scalar("select displayname||'|'||title||'|'||pinyin||'|'||password from users_users where uid=@uid", ("uid", uid)));
     }
@@ -163,7 +163,7 @@ public class UserAdminTests
         var crop = await b.Get(Admin + "upload2.aspx");
         string orig = Regex.Match(crop.Html, "id=\"photo\" src=\"([^\"]+)\"").Groups[1].Value;
         Assert.Equal((1000, 250), JpegSize(await Http(b).GetByteArrayAsync(orig)));
-        var done = await b.Post(crop, new Dictionary<string, string> { ["x1"] = "10", ["y1"] = "20", ["x2"] = "110", ["y2"] = "70", ["Button1"] = "保存" });
+        var done = await Send(b, crop, ("x1", "10"), ("y1", "20"), ("x2", "110"), ("y2", "70"), ("Button1", "保存"));
         var small = Regex.Match(done.Html, "window.opener.ResetImg\\('([^']+)','" + Regex.Escape(orig) + "'\\)");
         Assert.True(small.Success, done.Html);
         Assert.Equal((200, 250), JpegSize(await Http(b).GetByteArrayAsync(small.Groups[1].Value)));
@@ -181,7 +181,7 @@ public class UserAdminTests
         Assert.Contains("赵敏", page.Html);
         Assert.Contains("AddListItem( document.getElementById('ctlRoles_rightlstbox') ,'kq', 'kq')", page.Html);
         Assert.Matches("id=\"ctlRoles_leftlstbox\"[^>]*>.*hr job", page.Html);
-        var done = await b.Post(page, new Dictionary<string, string> { ["ctlRoles"] = Mover("hr job", "salary", ""), ["Button1"] = "保存" });
+        var done = await Send(b, page, ("ctlRoles", Mover("hr job", "salary", "")), ("Button1", "保存"));
         Assert.Contains("操作成功", done.Html);
         Assert.Equal("hr job;salary", Roles(uid));
     }
@@ -195,7 +195,7 @@ public class UserAdminTests
         Db.Execute("insert into users_usersinroles(uid,rolename) values(@a,'kq'),(@c,'kq')", ("a", a), ("c", c));
         var b = await AdminBrowser();
         var page = await b.Get(Admin + $"Users_SetRight.aspx?uids={a},{c}");
-        var done = await b.Post(page, new Dictionary<string, string> { ["ctlRoles"] = Mover("hr job", "salary"), [button] = "x" });
+        var done = await Send(b, page, ("ctlRoles", Mover("hr job", "salary")), (button, "x"));
         Assert.Contains("操作成功,您可以点击具体用户的角色来查看效果", done.Html);
         Assert.Equal(roles, Roles(a));
         Assert.Equal(roles, Roles(c));
@@ -223,7 +223,7 @@ public class UserAdminTests
         var list = await b.Get(Admin + "Users_Role.aspx");
         Assert.Contains(role, list.Html);
         int id = (int)Db.Scalar("select id from users_roles where rolename=@r", ("r", role));
-        await b.Post(list, new Dictionary<string, string> { ["hf_ids"] = id.ToString(), ["__EVENTTARGET"] = "lb_delete" });
+        await Send(b, list, ("hf_ids", id.ToString()), ("__EVENTTARGET", "lb_delete"));
         Assert.Equal(0L, Db.Scalar("select count(*) from users_roles where rolename=@r", ("r", role)));
     }
 
@@ -246,7 +246,7 @@ public class UserAdminTests
         Assert.Equal(7, Db.Scalar("select orderid from users_dept where catname=@d", ("d", d1)));
         Assert.Equal(0, Db.Scalar("select orderid from users_dept where catname=@d", ("d", d2)));
         int id = (int)Db.Scalar("select id from users_dept where catname=@d", ("d", gone));
-        await b.Post(await b.Get(Admin + "Users_Dept.aspx"), new Dictionary<string, string> { ["hf_ids"] = id + ",1x", ["__EVENTTARGET"] = "lb_delete" });
+        await Send(b, await b.Get(Admin + "Users_Dept.aspx"), ("hf_ids", id + ",1x"), ("__EVENTTARGET", "lb_delete"));
         Assert.Equal(0L, Db.Scalar("select count(*) from users_dept where catname=@d", ("d", gone)));
         Assert.Equal(1L, Db.Scalar("select count(*) from users_dept where catname=@d", ("d", d1)));
     }
@@ -279,7 +279,7 @@ public class UserAdminTests
         var byRole = await b.Get(Admin + "Users_Query.aspx?t=role&name=" + Uri.EscapeDataString(role));
         Assert.Contains(c, byRole.Html);
         Assert.DoesNotContain(a, byRole.Html);
-        var other = await b.Post(byRole, new Dictionary<string, string> { ["lb_lists"] = "kq", ["__EVENTTARGET"] = "lb_lists" });
+        var other = await Send(b, byRole, ("lb_lists", "kq"), ("__EVENTTARGET", "lb_lists"));
         Assert.DoesNotContain(c, other.Html);
     }
 
@@ -290,8 +290,8 @@ public class UserAdminTests
         NewUser(name, "总公司", "导出人");
         var b = await AdminBrowser();
         var done = await Click(b, Admin + "User_Export_Data.aspx?types=users", ("Button1", "导出到Excel"));
-        Assert.Matches("^\\.\\./temp/users_\\d{14}\\.xlsx$", done.Location);
-        var xlsx = await Http(b).GetByteArrayAsync("/Dotnet/temp/" + done.Location[8..]);
+        Assert.Matches("/Dotnet/temp/users_\\d{14}\\.xlsx$", done.Location);
+        var xlsx = await Http(b).GetByteArrayAsync(done.Location);
         using var zip = new ZipArchive(new MemoryStream(xlsx));
         string strings = new StreamReader(zip.GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd();
         foreach (var s in new[] { "用户名", "显示名", "密码", name, "导出人" }) Assert.Contains(s, strings);
@@ -299,17 +299,17 @@ public class UserAdminTests
 
     private static byte[] Xlsx(params string[][] rows)
     {
-        const string rel = "http://schemas.openxmlformats.org/officeDocument/2006/relationships", pkg = "http://schemas.openxmlformats.org/package/2006/relationships";
+        const string ox = "http://schemas.openxmlformats.org/", rel = ox + "officeDocument/2006/relationships", pkg = ox + "package/2006/relationships", ct = "application/vnd.openxmlformats-";
         var ms = new MemoryStream();
         using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
         {
             void Add(string name, string xml) { using var w = new StreamWriter(zip.CreateEntry(name).Open()); w.Write(xml); }
-            Add("[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/>"
-                + "<Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>");
+            Add("[Content_Types].xml", $"<Types xmlns=\"{ox}package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"{ct}package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/>"
+                + $"<Override PartName=\"/xl/workbook.xml\" ContentType=\"{ct}officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"{ct}officedocument.spreadsheetml.worksheet+xml\"/></Types>");
             Add("_rels/.rels", $"<Relationships xmlns=\"{pkg}\"><Relationship Id=\"rId1\" Type=\"{rel}/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>");
-            Add("xl/workbook.xml", $"<workbook xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\" xmlns:r=\"{rel}\"><sheets><sheet name=\"Sheet1\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>");
+            Add("xl/workbook.xml", $"<workbook xmlns=\"{ox}spreadsheetml/2006/main\" xmlns:r=\"{rel}\"><sheets><sheet name=\"Sheet1\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>");
             Add("xl/_rels/workbook.xml.rels", $"<Relationships xmlns=\"{pkg}\"><Relationship Id=\"rId1\" Type=\"{rel}/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>");
-            Add("xl/worksheets/sheet1.xml", "<worksheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><sheetData>"
+            Add("xl/worksheets/sheet1.xml", $"<worksheet xmlns=\"{ox}spreadsheetml/2006/main\"><sheetData>"
                 + string.Concat(rows.Select((r, i) => $"<row r=\"{i + 1}\">" + string.Concat(r.Select((c, j) => $"<c r=\"{(char)('A' + j)}{i + 1}\" t=\"inlineStr\"><is><t>{SecurityElement.Escape(c)}</t></is></c>")) + "</row>"))
                 + "</sheetData></worksheet>");
         }
@@ -403,7 +403,7 @@ public class UserAdminTests
         await Click(b, "/Book/login.aspx", ("rbl_type", "user"), ("txt_username", name), ("txt_pwd", "123456"), ("Button1", "登录"));
         var page = await b.Get("/Book/my_profile.aspx");
         Assert.Contains("value=\"自己\"", page.Html);
-        var done = await b.Post(page, new Dictionary<string, string> { ["txt_displayname"] = "新的我", ["password"] = "654321", ["submit"] = "保存" });
+        var done = await Send(b, page, ("txt_displayname", "新的我"), ("password", "654321"), ("submit", "保存"));
         Assert.Contains("更新成功", done.Html);
         Assert.Equal("新的我|XDW", Db.Scalar("select displayname||'|'||pinyin from users_users where username=@u", ("u", name)));
         Assert.True((await b.Get("/Book/logout.aspx")).RedirectsTo("login.aspx"));
