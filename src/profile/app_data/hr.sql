@@ -155,6 +155,75 @@ GO
 
 
 -- == Joining, leaving and regularisation ==
+CREATE TABLE [dbo].[hr_data_joinin](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](100) NULL,
+    [dept] [nvarchar](200) NULL,
+    [title] [nvarchar](200) NULL,
+    [joindate] [datetime] NULL,
+    [has_offier] [int] NOT NULL DEFAULT ((0)),
+    [has_idcard] [int] NOT NULL DEFAULT ((0)),
+    [has_leaveform] [int] NOT NULL DEFAULT ((0)),
+    [has_healthform] [int] NOT NULL DEFAULT ((0)),
+    [has_gradcert] [int] NOT NULL DEFAULT ((0)),
+    [has_procert] [int] NOT NULL DEFAULT ((0)),
+    [has_bankcard] [int] NOT NULL DEFAULT ((0)),
+    [has_labguide] [int] NOT NULL DEFAULT ((0)),
+    [has_contract] [int] NOT NULL DEFAULT ((0)),
+    [isok] [int] NOT NULL DEFAULT ((0)),
+    [okdate] [datetime] NULL,
+    [okname] [nvarchar](100) NULL,
+    [opdate] [datetime] NULL,
+    [opuid] [int] NULL,
+    [opname] [nvarchar](100) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_data_leave](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](100) NULL,
+    [dept] [nvarchar](200) NULL,
+    [title] [nvarchar](200) NULL,
+    [joindate] [datetime] NULL,
+    [workyear] [int] NULL,
+    [leavedate] [datetime] NULL,
+    [leavereason] [nvarchar](500) NULL,
+    [note] [ntext] NULL,
+    [updateprofile] [int] NOT NULL DEFAULT ((0)),
+    [attach] [nvarchar](500) NULL,
+    [has_applyform] [int] NOT NULL DEFAULT ((0)),
+    [has_handover] [int] NOT NULL DEFAULT ((0)),
+    [has_goodsreturn] [int] NOT NULL DEFAULT ((0)),
+    [has_leaveform] [int] NOT NULL DEFAULT ((0)),
+    [isok] [int] NOT NULL DEFAULT ((0)),
+    [okdate] [datetime] NULL,
+    [okname] [nvarchar](100) NULL,
+    [opname] [nvarchar](100) NULL,
+    [createdate] [datetime] NULL
+)
+GO
+CREATE TABLE [dbo].[hr_data_zz](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](100) NULL,
+    [dept] [nvarchar](200) NULL,
+    [title] [nvarchar](200) NULL,
+    [ozzdate] [datetime] NULL,
+    [zzdate] [datetime] NULL,
+    [monthchange] [int] NULL,
+    [zzreason] [nvarchar](500) NULL,
+    [note] [ntext] NULL,
+    [updateprofile] [int] NOT NULL DEFAULT ((0)),
+    [attach] [nvarchar](500) NULL,
+    [isok] [int] NOT NULL DEFAULT ((0)),
+    [okdate] [datetime] NULL,
+    [okname] [nvarchar](100) NULL,
+    [isfixed] [int] NOT NULL DEFAULT ((0)),
+    [opname] [nvarchar](100) NULL,
+    [createdate] [datetime] NULL
+)
+GO
 
 
 -- == Employee history records ==

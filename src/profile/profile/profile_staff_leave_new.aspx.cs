@@ -59,6 +59,7 @@ namespace profile.profile
             leavereason.Text =  dr["leavereason"].ToString();
             cb_update.Checked = (dr["updateprofile"].ToString() == "1" ? true : false);
             txt_filename.Text = dr["attach"].ToString();
+            txt_note.Text = dr["note"].ToString();
             string jsScript = "<script>";
             if (dr["has_applyform"].ToString() == "1")
             {

@@ -103,7 +103,7 @@ values (
 
 
 
-            Helper.Result(this, "添加成功，您可以继续添加", "staff_zz_new.aspx");
+            Helper.Result(this, "添加成功，您可以继续添加", "staff_Zz_New.aspx");
         }
 
 

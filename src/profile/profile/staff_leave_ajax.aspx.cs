@@ -35,7 +35,7 @@ namespace profile.profile
                 string idss = SqlIdList(Server.UrlDecode(Request["id"]));
                 strSql = "update hr_data_leave set isok=1 , okdate=getdate(),okname='" + (username ?? "").Replace("'", "''") + "'   where  id in (" + idss + ") ";
                 DBHelper.Instance.ExeNonquery(strSql);
-                Notice.UpdateLeave(int.Parse(ids));
+                foreach (string one in idss.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) Notice.UpdateLeave(int.Parse(one));
             }
 
             //离职日期变更

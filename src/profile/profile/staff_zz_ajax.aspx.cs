@@ -28,6 +28,7 @@ namespace profile.profile
                 string ids = GetIds(Server.UrlDecode(Request["id"]));
                 sql = " update hr_data_zz set isok=1, okdate=getdate(),okname='" + (username ?? "").Replace("'", "''") + "'   where  id in (" + ids + ") ";
                 DBHelper.Instance.ExeNonquery(sql);
+                Notice.UpdateZz();
             }
 
         }

@@ -12,11 +12,8 @@ using System.IO;
 
 namespace profile.profile.ajax_profile
 {
-    public class leaveReason : System.Web.UI.Page
+    public partial class leaveReason : System.Web.UI.Page
     {
-        protected Repeater rpt_zd;
-        protected Repeater rpt_bd;
-
         protected void Page_Load(object sender, EventArgs e)
         {
             string[] lines =  File.ReadAllLines(Server.MapPath(@"~/app_data/leave_reason.txt"));//获取
