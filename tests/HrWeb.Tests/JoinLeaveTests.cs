@@ -19,6 +19,9 @@ public class JoinLeaveTests
     /// <summary>The posted name of the server control whose id ends in id.</summary>
     private static string Name(Page page, string id) => Regex.Match(page.Html, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"").Groups[1].Value;
 
+    /// <summary>The postback target of the link button id.</summary>
+    private static string Target(Page page, string id) => Regex.Match(page.Html, "([\\w$]*\\$" + id + ")\\b").Groups[1].Value;
+
     /// <summary>The page's html with the white space between tags taken out.</summary>
     private static string Flat(Page page) => Regex.Replace(page.Html, ">\\s+<", "><");
 
@@ -57,7 +60,7 @@ public class JoinLeaveTests
         Assert.Contains(c, page.Html);
         var fields = new Dictionary<string, string> { [Name(page, "txt_key")] = tag, [Name(page, "Search")] = "查询" };
         if (filter == "isok") fields[Name(page, "ddl_types")] = "1";
-        if (filter == "papers") fields[Name(page, "cbl_types$0")] = "on";
+        if (filter == "papers") fields[Name(page, "cbl_types$0")] = "has_idcard";
         var found = await b.Post(page, fields);
         Assert.Equal(filter != "isok", found.Html.Contains(a));
         Assert.Equal(filter != "papers", found.Html.Contains(c));
@@ -155,7 +158,7 @@ public class JoinLeaveTests
         var page = await b.Get(P + "staff_leave.aspx");
         Assert.Contains(a, page.Html);
         Assert.Contains("+3天", Flat(page));
-        var found = await b.Post(page, new Dictionary<string, string> { [Name(page, "txt_key")] = tag, [Name(page, "cbl_types$1")] = "on", [Name(page, "Button1")] = "查询" });
+        var found = await b.Post(page, new Dictionary<string, string> { [Name(page, "txt_key")] = tag, [Name(page, "cbl_types$1")] = "has_handover", [Name(page, "Button1")] = "查询" });
         Assert.Contains(a, found.Html);
         Assert.DoesNotContain(c, found.Html);
         Assert.Contains("images/1.gif", found.Html);
@@ -250,8 +253,8 @@ public class JoinLeaveTests
         Row("hr_data_zz", "导" + tag);
         var b = await Admin();
         var page = await b.Get(P + "staff_Zz.aspx");
-        var res = await b.Post(page, new Dictionary<string, string> { [Name(page, "txt_key")] = tag, ["__EVENTTARGET"] = Name(page, "lb_export") });
-        Assert.True(res.RedirectsTo("../temp/"), res.Location);
+        var res = await b.Post(page, new Dictionary<string, string> { [Name(page, "txt_key")] = tag, ["__EVENTTARGET"] = Target(page, "lb_export") });
+        Assert.True(res.RedirectsTo("/profile/temp/"), res.Location);
         var file = await b.Get(new Uri(new Uri(Browser.Root + res.Url), res.Location).PathAndQuery);
         Assert.StartsWith("PK", file.Html);
     }
@@ -352,19 +355,19 @@ public class JoinLeaveTests
         string q = "&timetype=year&year1=2021&year2=2021&depts=" + Uri.EscapeDataString(d + ";" + e + ";");
         var dept = Flat(await b.Get(P + "ajax_profile_leavejoin/stat_by_dept.aspx?types=join" + q));
         Assert.Contains("人员入职（按部门）数量统计", dept);
-        Assert.Contains("<td>2021年</td><td>2</td><td></td>", dept);
+        Assert.Contains("<td>2021年</td><td>2</td><td>&nbsp;</td>", dept);
         var leave = Flat(await b.Get(P + "ajax_profile_leavejoin/stat_by_dept.aspx?types=leave&timetype=month&year1=2021-5&year2=2021-6&depts=" + Uri.EscapeDataString(d + ";" + e + ";")));
-        Assert.Contains("<td>2021-5</td><td></td><td></td>", leave);
-        Assert.Contains("<td>2021-6</td><td></td><td>1</td>", leave);
+        Assert.Contains("<td>2021-5</td><td>&nbsp;</td><td>&nbsp;</td>", leave);
+        Assert.Contains("<td>2021-6</td><td>&nbsp;</td><td>1</td>", leave);
         var age = Flat(await b.Get(P + "ajax_profile_leavejoin/stat_by_age.aspx?ages=" + Uri.EscapeDataString("26-30岁;41-50岁;50岁以上;") + q));
-        Assert.Contains("<td>26-30岁</td><td>1</td><td></td>", age);
-        Assert.Contains("<td>41-50岁</td><td>1</td><td></td>", age);
-        Assert.Contains("<td>50岁以上</td><td></td><td></td>", age);
+        Assert.Contains("<td>26-30岁</td><td>1</td><td>&nbsp;</td>", age);
+        Assert.Contains("<td>41-50岁</td><td>1</td><td>&nbsp;</td>", age);
+        Assert.Contains("<td>50岁以上</td><td>&nbsp;</td><td>&nbsp;</td>", age);
         var prov = Flat(await b.Get(P + "ajax_profile_leavejoin/stat_by_province2.aspx?province2s=" + Uri.EscapeDataString("广东;北京;") + q));
-        Assert.Contains("<td>广东</td><td>2</td><td></td>", prov);
+        Assert.Contains("<td>广东</td><td>2</td><td>&nbsp;</td>", prov);
         var reason = Flat(await b.Get(P + "ajax_profile_leavejoin/stat_by_reason.aspx?reasons=" + Uri.EscapeDataString("家庭原因;裁员;") + q));
-        Assert.Contains("<td>家庭原因</td><td></td><td>1</td>", reason);
-        Assert.Contains("<td>裁员</td><td></td><td></td>", reason);
+        Assert.Contains("<td>家庭原因</td><td>&nbsp;</td><td>1</td>", reason);
+        Assert.Contains("<td>裁员</td><td>&nbsp;</td><td>&nbsp;</td>", reason);
         var work = Flat(await b.Get(P + "ajax_profile_leavejoin/stat_by_workyear.aspx?workyears=" + Uri.EscapeDataString("0-2年;3-5年;6-10年;") + q));
         Assert.Contains("<td>2021</td><td></td><td></td><td></td><td></td><td>1</td><td></td>", work);
         var workm = Flat(await b.Get(P + "ajax_profile_leavejoin/stat_by_workyear.aspx?timetype=month&year1=2021-6&year2=2021-6&workyears=" + Uri.EscapeDataString("3-5年;") + "&depts=" + Uri.EscapeDataString(e + ";")));

@@ -224,6 +224,13 @@ CREATE TABLE [dbo].[hr_data_zz](
     [createdate] [datetime] NULL
 )
 GO
+-- The work city the join/leave trend filters on; the view takes the new column in.
+ALTER TABLE [dbo].[hr_profiles] ADD [workcity] [nvarchar](100) NULL
+GO
+ALTER VIEW [dbo].[v_profile] AS
+SELECT p.*, d.fulldeptname, p.title AS stafftitle, p.htend AS expireto, p.status AS staffstatus, p.dept AS deptname
+FROM hr_profiles p LEFT JOIN hr_dept d ON p.deptid = d.id
+GO
 
 
 -- == Employee history records ==
