@@ -4,25 +4,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-public class Rpt : System.Web.UI.UserControl
+public partial class Rpt : System.Web.UI.UserControl
 {
-    protected Label lbl_dt;
-    protected PlaceHolder ph_month;
-    protected DropDownList ddl_year;
-    protected LinkButton lb_m1;
-    protected LinkButton lb_m2;
-    protected LinkButton lb_m3;
-    protected LinkButton lb_m4;
-    protected LinkButton lb_m5;
-    protected LinkButton lb_m6;
-    protected LinkButton lb_m7;
-    protected LinkButton lb_m8;
-    protected LinkButton lb_m9;
-    protected LinkButton lb_m10;
-    protected LinkButton lb_m11;
-    protected LinkButton lb_m12;
-    protected HtmlGenericControl salary_export;
-
     public delegate void MonthChangedEventHandler(Object sender, EventArgs e);
     public event MonthChangedEventHandler MonthChanged;
 
@@ -66,7 +49,7 @@ public class Rpt : System.Web.UI.UserControl
     /// <param name="month"></param>
     public void setCurrentMonth(int month)
     { 
-        foreach (WebControl control in ph_month.Controls)
+        foreach (Control control in ph_month.Controls)
         {
             if (control is LinkButton)
             {

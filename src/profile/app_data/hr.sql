@@ -161,6 +161,29 @@ GO
 
 
 -- == Salary ==
+CREATE TABLE [dbo].[hr_salary](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [displayname] [nvarchar](200) NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [dept] [nvarchar](100) NULL,
+    [basic] [float] NULL,
+    [overtime] [float] NULL,
+    [bonus] [float] NULL,
+    [othersubsidy] [float] NULL,
+    [highsubsidy] [float] NULL,
+    [fullday] [float] NULL,
+    [retire] [float] NULL,
+    [medical] [float] NULL,
+    [unemployeed] [float] NULL,
+    [housing] [float] NULL,
+    [nosalary] [float] NULL,
+    [tax] [float] NULL,
+    [adjust] [float] NULL,
+    [total] [float] NULL,
+    [year] [int] NULL,
+    [month] [int] NULL
+)
+GO
 
 
 -- == Shifts and attendance ==

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="profile.profile.salary_salary_import" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta charset="utf-8" />
+    <title>导入工资</title>
+</head>
+<body>
+    <form id="form2" runat="server">
+        <p><asp:DropDownList ID="ddl_year" runat="server" />年 <asp:DropDownList ID="ddl_month" runat="server" />月</p>
+        <p>文件：<asp:FileUpload ID="FileUpload1" runat="server" /></p>
+        <p><asp:CheckBox ID="cb_del" runat="server" Text="先删除该年月的工资" /></p>
+        <asp:Button ID="Button1" runat="server" Text="导入" OnClick="Button1_Click" />
+        <asp:Button ID="Button2" runat="server" Text="取消" />
+    </form>
+</body>
+</html>
