@@ -35,16 +35,27 @@ public class Browser
         return page;
     }
 
-    /// <summary>Posts the page's form back with the given fields (a button's name with its value clicks it).</summary>
-    public async Task<Page> Post(Page page, IDictionary<string, string> fields)
+    /// <summary>Posts the page's form back with the given fields (a button's name with its value clicks it),
+    /// and files by field name as multipart/form-data.</summary>
+    public async Task<Page> Post(Page page, IDictionary<string, string> fields, IDictionary<string, (string FileName, byte[] Bytes)> files = null)
     {
         var form = FormFields(page.Html);
         foreach (var f in fields) form[f.Key] = f.Value;
         string action = Regex.Match(page.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value;
         var uri = new Uri(new Uri(Root + page.Url), WebUtility.HtmlDecode(action));
-        var req = new HttpRequestMessage(HttpMethod.Post, uri.PathAndQuery) { Content = new FormUrlEncodedContent(form) };
-        return await Send(req);
+        HttpContent content = new FormUrlEncodedContent(form);
+        if (files != null)
+        {
+            var multipart = new MultipartFormDataContent();
+            foreach (var f in form) multipart.Add(new StringContent(f.Value), f.Key);
+            foreach (var f in files) multipart.Add(new ByteArrayContent(f.Value.Bytes), f.Key, f.Value.FileName);
+            content = multipart;
+        }
+        return await Send(new HttpRequestMessage(HttpMethod.Post, uri.PathAndQuery) { Content = content });
     }
+
+    /// <summary>The form name of the control whose id ends in id (inside a master it is ctl00$...$id).</summary>
+    public static string Name(string html, string id) => Regex.Match(html, "name=\"((?:[^\"]*\\$)?" + id + ")\"").Groups[1].Value;
 
     private async Task<Page> Send(HttpRequestMessage req)
     {
