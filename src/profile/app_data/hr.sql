@@ -240,6 +240,42 @@ GO
 
 
 -- == Shifts and attendance ==
+-- Shift types (bc.aspx) and each employee's shift per day (bc_list.aspx, ajax/bc_op.ashx); attendance
+-- types (hr_kqtype.aspx) and marks per day (hr_kqlist.aspx, ajax/kq_op.ashx). datetime holds midnight.
+CREATE TABLE [dbo].[hr_bc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [name] [nvarchar](50) NULL,
+    [value1] [nvarchar](50) NULL,
+    [value2] [nvarchar](50) NULL,
+    [color] [nvarchar](20) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_bc_list](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [displayname] [nvarchar](200) NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [datetime] [datetime] NULL,
+    [name] [nvarchar](50) NULL,
+    [color] [nvarchar](20) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_kqtype](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [fullname] [nvarchar](100) NULL,
+    [name] [nvarchar](50) NULL,
+    [note] [nvarchar](500) NULL,
+    [color] [nvarchar](20) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_kq_list](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [displayname] [nvarchar](200) NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [datetime] [datetime] NULL,
+    [name] [nvarchar](50) NULL,
+    [color] [nvarchar](20) NULL
+)
+GO
 
 
 -- == Training ==

@@ -49,6 +49,9 @@ GO
 
 
 -- == Shifts and attendance ==
+-- The department of the seeded employee in the department list of the calendars (hr_config types dept).
+INSERT INTO hr_config(types, name, orderid) SELECT 'dept', N'人事部', 0 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='dept' AND name=N'人事部')
+GO
 
 
 -- == Training ==
