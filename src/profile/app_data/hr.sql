@@ -155,15 +155,150 @@ GO
 
 
 -- == Joining, leaving and regularisation ==
+CREATE TABLE [dbo].[hr_data_joinin](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](100) NULL,
+    [dept] [nvarchar](200) NULL,
+    [title] [nvarchar](200) NULL,
+    [joindate] [datetime] NULL,
+    [has_offier] [int] NOT NULL DEFAULT ((0)),
+    [has_idcard] [int] NOT NULL DEFAULT ((0)),
+    [has_leaveform] [int] NOT NULL DEFAULT ((0)),
+    [has_healthform] [int] NOT NULL DEFAULT ((0)),
+    [has_gradcert] [int] NOT NULL DEFAULT ((0)),
+    [has_procert] [int] NOT NULL DEFAULT ((0)),
+    [has_bankcard] [int] NOT NULL DEFAULT ((0)),
+    [has_labguide] [int] NOT NULL DEFAULT ((0)),
+    [has_contract] [int] NOT NULL DEFAULT ((0)),
+    [isok] [int] NOT NULL DEFAULT ((0)),
+    [okdate] [datetime] NULL,
+    [okname] [nvarchar](100) NULL,
+    [opdate] [datetime] NULL,
+    [opuid] [int] NULL,
+    [opname] [nvarchar](100) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_data_leave](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](100) NULL,
+    [dept] [nvarchar](200) NULL,
+    [title] [nvarchar](200) NULL,
+    [joindate] [datetime] NULL,
+    [workyear] [int] NULL,
+    [leavedate] [datetime] NULL,
+    [leavereason] [nvarchar](500) NULL,
+    [note] [ntext] NULL,
+    [updateprofile] [int] NOT NULL DEFAULT ((0)),
+    [attach] [nvarchar](500) NULL,
+    [has_applyform] [int] NOT NULL DEFAULT ((0)),
+    [has_handover] [int] NOT NULL DEFAULT ((0)),
+    [has_goodsreturn] [int] NOT NULL DEFAULT ((0)),
+    [has_leaveform] [int] NOT NULL DEFAULT ((0)),
+    [isok] [int] NOT NULL DEFAULT ((0)),
+    [okdate] [datetime] NULL,
+    [okname] [nvarchar](100) NULL,
+    [opname] [nvarchar](100) NULL,
+    [createdate] [datetime] NULL
+)
+GO
+CREATE TABLE [dbo].[hr_data_zz](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](100) NULL,
+    [dept] [nvarchar](200) NULL,
+    [title] [nvarchar](200) NULL,
+    [ozzdate] [datetime] NULL,
+    [zzdate] [datetime] NULL,
+    [monthchange] [int] NULL,
+    [zzreason] [nvarchar](500) NULL,
+    [note] [ntext] NULL,
+    [updateprofile] [int] NOT NULL DEFAULT ((0)),
+    [attach] [nvarchar](500) NULL,
+    [isok] [int] NOT NULL DEFAULT ((0)),
+    [okdate] [datetime] NULL,
+    [okname] [nvarchar](100) NULL,
+    [isfixed] [int] NOT NULL DEFAULT ((0)),
+    [opname] [nvarchar](100) NULL,
+    [createdate] [datetime] NULL
+)
+GO
+-- The work city the join/leave trend filters on; the view takes the new column in.
+ALTER TABLE [dbo].[hr_profiles] ADD [workcity] [nvarchar](100) NULL
+GO
+ALTER VIEW [dbo].[v_profile] AS
+SELECT p.*, d.fulldeptname, p.title AS stafftitle, p.htend AS expireto, p.status AS staffstatus, p.dept AS deptname
+FROM hr_profiles p LEFT JOIN hr_dept d ON p.deptid = d.id
+GO
 
 
 -- == Employee history records ==
 
 
 -- == Salary ==
+CREATE TABLE [dbo].[hr_salary](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [displayname] [nvarchar](200) NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [dept] [nvarchar](100) NULL,
+    [basic] [float] NULL,
+    [overtime] [float] NULL,
+    [bonus] [float] NULL,
+    [othersubsidy] [float] NULL,
+    [highsubsidy] [float] NULL,
+    [fullday] [float] NULL,
+    [retire] [float] NULL,
+    [medical] [float] NULL,
+    [unemployeed] [float] NULL,
+    [housing] [float] NULL,
+    [nosalary] [float] NULL,
+    [tax] [float] NULL,
+    [adjust] [float] NULL,
+    [total] [float] NULL,
+    [year] [int] NULL,
+    [month] [int] NULL
+)
+GO
 
 
 -- == Shifts and attendance ==
+-- Shift types (bc.aspx) and each employee's shift per day (bc_list.aspx, ajax/bc_op.ashx); attendance
+-- types (hr_kqtype.aspx) and marks per day (hr_kqlist.aspx, ajax/kq_op.ashx). datetime holds midnight.
+CREATE TABLE [dbo].[hr_bc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [name] [nvarchar](50) NULL,
+    [value1] [nvarchar](50) NULL,
+    [value2] [nvarchar](50) NULL,
+    [color] [nvarchar](20) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_bc_list](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [displayname] [nvarchar](200) NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [datetime] [datetime] NULL,
+    [name] [nvarchar](50) NULL,
+    [color] [nvarchar](20) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_kqtype](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [fullname] [nvarchar](100) NULL,
+    [name] [nvarchar](50) NULL,
+    [note] [nvarchar](500) NULL,
+    [color] [nvarchar](20) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_kq_list](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [displayname] [nvarchar](200) NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [datetime] [datetime] NULL,
+    [name] [nvarchar](50) NULL,
+    [color] [nvarchar](20) NULL
+)
+GO
 
 
 -- == Training ==
