@@ -1,6 +1,5 @@
 using System.IO.Compression;
 using System.Net;
-using System.Reflection;
 using System.Security;
 using System.Text.Json;
 using System.Text.RegularExpressions;
@@ -41,19 +40,11 @@ public class UserAdminTests
         Assert.Equal(HttpStatusCode.Found, page.Status);
     }
 
-    // Browser posts url-encoded forms only: files go up as multipart through its client (with its cookies).
-    private static HttpClient Http(Browser b) => (HttpClient)typeof(Browser).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
+    // Files saved by the pages are served as they are, to anyone.
+    private static readonly HttpClient Files = new HttpClient { BaseAddress = new Uri(Browser.Root) };
 
-    private static async Task<Page> PostFile(Browser b, Page page, string fileField, string fileName, byte[] data, params (string, string)[] fields)
-    {
-        var form = Browser.FormFields(page.Html);
-        foreach (var (k, v) in fields) form[k] = v;
-        var content = new MultipartFormDataContent();
-        foreach (var f in form) content.Add(new StringContent(f.Value), f.Key);
-        content.Add(new ByteArrayContent(data), fileField, fileName);
-        var res = await Http(b).PostAsync(page.Url, content);
-        return new Page(res.StatusCode, page.Url, await res.Content.ReadAsStringAsync(), res.Headers.Location?.OriginalString);
-    }
+    private static Task<Page> Upload(Browser b, Page page, string field, string fileName, byte[] data, params (string, string)[] fields)
+        => b.Post(page, fields.ToDictionary(f => f.Item1, f => f.Item2), new Dictionary<string, (string, byte[])> { [field] = (fileName, data) });
 
     [Fact]
     public async Task NonAdministratorsAreSentToTheDenyPage()
@@ -158,15 +149,15 @@ public class UserAdminTests
     public async Task UploadsShrinksAndCropsAnAvatar()
     {
         var b = new Browser();
-        var up = await PostFile(b, await b.Get(Admin + "upload.aspx"), "f", "me.bmp", Bmp(1200, 300), ("Button1", "上传"));
+        var up = await Upload(b, await b.Get(Admin + "upload.aspx"), "f", "me.bmp", Bmp(1200, 300), ("Button1", "上传"));
         Assert.True(up.RedirectsTo("upload2.aspx"), up.Location);
         var crop = await b.Get(Admin + "upload2.aspx");
         string orig = Regex.Match(crop.Html, "id=\"photo\" src=\"([^\"]+)\"").Groups[1].Value;
-        Assert.Equal((1000, 250), JpegSize(await Http(b).GetByteArrayAsync(orig)));
+        Assert.Equal((1000, 250), JpegSize(await Files.GetByteArrayAsync(orig)));
         var done = await Send(b, crop, ("x1", "10"), ("y1", "20"), ("x2", "110"), ("y2", "70"), ("Button1", "保存"));
         var small = Regex.Match(done.Html, "window.opener.ResetImg\\('([^']+)','" + Regex.Escape(orig) + "'\\)");
         Assert.True(small.Success, done.Html);
-        Assert.Equal((200, 250), JpegSize(await Http(b).GetByteArrayAsync(small.Groups[1].Value)));
+        Assert.Equal((200, 250), JpegSize(await Files.GetByteArrayAsync(small.Groups[1].Value)));
     }
 
     private static string Mover(params string[] roles) => JsonSerializer.Serialize(roles.Select(r => new[] { r, r }));
@@ -291,7 +282,7 @@ public class UserAdminTests
         var b = await AdminBrowser();
         var done = await Click(b, Admin + "User_Export_Data.aspx?types=users", ("Button1", "导出到Excel"));
         Assert.Matches("/Dotnet/temp/users_\\d{14}\\.xlsx$", done.Location);
-        var xlsx = await Http(b).GetByteArrayAsync(done.Location);
+        var xlsx = await Files.GetByteArrayAsync(done.Location);
         using var zip = new ZipArchive(new MemoryStream(xlsx));
         string strings = new StreamReader(zip.GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd();
         foreach (var s in new[] { "用户名", "显示名", "密码", name, "导出人" }) Assert.Contains(s, strings);
@@ -325,7 +316,7 @@ public class UserAdminTests
         string[] Row(string user, string pwd, string display) => new[] { user, pwd, display, "E1", "123", "", "a@b.c", "职员", "总公司", "139", "男", "公司", "" };
         var file = Xlsx(head, Row(withPwd, "pw1", "甲"), Row(noPwd, "", "乙"), Row(old, "", "新名"), Row("", "x", "无名"));
         var b = await AdminBrowser();
-        var done = await PostFile(b, await b.Get(Admin + "Users_Import_Data.aspx?types=users"), "FileUpload1", "users.xlsx", file, ("Button1", "导入"));
+        var done = await Upload(b, await b.Get(Admin + "Users_Import_Data.aspx?types=users"), "FileUpload1", "users.xlsx", file, ("Button1", "导入"));
         Assert.Contains("操作成功，如果新用户未设置密码，系统将统一重置为123456", done.Html);
         string Pwd(string u) => (string)Db.Scalar("select password from users_users where username=@u", ("u", u));
         Assert.Equal(Hash123456, Pwd(noPwd));
