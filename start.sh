@@ -1,5 +1,6 @@
 #!/bin/bash
-# Starts the program: PostgreSQL, the SQL Server stand-in (stubs/sqlserver), Mono's FastCGI server
+# Starts the program: PostgreSQL, the SQL Server stand-in (stubs/sqlserver), the directory
+# stand-in (stubs/ldap), Mono's FastCGI server
 # with every web application, and nginx on http://127.0.0.1:8080. Stop it with ./stop.sh.
 # Builds the web code first unless NOBUILD=1.
 set -e
@@ -35,6 +36,10 @@ PGHOST=$RUN/pg PGPORT=5432 PGUSER=postgres PGDATABASE=hr nohup /usr/bin/python3 
     > "$RUN/sqlserver.log" 2>&1 &
 echo $! > "$RUN/sqlserver.pid"
 wait_port 1433 sqlserver
+
+# The directory stand-in (stubs/ldap): slapd on 127.0.0.1:389, loaded afresh from users.ldif.
+"$ROOT/stubs/ldap/start.sh" "$RUN/ldap" > "$RUN/ldap.log" 2>&1
+wait_port 389 ldap
 
 # Mono's FastCGI server with every web application, and nginx in front of it.
 APPS=/profile:$ROOT/src/profile,/Dotnet:$ROOT/src/Dotnet,/helpdesk:$ROOT/src/helpdesk,/Vote:$ROOT/src/Vote,/Appform:$ROOT/src/Appform,/Book:$ROOT/src/Book,/purchase:$ROOT/src/purchase

@@ -7,5 +7,6 @@ for p in fastcgi sqlserver; do
     [ -f "$RUN/$p.pid" ] && kill "$(cat "$RUN/$p.pid")" 2>/dev/null
     rm -f "$RUN/$p.pid"
 done
+[ -f "$RUN/ldap/slapd.pid" ] && kill "$(cat "$RUN/ldap/slapd.pid")" 2>/dev/null
 [ -f "$RUN/pg/data/postmaster.pid" ] && runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$RUN/pg/data" -m fast -w stop > /dev/null
 exit 0
