@@ -8,9 +8,8 @@ using System.Web.UI.HtmlControls;
 
 namespace helpdesk.helpdesk
 {
-    public class HtmlEdit : System.Web.UI.UserControl
+    public partial class HtmlEdit : System.Web.UI.UserControl
     {
-        protected TextBox content;
         protected Panel pnlmodule;
 
         private void Page_Load(object sender, System.EventArgs e)

@@ -170,6 +170,116 @@ GO
 
 
 -- == Recruiting ==
+-- Résumé categories, the résumé library, candidates (hr_jobs, whose form columns are the ids of
+-- job_job_addedit's pnl_part1), and stored files (hr_docs) with the candidates' links to them.
+CREATE TABLE [dbo].[hr_jl_cat](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [name] [nvarchar](100) NOT NULL,
+    [issys] [int] NOT NULL DEFAULT ((0)),
+    [orderid] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_jl_database](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [adddate] [datetime] NULL,
+    [opusername] [nvarchar](100) NULL,
+    [docid] [int] NULL,
+    [filename] [nvarchar](200) NULL,
+    [note] [nvarchar](500) NULL,
+    [jianlisource] [nvarchar](100) NULL,
+    [wantsalary] [nvarchar](100) NULL,
+    [wantdept] [nvarchar](100) NULL,
+    [wanttitle] [nvarchar](100) NULL,
+    [ms1date] [datetime] NULL,
+    [ms1people] [nvarchar](100) NULL,
+    [ms1result] [nvarchar](50) NULL,
+    [ms2date] [datetime] NULL,
+    [ms2people] [nvarchar](100) NULL,
+    [ms2result] [nvarchar](50) NULL,
+    [ms3date] [datetime] NULL,
+    [ms3people] [nvarchar](100) NULL,
+    [ms3result] [nvarchar](50) NULL,
+    [catid] [int] NULL,
+    [jianlistatus] [nvarchar](50) NULL,
+    [isimportant] [int] NOT NULL DEFAULT ((0)),
+    [isnotice] [int] NOT NULL DEFAULT ((0)),
+    [isarchive] [int] NOT NULL DEFAULT ((0)),
+    [isdeleted] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_docs](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [samaccount] [nvarchar](200) NULL,
+    [history] [image] NULL,
+    [filename] [nvarchar](200) NULL,
+    [ext] [nvarchar](200) NULL,
+    [length] [int] NULL,
+    [contentType] [nvarchar](200) NULL,
+    [size] [float] NULL,
+    [doctype] [nvarchar](200) NULL,
+    [docname] [nvarchar](200) NULL,
+    [docno] [nvarchar](200) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0)),
+    [guid] [nvarchar](50) NULL,
+    [createdate] [datetime] NULL DEFAULT (getdate())
+)
+GO
+CREATE TABLE [dbo].[hr_job_doc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [docid] [int] NULL,
+    [guid] [nvarchar](50) NULL,
+    [jobid] [int] NULL
+)
+GO
+CREATE TABLE [dbo].[hr_jobs](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [opusername] [nvarchar](100) NULL,
+    [opdatetime] [datetime] NULL,
+    [lastupdate] [datetime] NULL,
+    [lastopusername] [nvarchar](100) NULL,
+    [avtor] [nvarchar](500) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0)),
+    [iszz] [int] NOT NULL DEFAULT ((0)),
+    [jianlistatus] [nvarchar](50) NULL DEFAULT (N'待安排'),
+    [msr] [nvarchar](100) NULL,
+    [mssj] [datetime] NULL,
+    [username] [nvarchar](100) NULL,
+    [sex] [nvarchar](10) NULL,
+    [age] [nvarchar](50) NULL,
+    [study] [nvarchar](100) NULL,
+    [mobile] [nvarchar](100) NULL,
+    [email] [nvarchar](200) NULL,
+    [qq] [nvarchar](100) NULL,
+    [height] [nvarchar](50) NULL,
+    [weight] [nvarchar](50) NULL,
+    [nation] [nvarchar](100) NULL,
+    [marry] [nvarchar](50) NULL,
+    [politics] [nvarchar](100) NULL,
+    [address] [nvarchar](200) NULL,
+    [address2] [nvarchar](200) NULL,
+    [graduate] [nvarchar](200) NULL,
+    [majorin] [nvarchar](200) NULL,
+    [english] [nvarchar](100) NULL,
+    [jsj] [nvarchar](100) NULL,
+    [wantjob] [nvarchar](200) NULL,
+    [workyear] [nvarchar](100) NULL,
+    [dept] [nvarchar](100) NULL,
+    [hopetitle] [nvarchar](100) NULL,
+    [hopeindustry] [nvarchar](200) NULL,
+    [wantworkplace] [nvarchar](200) NULL,
+    [currentsalary] [nvarchar](100) NULL,
+    [wantsalary] [nvarchar](100) NULL,
+    [canjoinin] [nvarchar](100) NULL,
+    [lastestcompany] [nvarchar](200) NULL,
+    [lastesttitle] [nvarchar](200) NULL,
+    [jianlisource] [nvarchar](100) NULL,
+    [note] [ntext] NULL,
+    [edu] [ntext] NULL,
+    [workjl] [ntext] NULL,
+    [jyzs] [ntext] NULL,
+    [selfcomm] [ntext] NULL
+)
+GO
 
 
 -- == Reports and charts ==

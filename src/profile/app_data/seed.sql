@@ -55,6 +55,35 @@ GO
 
 
 -- == Recruiting ==
+-- Look-up lists of the recruiting pages, and one résumé category.
+INSERT INTO hr_config(types, name, orderid) VALUES ('wantsalary', N'3000-5000', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('wantsalary', N'5000-8000', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('wantsalary', N'8000以上', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('wanttitle', N'专员', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('wanttitle', N'主管', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('wanttitle', N'经理', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('wantdept', N'人事部', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('wantdept', N'销售部', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('wantdept', N'技术部', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('hopetitle', N'专员', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('hopetitle', N'主管', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('hopetitle', N'经理', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('workyear', N'应届', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('workyear', N'1-3年', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('workyear', N'3-5年', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('workyear', N'5年以上', 3)
+-- Lists other parts use too: each row only where it is not there yet.
+INSERT INTO hr_config(types, name, orderid) SELECT 'dept', N'人事部', 0 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='dept' AND name=N'人事部')
+INSERT INTO hr_config(types, name, orderid) SELECT 'dept', N'销售部', 1 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='dept' AND name=N'销售部')
+INSERT INTO hr_config(types, name, orderid) SELECT 'dept', N'技术部', 2 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='dept' AND name=N'技术部')
+INSERT INTO hr_config(types, name, orderid) SELECT 'study', N'大专', 0 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='study' AND name=N'大专')
+INSERT INTO hr_config(types, name, orderid) SELECT 'study', N'本科', 1 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='study' AND name=N'本科')
+INSERT INTO hr_config(types, name, orderid) SELECT 'study', N'硕士', 2 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='study' AND name=N'硕士')
+INSERT INTO hr_config(types, name, orderid) SELECT 'jianlisource', N'招聘网站', 0 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='jianlisource' AND name=N'招聘网站')
+INSERT INTO hr_config(types, name, orderid) SELECT 'jianlisource', N'内部推荐', 1 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='jianlisource' AND name=N'内部推荐')
+INSERT INTO hr_config(types, name, orderid) SELECT 'jianlisource', N'校园招聘', 2 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='jianlisource' AND name=N'校园招聘')
+INSERT INTO hr_jl_cat(name, issys, orderid) VALUES (N'未分类', 1, 0)
+GO
 
 
 -- == Reports and charts ==

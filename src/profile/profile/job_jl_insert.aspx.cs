@@ -69,7 +69,7 @@ namespace profile.profile
 
             Session["lj"] = ddl_jlsource.SelectedItem.Text;
 
-            Helper.Result(this, "添加成功","staff_jl_insert.aspx");
+            Helper.Result(this, "添加成功","job_jl_insert.aspx");
         }
         /// <summary>
         /// Stores the whole file in hr_docs and returns the identity from SCOPE_IDENTITY as a

@@ -51,7 +51,7 @@ namespace profile.profile
         public void Bind()
         {
 
-            string sql = @" select docid,  id,opusername,jianlisource, adddate, filename, note from  hr_jl_database  where isdelete=0 ";
+            string sql = @" select docid,  id,opusername,jianlisource, adddate, filename, note from  hr_jl_database  where isdeleted=0 ";
 
             if (txt_title.Text != "")
             {

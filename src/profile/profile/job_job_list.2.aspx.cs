@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 
 namespace profile.profile
 {
-    public partial class job_job_list : System.Web.UI.Page
+    public partial class job_job_list2 : System.Web.UI.Page
     {
         public int catid = 0;
         protected void Page_Load(object sender, EventArgs e)

@@ -2,12 +2,12 @@ namespace profile.profile {
     
     
     /// <summary>
-    /// job_job_list 类。
+    /// job_job_list2 类。
     /// </summary>
     /// <remarks>
     /// 自动生成的类。
     /// </remarks>
-    public partial class job_job_list {
+    public partial class job_job_list2 {
         
         /// <summary>
         /// lbl_count 控件。
