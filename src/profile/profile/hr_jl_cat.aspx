@@ -4,7 +4,7 @@
         <Fields>
             <asp:BoundField DataField="name" HeaderText="类别名称" />
             <asp:BoundField DataField="orderid" HeaderText="排序" />
-            <asp:CommandField ShowInsertButton="True" InsertText="添加" CancelText="取消" />
+            <asp:CommandField ButtonType="Button" ShowInsertButton="True" InsertText="添加" CancelText="取消" />
         </Fields>
     </asp:DetailsView>
     <asp:GridView ID="GridView1" runat="server" DataSourceID="SqlDataSource1" DataKeyNames="id" AutoGenerateColumns="False">
@@ -12,7 +12,7 @@
             <asp:BoundField DataField="id" HeaderText="编号" ReadOnly="True" />
             <asp:BoundField DataField="name" HeaderText="类别名称" />
             <asp:BoundField DataField="orderid" HeaderText="排序" />
-            <asp:CommandField ShowEditButton="True" ShowDeleteButton="True" EditText="编辑" DeleteText="删除" UpdateText="保存" CancelText="取消" />
+            <asp:CommandField ButtonType="Button" ShowEditButton="True" ShowDeleteButton="True" EditText="编辑" DeleteText="删除" UpdateText="保存" CancelText="取消" />
         </Columns>
     </asp:GridView>
     <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>"
