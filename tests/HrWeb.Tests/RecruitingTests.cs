@@ -71,31 +71,32 @@ public class RecruitingTests
         var b = await Admin();
         string name = "cat" + U();
         var page = await b.Get(P + "hr_jl_cat.aspx");
-        var inputs = Regex.Matches(page.Html, "name=\"([^\"]*DetailsView1[^\"]*)\" type=\"text\"|type=\"text\" name=\"([^\"]*DetailsView1[^\"]*)\"")
-            .Select(m => m.Groups[1].Value + m.Groups[2].Value).ToList();
-        page = await b.Post(page, new Dictionary<string, string> { [inputs[0]] = name, [inputs[1]] = "5", [ButtonIn(page, "DetailsView1", "添加")] = "添加" });
+        var boxes = Regex.Matches(page.Html, "name=\"([^\"]*DetailsView1[^\"]*)\" title").Select(m => m.Groups[1].Value).ToList();
+        page = await Click(b, page, page.Html, "添加", (boxes[0], name), (boxes[1], "5"));
         Assert.Contains(name, page.Html);
         int id = (int)Db.Scalar("select id from hr_jl_cat where name=@n and orderid=5", ("n", name));
         Assert.Contains($"<option value=\"{id}\">{name}</option>", (await b.Get(P + "jl_insert.aspx")).Html);
 
-        page = await b.Post(page, new Dictionary<string, string> { [ButtonInRow(page, name, "编辑")] = "编辑" });
-        string box = Regex.Match(page.Html, "name=\"([^\"]*GridView1[^\"]*)\"[^>]*value=\"" + name + "\"|value=\"" + name + "\"[^>]*name=\"([^\"]*GridView1[^\"]*)\"").Groups.Values.Skip(1).First(g => g.Success).Value;
-        page = await b.Post(page, new Dictionary<string, string> { [box] = name + "x", [ButtonInRow(page, name, "保存")] = "保存" });
+        page = await Click(b, page, Row(page, name), "编辑");
+        string box = Regex.Match(Row(page, name), "name=\"([^\"]*)\"").Groups[1].Value;
+        page = await Click(b, page, Row(page, name), "保存", (box, name + "x"));
         Assert.Equal(name + "x", Col("hr_jl_cat", "name", id));
 
-        page = await b.Post(page, new Dictionary<string, string> { [ButtonInRow(page, name + "x", "删除")] = "删除" });
+        page = await Click(b, page, Row(page, name + "x"), "删除");
         Assert.Null(Col("hr_jl_cat", "name", id));
         Assert.DoesNotContain(name, (await b.Get(P + "jl_insert.aspx")).Html);
     }
 
-    static string ButtonIn(Page p, string container, string value) =>
-        Regex.Match(p.Html, "<input[^>]*name=\"([^\"]*" + container + "[^\"]*)\"[^>]*value=\"" + value + "\"|<input[^>]*value=\"" + value + "\"[^>]*name=\"([^\"]*" + container + "[^\"]*)\"")
-            .Groups.Values.Skip(1).First(g => g.Success).Value;
+    static string Row(Page p, string text) => Regex.Matches(p.Html, "<tr.*?</tr>", RegexOptions.Singleline).First(m => m.Value.Contains(text)).Value;
 
-    static string ButtonInRow(Page p, string text, string value)
+    /// <summary>Clicks the button of that text within html as the browser does: its onclick __doPostBack.</summary>
+    static Task<Page> Click(Browser b, Page p, string html, string value, params (string name, string value)[] fields)
     {
-        string row = Regex.Matches(p.Html, "<tr.*?</tr>", RegexOptions.Singleline).First(m => m.Value.Contains(text)).Value;
-        return ButtonIn(new Page(p.Status, p.Url, row, null), "GridView1", value);
+        var m = Regex.Match(html, "value=\"" + value + "\" onclick=\"[^\"]*__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)");
+        var form = fields.ToDictionary(f => f.name, f => f.value);
+        form["__EVENTTARGET"] = m.Groups[1].Value;
+        form["__EVENTARGUMENT"] = m.Groups[2].Value;
+        return b.Post(p, form);
     }
 
     [Fact]
@@ -189,6 +190,7 @@ public class RecruitingTests
         var b = await Admin();
         string u = U();
         var page = await b.Get(P + "job_job_addedit.aspx");
+        Assert.Contains("请选择文件", (await Post(b, page, ("btn_upload", "上传"))).Html);
         page = await PostFiles(b, page, new[] { ("btn_upload", "上传") }, ("FileUpload1", $"f{u}.txt", new byte[] { 9 }));
         Assert.Contains($"f{u}.txt", page.Html);
         page = await Post(b, page, ("username", "应聘" + u), ("rbl_sex", "女"), ("age", "28"), ("ddl_study", "硕士"), ("ddl_dept", "销售部"),
@@ -251,8 +253,8 @@ public class RecruitingTests
         int a = Candidate("甲" + u, dept, "初筛有意向"), c = Candidate("乙" + u, dept), z = Candidate("丙" + u, dept, "正式工", 1);
         var page = await b.Get(P + "job_list.aspx");
         Assert.Contains(dept + "(2)", page.Html);
-        var node = Regex.Match(page.Html, "__doPostBack\\((?:'|&#39;)[^'&]*tv_dept(?:'|&#39;),(?:'|&#39;)(s[^'&]*" + dept + "[$]初筛有意向)(?:'|&#39;)\\)");
-        var list = await PostBack(b, page, "tv_dept", node.Groups[1].Value.Replace("\\\\", "\\"));
+        var node = Regex.Match(page.Html, "&#39;(sel\\|[0-9_]+)&#39;\\)\">" + dept + "\\(2\\)</a>").Groups[1].Value;
+        var list = await PostBack(b, page, "tv_dept", node + "_1");
         Assert.Contains("甲" + u, list.Html);
         Assert.DoesNotContain("乙" + u, list.Html);
 
@@ -268,6 +270,23 @@ public class RecruitingTests
         Assert.True(done.RedirectsTo("job_list.aspx"), done.Location);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_jobs where id in (@a, @c)", ("a", a), ("c", c)));
         Assert.Equal(z, Col("hr_jobs", "id", z));
+    }
+
+    [Fact]
+    public async Task CandidateListCountsAllAndPagesByTwenty()
+    {
+        var b = await Admin();
+        string u = "页" + U();
+        Candidate(u + "_00");
+        for (int i = 1; i <= 20; i++) Candidate($"{u}_{i:00}");
+        var page = await Post(b, await b.Get(P + "job_list.aspx"), ("txt_username", u), ("Button1", "查询"));
+        Assert.Matches(">21</span>", page.Html);
+        Assert.Contains(u + "_01", page.Html);
+        Assert.DoesNotContain(u + "_00", page.Html);
+        string target = Regex.Match(page.Html, "__doPostBack\\(&#39;([^&]*DataPager1[^&]*)&#39;,&#39;&#39;\\)\">2</a>").Groups[1].Value;
+        page = await b.Post(page, new Dictionary<string, string> { ["__EVENTTARGET"] = target, ["__EVENTARGUMENT"] = "" });
+        Assert.Contains(u + "_00", page.Html);
+        Assert.DoesNotContain(u + "_01", page.Html);
     }
 
     [Fact]
