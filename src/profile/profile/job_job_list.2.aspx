@@ -51,7 +51,6 @@
         移动到：<asp:Repeater ID="rpt_menu" runat="server">
             <ItemTemplate><input type="button" value="<%# Eval("name") %>" onclick="jlop('move', '<%# Eval("id") %>')" /></ItemTemplate>
         </asp:Repeater></p>
-    <iframe id="mailbox" style="display:none;width:100%;height:500px"></iframe>
     <asp:SqlDataSource ID="sds" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>" CancelSelectOnNullParameter="false"
         SelectCommand="select a.id, a.docid, a.filename, a.wantsalary, a.wantdept, a.wanttitle, c.name, a.adddate, a.jianlistatus, a.isimportant, a.isnotice, a.isarchive
             from hr_jl_database a left join hr_jl_cat c on a.catid=c.id
@@ -66,6 +65,8 @@
             <asp:ControlParameter Name="to" ControlID="txt_to" PropertyName="Text" Type="DateTime" />
         </SelectParameters>
     </asp:SqlDataSource>
+    <script src="../js/jquery.min.js"></script>
+    <script src="../js/layer/layer.js"></script>
     <script type="text/javascript">
         var curid = 0;
         var counts = document.getElementById('<%= lbl_count.ClientID %>').innerHTML.split('$');
@@ -81,8 +82,10 @@
             get('ajax_job/del_op.aspx?t=' + t + '&id=' + ids.join(',') + '&tocatid=' + catid);
             location.href = location.href;
         }
-        function sendmail(id, f) { curid = id; var m = document.getElementById('mailbox'); m.src = 'job_sendmailly.aspx?filename=' + f; m.style.display = ''; }
+        function sendmail(id, f) {
+            curid = id;
+            layer.open({ type: 2, title: '发送邮件', area: ['700px', '520px'], content: 'job_sendmailly.aspx?filename=' + f, end: function () { location.href = location.href; } });
+        }
         function setnotice() { get('ajax/js_op.ashx?id=' + curid + '&t=notice'); }
-        var layer = { closeAll: function () { document.getElementById('mailbox').style.display = 'none'; location.href = location.href; } };
     </script>
 </asp:Content>
