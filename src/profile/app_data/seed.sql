@@ -49,6 +49,9 @@ GO
 
 
 -- == Shifts and attendance ==
+-- The department of the seeded employee in the department list of the calendars (hr_config types dept).
+INSERT INTO hr_config(types, name, orderid) SELECT 'dept', N'人事部', 0 WHERE NOT EXISTS (SELECT * FROM hr_config WHERE types='dept' AND name=N'人事部')
+GO
 
 
 -- == Training ==
@@ -96,6 +99,10 @@ GO
 
 
 -- == User administration ==
+-- The departments users are chosen from.
+INSERT INTO users_dept(catname, orderid) VALUES (N'总公司', 0)
+INSERT INTO users_dept(catname, orderid) VALUES (N'人事部', 1)
+GO
 
 
 -- == Other admin pages ==
