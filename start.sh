@@ -41,6 +41,11 @@ wait_port 1433 sqlserver
 "$ROOT/stubs/ldap/start.sh" "$RUN/ldap" > "$RUN/ldap.log" 2>&1
 wait_port 389 ldap
 
+# The mail stand-in: Debian's aiosmtpd on 127.0.0.1:2525 keeps each message as a file in .run/mail.
+nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$RUN/mail" > "$RUN/mail.log" 2>&1 &
+echo $! > "$RUN/mail.pid"
+wait_port 2525 mail
+
 # Mono's FastCGI server with every web application, and nginx in front of it.
 APPS=/profile:$ROOT/src/profile,/Dotnet:$ROOT/src/Dotnet,/helpdesk:$ROOT/src/helpdesk,/Vote:$ROOT/src/Vote,/Appform:$ROOT/src/Appform,/Book:$ROOT/src/Book,/purchase:$ROOT/src/purchase
 nohup fastcgi-mono-server4 /applications=$APPS /socket=tcp:127.0.0.1:9000 /printlog=false > "$RUN/fastcgi.log" 2>&1 &
