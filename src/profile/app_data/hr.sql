@@ -146,6 +146,26 @@ GO
 
 
 -- == Staff import, export and printing ==
+-- The batch guid of the bulk import; the reserved fields and the columns of the list-export import that the
+-- Staff records part adds too (added here only when it has not).
+ALTER TABLE [dbo].[hr_profiles] ADD [guid] [nvarchar](50) NULL
+GO
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE object_id = OBJECT_ID('hr_profiles') AND name = 'prev6')
+ALTER TABLE [dbo].[hr_profiles] ADD
+    [prev6] [nvarchar](200) NULL,
+    [prev7] [nvarchar](200) NULL,
+    [prev8] [nvarchar](200) NULL,
+    [ocompany] [nvarchar](200) NULL,
+    [ugtname1] [nvarchar](200) NULL,
+    [ugtrelation1] [nvarchar](200) NULL,
+    [ugtcompany1] [nvarchar](200) NULL,
+    [ugttel1] [nvarchar](200) NULL,
+    [ugtname2] [nvarchar](200) NULL,
+    [ugtrelation2] [nvarchar](200) NULL,
+    [ugtcompany2] [nvarchar](200) NULL,
+    [ugttel2] [nvarchar](200) NULL,
+    [leaveto] [nvarchar](200) NULL
+GO
 
 
 -- == Departments and department rights ==

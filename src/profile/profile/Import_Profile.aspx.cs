@@ -51,7 +51,7 @@ namespace profile.profile
             list.Add(new string[2] { "displayname", "中文姓名" });
             list.Add(new string[2] { "staffcode", "员工号" });
             list.Add(new string[2] { "enname", "英文名" });
-            list.Add(new string[2] { "stafftitle", "职务" });
+            list.Add(new string[2] { "title", "职务" });
             list.Add(new string[2] { "dept", "员工部门" });
             list.Add(new string[2] { "username", "系统登陆名" });
             list.Add(new string[2] { "office", "办公地点" });
@@ -63,8 +63,8 @@ namespace profile.profile
             list.Add(new string[2] { "idcardtype", "证件类型" });
             list.Add(new string[2] { "idcard", "证件号" });
             list.Add(new string[2] { "joinin", "入职日期" });
-            list.Add(new string[2] { "expireto", "合同到期" });
-            list.Add(new string[2] { "staffstatus", "员工状态" });
+            list.Add(new string[2] { "htend", "合同到期" });
+            list.Add(new string[2] { "status", "员工状态" });
             list.Add(new string[2] { "supermgr", "上级主管" });
             list.Add(new string[2] { "country", "国籍" });
             list.Add(new string[2] { "province2", "籍贯" });

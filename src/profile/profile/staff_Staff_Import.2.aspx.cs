@@ -9,20 +9,8 @@ namespace profile.profile
 {
     public partial class staff_staff_Import : System.Web.UI.Page
     {
-        protected void Page_Load(object sender, EventArgs e)
+        public void ImportByStaffcode(DataTable dt)
         {
-
-        }
-
-        protected void Button1_Click(object sender, EventArgs e)
-        {
-            string filepath = "";
-            if (FileUpload1.HasFile)
-            {
-                filepath = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + Path.GetExtension(FileUpload1.PostedFile.FileName);
-                FileUpload1.SaveAs(Server.MapPath(filepath));
-            }
-
             List<string> cols = new List<string>();
             List<string> dbcolumn = new List<string>();
             string excelHeaders = @"姓名 $	域账户	$  职位 $ 员工号 $	部门	$        性别 $职称 	$公司邮箱 $手机$政治面貌	$证件类型$证件号	$         工作城市	$出生日期	$户口所在地址 $ 	国籍	 $ 目前居住地址$入职日期	$ 员工状态$工资开户行$工资卡号$原公司及职务$ 试用开始日期	$试用结束日期$  	转正日期$合同开始日期$合同结束日期$首次参加工作日期$毕业院校$学历学位$专业$     婚姻$子女信息$私人邮件$紧急联系人1姓名$紧急联系人1关系$紧急联系人1工作单位$紧急联系人1电话$紧急联系人2姓名$紧急联系人2关系$紧急联系人2工作单位$紧急联系人2电话$备注$离职日期$离职原因$离职去向$";
@@ -52,7 +40,6 @@ namespace profile.profile
             }
 
 
-            DataTable dt = ExcelHelper.ExcelToTable(filepath);
             DataColumnCollection columns = dt.Columns;
 
             Dictionary<string, string> dic = new Dictionary<string, string>();
@@ -101,7 +88,7 @@ namespace profile.profile
                     cmd.Parameters.AddWithValue("@opdate", dt);
                     cmd.Parameters.AddWithValue("@opuid", userid);
 
-                    sql = " if ( not exists ( select * from hr_profiles where staffcode=@staffcode ))  begin insert into hr_profiles (opname, ";
+                    sql = " if ( not exists ( select * from hr_profiles where staffcode=@staffcode ))  begin insert into hr_profiles (opusername, ";
                     foreach (var t in dic)
                     {
                         sql += t.Value + ",";

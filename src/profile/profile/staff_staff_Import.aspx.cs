@@ -15,11 +15,9 @@ namespace profile.profile
     using System.IO;
     #endregion
 
-    public class staff_staff_Import : System.Web.UI.Page
+    public partial class staff_staff_Import : System.Web.UI.Page
     {
         protected HtmlForm form1;
-        protected FileUpload FileUpload1;
-        protected Button Button1;
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -44,6 +42,12 @@ namespace profile.profile
             }
             
             DataTable dt = ExcelHelper.ExcelToTable(url);
+            //员工列表导出的表头（姓名、员工号…）：按员工号逐行新增或更新
+            if (!dt.Columns.Contains("中文姓名"))
+            {
+                ImportByStaffcode(dt);
+                return;
+            }
 
             //还需要为每行的数据添加guid
             string guid = Guid.NewGuid().ToString();
@@ -152,6 +156,7 @@ namespace profile.profile
             list.Add(new string[] { "prev4", "预留字段4" });
             list.Add(new string[] { "prev5", "预留字段5" });
             list.Add(new string[] { "guid", "guid" });
+            list.Add(new string[] { "opusername", "opusername" });
 
 
             // 执行导入操作
