@@ -457,4 +457,88 @@ GO
 
 
 -- == Other admin pages ==
+-- The helpdesk inventory that /helpdesk/helpdesk/Import_Data.aspx fills from Excel (the ids come from the file);
+-- every other column holds the text of its cell.
+CREATE TABLE [dbo].[helpdesk_pc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [pcname] [nvarchar](200) NULL,
+    [assettag] [nvarchar](200) NULL,
+    [spec] [nvarchar](200) NULL,
+    [serial] [nvarchar](200) NULL,
+    [enduser] [nvarchar](200) NULL,
+    [dept] [nvarchar](200) NULL,
+    [usetype] [nvarchar](200) NULL,
+    [usestatus] [nvarchar](200) NULL,
+    [os] [nvarchar](200) NULL,
+    [office] [nvarchar](200) NULL,
+    [belongto] [nvarchar](200) NULL,
+    [storeplace] [nvarchar](200) NULL,
+    [ip] [nvarchar](200) NULL,
+    [mac] [nvarchar](200) NULL,
+    [mainboardserialno] [nvarchar](200) NULL,
+    [mainboardmanufacture] [nvarchar](200) NULL,
+    [buydate] [nvarchar](200) NULL,
+    [expiredate] [nvarchar](200) NULL,
+    [prezver1] [nvarchar](200) NULL,
+    [prezver2] [nvarchar](200) NULL,
+    [display] [nvarchar](200) NULL,
+    [cpu] [nvarchar](200) NULL,
+    [mem] [nvarchar](200) NULL,
+    [harddisk] [nvarchar](200) NULL,
+    [mouse] [nvarchar](200) NULL,
+    [keyboard] [nvarchar](200) NULL,
+    [cd] [nvarchar](200) NULL,
+    [netcard] [nvarchar](200) NULL,
+    [sound] [nvarchar](200) NULL,
+    [note] [nvarchar](max) NULL
+)
+GO
+CREATE TABLE [dbo].[helpdesk_pc_asset](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [assetname] [nvarchar](200) NULL,
+    [manufacturer] [nvarchar](200) NULL,
+    [ip] [nvarchar](200) NULL,
+    [mac] [nvarchar](200) NULL,
+    [types] [nvarchar](200) NULL,
+    [usestatus] [nvarchar](200) NULL,
+    [belongto] [nvarchar](200) NULL,
+    [dept] [nvarchar](200) NULL,
+    [enduser] [nvarchar](200) NULL,
+    [connecttype] [nvarchar](200) NULL,
+    [serialno] [nvarchar](200) NULL,
+    [storeplace] [nvarchar](200) NULL,
+    [buydate] [nvarchar](200) NULL,
+    [expiredate] [nvarchar](200) NULL,
+    [provider] [nvarchar](200) NULL,
+    [price] [nvarchar](200) NULL,
+    [contactname] [nvarchar](200) NULL,
+    [contacttel] [nvarchar](200) NULL,
+    [prev1] [nvarchar](200) NULL,
+    [prev2] [nvarchar](200) NULL,
+    [notes] [nvarchar](max) NULL
+)
+GO
+CREATE TABLE [dbo].[helpdesk_software](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [softwarename] [nvarchar](200) NULL,
+    [manufacturer] [nvarchar](200) NULL,
+    [serialno] [nvarchar](200) NULL,
+    [types] [nvarchar](200) NULL,
+    [belongto] [nvarchar](200) NULL,
+    [dept] [nvarchar](200) NULL,
+    [version] [nvarchar](200) NULL,
+    [limitedusers] [nvarchar](200) NULL,
+    [buydate] [nvarchar](200) NULL,
+    [expiredate] [nvarchar](200) NULL,
+    [contactname] [nvarchar](200) NULL,
+    [contacttel] [nvarchar](200) NULL,
+    [price] [nvarchar](200) NULL,
+    [lng] [nvarchar](200) NULL,
+    [os] [nvarchar](200) NULL,
+    [db] [nvarchar](200) NULL,
+    [prev1] [nvarchar](200) NULL,
+    [prev2] [nvarchar](200) NULL,
+    [notes] [nvarchar](max) NULL
+)
+GO
 

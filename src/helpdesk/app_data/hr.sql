@@ -1,0 +1,1 @@
+../../profile/app_data/hr.sql
