@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Web;
+using System.Web.UI;
 using System.Xml;
 
 /// <summary>
@@ -85,14 +86,28 @@ public partial class Helper
         }
     }
 
-    /// <summary>Sets the value of the appSetting key in the application's web.config.</summary>
+    /// <summary>Sets the value of the appSetting key in the application's web.config. A changed web.config restarts
+    /// the application, and Mono then stops the requests still running at once: so the file is written when the
+    /// page has done its work (Unload), and only when a value changed.</summary>
     public static void UpdateWebconfig(string key, string value)
     {
         string path = HttpContext.Current.Server.MapPath("~/web.config");
-        XmlDocument doc = new XmlDocument();
-        doc.PreserveWhitespace = true;
-        doc.Load(path);
+        XmlDocument doc = (XmlDocument)HttpContext.Current.Items[path];
+        if (doc == null)
+        {
+            doc = new XmlDocument();
+            doc.PreserveWhitespace = true;
+            doc.Load(path);
+            string xml = doc.OuterXml;
+            ((Page)HttpContext.Current.Handler).Unload += delegate
+            {
+                if (doc.OuterXml != xml)
+                {
+                    File.WriteAllText(path, doc.OuterXml);
+                }
+            };
+            HttpContext.Current.Items[path] = doc;
+        }
         ((XmlElement)doc.SelectSingleNode("/configuration/appSettings/add[@key='" + key + "']")).SetAttribute("value", value);
-        File.WriteAllText(path, doc.OuterXml);
     }
 }

@@ -47,7 +47,7 @@ class Handler(BaseHTTPRequestHandler):
                 out.append('<m:CreateItemResponseMessage ResponseClass="Error"><m:MessageText>At least one recipient is required '
                            'but none were found.</m:MessageText><m:ResponseCode>ErrorInvalidRecipients</m:ResponseCode></m:CreateItemResponseMessage>')
                 continue
-            msg = email.message.EmailMessage(policy=email.policy.SMTPUTF8)
+            msg = email.message.EmailMessage(policy=email.policy.SMTPUTF8.clone(linesep='\n'))
             msg['X-EWS-User'] = user
             msg['From'] = addresses(item, 'From')
             msg['To'] = to
