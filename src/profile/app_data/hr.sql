@@ -152,6 +152,38 @@ GO
 
 
 -- == Contracts ==
+CREATE TABLE [dbo].[hr_contracts](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffid] [int] NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](200) NULL,
+    [contractname] [nvarchar](200) NULL,
+    [contracttype] [nvarchar](100) NULL,
+    [contractstatus] [nvarchar](100) NULL,
+    [contractno] [nvarchar](100) NULL,
+    [opusername] [nvarchar](100) NULL,
+    [begintime] [datetime] NULL,
+    [endtime] [datetime] NULL,
+    [shiyongstart] [datetime] NULL,
+    [shiyongend] [datetime] NULL,
+    [zzstart] [datetime] NULL,
+    [orderdate] [datetime] NULL,
+    [isxq] [nvarchar](10) NULL,
+    [ip] [nvarchar](50) NULL,
+    [adddate] [datetime] NULL DEFAULT (getdate()),
+    [isdelete] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_contract_doc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [contractid] [int] NULL,
+    [docid] [int] NOT NULL,
+    [guid] [nvarchar](50) NULL
+)
+GO
+-- Contract types carry a template name, a term and the probation months (contract_param).
+ALTER TABLE [dbo].[hr_config] ADD [pname] [nvarchar](200) NULL, [pvalue] [nvarchar](200) NULL, [pid] [int] NULL
+GO
 
 
 -- == Joining, leaving and regularisation ==

@@ -37,6 +37,14 @@ GO
 
 
 -- == Contracts ==
+-- The contract types and states the contract pages list (the first state is preselected).
+INSERT INTO hr_config(types, name, orderid) VALUES ('contracttype', N'劳动合同', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contracttype', N'劳务合同', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contracttype', N'保密协议', 3)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contractstatus', N'有效', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contractstatus', N'到期', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contractstatus', N'终止', 3)
+GO
 
 
 -- == Joining, leaving and regularisation ==

@@ -203,7 +203,7 @@ namespace profile.profile
   contractno 合同编号,
   CONVERT(varchar(100), orderdate, 23) 签订日期,
 opusername as 签订人 
-from  hr_contracts    ";
+from  hr_contracts  where isdelete=0  ";
             sql += filter();
 
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);

@@ -8,7 +8,7 @@ using System.Text;
 
 namespace profile.profile
 {
-    public class staff_staff_contract : System.Web.UI.Page
+    public class profile_staff_staff_contract : System.Web.UI.Page
     {
         protected Label lbl_name;
         protected Literal lt_contract;

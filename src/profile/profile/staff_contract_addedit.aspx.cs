@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 namespace profile.profile
 {
 
-    public partial class staff_staff_contract_addedit : System.Web.UI.Page
+    public partial class staff_contract_addedit : System.Web.UI.Page
     {
         public string id = "";
         public int uid = 0;
@@ -212,7 +212,7 @@ namespace profile.profile
 
             if (!string.IsNullOrEmpty(Request.QueryString["staffid"]))
             {
-                Page.RegisterStartupScript("pop", "<script>parent.location.href='staff_contract.aspx?staffid=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(Request.QueryString["staffid"])) + "';</script>");
+                Page.RegisterStartupScript("pop", "<script>parent.location.href='profile_staff_staff_contract.aspx?staffid=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(Request.QueryString["staffid"])) + "';</script>");
 
             }
             else
@@ -264,7 +264,7 @@ namespace profile.profile
             setHt();
             if (!string.IsNullOrEmpty(Request.QueryString["staffid"]))
             {
-                Page.RegisterStartupScript("pop", "<script>parent.location.href='staff_contract.aspx?staffid=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(Request.QueryString["staffid"])) + "';</script>");
+                Page.RegisterStartupScript("pop", "<script>parent.location.href='profile_staff_staff_contract.aspx?staffid=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(Request.QueryString["staffid"])) + "';</script>");
 
             }
             else
@@ -311,11 +311,10 @@ namespace profile.profile
             string sql = "  delete from hr_contracts where id=@p0";
             sql += "  delete from  hr_docs  where id in ( select docid from hr_contract_doc where guid=@p1)    ";
             ExecuteNonQuery(sql, id, hf_guid.Value);
-            Helper.Result(this, "操作成功");
 
             if (!string.IsNullOrEmpty(Request.QueryString["staffid"]))
             {
-                Page.RegisterStartupScript("pop", "<script>parent.location.href='staff_contract.aspx?staffid=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(Request.QueryString["staffid"])) + "';</script>");
+                Page.RegisterStartupScript("pop", "<script>parent.location.href='profile_staff_staff_contract.aspx?staffid=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(Request.QueryString["staffid"])) + "';</script>");
 
             }
             else

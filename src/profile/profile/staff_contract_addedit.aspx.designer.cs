@@ -1,7 +1,7 @@
 namespace profile.profile
 {
 
-    public partial class staff_staff_contract_addedit
+    public partial class staff_contract_addedit
     {
         protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
         protected global::System.Web.UI.WebControls.Panel pnl_part1;

@@ -78,6 +78,9 @@ namespace profile.profile
                         DataRow dr = ExeDataSet(" select displayname, staffcode from hr_profiles where staffid=@staffid", Param("@staffid", Request.QueryString["staffid"])).Tables[0].Rows[0];
                         displayname.Text = dr["displayname"].ToString(); ;
                         staffcode.Text = dr["staffcode"].ToString();
+                        hf_staffid.Value = Request.QueryString["staffid"];
+                        hf_displayname.Value = displayname.Text;
+                        hf_staffcode.Value = staffcode.Text;
 
 
                     }
@@ -293,7 +296,7 @@ namespace profile.profile
             sql = "    update hr_contracts set displayname=@displayname, staffcode=@staffcode where id=@id             update hr_contract_doc set contractid=@id where guid=@guid ";
 
             ExeNonquery(sql, Param("@displayname", displayname), Param("@staffcode", staffcode), Param("@id", newid), Param("@guid", hf_guid.Value));
-            Helper.Result(this, "操作成功，可以继续添加", "staff_staff_contract_addedit.aspx");
+            Helper.Result(this, "操作成功，可以继续添加", "staff_staff_contract_addedit.aspx?staffid=" + HttpUtility.UrlEncode(staffid));
         }
         //还原合同
         public void RestoreContract()

@@ -1,0 +1,8 @@
+namespace profile.profile
+{
+
+    public partial class contract_hr_doc
+    {
+        protected global::System.Web.UI.WebControls.ListView lv_lists;
+    }
+}
