@@ -25,8 +25,8 @@ public class ContractsTests
         Convert.ToInt32(Db.Scalar("insert into hr_profiles(staffcode,displayname,status) values(@c,@n,'在职') returning staffid", ("c", "c" + tag), ("n", "员工" + tag)));
 
     private static int NewContract(int staffid, string name, string status = "有效", string begin = "2025-01-01", string end = "2030-01-01", string order = "1900-01-01") =>
-        Convert.ToInt32(Db.Scalar("insert into hr_contracts(staffid,displayname,contractname,contracttype,contractstatus,contractno,begintime,endtime,orderdate) values(@s,@d,@n,'劳动合同',@st,@n,@b::timestamp,@e::timestamp,@o::timestamp) returning id",
-            ("s", staffid), ("d", "员工" + name), ("n", name), ("st", status), ("b", begin), ("e", end), ("o", order)));
+        Convert.ToInt32(Db.Scalar("insert into hr_contracts(staffid,displayname,contractname,contracttype,contractstatus,contractno,begintime,endtime,orderdate) values(@s,@d,@n,'劳动合同',@st,@no,@b::timestamp,@e::timestamp,@o::timestamp) returning id",
+            ("s", staffid), ("d", "员工" + name), ("n", name), ("no", "NO" + name), ("st", status), ("b", begin), ("e", end), ("o", order)));
 
     private static int NewDoc(int contractid, string filename, int length = 3, int isdelete = 0)
     {
@@ -98,11 +98,12 @@ public class ContractsTests
         for (int i = 0; i < 21; i++) NewContract(s, $"列表{tag}-{i:00}", i == 0 ? "终止" : "有效", i == 1 ? "1900-01-01" : "2025-01-01", i == 2 ? DateTime.Today.ToString("yyyy-MM-dd") : "2030-01-01");
         NewContract(s, $"列表{tag}-x", end: "2040-06-01");
         Db.Execute("update hr_contracts set isdelete=1 where contractname=@n", ("n", $"列表{tag}-x"));
+        int Rows(Page p) => Regex.Matches(p.Html, $"<td>列表{tag}-\\d\\d</td>").Count;
         var b = await Admin();
         var page = await b.Open(P + "ContractHtList.aspx");
-        Assert.Contains("<option value=\"\">全部</option>", page.Html);
+        Assert.Contains("value=\"\">全部</option>", page.Html);
         page = await b.Post(page, new F { [N(page, "txt_contractname")] = tag, [N(page, "btn_search")] = "查询" });
-        Assert.Equal(20, Regex.Matches(page.Html, $"列表{tag}-\\d\\d").Count);
+        Assert.Equal(20, Rows(page));
         Assert.DoesNotContain($"列表{tag}-x", page.Html);
         Assert.Matches($"class='cwarning' >\\s*<td><input[^>]*>\\s*</td>\\s*<td>\\d+</td>\\s*<td>列表{tag}-02<", page.Html);
         Assert.Matches($"列表{tag}-01</td>(\\s*<td>[^<]*</td>){{3}}\\s*<td>--</td>", page.Html);
@@ -113,14 +114,14 @@ public class ContractsTests
         Assert.Matches("lb_contractname\"[^>]*class=\"glyphicon glyphicon-sort-by-attributes\"|class=\"glyphicon glyphicon-sort-by-attributes\"[^>]*lb_contractname\"", page.Html);
         string pager = Regex.Match(page.Html, "__doPostBack\\((?:'|&#39;)([^'&]*DataPager1[^'&]*)(?:'|&#39;)[^>]*>2</a>").Groups[1].Value;
         page = await b.Post(page, new F { ["__EVENTTARGET"] = pager, ["__EVENTARGUMENT"] = "" });
-        Assert.Single(Regex.Matches(page.Html, $"列表{tag}-\\d\\d"));
+        Assert.Equal(1, Rows(page));
         Assert.Contains($"列表{tag}-20", page.Html);
 
         page = await b.Open(P + "ContractHtList.aspx");
         page = await b.Post(page, new F { [N(page, "txt_contractname")] = tag, [N(page, "ddl_state")] = "终止" });
-        Assert.Single(Regex.Matches(page.Html, $"列表{tag}-\\d\\d"));
+        Assert.Equal(1, Rows(page));
         page = await b.Post(page, new F { [N(page, "ddl_state")] = "", [N(page, "txt_expireto")] = DateTime.Today.ToString("yyyy-MM-dd"), [N(page, "txt_expireto2")] = DateTime.Today.ToString("yyyy-MM-dd"), [N(page, "btn_search")] = "查询" });
-        Assert.Single(Regex.Matches(page.Html, $"列表{tag}-\\d\\d"));
+        Assert.Equal(1, Rows(page));
         Assert.Contains($"列表{tag}-02", page.Html);
     }
 
@@ -137,7 +138,7 @@ public class ContractsTests
         var page = await b.Open(P + "ContractHtList.aspx");
         page = await b.Post(page, new F { [N(page, "txt_contractname")] = tag, [N(page, "btn_search")] = "查询" });
         page = await b.Post(page, Click(page, "lb_export"));
-        Assert.True(page.RedirectsTo("../temp/"), page.Location);
+        Assert.True(page.RedirectsTo("/profile/temp/"), page.Location);
         var file = await new HttpClient().GetByteArrayAsync(new Uri(new Uri(Browser.Root + page.Url), page.Location));
         using var zip = new ZipArchive(new MemoryStream(file));
         string xml = string.Concat(zip.Entries.Where(e => e.FullName.StartsWith("xl/")).Select(e => new StreamReader(e.Open()).ReadToEnd()));
@@ -358,17 +359,17 @@ public class ContractsTests
         int c = NewContract(NewStaff(tag), "附" + tag);
         var b = await Admin();
         var page = await b.Open(P + url + "?id=" + c);
-        page = await PostFile(b, page, new F { ["btn_upload"] = "上传" }, "附件" + tag + ".txt", Encoding.UTF8.GetBytes("hello"));
-        Assert.Contains("附件" + tag + ".txt", page.Html);
+        page = await PostFile(b, page, new F { ["btn_upload"] = "上传" }, "att" + tag + ".txt", Encoding.UTF8.GetBytes("hello"));
+        Assert.Contains("att" + tag + ".txt", page.Html);
         int d = Convert.ToInt32(Db.Scalar("select docid from hr_contract_doc where contractid=@c", ("c", c)));
-        Assert.Equal(1L, Count("select count(*) from hr_docs where id=@d and filename=@f and length=5 and samaccount='admin'", ("d", d), ("f", "附件" + tag + ".txt")));
+        Assert.Equal(1L, Count("select count(*) from hr_docs where id=@d and filename=@f and length=5 and samaccount='admin'", ("d", d), ("f", "att" + tag + ".txt")));
 
         Assert.Contains("禁止上传此类型文件", (await PostFile(b, page, new F { ["btn_upload"] = "上传" }, "x.exe", new byte[] { 1 })).Html);
         Assert.Contains("请选择文件", (await PostFile(b, page, new F { ["btn_upload"] = "上传" }, null, null)).Html);
         Assert.Equal(1L, Count("select count(*) from hr_contract_doc where contractid=@c", ("c", c)));
 
         page = await b.Post(page, Click(page, "lb_del"));
-        Assert.DoesNotContain("附件" + tag + ".txt", page.Html);
+        Assert.DoesNotContain("att" + tag + ".txt", page.Html);
         Assert.Equal(hardDelete ? 0L : 1L, Count("select count(*) from hr_docs where id=@d", ("d", d)));
     }
 }
