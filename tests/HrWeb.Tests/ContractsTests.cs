@@ -1,6 +1,5 @@
 using System.IO.Compression;
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using F = System.Collections.Generic.Dictionary<string, string>;
@@ -38,8 +37,7 @@ public class ContractsTests
 
     private static long Count(string sql, params (string, object)[] parms) => Convert.ToInt64(Db.Scalar(sql, parms));
 
-    /// <summary>The form name of the control whose id ends in id.</summary>
-    private static string N(Page page, string id) => Regex.Match(page.Html, "name=\"([^\"]*?" + Regex.Escape(id) + ")\"").Groups[1].Value;
+    private static string N(Page page, string id) => Browser.Name(page.Html, id);
 
     /// <summary>Fields that click the postback link whose target ends in id (a LinkButton).</summary>
     private static Dictionary<string, string> Click(Page page, string id)
@@ -49,20 +47,12 @@ public class ContractsTests
         return new Dictionary<string, string> { ["__EVENTTARGET"] = target, ["__EVENTARGUMENT"] = "" };
     }
 
-    /// <summary>Posts the page's form as multipart/form-data with one file (Browser posts url-encoded only).</summary>
-    private static async Task<Page> PostFile(Browser b, Page page, Dictionary<string, string> fields, string fileName, byte[] content)
+    /// <summary>Posts the form with a file in FileUpload1 (none when fileName is null).</summary>
+    private static async Task<Page> PostFile(Browser b, Page page, F fields, string fileName, byte[] content)
     {
-        var http = (HttpClient)typeof(Browser).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
-        var form = Browser.FormFields(page.Html);
-        foreach (var f in fields) form[f.Key] = f.Value;
-        var body = new MultipartFormDataContent();
-        foreach (var f in form) body.Add(new StringContent(f.Value), f.Key);
-        string fileField = Regex.Match(page.Html, "<input[^>]*type=\"file\"[^>]*name=\"([^\"]*)\"|<input[^>]*name=\"([^\"]*)\"[^>]*type=\"file\"").Groups.Values.Skip(1).First(g => g.Success).Value;
-        if (fileName != null) body.Add(new ByteArrayContent(content), fileField, fileName);
-        string action = WebUtility.HtmlDecode(Regex.Match(page.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        var uri = new Uri(new Uri(Browser.Root + page.Url), action);
-        var res = await http.PostAsync(uri.PathAndQuery, body);
-        return new Page(res.StatusCode, uri.PathAndQuery, await res.Content.ReadAsStringAsync(), res.Headers.Location?.OriginalString);
+        var files = new Dictionary<string, (string FileName, byte[] Bytes)>();
+        if (fileName != null) files[N(page, "FileUpload1")] = (fileName, content);
+        return await b.Post(page, fields, files);
     }
 
     /// <summary>A one-sheet .xlsx with inline strings.</summary>
