@@ -34,7 +34,7 @@ public class DepartmentsTests
     }
 
     /// <summary>The form name of the control whose id ends the name.</summary>
-    private static string Name(string html, string id) => Regex.Match(html, "name=\"((?:[^\"]*\\$)?" + id + ")\"").Groups[1].Value;
+    private static string Name(string html, string id) => Browser.Name(html, id);
 
     private static Task<Page> Submit(Browser b, Page page, string button, params (string id, string value)[] fields)
     {

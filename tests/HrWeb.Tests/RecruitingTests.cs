@@ -1,5 +1,4 @@
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -30,20 +29,9 @@ public class RecruitingTests
     static Task<Page> Post(Browser b, Page p, params (string id, string value)[] fields) =>
         b.Post(p, fields.ToDictionary(f => Name(p, f.id), f => f.value));
 
-    /// <summary>The form posted as multipart/form-data with files, through the browser's own client and cookies.</summary>
-    static async Task<Page> PostFiles(Browser b, Page p, (string id, string value)[] fields, params (string id, string name, byte[] data)[] files)
-    {
-        var http = (HttpClient)typeof(Browser).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
-        var form = Browser.FormFields(p.Html);
-        foreach (var f in fields) form[Name(p, f.id)] = f.value;
-        var content = new MultipartFormDataContent();
-        foreach (var f in form) content.Add(new StringContent(f.Value), f.Key);
-        foreach (var f in files) content.Add(new ByteArrayContent(f.data), Name(p, f.id), f.name);
-        string action = WebUtility.HtmlDecode(Regex.Match(p.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        string url = new Uri(new Uri(Browser.Root + p.Url), action).PathAndQuery;
-        var res = await http.PostAsync(url, content);
-        return new Page(res.StatusCode, url, await res.Content.ReadAsStringAsync(), res.Headers.Location?.OriginalString);
-    }
+    /// <summary>The form posted as multipart/form-data with files.</summary>
+    static Task<Page> PostFiles(Browser b, Page p, (string id, string value)[] fields, params (string id, string name, byte[] data)[] files) =>
+        b.Post(p, fields.ToDictionary(f => Name(p, f.id), f => f.value), files.ToDictionary(f => Name(p, f.id), f => (f.name, f.data)));
 
     /// <summary>A postback as a link or AutoPostBack control of that id makes it (__doPostBack(target, argument)).</summary>
     static Task<Page> PostBack(Browser b, Page p, string id, string argument = "", params (string id, string value)[] fields)
