@@ -9,13 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.IO;
 using System.Data.SqlClient;
 
-public class SimlpeUploadFile : System.Web.UI.Page
+public partial class SimlpeUploadFile : System.Web.UI.Page
 {
-    protected HtmlForm form1;
-    protected FileUpload f;
-    protected Button Button1;
-    protected TextBox TextBox1;
-
     protected void Page_Load(object sender, EventArgs e)
     {
  
@@ -61,6 +56,13 @@ public class SimlpeUploadFile : System.Web.UI.Page
         else if(Request.QueryString["f"]=="news"){
          string cid=Request.QueryString["cid"];
         this.Page.RegisterClientScriptBlock("uploads", "<script>window.opener.document.getElementById('" + cid + "').value='" + uploadPath + "'; self.close();</script>");}
+        //合同添加附件
+        else if (Request.QueryString["f"] == "contract")
+        {
+            string cid1 = Request.QueryString["cid"];
+            fileName = " <a target=_blank href=\"" + uploadPath + "\">" + (files2 == "" ? filesa : files2) + "</a>";
+            RegisterClientScriptBlock("uploads", "<script>parent.document.getElementById('" + cid1 + "').value='"+fileName+"'; parent.layer.closeAll();</script>");
+        }
         else if(Request.QueryString["t"]=="insertimg"){fileName = " <a target=_blank href=\"" + uploadPath + "\"> <img src=" + uploadPath + " style=\"max-width:700px;\" /></a>";
 string js1="<script>"
 +"window.opener."+"tinyMCE"+".execCommand('mceReplaceContent',false,'"+fileName+"'   )  ;"

@@ -40,7 +40,10 @@ public partial class SimpleUpload : System.Web.UI.Page
         {
             if (type == "avtor")
             {
-
+                if (!IsWithinFolder(savePath, "uploads/staff/"))
+                {
+                    return;
+                }
 
                 f.PostedFile.SaveAs(Server.MapPath(imgPath));
 
@@ -64,6 +67,10 @@ public partial class SimpleUpload : System.Web.UI.Page
 
 
                 savePath = "uploads/" + DateTime.Now.ToString("yyyy-MM") + "/";
+                if (!IsWithinFolder(savePath + staffcode + ".jpg", savePath))
+                {
+                    return;
+                }
                 //if no exsit create the path
                 string savePath2 = HttpContext.Current.Server.MapPath(savePath);
                 if (!Directory.Exists(savePath2))

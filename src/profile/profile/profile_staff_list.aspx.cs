@@ -7,7 +7,7 @@ using System.Data;
 
 namespace profile.profile
 {
-    public class staff_list : System.Web.UI.Page
+    public class profile_staff_list : System.Web.UI.Page
     {
         protected TextBox txt_dept;
         protected TextBox txt_displayname;

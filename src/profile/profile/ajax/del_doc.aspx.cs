@@ -9,7 +9,7 @@ using System.Security.Cryptography;
 
 namespace profile.profile.ajax
 {
-    public partial class doc_del : System.Web.UI.Page
+    public partial class del_doc : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -11,11 +11,6 @@ namespace profile.profile.ajax_profile
 {
     public partial class change_status : System.Web.UI.Page
     {
-        protected void Page_Load(object sender, EventArgs e)
-        {
-
-        }
-
         protected void save_Click(object sender, EventArgs e)
         {
             if (rbl_status.SelectedItem != null)
