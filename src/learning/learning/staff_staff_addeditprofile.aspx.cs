@@ -491,7 +491,7 @@ namespace learning.learning
             DBHelper.Instance.ExeNonquery(sql);
 
             // After deleting, the result link leads to the staff list page.
-            Helper.Result(this, "操作成功", "staff_staff_list.aspx");
+            Helper.Result(this, "操作成功", "staff_list.aspx");
         }
     }
 }

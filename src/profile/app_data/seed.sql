@@ -28,6 +28,30 @@ VALUES ('1001', 'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C', N'张三', N'
 GO
 
 -- == Staff records ==
+-- The choice lists of the profile form and the staff list (hr_config), and the departments of the staff picker.
+INSERT INTO hr_config(types, name, orderid) VALUES ('office', N'总部办公室', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('office', N'分公司办公室', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('title', N'经理', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('title', N'主管', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('title', N'专员', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('study', N'大专', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('study', N'本科', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('study', N'硕士', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('position', N'初级', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('position', N'中级', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('position', N'高级', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('rank', N'P1', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('rank', N'P2', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('rank', N'P3', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('idcardtype', N'身份证', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('idcardtype', N'护照', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('politics', N'群众', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('politics', N'党员', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('jianlisource', N'招聘网站', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('jianlisource', N'内部推荐', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('dept', N'总公司', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('dept', N'人事部', 1)
+GO
 
 
 -- == Staff import, export and printing ==
