@@ -276,6 +276,18 @@ CREATE TABLE [dbo].[hr_profiles2](
     [deleteuser] [nvarchar](100) NULL
 )
 GO
+-- An employee's free-text history (uid = staffid), read by Staff_View, print and the advanced search.
+CREATE TABLE [dbo].[hr_history](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [uid] [int] NOT NULL,
+    [edu] [ntext] NULL,
+    [works] [ntext] NULL,
+    [tech] [ntext] NULL,
+    [promote] [ntext] NULL,
+    [jc] [ntext] NULL,
+    [other] [ntext] NULL
+)
+GO
 -- Documents (scans, attachments) kept in the database; Binn.ashx streams them.
 CREATE TABLE [dbo].[hr_docs](
     [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,

@@ -189,10 +189,10 @@ namespace profile.profile
                 DataRow row = dt.Rows[0];
                 edu.Text = row["edu"].ToString().Replace("\n", "<br>");
                 works.Text = row["works"].ToString().Replace("\n", "<br>"); ;
-                spec.Text = row["spec"].ToString().Replace("\n", "<br>"); ;
+                spec.Text = row["tech"].ToString().Replace("\n", "<br>"); ;
                 promote.Text = row["promote"].ToString().Replace("\n", "<br>");
                 jc.Text = row["jc"].ToString().Replace("\n", "<br>");
-                prev.Text = row["prev"].ToString().Replace("\n", "<br>");
+                prev.Text = row["other"].ToString().Replace("\n", "<br>");
 
 
             }
