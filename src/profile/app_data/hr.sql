@@ -145,15 +145,11 @@ GO
 -- == Staff records ==
 -- Columns the staff pages read from hr_profiles (info.ashx, Staff_View, the list counters and exports, soft delete).
 ALTER TABLE [dbo].[hr_profiles] ADD
-    [stafftitle] [nvarchar](200) NULL,
-    [expireto] [datetime] NULL,
-    [staffstatus] [nvarchar](20) NULL,
     [duty] [nvarchar](200) NULL,
     [qualification] [nvarchar](200) NULL,
     [prev6] [nvarchar](200) NULL,
     [prev7] [nvarchar](200) NULL,
     [prev8] [nvarchar](200) NULL,
-    [workcity] [nvarchar](200) NULL,
     [ocompany] [nvarchar](200) NULL,
     [ugtname1] [nvarchar](200) NULL,
     [ugtrelation1] [nvarchar](200) NULL,
@@ -168,14 +164,8 @@ ALTER TABLE [dbo].[hr_profiles] ADD
     [deletedate] [datetime] NULL,
     [deleteuser] [nvarchar](100) NULL
 GO
--- v_profile again, now that hr_profiles holds stafftitle, expireto, staffstatus, duty and qualification itself.
-DROP VIEW [dbo].[v_profile]
-GO
-CREATE VIEW [dbo].[v_profile] AS
-SELECT p.*, d.fulldeptname, p.dept AS deptname
-FROM hr_profiles p LEFT JOIN hr_dept d ON p.deptid = d.id
-GO
--- The archive del_staff.aspx copies into with insert ... select *: the columns of hr_profiles in their order.
+-- The archive del_staff.aspx copies into with insert ... select *: the columns of hr_profiles in their order
+-- (workcity, added under Joining and leaving, last).
 CREATE TABLE [dbo].[hr_profiles2](
     [staffid] [int] NOT NULL,
     [uid] [int] NULL,
@@ -252,15 +242,11 @@ CREATE TABLE [dbo].[hr_profiles2](
     [opdate] [datetime] NULL DEFAULT (getdate()),
     [lastopusername] [nvarchar](100) NULL,
     [lastupdate] [datetime] NULL,
-    [stafftitle] [nvarchar](200) NULL,
-    [expireto] [datetime] NULL,
-    [staffstatus] [nvarchar](20) NULL,
     [duty] [nvarchar](200) NULL,
     [qualification] [nvarchar](200) NULL,
     [prev6] [nvarchar](200) NULL,
     [prev7] [nvarchar](200) NULL,
     [prev8] [nvarchar](200) NULL,
-    [workcity] [nvarchar](200) NULL,
     [ocompany] [nvarchar](200) NULL,
     [ugtname1] [nvarchar](200) NULL,
     [ugtrelation1] [nvarchar](200) NULL,
@@ -273,7 +259,8 @@ CREATE TABLE [dbo].[hr_profiles2](
     [leaveto] [nvarchar](200) NULL,
     [isdelete] [int] NOT NULL DEFAULT ((0)),
     [deletedate] [datetime] NULL,
-    [deleteuser] [nvarchar](100) NULL
+    [deleteuser] [nvarchar](100) NULL,
+    [workcity] [nvarchar](100) NULL
 )
 GO
 -- An employee's free-text history (uid = staffid), read by Staff_View, print and the advanced search.

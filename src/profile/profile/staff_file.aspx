@@ -2,7 +2,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder2" runat="server">
     <script src="../UserControls/staff_js.aspx?index=4&amp;staffid=<%=staffid%>"></script>
     <h3><asp:Label ID="lbl_name" runat="server" /> 的文档</h3>
-    <p><a href="javascript:layer.open('staff_file_add.aspx?staffid=<%=staffid%>')">上传文档</a></p>
+    <p><a href="javascript:pop('staff_file_add.aspx?staffid=<%=staffid%>')">上传文档</a></p>
     <table class="list">
         <tr><th>类型</th><th>名称</th><th>文件</th><th>上传人</th><th>上传时间</th><th></th></tr>
         <asp:Repeater ID="rpt_scan" runat="server">

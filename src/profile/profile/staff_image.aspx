@@ -2,7 +2,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder2" runat="server">
     <script src="../UserControls/staff_js.aspx?index=6&amp;staffid=<%=staffid%>"></script>
     <h3><asp:Label ID="lbl_name" runat="server" /> 的照片</h3>
-    <p><a href="javascript:layer.open('add_image.aspx?staffid=<%=staffid%>')">上传照片</a></p>
+    <p><a href="javascript:pop('add_image.aspx?staffid=<%=staffid%>')">上传照片</a></p>
     <asp:Repeater ID="rpt_image" runat="server">
         <ItemTemplate>
             <div class="image">

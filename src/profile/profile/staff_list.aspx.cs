@@ -183,7 +183,7 @@ namespace profile.profile
 
         public void HeTong()
         {
-            string sql = " select count(*) from hr_profiles where expireto<'" + System.DateTime.Now.AddDays(1) + "' and  isdelete=0 and status!='离职' ";
+            string sql = " select count(*) from v_profile where expireto<'" + System.DateTime.Now.AddDays(1) + "' and  isdelete=0 and status!='离职' ";
             if (txt_dept_key.Text != "0")
             {
                 sql += " and deptid in (" + GetDeptKeys() + " -1) ";

@@ -5,7 +5,7 @@
     <script>
         function upavtor() { window.open('../simpleupload.aspx?t=avtor&staffcode=' + encodeURIComponent(document.getElementById('staffcode').value), 'avtor', 'width=400,height=200'); }
         function setAvtor(path) { var img = document.getElementById('avtor'); img.src = '../' + path + '?' + new Date().getTime(); img.parentNode.href = img.src; }
-        function changedept() { layer.open('ajax_profile/changeDept.aspx?staffid=<%=staffid%>'); }
+        function changedept() { pop('ajax_profile/changeDept.aspx?staffid=<%=staffid%>'); }
         function setdept(name) { var d = document.getElementById('ddl_deptid'); for (var i = 0; i < d.options.length; i++) { if (d.options[i].text == name) { d.selectedIndex = i; } } }
     </script>
     <p>
