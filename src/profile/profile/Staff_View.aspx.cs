@@ -93,7 +93,7 @@ namespace profile.profile
 
             int id = int.Parse(Request.QueryString["staffid"]);
 
-            string sqlUserInfo = " select * from hr_profiles where staffid=" + id + "; ";
+            string sqlUserInfo = " select * from v_profile where staffid=" + id + "; ";
             string sqlHistory = " SELECT *  FROM  [hr_history] where uid=" + id + "; ";
             string sqlContr = " select id as contrID, contractname, contractstatus, contractno,contracttype,endtime from hr_contracts where staffid=" + id + ";";
             string sqlDoc = "  select contractid, docid,guid from hr_contract_doc where  contractid in ( select id from hr_contracts where staffid=" + id + ")";

@@ -21,7 +21,7 @@ namespace profile.profile
             string enpwd = Helper.Encrypt(txt_pwd.Text);
 
             DBHelper.Instance.ExeNonquery(" update hr_profiles set pwd='" + (enpwd ?? "").Replace("'", "''") + "' where staffid in (" + SqlIdList(Request.QueryString["id"]) + ");");
-            this.Page.RegisterClientScriptBlock("cls", "<script>parent.layer.closeAll();parent.window.location='../staff_list.aspx'; </script>");
+            this.Page.RegisterClientScriptBlock("cls", "<script>parent.layer.closeAll();parent.window.location='staff_list.aspx'; </script>");
         }
 
         private static string SqlIdList(string ids)
