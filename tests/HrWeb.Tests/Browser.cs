@@ -54,8 +54,8 @@ public class Browser
         return await Send(new HttpRequestMessage(HttpMethod.Post, uri.PathAndQuery) { Content = content });
     }
 
-    /// <summary>The form name of the control whose id ends in id (inside a master it is ctl00$...$id).</summary>
-    public static string Name(string html, string id) => Regex.Match(html, "name=\"((?:[^\"]*\\$)?" + id + ")\"").Groups[1].Value;
+    /// <summary>The form name of the control whose id ends in id (inside a master it is ctl00$...$id); "" when there is none.</summary>
+    public static string Name(string html, string id) => Regex.Match(html, "name=\"((?:[^\"]*\\$)?" + Regex.Escape(id) + ")\"").Groups[1].Value;
 
     private async Task<Page> Send(HttpRequestMessage req)
     {
@@ -89,6 +89,32 @@ public class Browser
     {
         var m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
         return m.Success ? m.Groups[1].Value : null;
+    }
+
+    /// <summary>Clicks the button of that id with the fields given by control id.</summary>
+    public Task<Page> Submit(Page page, string button, params (string Id, string Value)[] fields)
+    {
+        var form = new Dictionary<string, string> { [Name(page.Html, button)] = "x" };
+        foreach (var (id, value) in fields) form[Name(page.Html, id)] = value;
+        return Post(page, form);
+    }
+
+    /// <summary>The postback a link or an AutoPostBack control of that id makes (__doPostBack(target, argument)),
+    /// with the fields given by control id.</summary>
+    public Task<Page> PostBack(Page page, string id, string argument = "", params (string Id, string Value)[] fields)
+    {
+        var link = Regex.Match(page.Html, "__doPostBack\\((?:'|&#39;)([^'&]*\\$" + Regex.Escape(id) + ")(?:'|&#39;)");
+        var form = new Dictionary<string, string> { ["__EVENTTARGET"] = link.Success ? link.Groups[1].Value : Name(page.Html, id), ["__EVENTARGUMENT"] = argument };
+        foreach (var (fid, value) in fields) form[Name(page.Html, fid)] = value;
+        return Post(page, form);
+    }
+
+    /// <summary>A browser logged in as the seeded administrator.</summary>
+    public static async Task<Browser> Admin()
+    {
+        var b = new Browser();
+        await b.Login("admin", "123456");
+        return b;
     }
 
     /// <summary>Logs in at /profile/login.aspx as a user ("user") or an employee ("staff").</summary>
