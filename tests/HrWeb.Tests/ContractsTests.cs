@@ -13,13 +13,6 @@ public class ContractsTests
 
     private static string U() => Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
     private static int NewStaff(string tag) =>
         Convert.ToInt32(Db.Scalar("insert into hr_profiles(staffcode,displayname,status) values(@c,@n,'在职') returning staffid", ("c", "c" + tag), ("n", "员工" + tag)));
 
@@ -38,14 +31,6 @@ public class ContractsTests
     private static long Count(string sql, params (string, object)[] parms) => Convert.ToInt64(Db.Scalar(sql, parms));
 
     private static string N(Page page, string id) => Browser.Name(page.Html, id);
-
-    /// <summary>Fields that click the postback link whose target ends in id (a LinkButton).</summary>
-    private static Dictionary<string, string> Click(Page page, string id)
-    {
-        string target = Regex.Match(page.Html, "__doPostBack\\((?:'|&#39;)([^'&]*?" + Regex.Escape(id) + ")(?:'|&#39;)").Groups[1].Value;
-        Assert.NotEqual("", target);
-        return new Dictionary<string, string> { ["__EVENTTARGET"] = target, ["__EVENTARGUMENT"] = "" };
-    }
 
     /// <summary>Posts the form with a file in FileUpload1 (none when fileName is null).</summary>
     private static async Task<Page> PostFile(Browser b, Page page, F fields, string fileName, byte[] content)
@@ -89,16 +74,16 @@ public class ContractsTests
         NewContract(s, $"列表{tag}-x", end: "2040-06-01");
         Db.Execute("update hr_contracts set isdelete=1 where contractname=@n", ("n", $"列表{tag}-x"));
         int Rows(Page p) => Regex.Matches(p.Html, $"<td>列表{tag}-\\d\\d</td>").Count;
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + "ContractHtList.aspx");
         Assert.Contains("value=\"\">全部</option>", page.Html);
-        page = await b.Post(page, new F { [N(page, "txt_contractname")] = tag, [N(page, "btn_search")] = "查询" });
+        page = await b.Submit(page, "btn_search", ("txt_contractname", tag));
         Assert.Equal(20, Rows(page));
         Assert.DoesNotContain($"列表{tag}-x", page.Html);
         Assert.Matches($"class='cwarning' >\\s*<td><input[^>]*>\\s*</td>\\s*<td>\\d+</td>\\s*<td>列表{tag}-02<", page.Html);
         Assert.Matches($"列表{tag}-01</td>(\\s*<td>[^<]*</td>){{3}}\\s*<td>--</td>", page.Html);
 
-        page = await b.Post(page, Click(page, "lb_contractname"));
+        page = await b.PostBack(page, "lb_contractname");
         Assert.True(page.Html.IndexOf($"列表{tag}-00") < page.Html.IndexOf($"列表{tag}-19"));
         Assert.DoesNotContain($"列表{tag}-20", page.Html);
         Assert.Matches("lb_contractname\"[^>]*class=\"glyphicon glyphicon-sort-by-attributes\"|class=\"glyphicon glyphicon-sort-by-attributes\"[^>]*lb_contractname\"", page.Html);
@@ -107,10 +92,11 @@ public class ContractsTests
         Assert.Equal(1, Rows(page));
         Assert.Contains($"列表{tag}-20", page.Html);
 
+        string today = DateTime.Today.ToString("yyyy-MM-dd");
         page = await b.Open(P + "ContractHtList.aspx");
         page = await b.Post(page, new F { [N(page, "txt_contractname")] = tag, [N(page, "ddl_state")] = "终止" });
         Assert.Equal(1, Rows(page));
-        page = await b.Post(page, new F { [N(page, "ddl_state")] = "", [N(page, "txt_expireto")] = DateTime.Today.ToString("yyyy-MM-dd"), [N(page, "txt_expireto2")] = DateTime.Today.ToString("yyyy-MM-dd"), [N(page, "btn_search")] = "查询" });
+        page = await b.Submit(page, "btn_search", ("ddl_state", ""), ("txt_expireto", today), ("txt_expireto2", today));
         Assert.Equal(1, Rows(page));
         Assert.Contains($"列表{tag}-02", page.Html);
     }
@@ -124,10 +110,10 @@ public class ContractsTests
         NewContract(s, "导出" + tag + "a");
         NewContract(s, "导出" + tag + "b", "终止");
         NewContract(s, "导出" + other);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + "ContractHtList.aspx");
-        page = await b.Post(page, new F { [N(page, "txt_contractname")] = tag, [N(page, "btn_search")] = "查询" });
-        page = await b.Post(page, Click(page, "lb_export"));
+        page = await b.Submit(page, "btn_search", ("txt_contractname", tag));
+        page = await b.PostBack(page, "lb_export");
         Assert.True(page.RedirectsTo("/profile/temp/"), page.Location);
         var file = await new HttpClient().GetByteArrayAsync(new Uri(new Uri(Browser.Root + page.Url), page.Location));
         using var zip = new ZipArchive(new MemoryStream(file));
@@ -148,7 +134,7 @@ public class ContractsTests
             new[] { "员工号", "合同名称", "合同类别", "合同状态", "合同编号", "开始日期", "结束日期", "签订日期", "经办人", "是否更新档案" },
             new[] { "c" + tag, "导入" + tag + "a", "劳动合同", "有效", "N" + tag, "2024-01-01", "2026-12-31", "2023-12-20", "王五", "是" },
             new[] { "none" + tag, "导入" + tag + "b", "劳务合同", "终止", "M" + tag, "", "", "", "王五", "否" });
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + "ContractHtListImp.aspx");
         var done = await PostFile(b, page, new F { [N(page, "btn_submit")] = "导入" }, "c.xlsx", xlsx);
         Assert.Contains("操作成功", done.Html);
@@ -165,9 +151,9 @@ public class ContractsTests
     public async Task ContractParamAddsContractType()
     {
         string tag = U();
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + "contract_param.aspx");
-        page = await b.Post(page, new F { [N(page, "txt_name")] = "类型" + tag, [N(page, "txt_filename")] = "模板.doc", [N(page, "txt_year")] = "3", [N(page, "txt_shiyongmonth")] = "2", [N(page, "txt_orderid")] = "9", [N(page, "btn_add")] = "添加" });
+        page = await b.Submit(page, "btn_add", ("txt_name", "类型" + tag), ("txt_filename", "模板.doc"), ("txt_year", "3"), ("txt_shiyongmonth", "2"), ("txt_orderid", "9"));
         Assert.Contains("类型" + tag, page.Html);
         Assert.Equal(1L, Count("select count(*) from hr_config where types='contracttype' and name=@n and pname='模板.doc' and pvalue='3' and pid=2 and orderid=9", ("n", "类型" + tag)));
     }
@@ -183,14 +169,14 @@ public class ContractsTests
         NewDoc(c, "a" + tag + ".txt", 1);
         NewDoc(c, "b" + tag + ".txt", 2);
         NewDoc(c, "z" + tag + ".txt", 3, isdelete: 1);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + url);
         Assert.Contains("Binn.ashx?id=", page.Html);
         Assert.DoesNotContain("z" + tag, page.Html);
-        page = await b.Post(page, Click(page, link));
+        page = await b.PostBack(page, link);
         Assert.True(page.Html.IndexOf("a" + tag) < page.Html.IndexOf("b" + tag));
         Assert.Contains("glyphicon-sort-by-attributes\"", page.Html);
-        page = await b.Post(page, Click(page, link));
+        page = await b.PostBack(page, link);
         Assert.True(page.Html.IndexOf("b" + tag) < page.Html.IndexOf("a" + tag));
         Assert.Contains("glyphicon-sort-by-attributes-alt", page.Html);
     }
@@ -205,7 +191,7 @@ public class ContractsTests
     [InlineData("contract_param.aspx")]
     public async Task ContractCentreMarksItsMenuItem(string url)
     {
-        var page = await (await Admin()).Open(P + url);
+        var page = await (await Browser.Admin()).Open(P + url);
         Assert.Equal(HttpStatusCode.OK, page.Status);
         Assert.Single(Regex.Matches(page.Html, "class=\"selected\""));
         Assert.Contains($"class=\"selected\"><a href=\"{url}\"", page.Html);
@@ -237,7 +223,7 @@ public class ContractsTests
         int s = NewStaff(tag);
         int c1 = NewContract(s, "删" + tag + "1"), c2 = NewContract(s, "删" + tag + "2"), keep = NewContract(s, "删" + tag + "3");
         int d1 = NewDoc(c1, "d1.txt"), d2 = NewDoc(c2, "d2.txt"), d3 = NewDoc(keep, "d3.txt");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + $"ajax_profile/del_contractbyid.aspx?id={c1},x,-1,{c2}");
         Assert.Equal(HttpStatusCode.OK, page.Status);
         Assert.Equal(1L, Count("select count(*) from hr_contracts where staffid=@s", ("s", s)));
@@ -257,7 +243,7 @@ public class ContractsTests
         NewContract(other, "别人的" + tag);
         int d = NewDoc(c, "附件" + tag + ".pdf");
         NewDoc(c, "已删" + tag + ".pdf", isdelete: 1);
-        var page = await (await Admin()).Open(P + url + "?staffid=" + s);
+        var page = await (await Browser.Admin()).Open(P + url + "?staffid=" + s);
         Assert.Contains("员工" + tag, page.Html);
         Assert.Contains("员工合同" + tag, page.Html);
         Assert.DoesNotContain("别人的" + tag, page.Html);
@@ -274,17 +260,17 @@ public class ContractsTests
     {
         string tag = U();
         int s = NewStaff(tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + "staff_contract_addedit.aspx?staffid=" + s);
         Assert.Contains($"value=\"c{tag}\"", page.Html);
-        page = await b.Post(page, new F { ["contractname"] = "新增" + tag, ["contractno"] = "NO" + tag, ["dt_begintime"] = "2025-02-01", ["dt_endtime"] = "2028-01-31", ["cb_autoupdate"] = "on", ["add"] = "添加" });
+        page = await b.Submit(page, "add", ("contractname", "新增" + tag), ("contractno", "NO" + tag), ("dt_begintime", "2025-02-01"), ("dt_endtime", "2028-01-31"), ("cb_autoupdate", "on"));
         Assert.Contains($"parent.location.href='profile_staff_staff_contract.aspx?staffid={s}'", page.Html);
         Assert.Equal(1L, Count("select count(*) from hr_contracts where contractname=@n and staffid=@s and staffcode=@c and contracttype='劳动合同' and contractstatus='有效' and isxq='否' and opusername='admin' and orderdate='1900-01-01' and endtime='2028-01-31' and adddate is not null",
             ("n", "新增" + tag), ("s", s), ("c", "c" + tag)));
         Assert.Equal(1L, Count("select count(*) from hr_profiles where staffid=@s and htstart='2025-02-01' and htend='2028-01-31'", ("s", s)));
 
         var blank = await b.Open(P + "staff_contract_addedit.aspx");
-        blank = await b.Post(blank, new F { ["contractname"] = "无人" + tag, ["add"] = "添加" });
+        blank = await b.Submit(blank, "add", ("contractname", "无人" + tag));
         Assert.Contains("请输入员工ID", blank.Html);
         Assert.Equal(0L, Count("select count(*) from hr_contracts where contractname=@n", ("n", "无人" + tag)));
     }
@@ -295,16 +281,16 @@ public class ContractsTests
     {
         string tag = U();
         int s = NewStaff(tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + "staff_staff_contract_addedit.aspx?staffid=" + s);
-        page = await b.Post(page, new F { ["contractname"] = "加" + tag, ["contractno"] = "X" + tag, ["dt_endtime"] = "2027-03-31", ["add"] = "添加" });
+        page = await b.Submit(page, "add", ("contractname", "加" + tag), ("contractno", "X" + tag), ("dt_endtime", "2027-03-31"));
         Assert.Contains("操作成功，可以继续添加", page.Html);
         Assert.Contains("staff_staff_contract_addedit.aspx?staffid=" + s, page.Html);
         Assert.Equal(1L, Count("select count(*) from hr_contracts where contractname=@n and staffid=@s and staffcode=@c and displayname=@d and begintime='1900-01-01'",
             ("n", "加" + tag), ("s", s), ("c", "c" + tag), ("d", "员工" + tag)));
 
         var blank = await b.Open(P + "staff_staff_contract_addedit.aspx");
-        blank = await b.Post(blank, new F { ["contractname"] = "空" + tag, ["add"] = "添加" });
+        blank = await b.Submit(blank, "add", ("contractname", "空" + tag));
         Assert.Contains("请选择员工", blank.Html);
         Assert.Equal(0L, Count("select count(*) from hr_contracts where contractname=@n", ("n", "空" + tag)));
     }
@@ -319,7 +305,7 @@ public class ContractsTests
         int s = NewStaff(tag);
         int c = NewContract(s, "改" + tag, "终止", end: "2029-09-30");
         int d = NewDoc(c, "f" + tag + ".txt");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + url + "?id=" + c);
         Assert.Contains($"value=\"改{tag}\"", page.Html);
         Assert.Contains("value=\"2029-09-30\"", page.Html);
@@ -328,11 +314,11 @@ public class ContractsTests
         Assert.Contains("f" + tag + ".txt", page.Html);
         Assert.DoesNotContain("name=\"add\"", page.Html);
 
-        var saved = await b.Post(page, new F { ["contractname"] = "已改" + tag, ["update"] = "保存" });
+        var saved = await b.Submit(page, "update", ("contractname", "已改" + tag));
         Assert.Contains("操作成功", saved.Html);
         Assert.Equal(1L, Count("select count(*) from hr_contracts where id=@c and contractname=@n and endtime='2029-09-30' and contractstatus='终止'", ("c", c), ("n", "已改" + tag)));
 
-        var gone = await b.Post(page, new F { ["del"] = "删除" });
+        var gone = await b.Submit(page, "del");
         Assert.Contains("操作成功", gone.Html);
         Assert.Equal(0L, Count("select count(*) from hr_contracts where id=@c", ("c", c)));
         Assert.Equal(hardDelete ? 0L : 1L, Count("select count(*) from hr_docs where id=@d", ("d", d)));
@@ -347,7 +333,7 @@ public class ContractsTests
     {
         string tag = U();
         int c = NewContract(NewStaff(tag), "附" + tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Open(P + url + "?id=" + c);
         page = await PostFile(b, page, new F { ["btn_upload"] = "上传" }, "att" + tag + ".txt", Encoding.UTF8.GetBytes("hello"));
         Assert.Contains("att" + tag + ".txt", page.Html);
@@ -358,7 +344,7 @@ public class ContractsTests
         Assert.Contains("请选择文件", (await PostFile(b, page, new F { ["btn_upload"] = "上传" }, null, null)).Html);
         Assert.Equal(1L, Count("select count(*) from hr_contract_doc where contractid=@c", ("c", c)));
 
-        page = await b.Post(page, Click(page, "lb_del"));
+        page = await b.PostBack(page, "lb_del");
         Assert.DoesNotContain("att" + tag + ".txt", page.Html);
         Assert.Equal(hardDelete ? 0L : 1L, Count("select count(*) from hr_docs where id=@d", ("d", d)));
     }
