@@ -9,19 +9,6 @@ public class AttendanceTests
 
     private static string U() => Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
-    /// <summary>The posted name of the server control whose id ends in id.</summary>
-    private static string Name(Page page, string id) => Regex.Match(page.Html, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"").Groups[1].Value;
-
-    /// <summary>The postback target of the link button id.</summary>
-    private static string Target(Page page, string id) => Regex.Match(page.Html, "([\\w$]*\\$" + id + ")\\b").Groups[1].Value;
-
     /// <summary>The day cells of the calendar row of staff code code (cell 0 is the name), or null when there is no such row.</summary>
     private static List<string> Row(Page page, string code)
     {
@@ -37,12 +24,10 @@ public class AttendanceTests
     public async Task AddTypeNeedsAColourAndShowsInTheListAndTheLegend(string page, string table, string color)
     {
         string name = "类" + U();
-        var b = await Admin();
-        var form = await b.Get(P + page);
-        var fields = new Dictionary<string, string> { [Name(form, "txt_name")] = name, [Name(form, "ddl_color")] = color, [Name(form, "btn_add")] = "添加" };
-        if (table == "hr_bc") { fields[Name(form, "txt_value1")] = "08:30"; fields[Name(form, "txt_value2")] = "17:30"; }
-        else { fields[Name(form, "txt_fullname")] = "全" + name; fields[Name(form, "txt_note")] = "注"; }
-        var res = await b.Post(form, fields);
+        var b = await Browser.Admin();
+        bool bc = table == "hr_bc";
+        var res = await b.Submit(await b.Get(P + page), "btn_add", ("txt_name", name), ("ddl_color", color),
+            bc ? ("txt_value1", "08:30") : ("txt_fullname", "全" + name), bc ? ("txt_value2", "17:30") : ("txt_note", "注"));
         if (color == "")
         {
             Assert.Contains("请选择背景颜色", res.Html);
@@ -63,7 +48,7 @@ public class AttendanceTests
     public async Task DayHandlerSetsChangesAndClearsOneDay(string handler, string table)
     {
         string code = "A" + U();
-        var b = await Admin();
+        var b = await Browser.Admin();
         async Task Set(string day, string name, string color) =>
             Assert.Equal(System.Net.HttpStatusCode.OK, (await b.Get(P + "ajax/" + handler + "?displayname=" + Uri.EscapeDataString("员工" + code) + "&staffcode=" + code
                 + "&day=" + day + "&name=" + Uri.EscapeDataString(name) + "&color=" + Uri.EscapeDataString(color))).Status);
@@ -92,19 +77,19 @@ public class AttendanceTests
         Day(a, new DateTime(year, 3, 1), "三" + tag);
         Day(c, new DateTime(year, 2, 10), "十" + tag);
 
-        var b = await Admin();
+        var b = await Browser.Admin();
         var cal = await b.Get(P + page);
         Assert.NotNull(Row(cal, a));
         Assert.DoesNotContain("末" + tag, cal.Html);
-        cal = await b.Post(cal, new Dictionary<string, string> { [Name(cal, "ddl_year")] = year.ToString(), ["__EVENTTARGET"] = Name(cal, "ddl_year") });
-        cal = await b.Post(cal, new Dictionary<string, string> { ["__EVENTTARGET"] = Target(cal, "lb_m2") });
+        cal = await b.PostBack(cal, "ddl_year", "", ("ddl_year", year.ToString()));
+        cal = await b.PostBack(cal, "lb_m2");
         Assert.Contains(year + "-2<", cal.Html);
         Assert.Equal(last + 1, Row(cal, a).Count);
         Assert.Contains("末" + tag, Row(cal, a)[last]);
         Assert.Contains("十" + tag, Row(cal, c)[10]);
         Assert.DoesNotContain("三" + tag, cal.Html);
 
-        cal = await b.Post(cal, new Dictionary<string, string> { [Name(cal, "ddl_dept")] = "人事部", ["__EVENTTARGET"] = Name(cal, "ddl_dept") });
+        cal = await b.PostBack(cal, "ddl_dept", "", ("ddl_dept", "人事部"));
         Assert.Contains("末" + tag, Row(cal, a)[last]);
         Assert.Null(Row(cal, c));
     }

@@ -26,28 +26,11 @@ public class DepartmentsTests
     private static int HrUser(string name) =>
         Convert.ToInt32(Db.Scalar("insert into users_users(username,password,displayname) values(@n,@p,@n) returning uid", ("n", name), ("p", Pwd)));
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
-    /// <summary>The form name of the control whose id ends the name.</summary>
-    private static string Name(string html, string id) => Browser.Name(html, id);
-
-    private static Task<Page> Submit(Browser b, Page page, string button, params (string id, string value)[] fields)
-    {
-        var form = new Dictionary<string, string> { [Name(page.Html, button)] = "x" };
-        foreach (var (id, value) in fields) form[Name(page.Html, id)] = value;
-        return b.Post(page, form);
-    }
-
     [Fact]
     public async Task TreeLinksEveryDepartmentToItsEditPage()
     {
         int root = Dept(U("根"), 0), child = Dept(U("子"), root), grand = Dept(U("孙"), child);
-        var page = await (await Admin()).Get("/profile/profile/staff_dept_list.aspx");
+        var page = await (await Browser.Admin()).Get("/profile/profile/staff_dept_list.aspx");
         foreach (int id in new[] { root, child, grand })
         {
             Assert.Contains("staff_dept_addedit.aspx?treeid=" + id + "\"", page.Html);
@@ -60,7 +43,7 @@ public class DepartmentsTests
     {
         int r1 = Dept(U("甲"), 0), r2 = Dept(U("乙"), 0);
         int a = Dept(U("A"), r1, 1), b = Dept(U("B"), r1, 2), b1 = Dept(U("C"), b);
-        var page = await (await Admin()).Get("/profile/profile/staff_dept_addedit.aspx");
+        var page = await (await Browser.Admin()).Get("/profile/profile/staff_dept_addedit.aspx");
         Assert.Matches("<option[^>]*value=\"0\"[^>]*>顶级部门</option>", page.Html);
         Assert.Contains($"value=\"{r2}\">{Col(r2, "deptname")}</option>", page.Html);
         Assert.Contains($"value=\"{a}\">├{Col(a, "deptname")}</option>", page.Html);
@@ -75,9 +58,8 @@ public class DepartmentsTests
     {
         int parent = Dept(U("上"), 0);
         string name = U("新");
-        var b = await Admin();
-        var form = await b.Get("/profile/profile/staff_dept_addedit.aspx");
-        var done = await Submit(b, form, "add", ("txt_deptname", name), ("ddl_parentname", top ? "0" : parent.ToString()), ("txt_orderid", orderid));
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get("/profile/profile/staff_dept_addedit.aspx"), "add", ("txt_deptname", name), ("ddl_parentname", top ? "0" : parent.ToString()), ("txt_orderid", orderid));
         Assert.Contains("添加成功", done.Html);
         int id = Convert.ToInt32(Db.Scalar("select id from hr_dept where deptname=@n", ("n", name)));
         Assert.Equal(top ? "0" : parent.ToString(), Col(id, "pid"));
@@ -91,11 +73,11 @@ public class DepartmentsTests
     {
         int a = Dept(U("A"), 0), bb = Dept(U("B"), 0), c = Dept(U("C"), a), d = Dept(U("D"), c);
         string newName = U("C2");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var form = await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c);
         Assert.Contains($"value=\"{Col(c, "deptname")}\"", form.Html);
         Assert.Matches($"<option[^>]*selected[^>]*value=\"{a}\"|<option[^>]*value=\"{a}\"[^>]*selected", form.Html);
-        var done = await Submit(b, form, "edit", ("txt_deptname", newName), ("ddl_parentname", bb.ToString()));
+        var done = await b.Submit(form, "edit", ("txt_deptname", newName), ("ddl_parentname", bb.ToString()));
         Assert.Contains("操作成功", done.Html);
         Assert.Equal(bb.ToString(), Col(c, "pid"));
         Assert.Equal(newName, Col(c, "deptname"));
@@ -112,9 +94,8 @@ public class DepartmentsTests
         int a = Dept(U("A"), 0), bb = Dept(U("B"), 0), c = Dept(U("C"), a);
         string twin = U("T");
         Dept(twin, bb);
-        var b = await Admin();
-        var form = await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c);
-        var done = await Submit(b, form, "edit", ("txt_deptname", twin), ("ddl_parentname", (intoItself ? c : bb).ToString()));
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c), "edit", ("txt_deptname", twin), ("ddl_parentname", (intoItself ? c : bb).ToString()));
         Assert.Contains(message, done.Html);
         Assert.Equal(a.ToString(), Col(c, "pid"));
         Assert.Equal($".{a}.{c}.", Col(c, "path"));
@@ -124,9 +105,8 @@ public class DepartmentsTests
     public async Task DeleteDepartment()
     {
         int c = Dept(U("C"), Dept(U("A"), 0));
-        var b = await Admin();
-        var form = await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c);
-        var done = await Submit(b, form, "del");
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c), "del");
         Assert.Contains("删除成功", done.Html);
         Assert.Null(Col(c, "id"));
     }
@@ -142,9 +122,9 @@ public class DepartmentsTests
         else { string n = U("hr"); HrUser(n); await b.Login(n, "123456"); }
         var add = await b.Get("/profile/profile/staff_dept_addedit.aspx");
         var edit = await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c);
-        Assert.Equal(admin, Name(add.Html, "add") != "");
-        Assert.Equal(admin, Name(edit.Html, "edit") != "");
-        Assert.Equal(admin, Name(edit.Html, "del") != "");
+        Assert.Equal(admin, Browser.Name(add.Html, "add") != "");
+        Assert.Equal(admin, Browser.Name(edit.Html, "edit") != "");
+        Assert.Equal(admin, Browser.Name(edit.Html, "del") != "");
         Assert.Contains(Col(c, "deptname"), edit.Html);
     }
 
@@ -153,9 +133,8 @@ public class DepartmentsTests
     {
         int parent = Dept(U("上"), 0);
         string name = U("新");
-        var b = await Admin();
-        var form = await b.Get("/profile/profile/dept_addedit.aspx");
-        var done = await Submit(b, form, "add", ("txt_deptname", name), ("ddl_parentname", parent.ToString()), ("txt_orderid", "2"));
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get("/profile/profile/dept_addedit.aspx"), "add", ("txt_deptname", name), ("ddl_parentname", parent.ToString()), ("txt_orderid", "2"));
         Assert.Contains("parent.location.href='staff_dept_list.aspx'", done.Html);
         int id = Convert.ToInt32(Db.Scalar("select id from hr_dept where deptname=@n", ("n", name)));
         Assert.Equal(Col(parent, "path") + id + ".", Col(id, "path"));
@@ -170,9 +149,8 @@ public class DepartmentsTests
         int a = Dept(U("A"), 0), c = Dept(U("C"), a);
         string code = U("s"), newName = U("C2");
         Db.Execute("insert into hr_profiles(staffcode,displayname,deptid,dept) values(@s,@s,@d,@n)", ("s", code), ("d", c), ("n", Col(c, "deptname")));
-        var b = await Admin();
-        var form = await b.Get("/profile/profile/dept_addedit.aspx?treeid=" + c);
-        var done = await Submit(b, form, "edit", ("txt_deptname", newName));
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get("/profile/profile/dept_addedit.aspx?treeid=" + c), "edit", ("txt_deptname", newName));
         Assert.Contains("操作成功", done.Html);
         Assert.Equal($"/{newName}", Col(c, "fulldeptname"));
         Assert.Equal(newName, Db.Scalar("select dept from hr_profiles where staffcode=@s", ("s", code)));
@@ -184,9 +162,8 @@ public class DepartmentsTests
     public async Task FramePageDeletesOnlyDepartmentsBelowARoot(bool root)
     {
         int a = Dept(U("A"), 0), c = Dept(U("C"), a), target = root ? a : c;
-        var b = await Admin();
-        var form = await b.Get("/profile/profile/dept_addedit.aspx?treeid=" + target);
-        var done = await Submit(b, form, "del");
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get("/profile/profile/dept_addedit.aspx?treeid=" + target), "del");
         Assert.Contains("操作成功", done.Html);
         Assert.Equal(root, Col(target, "id") != null);
     }
@@ -200,7 +177,7 @@ public class DepartmentsTests
         int uid = HrUser(U("hr"));
         int r = Dept(U("R"), 0), a = Dept(U("A"), r), c = Dept(U("C"), r);
         Db.Execute("insert into hr_deptadmin(uid,deptid) values(@u,@d)", ("u", uid), ("d", a));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get("/profile/admin/mgrDeptId.aspx?uid=" + uid);
         string boxA = CheckBox(page.Html, Col(a, "deptname")), boxC = CheckBox(page.Html, Col(c, "deptname"));
         Assert.Contains("checked", boxA.Split('>')[0]);
@@ -208,7 +185,7 @@ public class DepartmentsTests
 
         // The browser posts the boxes then checked: C only.
         var noBoxes = page with { Html = Regex.Replace(page.Html, "<input[^>]*type=\"checkbox\"[^>]*>", "") };
-        var done = await b.Post(noBoxes, new Dictionary<string, string> { [Regex.Match(boxC, "name=\"([^\"]*)\"").Groups[1].Value] = "on", [Name(page.Html, "btn_add")] = "保存" });
+        var done = await b.Post(noBoxes, new Dictionary<string, string> { [Regex.Match(boxC, "name=\"([^\"]*)\"").Groups[1].Value] = "on", [Browser.Name(page.Html, "btn_add")] = "保存" });
         Assert.Contains("操作成功", done.Html);
         Assert.Equal(1L, Db.Scalar("select count(*) from hr_deptadmin where uid=@u", ("u", uid)));
         Assert.Equal(c, Convert.ToInt32(Db.Scalar("select deptid from hr_deptadmin where uid=@u", ("u", uid))));
@@ -228,7 +205,7 @@ public class DepartmentsTests
         string myid = Regex.Match(page.Html, "name=\"txt_myid\"[^>]*value=\"([^\"]*)\"|value=\"([^\"]*)\"[^>]*name=\"txt_myid\"").Value;
         Assert.Equal(new[] { a, c }.Select(x => x + ",").OrderBy(x => x), Regex.Matches(myid, "\\d+,").Select(m => m.Value).OrderBy(x => x));
         Assert.Matches("id=\"isadmin\" value=\"0\"", page.Html);
-        Assert.Matches("id=\"isadmin\" value=\"1\"", (await (await Admin()).Get("/profile/profile/Pop_Dept.aspx")).Html);
+        Assert.Matches("id=\"isadmin\" value=\"1\"", (await (await Browser.Admin()).Get("/profile/profile/Pop_Dept.aspx")).Html);
     }
 
     [Fact]

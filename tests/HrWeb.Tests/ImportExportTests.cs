@@ -19,13 +19,6 @@ public class ImportExportTests
 
     private static string U(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
     private static int Dept(string name)
     {
         int id = Convert.ToInt32(Db.Scalar("insert into hr_dept(pid,deptname,fulldeptname,path) values(1,@n,@f,'.1.') returning id", ("n", name), ("f", "/" + name)));
@@ -77,7 +70,7 @@ public class ImportExportTests
     /// <summary>Posts file to the upload page (Button1); returns the answer's html.</summary>
     private static async Task<string> Upload(string page, string fileName, byte[] file, params (string, string)[] fields)
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         var form = await b.Get(P + page);
         var post = new Dictionary<string, string> { ["Button1"] = "x" };
         foreach (var (k, v) in fields) post[k] = v;
@@ -89,11 +82,8 @@ public class ImportExportTests
     /// <summary>Clicks Button1 of a page inside the master and downloads the file it sends the browser to.</summary>
     private static async Task<(string Location, byte[] File)> Download(string page, params (string id, string value)[] fields)
     {
-        var b = await Admin();
-        var form = await b.Get(P + page);
-        var post = new Dictionary<string, string> { [Browser.Name(form.Html, "Button1")] = "x" };
-        foreach (var (id, value) in fields) post[Browser.Name(form.Html, id)] = value;
-        var res = await b.Post(form, post);
+        var b = await Browser.Admin();
+        var res = await b.Submit(await b.Get(P + page), "Button1", fields);
         Assert.Equal(HttpStatusCode.Redirect, res.Status);
         using var http = new HttpClient();
         return (res.Location, await http.GetByteArrayAsync(new Uri(new Uri(Browser.Root + res.Url), res.Location)));
@@ -238,7 +228,7 @@ public class ImportExportTests
         byte[] original = File.ReadAllBytes(used);
         try
         {
-            var b = await Admin();
+            var b = await Browser.Admin();
             var page = await b.Get(P + "staff_export_field.aspx");
             Assert.Contains("checked=\"checked\" value=\"staffcode\"", page.Html);
             string en = Regex.Match(page.Html, "name=\"([^\"]*)\" value=\"enname\"").Groups[1].Value;

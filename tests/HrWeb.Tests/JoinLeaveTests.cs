@@ -9,19 +9,6 @@ public class JoinLeaveTests
 
     private static string U() => Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
-    /// <summary>The posted name of the server control whose id ends in id.</summary>
-    private static string Name(Page page, string id) => Regex.Match(page.Html, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"").Groups[1].Value;
-
-    /// <summary>The postback target of the link button id.</summary>
-    private static string Target(Page page, string id) => Regex.Match(page.Html, "([\\w$]*\\$" + id + ")\\b").Groups[1].Value;
-
     /// <summary>The page's html with the white space between tags taken out.</summary>
     private static string Flat(Page page) => Regex.Replace(page.Html, ">\\s+<", "><");
 
@@ -54,14 +41,14 @@ public class JoinLeaveTests
         string tag = U(), a = "入甲" + tag, c = "入乙" + tag;
         Row("hr_data_joinin", a, "isok,has_idcard=0,1");
         Row("hr_data_joinin", c, "isok,has_idcard=1,0");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_joinin.aspx");
         Assert.Contains(a, page.Html);
         Assert.Contains(c, page.Html);
-        var fields = new Dictionary<string, string> { [Name(page, "txt_key")] = tag, [Name(page, "Search")] = "查询" };
-        if (filter == "isok") fields[Name(page, "ddl_types")] = "1";
-        if (filter == "papers") fields[Name(page, "cbl_types$0")] = "has_idcard";
-        var found = await b.Post(page, fields);
+        var fields = new List<(string, string)> { ("txt_key", tag) };
+        if (filter == "isok") fields.Add(("ddl_types", "1"));
+        if (filter == "papers") fields.Add(("cbl_types$0", "has_idcard"));
+        var found = await b.Submit(page, "Search", fields.ToArray());
         Assert.Equal(filter != "isok", found.Html.Contains(a));
         Assert.Equal(filter != "papers", found.Html.Contains(c));
     }
@@ -69,7 +56,7 @@ public class JoinLeaveTests
     [Fact]
     public async Task NewJoinerFormDefaultsAndRegistersThroughAjax()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         var form = await b.Get(P + "staff_joinin_new.aspx");
         Assert.Contains(DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), form.Html);
         Assert.Contains("profile_join_ajax.aspx?t=new", form.Html);
@@ -89,7 +76,7 @@ public class JoinLeaveTests
     public async Task JoininAjaxActionsChangeTheRecord(string t, string extra, string column, string expected)
     {
         int id = Row("hr_data_joinin", "入" + U());
-        var b = await Admin();
+        var b = await Browser.Admin();
         await b.Get(P + "profile_join_ajax.aspx?t=" + t + "&id=" + id + extra);
         Assert.Equal(expected, Db.Scalar($"select {column}::text from hr_data_joinin where id={id}"));
     }
@@ -98,30 +85,25 @@ public class JoinLeaveTests
     public async Task JoininAjaxDeletesSeveralRecords()
     {
         int a = Row("hr_data_joinin", "删" + U()), c = Row("hr_data_joinin", "删" + U());
-        await (await Admin()).Get(P + "profile_join_ajax.aspx?t=delete_join&id=" + a + "," + c);
+        await (await Browser.Admin()).Get(P + "profile_join_ajax.aspx?t=delete_join&id=" + a + "," + c);
         Assert.Equal(0L, Db.Scalar($"select count(*) from hr_data_joinin where id in ({a},{c})"));
     }
 
     // ---- 离职 (hr_data_leave) ----
 
-    private static Dictionary<string, string> LeaveForm(Page form, string code, string workyear) => new()
-    {
-        [Name(form, "staffcode")] = code, [Name(form, "displayname")] = "离" + code, [Name(form, "dept")] = "销售部", [Name(form, "title")] = "经理",
-        [Name(form, "joindate")] = "2019-03-01", [Name(form, "workyear")] = workyear, [Name(form, "leavedate")] = "2024-06-30",
-        [Name(form, "leavereason")] = "家庭原因", [Name(form, "cb_update")] = "on", [Name(form, "txt_note")] = "备注" + code,
-        ["hf_has_applyform"] = "1", ["hf_has_handover"] = "0", ["hf_has_goodsreturn"] = "1", ["hf_has_leaveform"] = "0",
-    };
+    /// <summary>Adds a leave through the form (the hf_has_* switches are plain inputs).</summary>
+    private static Task<Page> AddLeave(Browser b, Page form, string code, string workyear) => b.Submit(form, "btn_add",
+        ("staffcode", code), ("displayname", "离" + code), ("dept", "销售部"), ("title", "经理"), ("joindate", "2019-03-01"), ("workyear", workyear), ("leavedate", "2024-06-30"),
+        ("leavereason", "家庭原因"), ("cb_update", "on"), ("txt_note", "备注" + code), ("hf_has_applyform", "1"), ("hf_has_handover", "0"), ("hf_has_goodsreturn", "1"), ("hf_has_leaveform", "0"));
 
     [Fact]
     public async Task LeaveRegistrationAddsThenEditsKeepingTheNote()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string code = "L" + U();
         var form = await b.Get(P + "staff_leave_new.aspx");
         Assert.Contains(DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), form.Html);
-        var fields = LeaveForm(form, code, "5");
-        fields[Name(form, "btn_add")] = "添加";
-        var added = await b.Post(form, fields);
+        var added = await AddLeave(b, form, code, "5");
         Assert.Contains("添加成功，您可以继续添加离职登记", added.Html);
         int id = Convert.ToInt32(Db.Scalar("select id from hr_data_leave where staffcode=@c", ("c", code)));
         Assert.Equal("5|1|1|0|1|0|admin", Db.Scalar($"select workyear||'|'||updateprofile||'|'||has_applyform||'|'||has_handover||'|'||has_goodsreturn||'|'||has_leaveform||'|'||opname from hr_data_leave where id={id}"));
@@ -130,7 +112,7 @@ public class JoinLeaveTests
         Assert.Contains("备注" + code, edit.Html);
         Assert.Contains("$('#has_applyform').bootstrapSwitch('state', true)", edit.Html);
         Assert.DoesNotContain("has_handover').bootstrapSwitch", edit.Html);
-        var saved = await b.Post(edit, new Dictionary<string, string> { [Name(edit, "workyear")] = "6", ["hf_has_applyform"] = "1", ["hf_has_handover"] = "1", ["hf_has_goodsreturn"] = "1", ["hf_has_leaveform"] = "0", [Name(edit, "btn_update")] = "保存" });
+        var saved = await b.Submit(edit, "btn_update", ("workyear", "6"), ("hf_has_applyform", "1"), ("hf_has_handover", "1"), ("hf_has_goodsreturn", "1"), ("hf_has_leaveform", "0"));
         Assert.Contains("操作成功", saved.Html);
         Assert.Equal("6|1|备注" + code, Db.Scalar($"select workyear||'|'||has_handover||'|'||note from hr_data_leave where id={id}"));
     }
@@ -138,12 +120,9 @@ public class JoinLeaveTests
     [Fact]
     public async Task LeaveRegistrationRefusesAWorkYearThatIsNoNumber()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string code = "L" + U();
-        var form = await b.Get(P + "staff_leave_new.aspx");
-        var fields = LeaveForm(form, code, "五年");
-        fields[Name(form, "btn_add")] = "添加";
-        var res = await b.Post(form, fields);
+        var res = await AddLeave(b, await b.Get(P + "staff_leave_new.aspx"), code, "五年");
         Assert.Contains("工作年限必须是数字", res.Html);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_data_leave where staffcode=@c", ("c", code)));
     }
@@ -154,11 +133,11 @@ public class JoinLeaveTests
         string tag = U(), a = "离甲" + tag, c = "离乙" + tag;
         Row("hr_data_leave", a, "has_handover,leavedate=1,@l", ("l", DateTime.Today));
         Row("hr_data_leave", c, "leavedate=@l", ("l", DateTime.Today.AddDays(3)));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_leave.aspx");
         Assert.Contains(a, page.Html);
         Assert.Contains("+3天", Flat(page));
-        var found = await b.Post(page, new Dictionary<string, string> { [Name(page, "txt_key")] = tag, [Name(page, "cbl_types$1")] = "has_handover", [Name(page, "Button1")] = "查询" });
+        var found = await b.Submit(page, "Button1", ("txt_key", tag), ("cbl_types$1", "has_handover"));
         Assert.Contains(a, found.Html);
         Assert.DoesNotContain(c, found.Html);
         Assert.Contains("images/1.gif", found.Html);
@@ -173,7 +152,7 @@ public class JoinLeaveTests
         int staffid = Profile(code, "部" + code);
         int a = Row("hr_data_leave", code, "updateprofile,leavedate,leavereason=@u,@l,'违纪'", ("u", updateprofile), ("l", new DateTime(2024, 7, 15)));
         int c = Row("hr_data_leave", "另" + code);
-        await (await Admin()).Get(P + "staff_leave_ajax.aspx?t=isleave&id=" + a + "," + c);
+        await (await Browser.Admin()).Get(P + "staff_leave_ajax.aspx?t=isleave&id=" + a + "," + c);
         Assert.Equal(2L, Db.Scalar($"select count(*) from hr_data_leave where isok=1 and okname='admin' and id in ({a},{c})"));
         Assert.Equal(status, Db.Scalar($"select status from hr_profiles where staffid={staffid}"));
         if (updateprofile == 1)
@@ -187,7 +166,7 @@ public class JoinLeaveTests
     public async Task LeaveAjaxActionsChangeTheRecord(string t, string extra, string column, string expected)
     {
         int id = Row("hr_data_leave", "离" + U());
-        await (await Admin()).Get(P + "staff_leave_ajax.aspx?t=" + t + "&id=" + id + extra);
+        await (await Browser.Admin()).Get(P + "staff_leave_ajax.aspx?t=" + t + "&id=" + id + extra);
         Assert.Equal(expected, Db.Scalar($"select {column}::text from hr_data_leave where id={id}") ?? "0");
     }
 
@@ -195,7 +174,7 @@ public class JoinLeaveTests
     public async Task LeaveAjaxRegistersANewJoiner()
     {
         string name = "新" + U();
-        await (await Admin()).Get(P + "staff_leave_ajax.aspx?t=new&displayname=" + Uri.EscapeDataString(name) + "&dept=D&title=T&joindate=2030-02-03"
+        await (await Browser.Admin()).Get(P + "staff_leave_ajax.aspx?t=new&displayname=" + Uri.EscapeDataString(name) + "&dept=D&title=T&joindate=2030-02-03"
             + "&has_offier=1&has_idcard=0&has_leaveform=1&has_healthform=0&has_gradcert=0&has_procert=0&has_bankcard=0&has_labguide=1&has_contract=0");
         Assert.Equal("1|1|1|admin", Db.Scalar("select has_offier||'|'||has_leaveform||'|'||has_labguide||'|'||opname from hr_data_joinin where displayname=@n", ("n", name)));
     }
@@ -204,11 +183,11 @@ public class JoinLeaveTests
     public async Task LeaveReasonPopupOffersTheListsAndSetsTheReasonOfSelectedRecords()
     {
         int a = Row("hr_data_leave", "因" + U()), c = Row("hr_data_leave", "因" + U());
-        var b = await Admin();
+        var b = await Browser.Admin();
         var pop = await b.Get(P + "Pop_LeaveReason.aspx?uids=" + a + "," + c);
         Assert.Contains("薪资待遇", pop.Html);
         Assert.Contains("试用期不合格", pop.Html);
-        var res = await b.Post(pop, new Dictionary<string, string> { [Name(pop, "txt_reason")] = "身体原因", [Name(pop, "btn_save")] = "保存" });
+        var res = await b.Submit(pop, "btn_save", ("txt_reason", "身体原因"));
         Assert.Contains("parent.layer.closeAll()", res.Html);
         Assert.Equal(2L, Db.Scalar($"select count(*) from hr_data_leave where leavereason='身体原因' and id in ({a},{c})"));
     }
@@ -233,15 +212,15 @@ public class JoinLeaveTests
         string tag = U(), a = "转甲" + tag, c = "转乙" + tag;
         Row("hr_data_zz", a, "zzdate,ozzdate,zzreason,isok=@z,@o,'表现优秀',1", ("z", new DateTime(2023, 3, 1)), ("o", new DateTime(2023, 4, 1)));
         Row("hr_data_zz", c, "zzdate,zzreason=@z,'到期'", ("z", new DateTime(2023, 9, 1)));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_Zz.aspx");
         Assert.Contains(a, page.Html);
         Assert.Contains("-31天", page.Html);
-        var fields = new Dictionary<string, string> { [Name(page, "txt_key")] = tag, [Name(page, "btn_search")] = "查询" };
-        if (filter == "reason") fields[Name(page, "txt_zzreason")] = "优秀";
-        if (filter == "dates") { fields[Name(page, "txt_from")] = "2023-02-01"; fields[Name(page, "txt_to")] = "2023-03-31"; }
-        if (filter == "isok") fields[Name(page, "ddl_types")] = "0";
-        var found = await b.Post(page, fields);
+        var fields = new List<(string, string)> { ("txt_key", tag) };
+        if (filter == "reason") fields.Add(("txt_zzreason", "优秀"));
+        if (filter == "dates") { fields.Add(("txt_from", "2023-02-01")); fields.Add(("txt_to", "2023-03-31")); }
+        if (filter == "isok") fields.Add(("ddl_types", "0"));
+        var found = await b.Submit(page, "btn_search", fields.ToArray());
         Assert.Equal(filter != "isok", found.Html.Contains(a));
         Assert.Equal(filter == "key" || filter == "isok", found.Html.Contains(c));
     }
@@ -251,9 +230,8 @@ public class JoinLeaveTests
     {
         string tag = U();
         Row("hr_data_zz", "导" + tag);
-        var b = await Admin();
-        var page = await b.Get(P + "staff_Zz.aspx");
-        var res = await b.Post(page, new Dictionary<string, string> { [Name(page, "txt_key")] = tag, ["__EVENTTARGET"] = Target(page, "lb_export") });
+        var b = await Browser.Admin();
+        var res = await b.PostBack(await b.Get(P + "staff_Zz.aspx"), "lb_export", "", ("txt_key", tag));
         Assert.True(res.RedirectsTo("/profile/temp/"), res.Location);
         var file = await b.Get(new Uri(new Uri(Browser.Root + res.Url), res.Location).PathAndQuery);
         Assert.StartsWith("PK", file.Html);
@@ -262,16 +240,12 @@ public class JoinLeaveTests
     [Fact]
     public async Task ZzAddEditAndDelete()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string code = "Z" + U();
         var form = await b.Get(P + "staff_Zz_New.aspx");
         Assert.Contains(DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), form.Html);
-        var fields = new Dictionary<string, string>
-        {
-            [Name(form, "staffcode")] = code, [Name(form, "displayname")] = "转" + code, [Name(form, "ozzdate")] = "2024-01-01", [Name(form, "zzdate")] = "2024-03-01",
-            [Name(form, "monthchange")] = "2", [Name(form, "zzreason")] = "延期", [Name(form, "txt_note")] = "n", [Name(form, "btn_add")] = "添加",
-        };
-        var added = await b.Post(form, fields);
+        var added = await b.Submit(form, "btn_add", ("staffcode", code), ("displayname", "转" + code), ("ozzdate", "2024-01-01"), ("zzdate", "2024-03-01"),
+            ("monthchange", "2"), ("zzreason", "延期"), ("txt_note", "n"));
         Assert.Contains("添加成功，您可以继续添加", added.Html);
         Assert.Contains("staff_Zz_New.aspx", added.Html);
         int id = Convert.ToInt32(Db.Scalar("select id from hr_data_zz where staffcode=@c", ("c", code)));
@@ -279,22 +253,21 @@ public class JoinLeaveTests
         var edit = await b.Get(P + "staff_Zz_New.aspx?id=" + id);
         Assert.Contains("2024-01-01", edit.Html);
         Assert.Contains("延期", edit.Html);
-        var saved = await b.Post(edit, new Dictionary<string, string> { [Name(edit, "monthchange")] = "3", [Name(edit, "btn_update")] = "保存" });
+        var saved = await b.Submit(edit, "btn_update", ("monthchange", "3"));
         Assert.Contains("操作成功", saved.Html);
         Assert.Equal("3|延期|n", Db.Scalar($"select monthchange||'|'||zzreason||'|'||note from hr_data_zz where id={id}"));
 
         edit = await b.Get(P + "staff_Zz_New.aspx?id=" + id);
-        await b.Post(edit, new Dictionary<string, string> { [Name(edit, "btn_delete")] = "删除" });
+        await b.Submit(edit, "btn_delete");
         Assert.Equal(0L, Db.Scalar($"select count(*) from hr_data_zz where id={id}"));
     }
 
     [Fact]
     public async Task ZzAddRefusesAMonthChangeThatIsNoNumber()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string code = "Z" + U();
-        var form = await b.Get(P + "staff_Zz_New.aspx");
-        var res = await b.Post(form, new Dictionary<string, string> { [Name(form, "staffcode")] = code, [Name(form, "monthchange")] = "两个月", [Name(form, "btn_add")] = "添加" });
+        var res = await b.Submit(await b.Get(P + "staff_Zz_New.aspx"), "btn_add", ("staffcode", code), ("monthchange", "两个月"));
         Assert.Contains("日期变化必须是数字", res.Html);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_data_zz where staffcode=@c", ("c", code)));
     }
@@ -308,7 +281,7 @@ public class JoinLeaveTests
         string code = "Q" + U();
         int staffid = Profile(code, "部" + code);
         int id = Row("hr_data_zz", code, "updateprofile,zzdate=@u,@z", ("u", updateprofile), ("z", DateTime.Today.AddDays(days)));
-        await (await Admin()).Get(P + "staff_zz_ajax.aspx?t=iszz&id=" + id);
+        await (await Browser.Admin()).Get(P + "staff_zz_ajax.aspx?t=iszz&id=" + id);
         Assert.Equal("1|admin", Db.Scalar($"select isok||'|'||okname from hr_data_zz where id={id}"));
         Assert.Equal(prop, Db.Scalar($"select prop from hr_profiles where staffid={staffid}"));
         Assert.Equal(prop == "全职" ? 1 : 0, Convert.ToInt32(Db.Scalar($"select isfixed from hr_data_zz where id={id}")));
@@ -318,7 +291,7 @@ public class JoinLeaveTests
     public async Task ZzAjaxDeletes()
     {
         int a = Row("hr_data_zz", "删" + U()), c = Row("hr_data_zz", "删" + U());
-        await (await Admin()).Get(P + "staff_zz_ajax.aspx?t=delete_zz&id=" + a + "," + c);
+        await (await Browser.Admin()).Get(P + "staff_zz_ajax.aspx?t=delete_zz&id=" + a + "," + c);
         Assert.Equal(0L, Db.Scalar($"select count(*) from hr_data_zz where id in ({a},{c})"));
     }
 
@@ -334,14 +307,14 @@ public class JoinLeaveTests
     {
         string dept = "统" + U();
         Profile("S" + U(), dept);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + url);
         Assert.Contains(dept, page.Html);
         Assert.Contains(list, page.Html);
         Assert.Contains("<option selected=\"selected\" value=\"" + (DateTime.Now.Year - 1) + "\">", page.Html);
-        Assert.Equal("", Name(page, "ddl_frommonth"));
-        var month = await b.Post(page, new Dictionary<string, string> { [Name(page, "ddl_timetypes")] = "month", ["__EVENTTARGET"] = Name(page, "ddl_timetypes") });
-        Assert.NotEqual("", Name(month, "ddl_frommonth"));
+        Assert.Equal("", Browser.Name(page.Html, "ddl_frommonth"));
+        var month = await b.PostBack(page, "ddl_timetypes", "", ("ddl_timetypes", "month"));
+        Assert.NotEqual("", Browser.Name(month.Html, "ddl_frommonth"));
     }
 
     [Fact]
@@ -381,13 +354,13 @@ public class JoinLeaveTests
     public async Task MonthlyJoinsAndLeavesOfAYear()
     {
         int year = DateTime.Now.Year - 3;
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_data_leave.aspx");
-        var before = await b.Post(page, new Dictionary<string, string> { [Name(page, "rbl_years")] = year.ToString(), ["__EVENTTARGET"] = Name(page, "rbl_years") });
+        var before = await b.PostBack(page, "rbl_years", "", ("rbl_years", year.ToString()));
         int joins = Month(before, 7, 1), leaves = Month(before, 9, 2);
         Profile("M" + U(), "月" + U(), joinin: new DateTime(year, 7, 31));
         Profile("M" + U(), "月" + U(), joinin: new DateTime(year - 2, 1, 1), leavedate: new DateTime(year, 9, 1));
-        var after = await b.Post(page, new Dictionary<string, string> { [Name(page, "rbl_years")] = year.ToString(), ["__EVENTTARGET"] = Name(page, "rbl_years") });
+        var after = await b.PostBack(page, "rbl_years", "", ("rbl_years", year.ToString()));
         Assert.Equal(joins + 1, Month(after, 7, 1));
         Assert.Equal(leaves + 1, Month(after, 9, 2));
         Assert.Contains("ajax_profile/staff_leave.aspx?t=", after.Html);
@@ -401,9 +374,8 @@ public class JoinLeaveTests
         Profile("T" + U(), "趋", joinin: new DateTime(year, 2, 10), workcity: city);
         Profile("T" + U(), "趋", joinin: new DateTime(year, 2, 11), leavedate: new DateTime(year, 11, 30), workcity: city);
         Profile("T" + U(), "趋", joinin: new DateTime(year, 2, 12), workcity: "别处");
-        var b = await Admin();
-        var page = await b.Get(P + "joinleave_treading.aspx?workcity=" + Uri.EscapeDataString(city));
-        var res = await b.Post(page, new Dictionary<string, string> { [Name(page, "rbl_years")] = year.ToString(), ["__EVENTTARGET"] = Name(page, "rbl_years") });
+        var b = await Browser.Admin();
+        var res = await b.PostBack(await b.Get(P + "joinleave_treading.aspx?workcity=" + Uri.EscapeDataString(city)), "rbl_years", "", ("rbl_years", year.ToString()));
         Assert.Equal(2, Month(res, 2, 1));
         Assert.Equal(1, Month(res, 11, 2));
         Assert.Equal(0, Month(res, 3, 1));

@@ -12,14 +12,7 @@ public class RecruitingTests
 
     static string U() => Guid.NewGuid().ToString("N")[..8];
 
-    static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
-    /// <summary>The form name of a control by its id (controls in masters carry their containers' prefix).</summary>
+    /// <summary>The form name of a control by its id (controls in masters carry their containers' prefix); the id itself when there is none (Browser.Name gives "").</summary>
     static string Name(Page p, string id)
     {
         var m = Regex.Match(p.Html, "name=\"([^\"]*\\$)?" + Regex.Escape(id) + "\"");
@@ -32,16 +25,6 @@ public class RecruitingTests
     /// <summary>The form posted as multipart/form-data with files.</summary>
     static Task<Page> PostFiles(Browser b, Page p, (string id, string value)[] fields, params (string id, string name, byte[] data)[] files) =>
         b.Post(p, fields.ToDictionary(f => Name(p, f.id), f => f.value), files.ToDictionary(f => Name(p, f.id), f => (f.name, f.data)));
-
-    /// <summary>A postback as a link or AutoPostBack control of that id makes it (__doPostBack(target, argument)).</summary>
-    static Task<Page> PostBack(Browser b, Page p, string id, string argument = "", params (string id, string value)[] fields)
-    {
-        var form = fields.ToDictionary(f => Name(p, f.id), f => f.value);
-        var link = Regex.Match(p.Html, "__doPostBack\\((?:'|&#39;)([^'&]*\\$" + id + ")(?:'|&#39;)");
-        form["__EVENTTARGET"] = link.Success ? link.Groups[1].Value : Name(p, id);
-        form["__EVENTARGUMENT"] = argument;
-        return b.Post(p, form);
-    }
 
     static object Col(string table, string col, object id) => Db.Scalar($"select {col} from {table} where id=@id", ("id", Convert.ToInt32(id)));
 
@@ -56,7 +39,7 @@ public class RecruitingTests
     [Fact]
     public async Task CategoriesAreAddedEditedDeletedAndOfferedOnTheResumeForm()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string name = "cat" + U();
         var page = await b.Get(P + "hr_jl_cat.aspx");
         var boxes = Regex.Matches(page.Html, "name=\"([^\"]*DetailsView1[^\"]*)\" title").Select(m => m.Groups[1].Value).ToList();
@@ -90,7 +73,7 @@ public class RecruitingTests
     [Fact]
     public async Task ResumeIsAddedWithItsFileAndThreeRoundsThenEdited()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U(), people = "李" + u;
         var page = await b.Get(P + "jl_insert.aspx");
         var cv = Encoding.UTF8.GetBytes("resume " + u);
@@ -119,7 +102,7 @@ public class RecruitingTests
     [Fact]
     public async Task TwoResumeFilesAreUploadedAndTheSourceIsRemembered()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         var page = await b.Get(P + "job_jl_insert.aspx");
         page = await PostFiles(b, page, new[] { ("ddl_jlsource", "内部推荐"), ("txt_filename1", "第一份" + u), ("txt_filename2", "第二份" + u), ("btn_upload", "上传") },
@@ -141,7 +124,7 @@ public class RecruitingTests
     [InlineData("job_job_addedit.aspx", "FileUpload1", "btn_upload", "上传")]
     public async Task ProgramFilesAreRefused(string url, string field, string button, string value)
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string file = "x" + U() + ".exe";
         var page = await PostFiles(b, await b.Get(P + url), new[] { (button, value) }, (field, file, new byte[] { 77, 90 }));
         Assert.Equal(HttpStatusCode.OK, page.Status);
@@ -152,7 +135,7 @@ public class RecruitingTests
     [Fact]
     public async Task ResumeListSearchesByNameAndDateAndDeletes()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         int a = Resume($"r{u}a.doc", "2024-01-10"), c = Resume($"r{u}c.doc", "2024-02-10 17:30"), d = Resume($"r{u}d.doc", "2024-02-11");
         var page = await b.Get(P + "job_jl_list_all.aspx");
@@ -175,7 +158,7 @@ public class RecruitingTests
     [Fact]
     public async Task CandidateIsAddedFromTheFormPanelWithItsAttachment()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         var page = await b.Get(P + "job_job_addedit.aspx");
         Assert.Contains("请选择文件", (await Post(b, page, ("btn_upload", "上传"))).Html);
@@ -193,7 +176,7 @@ public class RecruitingTests
     [Fact]
     public async Task CandidateIsShownAndEditedAndAttachmentsRemoved()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         int id = Candidate("编辑" + u, "销售部");
         Db.Execute("update hr_jobs set sex='女', study='本科' where id=@id", ("id", id));
@@ -213,7 +196,7 @@ public class RecruitingTests
         Assert.Equal("139" + u + "|技术部|女|admin", Db.Scalar("select concat_ws('|', mobile, dept, sex, lastopusername) from hr_jobs where id=@id", ("id", id)));
 
         page = await b.Get(P + "job_job_addedit.aspx?id=" + id);
-        page = await PostBack(b, page, "lb_del");
+        page = await b.PostBack(page, "lb_del");
         Assert.Equal(1, Col("hr_docs", "isdelete", doc));
         Assert.DoesNotContain($"g{u}.txt", page.Html);
     }
@@ -221,7 +204,7 @@ public class RecruitingTests
     [Fact]
     public async Task CandidateIsDeletedWithItsFiles()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         int id = Candidate("删除" + u);
         int doc = (int)Db.Scalar("insert into hr_docs(filename, isdelete, guid) values('d.txt', 0, @g) returning id", ("g", u));
@@ -235,18 +218,18 @@ public class RecruitingTests
     [Fact]
     public async Task CandidateListFiltersByTreeStageAndFieldsAndDeletes()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U(), dept = "部" + u;
         Db.Execute("insert into hr_config(types, name, orderid) values('dept', @n, 99)", ("n", dept));
         int a = Candidate("甲" + u, dept, "初筛有意向"), c = Candidate("乙" + u, dept), z = Candidate("丙" + u, dept, "正式工", 1);
         var page = await b.Get(P + "job_list.aspx");
         Assert.Contains(dept + "(2)", page.Html);
         var node = Regex.Match(page.Html, "&#39;(sel\\|[0-9_]+)&#39;\\)\">" + dept + "\\(2\\)</a>").Groups[1].Value;
-        var list = await PostBack(b, page, "tv_dept", node + "_1");
+        var list = await b.PostBack(page, "tv_dept", node + "_1");
         Assert.Contains("甲" + u, list.Html);
         Assert.DoesNotContain("乙" + u, list.Html);
 
-        list = await PostBack(b, page, "cb_iszz", "", ("cb_iszz", "on"));
+        list = await b.PostBack(page, "cb_iszz", "", ("cb_iszz", "on"));
         Assert.Contains("丙" + u, list.Html);
         Assert.DoesNotContain("甲" + u, list.Html);
 
@@ -263,7 +246,7 @@ public class RecruitingTests
     [Fact]
     public async Task CandidateListCountsAllAndPagesByTwenty()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = "页" + U();
         Candidate(u + "_00");
         for (int i = 1; i <= 20; i++) Candidate($"{u}_{i:00}");
@@ -280,7 +263,7 @@ public class RecruitingTests
     [Fact]
     public async Task OlderCandidateListSearchesWithParameters()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         int a = Candidate("O'Neil" + u, "人事部", "第二轮面试"), c = Candidate("Smith" + u);
         var page = await b.Get(P + "job_job_list.aspx");
@@ -295,7 +278,7 @@ public class RecruitingTests
     [Fact]
     public async Task ResumeLibraryShowsOneCategoryWithCountsAndSorts()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         int cat = (int)Db.Scalar("insert into hr_jl_cat(name, issys, orderid) values(@n, 0, 9) returning id", ("n", "库" + u));
         int a = Resume($"lb{u}a.doc"), c = Resume($"lb{u}c.doc"), d = Resume($"lb{u}d.doc"), other = Resume($"lb{u}o.doc");
@@ -309,7 +292,7 @@ public class RecruitingTests
         Assert.DoesNotContain($"lb{u}d.doc", page.Html);
         Assert.DoesNotContain($"lb{u}o.doc", page.Html);
 
-        var sorted = await PostBack(b, page, "lb_filename");
+        var sorted = await b.PostBack(page, "lb_filename");
         Assert.Contains("glyphicon-sort-by-attributes", sorted.Html);
         Assert.True(sorted.Html.IndexOf($"lb{u}a.doc") < sorted.Html.IndexOf($"lb{u}c.doc"));
 
@@ -321,7 +304,7 @@ public class RecruitingTests
     [Fact]
     public async Task ResumesAreDeletedInBulk()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         int a = Resume($"bd{u}a.doc"), c = Resume($"bd{u}c.doc"), keep = Resume($"bd{u}k.doc");
         await b.Get($"{P}ajax_job/del_op.aspx?t=del&id={a},{c},1=1");
@@ -338,7 +321,7 @@ public class RecruitingTests
     [InlineData("moveto", "&groupid=3", "jianlistatus", "淘汰")]
     public async Task ResumeActionsChangeOneResume(string t, string extra, string col, string expected)
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         int id = Resume("act" + U()), other = Resume("act" + U());
         await b.Get($"{P}ajax/js_op.ashx?id={id}&t={t}{extra}");
         Assert.Equal(expected, Col("hr_jl_database", col, id)?.ToString());
@@ -357,7 +340,7 @@ public class RecruitingTests
     [InlineData("moveto", "&groupid=6", "jianlistatus", "录用")]
     public async Task CandidateActionsChangeTheChosenCandidates(string t, string extra, string col, string expected)
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string u = U();
         int a = Candidate("x" + u), c = Candidate("y" + u), other = Candidate("z" + u);
         await b.Get($"{P}ajax_job/job_op.ashx?t={t}&id={a},{c},0 or 1=1{extra}");
@@ -372,7 +355,7 @@ public class RecruitingTests
     [InlineData("job_cx", "辞谢通知", "人才库")]
     public async Task RecruitmentMailIsSentFromATemplate(string template, string subject, string text)
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         string to = $"m{U()}@example.com";
         var page = await b.Get($"{P}job_sendmailly.aspx?filename={template}");
         var form = Browser.FormFields(page.Html);

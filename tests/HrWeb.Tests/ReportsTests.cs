@@ -11,13 +11,6 @@ public class ReportsTests
 
     private static string U() => Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
     /// <summary>Employees: n rows of the given columns (names joined by ',', values as SQL, @t is the tag).</summary>
     internal static void Staff(string tag, string cols, string vals, int n = 1) =>
         Db.Execute($"insert into hr_profiles(staffcode,displayname,{cols}) select @t||'-'||g,@t,{vals} from generate_series(1,{n}) g", ("t", tag));
@@ -96,7 +89,7 @@ public class ReportsTests
         Db.Execute("insert into users_users(username,password,displayname) values(@u,'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C',@u)", ("u", user));
         Db.Execute("insert into hr_deptadmin(uid,deptid) select uid,@d from users_users where username=@u", ("u", user), ("d", ida));
 
-        var admin = await Admin();
+        var admin = await Browser.Admin();
         var all = await Json(admin, H + "staff_report.aspx?types=dept&dt1=&dt2=");
         Assert.Equal(3, all[da]);
         Assert.Equal(1, all[dc]);
@@ -177,7 +170,7 @@ public class ReportsTests
         var before = new[] { active, left, joined }.Select(q => Convert.ToInt64(Db.Scalar(q))).ToArray();
         Staff(tag, "dept,study,status,joinin", $"'{dept}','{study}','在职',current_date", 2);
         Staff(tag, "dept,study,status,joinin,leavedate", $"'{dept}','{study}','离职','2020-01-01',current_date");
-        var page = await (await Admin()).Get(P + "staff_data_analyse.aspx");
+        var page = await (await Browser.Admin()).Get(P + "staff_data_analyse.aspx");
         var after = new[] { active, left, joined }.Select(q => Convert.ToInt64(Db.Scalar(q))).ToArray();
         string[] labels = { "lbl_total", "lbl_leave", "lbl_joinin" };
         for (int i = 0; i < 3; i++)
@@ -194,7 +187,7 @@ public class ReportsTests
     [Fact]
     public async Task BasicReportPageDrawsEachChartFromItsJson()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_report_basic.aspx");
         Assert.Contains("function bars", (await b.Get("/profile/js/bars.js")).Html);
         var urls = Regex.Matches(page.Html, "'(staff_\\w+\\.aspx\\?t=\\w+)'").Select(m => m.Groups[1].Value).ToList();
@@ -212,7 +205,7 @@ public class ReportsTests
     [Fact]
     public async Task ReportingHelperFillsTheYearAndMonthLists()
     {
-        var b = await Admin();
+        var b = await Browser.Admin();
         int now = DateTime.Now.Year;
         var leave = await b.Get(P + "staff_data_leave.aspx");
         var years = Regex.Matches(leave.Html, "type=\"radio\"[^>]*value=\"(\\d+)\"").Select(m => m.Groups[1].Value).ToList();
@@ -239,8 +232,7 @@ public class ReportsTestsFixProv2
         var cases = new Dictionary<string, string> { ["广东省广州市"] = "广东", ["上海市浦东新区"] = "上海", ["火星基地"] = "", ["江苏省苏州市"] = "江苏" };
         foreach (var c in cases)
             ReportsTests.Staff(tag, "address2,province2", $"'{c.Key}','旧'");
-        var b = new Browser();
-        await b.Login("admin", "123456");
+        var b = await Browser.Admin();
         var page = await b.Get("/profile/profile/ajax_profile_reporting/fix_prov2.aspx");
         var done = await b.Post(page, new Dictionary<string, string> { ["Button1"] = "更新籍贯" });
         Assert.Contains("操作成功", done.Html);

@@ -12,14 +12,6 @@ public class StaffRecordsTests
 
     private static string U() => Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin() => await Login(new Browser(), "admin");
-
-    private static async Task<Browser> Login(Browser b, string name)
-    {
-        await b.Login(name, "123456");
-        return b;
-    }
-
     /// <summary>A user with role (or none) who manages department dept (or none), logged in.</summary>
     private static async Task<Browser> User(string role, int dept = 0)
     {
@@ -27,7 +19,9 @@ public class StaffRecordsTests
         int uid = Convert.ToInt32(Db.Scalar("insert into users_users(username,password) values(@n,@p) returning uid", ("n", name), ("p", Pwd)));
         if (role != null) Db.Execute("insert into users_usersinroles(uid,rolename) values(@u,@r)", ("u", uid), ("r", role));
         if (dept != 0) Db.Execute("insert into hr_deptadmin(uid,deptid) values(@u,@d)", ("u", uid), ("d", dept));
-        return await Login(new Browser(), name);
+        var b = new Browser();
+        await b.Login(name, "123456");
+        return b;
     }
 
     /// <summary>An employee (code is also the name) in 人事部, 在职, 正式 unless more ("col,col=value,value" SQL) says otherwise.</summary>
@@ -44,8 +38,6 @@ public class StaffRecordsTests
         Convert.ToInt32(Db.Scalar("insert into hr_dept(pid,deptname,fulldeptname,path) values(1,@n,'/'||@n,'.1.') returning id", ("n", "部" + tag)));
 
     private static string Col(int staffid, string col) => Db.Scalar($"select {col}::text from hr_profiles where staffid=@i", ("i", staffid)) as string;
-
-    private static Task<Page> Submit(Browser b, Page page, string button, params (string id, string value)[] fields) => Upload(b, page, button, null, fields);
 
     private static Task<Page> Upload(Browser b, Page page, string button, (string id, string name, byte[] bytes)? file, params (string id, string value)[] fields)
     {
@@ -79,9 +71,8 @@ public class StaffRecordsTests
     public async Task AddEditAndDeleteAProfile()
     {
         string code = "S" + U();
-        var b = await Admin();
-        var form = await b.Get(P + "staff_staff_addeditprofile.aspx");
-        var done = await Submit(b, form, "add", ("displayname", "王五"), ("staffcode", code), ("ddl_deptid", "2"), ("rbl_sex", "男"), ("dt_birthday", "1990-05-06"), ("dt_joinin", ""), ("tel", "021'88"));
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get(P + "staff_staff_addeditprofile.aspx"), "add", ("displayname", "王五"), ("staffcode", code), ("ddl_deptid", "2"), ("rbl_sex", "男"), ("dt_birthday", "1990-05-06"), ("dt_joinin", ""), ("tel", "021'88"));
         int id = Convert.ToInt32(Db.Scalar("select staffid from hr_profiles where staffcode=@c", ("c", code)));
         Assert.Contains("staff_staff_addeditprofile.aspx?staffid=" + id, done.Html);
         Assert.Equal("人事部", Col(id, "dept"));
@@ -91,11 +82,11 @@ public class StaffRecordsTests
         var edit = await b.Get(P + "staff_staff_addeditprofile.aspx?staffid=" + id);
         Assert.Matches("value=\"" + code + "\"[^>]*disabled", edit.Html);
         Assert.Contains((DateTime.Now.Year - 1990) + "岁", edit.Html);
-        await Submit(b, edit, "update", ("displayname", "王五改"), ("dt_birthday", ""));
+        await b.Submit(edit, "update", ("displayname", "王五改"), ("dt_birthday", ""));
         Assert.Equal("王五改", Col(id, "displayname"));
         Assert.Null(Col(id, "birthday"));
 
-        var gone = await Submit(b, await b.Get(P + "staff_staff_addeditprofile.aspx?staffid=" + id), "del");
+        var gone = await b.Submit(await b.Get(P + "staff_staff_addeditprofile.aspx?staffid=" + id), "del");
         Assert.Contains("staff_list.aspx", gone.Html);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_profiles where staffid=@i", ("i", id)));
     }
@@ -108,16 +99,16 @@ public class StaffRecordsTests
     {
         string code = "S" + U(), login = "u" + U();
         int other = Staff(code, "username='" + login + "'");
-        var b = await Admin();
+        var b = await Browser.Admin();
         Page done;
         if (what == "login-edit")
         {
             int id = Staff("S" + U());
-            done = await Submit(b, await b.Get(P + "staff_staff_addeditprofile.aspx?staffid=" + id), "update", ("username", login));
+            done = await b.Submit(await b.Get(P + "staff_staff_addeditprofile.aspx?staffid=" + id), "update", ("username", login));
             Assert.Null(Col(id, "username"));
         }
         else
-            done = await Submit(b, await b.Get(P + "staff_staff_addeditprofile.aspx"), "add", ("displayname", "x"), ("ddl_deptid", "2"),
+            done = await b.Submit(await b.Get(P + "staff_staff_addeditprofile.aspx"), "add", ("displayname", "x"), ("ddl_deptid", "2"),
                 ("staffcode", what == "code" ? code : "S" + U()), ("username", login));
         Assert.Contains(message, done.Html);
         Assert.Equal(1L, Db.Scalar("select count(*) from hr_profiles where username=@u", ("u", login)));
@@ -157,7 +148,7 @@ public class StaffRecordsTests
         int dept = Dept(tag);
         int a = Staff("甲" + tag, "deptid,sex,joinin,htend,prop=@d,'男','2020-01-01','2020-06-01','实习'", ("d", dept));
         int c = Staff("乙" + tag, "deptid,sex,joinin,htend=@d,'女','2023-01-01','2029-01-01'", ("d", dept));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var list = await b.Get(P + "staff_list.aspx");
         var form = new Dictionary<string, string> { [Browser.Name(list.Html, "txt_dept_key")] = dept.ToString(), [Browser.Name(list.Html, field)] = value };
         if (!field.StartsWith("ddl")) form[Browser.Name(list.Html, "search")] = "x";
@@ -184,7 +175,7 @@ public class StaffRecordsTests
     public async Task StaffSectionTurnsAwayUsersWithoutAnHrRole()
     {
         Assert.Contains("无权访问", (await (await User(null)).Get(P + "profile_staff_list.aspx")).Html);
-        var admin = await (await Admin()).Get(P + "profile_staff_list.aspx");
+        var admin = await (await Browser.Admin()).Get(P + "profile_staff_list.aspx");
         Assert.DoesNotContain("无权访问", admin.Html);
         Assert.Contains("staff_dept_list.aspx\">部门管理", admin.Html);
     }
@@ -197,8 +188,8 @@ public class StaffRecordsTests
     {
         string tag = "导" + U();
         Staff(tag);
-        var b = await Admin();
-        var done = await Submit(b, await b.Get(P + page), button, (filter, tag));
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get(P + page), button, (filter, tag));
         Assert.Contains("/profile/temp/", done.Location);
         var file = Path.Combine(Web, "temp", Path.GetFileName(Uri.UnescapeDataString(done.Location)));
         using var zip = System.IO.Compression.ZipFile.OpenRead(file);
@@ -219,7 +210,7 @@ public class StaffRecordsTests
         int c = Staff("新" + tag, "birthday,joinin,status,marry=current_date - interval '20 year',current_date,'兼职','已婚'");
         Staff("另" + tag, "marry='已婚'");
         Db.Execute("update hr_profiles set dept=@d where staffcode like '%'||@t", ("d", "部" + tag), ("t", tag));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var list = await b.Get(P + "profile_staff_list.aspx");
         var form = new Dictionary<string, string> { [Browser.Name(list.Html, "txt_dept")] = tag, [Browser.Name(list.Html, field)] = value };
         if (!field.StartsWith("ddl")) form[Browser.Name(list.Html, "search")] = "x";
@@ -233,10 +224,10 @@ public class StaffRecordsTests
     {
         string tag = U();
         int a = Staff("高" + tag, "birthday='1980-02-02'"), c = Staff("高" + tag + "x", "birthday='1995-02-02'");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_staff_advsearch.aspx");
         Assert.Contains("员工号", page.Html);
-        var found = await Submit(b, page, "btn_search", ("staffcode", "高" + tag), ("txt_birthday1", "1990-01-01"));
+        var found = await b.Submit(page, "btn_search", ("staffcode", "高" + tag), ("txt_birthday1", "1990-01-01"));
         Assert.Contains("共 <span id=\"ctl00_ctl00_ContentPlaceHolder1_ContentPlaceHolder2_lbl_total\">1</span>", found.Html);
         Assert.Contains("高" + tag + "x", found.Html);
     }
@@ -247,7 +238,7 @@ public class StaffRecordsTests
         string code = "V" + U();
         int id = Staff(code, "birthday,title,htend='1990-03-04','经理','2030-01-01'");
         Db.Execute("insert into hr_history(uid,edu,tech,other) values(@i,E'小学\\n大学','焊工','无')", ("i", id));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var view = await b.Get(P + "Staff_View.aspx?staffid=" + id);
         Assert.Contains(code, view.Html);
         Assert.Contains("小学<br>大学", view.Html);
@@ -272,12 +263,12 @@ public class StaffRecordsTests
         var tomorrow = DateTime.Today.AddDays(1);
         Staff("生" + tag, "birthday=@b", ("b", tomorrow.AddYears(-30)));
         Staff("离" + tag, "birthday,status=@b,'离职'", ("b", tomorrow.AddYears(-31)));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_birthday.aspx");
-        var next = await Submit(b, page, "Button1");
+        var next = await b.Submit(page, "Button1");
         Assert.Contains("生" + tag, next.Html);
         Assert.DoesNotContain("离" + tag, next.Html);
-        Assert.Contains("生" + tag, (await Submit(b, page, "btn_search", ("txt_birthday", tomorrow.AddYears(5).ToString("yyyy-MM-dd")))).Html);
+        Assert.Contains("生" + tag, (await b.Submit(page, "btn_search", ("txt_birthday", tomorrow.AddYears(5).ToString("yyyy-MM-dd")))).Html);
     }
 
     [Fact]
@@ -286,8 +277,8 @@ public class StaffRecordsTests
         string tag = U();
         int a = Staff("I" + tag, "idcard,birthday,sex='110105199003072345','1900-01-01',''");
         int c = Staff("J" + tag, "idcard,birthday,sex='110105198001012311','1980-01-01','女'");
-        var b = await Admin();
-        var done = await Submit(b, await b.Get(P + "id_gen_sex_birthday.aspx"), "btn_party");
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get(P + "id_gen_sex_birthday.aspx"), "btn_party");
         Assert.Contains("操作成功", done.Html);
         Assert.Equal("1990-03-07 00:00:00", Col(a, "birthday"));
         Assert.Equal("女", Col(a, "sex"));
@@ -301,7 +292,7 @@ public class StaffRecordsTests
     {
         int id = Staff("F" + U());
         string body = "doc " + U();
-        var b = await Admin();
+        var b = await Browser.Admin();
         var done = await Upload(b, await b.Get(P + add + "?staffid=" + id), "Button1", ("FileUpload1", "ht.txt", Encoding.UTF8.GetBytes(body)), ("rbl_types", "劳动合同"), ("txt_name", ""));
         Assert.Contains(reply, done.Html);
         var page = await b.Get(P + list + "?staffid=" + id);
@@ -318,7 +309,7 @@ public class StaffRecordsTests
     public async Task UploadsRefuseNoFileOrABadType(string page, string file, string message)
     {
         int id = Staff("R" + U());
-        var b = await Admin();
+        var b = await Browser.Admin();
         var done = await Upload(b, await b.Get(P + page + "?staffid=" + id), page == "add_image.aspx" ? "btn_upload" : "Button1", file == null ? null : ("FileUpload1", file, new byte[] { 1 }), page == "add_image.aspx" ? new (string, string)[0] : new[] { ("rbl_types", "其他") });
         Assert.Contains(message, done.Html);
         Assert.Equal(0L, Db.Scalar("select (select count(*) from hr_docs where staffid=@i)+(select count(*) from staff_images where staffid=@i)", ("i", id)));
@@ -331,7 +322,7 @@ public class StaffRecordsTests
     {
         int staffid = Staff("D" + U());
         int doc = Convert.ToInt32(Db.Scalar("insert into hr_docs(staffid,filename,guid) values(@s,'x.txt','g') returning id", ("s", staffid)));
-        var b = await Admin();
+        var b = await Browser.Admin();
         await b.Get(P + url + "?id=" + doc);
         Assert.Equal(isdelete == null ? null : Convert.ToInt32(isdelete), Db.Scalar("select isdelete from hr_docs where id=@i", ("i", doc)) as int?);
         Assert.DoesNotContain("id=" + doc + "&", (await b.Get(P + "staff_file.aspx?staffid=" + staffid)).Html);
@@ -341,7 +332,7 @@ public class StaffRecordsTests
     public async Task AddAPhotoToTheImagesTabAndDeleteIt()
     {
         int id = Staff("G" + U());
-        var b = await Admin();
+        var b = await Browser.Admin();
         var done = await Upload(b, await b.Get(P + "add_image.aspx?staffid=" + id), "btn_upload", ("FileUpload1", "p.bmp", Bmp(4, 4)), ("txt_note", "工作照"));
         Assert.Contains("staff_image.aspx?staffid=" + id, done.Html);
         string url = Db.Scalar("select imgurl from staff_images where staffid=@i", ("i", id)).ToString();
@@ -360,7 +351,7 @@ public class StaffRecordsTests
     public async Task AvatarUploadSavesAShrunkJpeg(string t)
     {
         string code = "A" + U();
-        var b = await Admin();
+        var b = await Browser.Admin();
         var done = await Upload(b, await b.Get($"/profile/simpleupload.aspx?t={t}&staffcode={code}"), "Button1", ("f", "big.bmp", Bmp(1200, 100)));
         string path = t == "avtor" ? "uploads/staff/" + code + ".jpg" : $"uploads/{DateTime.Now:yyyy-MM}/{code}.jpg.jpg";
         Assert.Contains($"window.opener.setAvtor('{path}')", done.Html);
@@ -375,7 +366,7 @@ public class StaffRecordsTests
     public async Task AttachmentUploadSavesTheFileAndTellsTheOpener(string query, string file, string expect)
     {
         string body = U();
-        var b = await Admin();
+        var b = await Browser.Admin();
         var done = await Upload(b, await b.Get("/profile/SimlpeUploadFile.aspx?" + query), "Button1", ("f", file, Encoding.ASCII.GetBytes(body)));
         Assert.Contains(expect, done.Html);
         var url = Regex.Match(done.Html, "/profile/(uploads/[\\w/-]+\\.txt)").Groups[1].Value;
@@ -387,9 +378,9 @@ public class StaffRecordsTests
     public async Task BinaryUploadStoresTheFileAndBinnStreamsIt()
     {
         string body = "bin " + U();
-        var b = await Admin();
+        var b = await Browser.Admin();
         var form = await b.Get("/profile/Uploadbin.aspx?t=customlist");
-        Assert.Contains("请选择文件", (await Upload(b, form, "Button1", null)).Html);
+        Assert.Contains("请选择文件", (await b.Submit(form, "Button1")).Html);
         var done = await Upload(b, form, "Button1", ("FileUpload1", "b.txt", Encoding.ASCII.GetBytes(body)));
         var link = Regex.Match(done.Html, "AddAttach\\('\\d+','div_\\d+','(binn.ashx\\?id=\\d+&guid=[\\w-]+)','b.txt'\\)").Groups[1].Value;
         Assert.Equal(body, (await b.Get("/profile/" + link)).Html);
@@ -401,7 +392,7 @@ public class StaffRecordsTests
     {
         string code = "L" + U();
         int id = Staff(code, "joinin,title='2021-02-03','主管'");
-        var b = await Admin();
+        var b = await Browser.Admin();
         Assert.Equal("1", (await b.Get(P + "ajax/checkstaffcode.ashx?username=" + code)).Html);
         Assert.Equal("0", (await b.Get(P + "ajax/checkstaffcode.ashx?username=no" + code)).Html);
         Assert.Equal($"{code}${code}{code}${id}{code}$人事部$主管$2021-02-03",
@@ -423,7 +414,7 @@ public class StaffRecordsTests
         Db.Execute("insert into hr_contract_doc(contractid,docid,guid) values(@h,77,'g77')", ("h", ht));
         int lid = Convert.ToInt32(Db.Scalar("insert into hr_courses(coursename,begintime) values('课" + tag + "','2026-01-02') returning id"));
         Db.Execute("insert into hr_learning_users(lid,uid) values(@l,@i)", ("l", lid), ("i", c));
-        var js = (await (await Admin()).Get(P + $"ajax/info.ashx?ids={a}，{c}")).Html;
+        var js = (await (await Browser.Admin()).Get(P + $"ajax/info.ashx?ids={a}，{c}")).Html;
         Assert.Contains("\"stafftitle\":\"专员\"", js);
         Assert.Contains("\"expireto\":\"2031-05-06\"", js);
         Assert.Contains("某厂", js);
@@ -441,8 +432,8 @@ public class StaffRecordsTests
     {
         int a = Staff("C" + U()), c = Staff("C" + U()), untouched = Staff("C" + U());
         string ids = url.EndsWith("staffid=") ? a.ToString() : a + "," + c;
-        var b = await Admin();
-        await Submit(b, await b.Get(P + url + ids), button, (field, value));
+        var b = await Browser.Admin();
+        await b.Submit(await b.Get(P + url + ids), button, (field, value));
         foreach (var id in ids.Split(',')) Assert.Equal(value, Col(int.Parse(id), col));
         Assert.NotEqual(value, Col(untouched, col));
     }
@@ -452,8 +443,8 @@ public class StaffRecordsTests
     {
         string code = "P" + U(), pwd = "pw" + U();
         int id = Staff(code, "pwd=@p", ("p", Pwd)), other = Staff("P" + U(), "pwd=@p", ("p", Pwd));
-        var b = await Admin();
-        var done = await Submit(b, await b.Get(P + "resetpwd.aspx?id=" + id), "Button1", ("txt_pwd", pwd));
+        var b = await Browser.Admin();
+        var done = await b.Submit(await b.Get(P + "resetpwd.aspx?id=" + id), "Button1", ("txt_pwd", pwd));
         Assert.Contains("parent.window.location='staff_list.aspx'", done.Html);
         Assert.Equal(Pwd, Col(other, "pwd"));
         Assert.True((await new Browser().Login(code, pwd, "staff")).RedirectsTo("staff/default.aspx"));
@@ -463,7 +454,7 @@ public class StaffRecordsTests
     public async Task DeleteStaffSoftlyOrHardWithAnArchiveCopy()
     {
         int a = Staff("X" + U(), "workcity='W'"), c = Staff("X" + U()), soft = Staff("X" + U());
-        var b = await Admin();
+        var b = await Browser.Admin();
         await b.Get(P + $"ajax_profile/del_staff.aspx?t=del&id={a},{c}");
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_profiles where staffid in (@a,@c)", ("a", a), ("c", c)));
         Assert.Equal("W", Db.Scalar("select workcity from hr_profiles2 where staffid=@a", ("a", a)));
@@ -477,7 +468,7 @@ public class StaffRecordsTests
     {
         string code = "Q" + U();
         Staff(code, "email='" + code + "@x.cn'");
-        var page = await (await Admin()).Get("/purchase/purchase/purchase_Staff.aspx");
+        var page = await (await Browser.Admin()).Get("/purchase/purchase/purchase_Staff.aspx");
         Assert.Contains(code + "@x.cn", page.Html);
         Assert.Contains("人事部", page.Html);
     }

@@ -23,13 +23,6 @@ public class UserAdminTests
     private static string Roles(int uid)
         => (string)Db.Scalar("select coalesce(string_agg(rolename, ';' order by rolename), '') from users_usersinroles where uid=@uid", ("uid", uid));
 
-    private static async Task<Browser> AdminBrowser()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
     private static Task<Page> Send(Browser b, Page page, params (string, string)[] fields) => b.Post(page, fields.ToDictionary(f => f.Item1, f => f.Item2));
 
     private static async Task<Page> Click(Browser b, string url, params (string, string)[] fields) => await Send(b, await b.Get(url), fields);
@@ -62,7 +55,7 @@ public class UserAdminTests
     [Fact]
     public async Task UserListSearchesFiltersByDepartmentAndPages()
     {
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         string prefix = U("lst"), dept = U("部门");
         await AddDept(b, dept);
         for (int i = 0; i < 22; i++) NewUser(prefix + "_" + i.ToString("00"), i == 0 ? dept : "");
@@ -81,7 +74,7 @@ public class UserAdminTests
     {
         int a = NewUser(U("del")), c = NewUser(U("del")), keep = NewUser(U("del"));
         Db.Execute("insert into users_usersinroles(uid,rolename) values(@a,'kq'),(@c,'kq'),(@k,'kq')", ("a", a), ("c", c), ("k", keep));
-        var page = await Click(await AdminBrowser(), Admin + "Users_Lists.aspx", ("hf_ids", $"{a},x,{c}"), ("__EVENTTARGET", "btn_del"));
+        var page = await Click(await Browser.Admin(), Admin + "Users_Lists.aspx", ("hf_ids", $"{a},x,{c}"), ("__EVENTTARGET", "btn_del"));
         Assert.Contains("操作成功", page.Html);
         Assert.Equal(1L, Db.Scalar("select count(*) from users_users where uid in (@a,@c,@k)", ("a", a), ("c", c), ("k", keep)));
         Assert.Equal("", Roles(a) + Roles(c));
@@ -91,7 +84,7 @@ public class UserAdminTests
     [Fact]
     public async Task AddsAUserOnceWithHashedPasswordAndPinyin()
     {
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         string name = U("add");
         (string, string)[] form = { ("username", name), ("password", "abc123"), ("displayname", "王芳"), ("email", "wf@example.com"), ("sex", "女"), ("add", "添加") };
         Assert.Contains("添加成功", (await Click(b, Admin + "Users_EditUser.aspx", form)).Html);
@@ -108,7 +101,7 @@ public class UserAdminTests
     {
         string name = U("upd");
         int uid = NewUser(name, "总公司", "旧名");
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         var page = await b.Get(Admin + "Users_EditUser.aspx?id=" + uid);
         Assert.Contains("value=\"旧名\"", page.Html);
         Assert.DoesNotContain("name=\"password\"", page.Html);
@@ -122,7 +115,7 @@ public class UserAdminTests
     {
         int uid = NewUser(U("one"));
         Db.Execute("insert into users_usersinroles(uid,rolename) values(@u,'kq')", ("u", uid));
-        var page = await Click(await AdminBrowser(), Admin + "Users_EditUser.aspx?id=" + uid, ("del", "删除"));
+        var page = await Click(await Browser.Admin(), Admin + "Users_EditUser.aspx?id=" + uid, ("del", "删除"));
         Assert.True(page.RedirectsTo("Users_EditUser.aspx"), page.Location);
         Assert.Equal(0L, Db.Scalar("select count(*) from users_users where uid=@u", ("u", uid)));
         Assert.Equal("", Roles(uid));
@@ -167,7 +160,7 @@ public class UserAdminTests
     {
         int uid = NewUser(U("role"), "", "赵敏");
         Db.Execute("insert into users_usersinroles(uid,rolename) values(@u,'kq')", ("u", uid));
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         var page = await b.Get(Admin + "Users_SetRight.aspx?id=" + uid);
         Assert.Contains("赵敏", page.Html);
         Assert.Contains("AddListItem( document.getElementById('ctlRoles_rightlstbox') ,'kq', 'kq')", page.Html);
@@ -184,7 +177,7 @@ public class UserAdminTests
     {
         int a = NewUser(U("many")), c = NewUser(U("many"));
         Db.Execute("insert into users_usersinroles(uid,rolename) values(@a,'kq'),(@c,'kq')", ("a", a), ("c", c));
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         var page = await b.Get(Admin + $"Users_SetRight.aspx?uids={a},{c}");
         var done = await Send(b, page, ("ctlRoles", Mover("hr job", "salary")), (button, "x"));
         Assert.Contains("操作成功,您可以点击具体用户的角色来查看效果", done.Html);
@@ -195,7 +188,7 @@ public class UserAdminTests
     [Fact]
     public async Task MovesManyUsersToADepartment()
     {
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         string dept = U("部门");
         await AddDept(b, dept);
         int a = NewUser(U("mv")), c = NewUser(U("mv")), other = NewUser(U("mv"));
@@ -208,7 +201,7 @@ public class UserAdminTests
     [Fact]
     public async Task AddsListsAndDeletesRoles()
     {
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         string role = U("角色");
         Assert.Equal(HttpStatusCode.Found, (await Click(b, Admin + "Users_Role.aspx", ("txt_catname", role), ("btn_add", "添加"))).Status);
         var list = await b.Get(Admin + "Users_Role.aspx");
@@ -221,7 +214,7 @@ public class UserAdminTests
     [Fact]
     public async Task AddsDeletesAndOrdersDepartments()
     {
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         string d1 = U("部门"), d2 = U("部门"), gone = U("部门");
         foreach (var d in new[] { d1, d2, gone }) await AddDept(b, d);
         var page = await b.Get(Admin + "Users_Dept.aspx");
@@ -248,7 +241,7 @@ public class UserAdminTests
         string used = U("部门"), unused = U("部门");
         NewUser(U("rb"), used);
         Db.Execute("insert into users_dept(catname) values(@d)", ("d", unused));
-        var done = await Click(await AdminBrowser(), Admin + "Users_Dept_Reset.aspx", ("Button2", "重建部门"));
+        var done = await Click(await Browser.Admin(), Admin + "Users_Dept_Reset.aspx", ("Button2", "重建部门"));
         Assert.Contains("操作成功", done.Html);
         Assert.Equal(1L, Db.Scalar("select count(*) from users_dept where catname=@d", ("d", used)));
         Assert.Equal(0L, Db.Scalar("select count(*) from users_dept where catname in (@d,'')", ("d", unused)));
@@ -257,7 +250,7 @@ public class UserAdminTests
     [Fact]
     public async Task ShowsTheUsersOfADepartmentOrARole()
     {
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         string dept = U("部门"), role = U("角色"), a = U("qa"), c = U("qc");
         await AddDept(b, dept);
         Db.Execute("insert into users_roles(rolename) values(@r)", ("r", role));
@@ -279,7 +272,7 @@ public class UserAdminTests
     {
         string name = U("exp");
         NewUser(name, "总公司", "导出人");
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         var done = await Click(b, Admin + "User_Export_Data.aspx?types=users", ("Button1", "导出到Excel"));
         Assert.Matches("/Dotnet/temp/users_\\d{14}\\.xlsx$", done.Location);
         var xlsx = await Files.GetByteArrayAsync(done.Location);
@@ -315,7 +308,7 @@ public class UserAdminTests
         string[] head = { "用户名", "密码", "显示名", "员工号", "电话", "传真", "邮件", "职务", "部门", "私人手机", "性别", "公司组织", "自我简介" };
         string[] Row(string user, string pwd, string display) => new[] { user, pwd, display, "E1", "123", "", "a@b.c", "职员", "总公司", "139", "男", "公司", "" };
         var file = Xlsx(head, Row(withPwd, "pw1", "甲"), Row(noPwd, "", "乙"), Row(old, "", "新名"), Row("", "x", "无名"));
-        var b = await AdminBrowser();
+        var b = await Browser.Admin();
         var done = await Upload(b, await b.Get(Admin + "Users_Import_Data.aspx?types=users"), "FileUpload1", "users.xlsx", file, ("Button1", "导入"));
         Assert.Contains("操作成功，如果新用户未设置密码，系统将统一重置为123456", done.Html);
         string Pwd(string u) => (string)Db.Scalar("select password from users_users where username=@u", ("u", u));
@@ -333,7 +326,7 @@ public class UserAdminTests
     {
         Db.Execute("delete from users_users where username = any(@n)", ("n", Directory));
         NewUser("zhangwei", "旧部门", "旧名");
-        var done = await Click(await AdminBrowser(), Admin + "Imports_AD_Users.aspx", ("btn_import", "导入"));
+        var done = await Click(await Browser.Admin(), Admin + "Imports_AD_Users.aspx", ("btn_import", "导入"));
         Assert.Contains("操作成功", done.Html);
         Assert.Equal("张伟|技术部|工程师|北京|301|010-1901|总公司", Db.Scalar("select displayname||'|'||department||'|'||title||'|'||city||'|'||office||'|'||fax||'|'||company from users_users where username='zhangwei'"));
         Assert.Equal(5L, Db.Scalar("select count(*) from users_users where username = any(@n)", ("n", Directory)));
@@ -346,7 +339,7 @@ public class UserAdminTests
     [InlineData("LDAP://127.0.0.1:1389/DC=hr,DC=local", "zhangwei", "很遗憾，操作失败")]
     public async Task TestsAnLdapPath(string path, string user, string message)
     {
-        var done = await Click(await AdminBrowser(), Admin + "Imports_AD_Users2.aspx", ("txt_ad", path), ("txt_username", user), ("btn_test", "测试"));
+        var done = await Click(await Browser.Admin(), Admin + "Imports_AD_Users2.aspx", ("txt_ad", path), ("txt_username", user), ("btn_test", "测试"));
         Assert.Contains(message, done.Html);
     }
 
@@ -355,7 +348,7 @@ public class UserAdminTests
     {
         Db.Execute("delete from users_users where username = any(@n)", ("n", Directory));
         NewUser("lina", "", "本地李娜");
-        var done = await Click(await AdminBrowser(), Admin + "Imports_AD_Users2.aspx", ("txt_ad", Ldap), ("btn_imports", "导入数据"));
+        var done = await Click(await Browser.Admin(), Admin + "Imports_AD_Users2.aspx", ("txt_ad", Ldap), ("btn_imports", "导入数据"));
         Assert.Contains("操作完成", done.Html);
         Assert.Equal("zhangwei|张伟|技术部|13800001001", Db.Scalar("select username||'|'||displayname||'|'||department||'|'||mobile from users_users where username='zhangwei'"));
         Assert.Equal("本地李娜", Db.Scalar("select displayname from users_users where username='lina'"));
@@ -367,7 +360,7 @@ public class UserAdminTests
     public async Task ImportsDirectoryDepartmentsOnceIgnoringLetterCase()
     {
         Db.Execute("delete from users_dept where lower(catname) in ('技术部','财务部','it')");
-        var done = await Click(await AdminBrowser(), Admin + "Users_Imports_AD_Dept.aspx", ("btn_import", "导入"));
+        var done = await Click(await Browser.Admin(), Admin + "Users_Imports_AD_Dept.aspx", ("btn_import", "导入"));
         Assert.Contains("操作成功", done.Html);
         Assert.Equal(3L, Db.Scalar("select count(*) from users_dept where lower(catname) in ('技术部','财务部','it') and parentid=0"));
     }
@@ -378,7 +371,7 @@ public class UserAdminTests
     public async Task RecomputesPinyinInitials(string page)
     {
         int a = NewUser(U("py"), "", "张伟强"), c = NewUser(U("py"), "", "Tom李");
-        var done = await Click(await AdminBrowser(), Admin + page, ("btn_fix_pin", "修复拼音"));
+        var done = await Click(await Browser.Admin(), Admin + page, ("btn_fix_pin", "修复拼音"));
         Assert.Contains("操作成功", done.Html);
         Assert.Equal("ZWQ", Db.Scalar("select pinyin from users_users where uid=@u", ("u", a)));
         Assert.Equal("TomL", Db.Scalar("select pinyin from users_users where uid=@u", ("u", c)));
