@@ -13,13 +13,7 @@ namespace profile.staff
         {
             Session["_staffid"] = null;
             HttpContext.Current.Response.Cookies["staffid"].Value = "0";
-            if (Helper.GetWebconfig("apppath") == "/")
-            {
-                HttpContext.Current.Response.Cookies["staffid"].Path = "/staff/";
-            }
-            else {
-                HttpContext.Current.Response.Cookies["staffid"].Path =Helper.GetWebconfig("apppath")+ "staff/"; 
-            }
+            HttpContext.Current.Response.Cookies["staffid"].Path = "/";
             
             HttpContext.Current.Response.Cookies["staffid"].Expires = DateTime.Now.AddDays(-2);
             Response.Redirect("../login.aspx");

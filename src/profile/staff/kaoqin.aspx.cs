@@ -31,7 +31,7 @@ namespace profile.staff
 
 
                 string staffid = ProfileHelper.GetStaffId();
-                lbl_staffcode.Text = DBHelper.Instance.ExeScalar(" select staffcode from hr_profiles where staffid=" + int.Parse(staffid)).ToString();
+                lbl_staffcode.Text = Convert.ToString(DBHelper.Instance.ExeScalar(" select staffcode from hr_profiles where staffid=" + int.Parse(staffid)));
 
                 Bind();
             }

@@ -91,7 +91,7 @@ namespace profile.staff
             string staffid = ProfileHelper.GetStaffId();
             if (int.Parse(staffid) <=0)
             {
-                Response.Redirect("login.aspx");
+                Response.Redirect("../login.aspx");
             }
 
             string sql = " SELECT *  FROM  [hr_history] where uid=" + staffid + "; ";
@@ -118,7 +118,7 @@ namespace profile.staff
             string staffid = ProfileHelper.GetStaffId();
             if (int.Parse(staffid) <= 0)
             {
-                Response.Redirect("login.aspx");
+                Response.Redirect("../login.aspx");
             }
 
             string sql = " select * from hr_profiles where staffid=" + staffid + "; ";

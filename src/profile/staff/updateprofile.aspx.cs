@@ -21,7 +21,7 @@ namespace profile.staff
             {
                 if (int.Parse(staffid) <= 0)
                 {
-                    Response.Redirect("login.aspx");
+                    Response.Redirect("../login.aspx");
                 }
 
                 string sql = " select  * from hr_profiles where staffid=" + staffid + "; ";
