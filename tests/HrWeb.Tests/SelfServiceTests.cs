@@ -136,6 +136,54 @@ public class SelfServiceTests
         await LoggedIn(other);
     }
 
+    // ---- J-SELF-7: forgot password: mail a reset link ----
+
+    private static readonly string MailDir = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../.run/mail/new"));
+
+    /// <summary>The decoded body of the message the SMTP stand-in kept for to.</summary>
+    private static string MailTo(string to)
+    {
+        foreach (var f in Directory.GetFiles(MailDir))
+        {
+            string[] parts = File.ReadAllText(f).Split("\n\n", 2);
+            if (parts[0].Contains("To: " + to + "\n"))
+                return parts[0].Contains("base64") ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(parts[1])) : parts[1];
+        }
+        return null;
+    }
+
+    [Fact]
+    public async Task ForgottenPasswordMailsALinkThatSetsANewOne()
+    {
+        string me = "g" + U(), email = me + "@example.com";
+        int id = Staff(me, email);
+        var b = new Browser();
+        var page = await b.Get(S + "getpwd.aspx");
+        var done = await b.Post(page, new Dictionary<string, string> { ["myemail"] = email, ["btn_getpassword"] = "取回密码" });
+        Assert.Contains("alert('系统已经把账户发送到您的邮件里", done.Html);
+        string body = MailTo(email);
+        Assert.Contains("Dear 员工" + me, body);
+        string link = Regex.Match(body, "href=(http://127.0.0.1:8080/profile/staff/chagepwd.aspx\\?uid=" + id + "&code=\\d{8}) ").Groups[1].Value;
+        Assert.NotEqual("", link);
+        var set = await b.Get(new Uri(link).PathAndQuery);
+        var ok = await b.Post(set, new Dictionary<string, string> { ["pwd"] = "mail42", ["btn_submit"] = "提交" });
+        Assert.Contains("alert('更新成功，请重新登陆')", ok.Html);
+        await LoggedIn(me, "mail42");
+    }
+
+    [Theory]
+    [InlineData("nobody-{u}@example.com")]
+    [InlineData("{u}.example.com")]
+    public async Task ForgottenPasswordWithAnUnknownOrBadAddressSendsNothing(string address)
+    {
+        string u = U(), email = address.Replace("{u}", u);
+        var b = new Browser();
+        var page = await b.Get(S + "getpwd.aspx");
+        var done = await b.Post(page, new Dictionary<string, string> { ["myemail"] = email, ["btn_getpassword"] = "取回密码" });
+        Assert.Contains("alert('该邮件对应的账户不存在或者系统发生错误')", done.Html);
+        Assert.Null(MailTo(email));
+    }
+
     // ---- J-SELF-8: set a new password from the mailed link ----
 
     [Fact]
@@ -199,6 +247,29 @@ public class SelfServiceTests
         var before = await b.Post(page, fields);
         Assert.Contains(">旷工</div>", before.Html);
         Assert.DoesNotContain("迟到", before.Html);
+    }
+
+    // ---- J-SELF-10: my salary for a chosen month ----
+
+    [Fact]
+    public async Task SalaryShowsMyRowOfTheChosenMonth()
+    {
+        string me = "m" + U(), other = "n" + U();
+        Staff(me);
+        Staff(other);
+        var now = DateTime.Now;
+        var prev = now.AddMonths(-1);
+        Db.Execute("insert into hr_salary(staffcode,displayname,basic,year,month) values(@c,'x',8111,@y,@m),(@c,'x',7222,@py,@pm),(@o,'x',9333,@y,@m)",
+            ("c", me), ("o", other), ("y", now.Year), ("m", now.Month), ("py", prev.Year), ("pm", prev.Month));
+        var b = await LoggedIn(me);
+        var page = await b.Get(S + "mysalary.aspx");
+        Assert.Contains("<td>8111</td>", page.Html);
+        Assert.DoesNotContain("7222", page.Html);
+        Assert.DoesNotContain("9333", page.Html);
+        Assert.DoesNotContain("salary_salary_export.aspx", page.Html);
+        var before = await b.Post(page, new Dictionary<string, string> { [Name(page, "ddl_year")] = prev.Year.ToString(), ["__EVENTTARGET"] = Name(page, "ddl_year").Replace("ddl_year", "lb_m" + prev.Month) });
+        Assert.Contains("<td>7222</td>", before.Html);
+        Assert.DoesNotContain("8111", before.Html);
     }
 
     // ---- J-SELF-11, J-SELF-12: my contracts and their attachments ----

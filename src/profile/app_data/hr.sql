@@ -444,11 +444,7 @@ GO
 
 
 -- == Employee self-service ==
--- The code getpwd mails and chagepwd checks.
-ALTER TABLE [dbo].[hr_profiles] ADD [guid] [nvarchar](50) NULL
-GO
--- Written here because no part had them yet: the history texts myprofile shows (Employee history records)
--- and the shift and attendance marks kaoqin shows (Shifts and attendance).
+-- Written here because no part had it yet: the history texts myprofile shows (Employee history records).
 CREATE TABLE [dbo].[hr_history](
     [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [uid] [int] NOT NULL,
@@ -458,24 +454,6 @@ CREATE TABLE [dbo].[hr_history](
     [promote] [ntext] NULL,
     [jc] [ntext] NULL,
     [other] [ntext] NULL
-)
-GO
-CREATE TABLE [dbo].[hr_bc_list](
-    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    [staffcode] [nvarchar](50) NOT NULL,
-    [displayname] [nvarchar](200) NULL,
-    [datetime] [datetime] NOT NULL,
-    [name] [nvarchar](100) NULL,
-    [color] [nvarchar](50) NULL
-)
-GO
-CREATE TABLE [dbo].[hr_kq_list](
-    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    [staffcode] [nvarchar](50) NOT NULL,
-    [displayname] [nvarchar](200) NULL,
-    [datetime] [datetime] NOT NULL,
-    [name] [nvarchar](100) NULL,
-    [color] [nvarchar](50) NULL
 )
 GO
 
