@@ -143,15 +143,10 @@ FROM hr_profiles p LEFT JOIN hr_dept d ON p.deptid = d.id
 GO
 
 -- == Staff records ==
-
-
--- == Staff import, export and printing ==
--- The batch guid of the bulk import; the reserved fields and the columns of the list-export import that the
--- Staff records part adds too (added here only when it has not).
-ALTER TABLE [dbo].[hr_profiles] ADD [guid] [nvarchar](50) NULL
-GO
-IF NOT EXISTS (SELECT * FROM sys.columns WHERE object_id = OBJECT_ID('hr_profiles') AND name = 'prev6')
+-- Columns the staff pages read from hr_profiles (info.ashx, Staff_View, the list counters and exports, soft delete).
 ALTER TABLE [dbo].[hr_profiles] ADD
+    [duty] [nvarchar](200) NULL,
+    [qualification] [nvarchar](200) NULL,
     [prev6] [nvarchar](200) NULL,
     [prev7] [nvarchar](200) NULL,
     [prev8] [nvarchar](200) NULL,
@@ -164,7 +159,158 @@ ALTER TABLE [dbo].[hr_profiles] ADD
     [ugtrelation2] [nvarchar](200) NULL,
     [ugtcompany2] [nvarchar](200) NULL,
     [ugttel2] [nvarchar](200) NULL,
-    [leaveto] [nvarchar](200) NULL
+    [leaveto] [nvarchar](200) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0)),
+    [deletedate] [datetime] NULL,
+    [deleteuser] [nvarchar](100) NULL
+GO
+-- The archive del_staff.aspx copies into with insert ... select *: the columns of hr_profiles in their order
+-- (guid, added under Staff import, then workcity, added under Joining and leaving, last).
+CREATE TABLE [dbo].[hr_profiles2](
+    [staffid] [int] NOT NULL,
+    [uid] [int] NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [pwd] [nvarchar](100) NULL,
+    [username] [nvarchar](100) NULL,
+    [deptid] [int] NULL,
+    [dept] [nvarchar](100) NULL,
+    [status] [nvarchar](20) NULL,
+    [prop] [nvarchar](20) NULL,
+    [displayname] [nvarchar](200) NULL,
+    [enname] [nvarchar](200) NULL,
+    [title] [nvarchar](200) NULL,
+    [sex] [nvarchar](200) NULL,
+    [office] [nvarchar](200) NULL,
+    [email] [nvarchar](200) NULL,
+    [mobile] [nvarchar](200) NULL,
+    [tel] [nvarchar](200) NULL,
+    [fax] [nvarchar](200) NULL,
+    [supermgr] [nvarchar](200) NULL,
+    [idcardtype] [nvarchar](200) NULL,
+    [idcard] [nvarchar](200) NULL,
+    [position] [nvarchar](200) NULL,
+    [rank] [nvarchar](200) NULL,
+    [politics] [nvarchar](200) NULL,
+    [graduate] [nvarchar](200) NULL,
+    [majorin] [nvarchar](200) NULL,
+    [study] [nvarchar](200) NULL,
+    [worktype] [nvarchar](200) NULL,
+    [jianlisource] [nvarchar](200) NULL,
+    [country] [nvarchar](200) NULL,
+    [province2] [nvarchar](200) NULL,
+    [nation] [nvarchar](200) NULL,
+    [marry] [nvarchar](200) NULL,
+    [haschild] [nvarchar](200) NULL,
+    [blood] [nvarchar](200) NULL,
+    [privatemobile] [nvarchar](200) NULL,
+    [privateemail] [nvarchar](200) NULL,
+    [qq] [nvarchar](200) NULL,
+    [weixin] [nvarchar](200) NULL,
+    [address] [nvarchar](200) NULL,
+    [address2] [nvarchar](200) NULL,
+    [urgentcontactpeople] [nvarchar](200) NULL,
+    [urgentcontacttel] [nvarchar](200) NULL,
+    [prev1] [nvarchar](200) NULL,
+    [urgentcontactpeople2] [nvarchar](200) NULL,
+    [urgentcontacttel2] [nvarchar](200) NULL,
+    [prev2] [nvarchar](200) NULL,
+    [shebaotype] [nvarchar](200) NULL,
+    [shebaono] [nvarchar](200) NULL,
+    [yibaono] [nvarchar](200) NULL,
+    [gjjno] [nvarchar](200) NULL,
+    [bankname] [nvarchar](200) NULL,
+    [bankcardno] [nvarchar](200) NULL,
+    [contractno] [nvarchar](200) NULL,
+    [contractbelongto] [nvarchar](200) NULL,
+    [profilecode] [nvarchar](200) NULL,
+    [prev3] [nvarchar](200) NULL,
+    [prev4] [nvarchar](200) NULL,
+    [prev5] [nvarchar](200) NULL,
+    [birthday] [datetime] NULL,
+    [joinin] [datetime] NULL,
+    [leavedate] [datetime] NULL,
+    [shiyongstart] [datetime] NULL,
+    [shiyongend] [datetime] NULL,
+    [zzdate] [datetime] NULL,
+    [htstart] [datetime] NULL,
+    [htend] [datetime] NULL,
+    [firstworkdate] [datetime] NULL,
+    [leavereason] [ntext] NULL,
+    [note] [ntext] NULL,
+    [opuid] [int] NULL,
+    [opusername] [nvarchar](100) NULL,
+    [opdate] [datetime] NULL DEFAULT (getdate()),
+    [lastopusername] [nvarchar](100) NULL,
+    [lastupdate] [datetime] NULL,
+    [duty] [nvarchar](200) NULL,
+    [qualification] [nvarchar](200) NULL,
+    [prev6] [nvarchar](200) NULL,
+    [prev7] [nvarchar](200) NULL,
+    [prev8] [nvarchar](200) NULL,
+    [ocompany] [nvarchar](200) NULL,
+    [ugtname1] [nvarchar](200) NULL,
+    [ugtrelation1] [nvarchar](200) NULL,
+    [ugtcompany1] [nvarchar](200) NULL,
+    [ugttel1] [nvarchar](200) NULL,
+    [ugtname2] [nvarchar](200) NULL,
+    [ugtrelation2] [nvarchar](200) NULL,
+    [ugtcompany2] [nvarchar](200) NULL,
+    [ugttel2] [nvarchar](200) NULL,
+    [leaveto] [nvarchar](200) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0)),
+    [deletedate] [datetime] NULL,
+    [deleteuser] [nvarchar](100) NULL,
+    [guid] [nvarchar](50) NULL,
+    [workcity] [nvarchar](100) NULL
+)
+GO
+-- An employee's free-text history (uid = staffid), read by Staff_View, print and the advanced search.
+CREATE TABLE [dbo].[hr_history](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [uid] [int] NOT NULL,
+    [edu] [ntext] NULL,
+    [works] [ntext] NULL,
+    [tech] [ntext] NULL,
+    [promote] [ntext] NULL,
+    [jc] [ntext] NULL,
+    [other] [ntext] NULL
+)
+GO
+-- Documents (scans, attachments) kept in the database; Binn.ashx streams them.
+CREATE TABLE [dbo].[hr_docs](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffid] [int] NULL,
+    [samaccount] [nvarchar](200) NULL,
+    [history] [image] NULL,
+    [filename] [nvarchar](200) NULL,
+    [ext] [nvarchar](200) NULL,
+    [length] [int] NULL,
+    [contentType] [nvarchar](200) NULL,
+    [size] [float] NULL,
+    [doctype] [nvarchar](200) NULL,
+    [docname] [nvarchar](200) NULL,
+    [docno] [nvarchar](200) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0)),
+    [guid] [nvarchar](50) NULL,
+    [createdate] [datetime] NULL DEFAULT (getdate())
+)
+GO
+CREATE TABLE [dbo].[staff_images](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [imgurl] [nvarchar](500) NULL,
+    [types] [nvarchar](50) NULL,
+    [note] [nvarchar](500) NULL,
+    [staffid] [int] NULL,
+    [opusername] [nvarchar](50) NULL,
+    [opuid] [int] NULL,
+    [opdate] [datetime] NULL
+)
+GO
+
+
+-- == Staff import, export and printing ==
+-- The batch guid of the bulk import.
+ALTER TABLE [dbo].[hr_profiles] ADD [guid] [nvarchar](50) NULL
 GO
 
 
@@ -360,23 +506,6 @@ CREATE TABLE [dbo].[hr_jl_database](
     [isnotice] [int] NOT NULL DEFAULT ((0)),
     [isarchive] [int] NOT NULL DEFAULT ((0)),
     [isdeleted] [int] NOT NULL DEFAULT ((0))
-)
-GO
-CREATE TABLE [dbo].[hr_docs](
-    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    [samaccount] [nvarchar](200) NULL,
-    [history] [image] NULL,
-    [filename] [nvarchar](200) NULL,
-    [ext] [nvarchar](200) NULL,
-    [length] [int] NULL,
-    [contentType] [nvarchar](200) NULL,
-    [size] [float] NULL,
-    [doctype] [nvarchar](200) NULL,
-    [docname] [nvarchar](200) NULL,
-    [docno] [nvarchar](200) NULL,
-    [isdelete] [int] NOT NULL DEFAULT ((0)),
-    [guid] [nvarchar](50) NULL,
-    [createdate] [datetime] NULL DEFAULT (getdate())
 )
 GO
 CREATE TABLE [dbo].[hr_job_doc](
