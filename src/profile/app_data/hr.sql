@@ -573,18 +573,6 @@ GO
 
 
 -- == Employee self-service ==
--- Written here because no part had it yet: the history texts myprofile shows (Employee history records).
-CREATE TABLE [dbo].[hr_history](
-    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    [uid] [int] NOT NULL,
-    [edu] [ntext] NULL,
-    [works] [ntext] NULL,
-    [tech] [ntext] NULL,
-    [promote] [ntext] NULL,
-    [jc] [ntext] NULL,
-    [other] [ntext] NULL
-)
-GO
 
 
 -- == User administration ==
