@@ -7,4 +7,5 @@ trap "$ROOT/stop.sh" EXIT
 ./stop.sh
 rm -rf .run/pg
 ./start.sh
+dotnet build -nologo -v q src/FloatingBrowser/FloatingBrowser.csproj
 dotnet test tests/HrWeb.Tests/HrWeb.Tests.csproj -nologo
