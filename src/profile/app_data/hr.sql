@@ -234,7 +234,26 @@ GO
 
 
 -- == Employee history records ==
-
+-- One history entry of an employee; types is edu, works, tech, promote, jc or other, and the four text
+-- columns hold what the kind's labels name. hr_1_edu and the import write 1900-1-1 for an empty date.
+CREATE TABLE [dbo].[hr_6](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffid] [int] NULL,
+    [types] [nvarchar](20) NULL,
+    [from1] [datetime] NULL,
+    [to1] [datetime] NULL,
+    [school] [nvarchar](200) NULL,
+    [company] [nvarchar](200) NULL,
+    [degree] [nvarchar](200) NULL,
+    [majorin] [nvarchar](200) NULL,
+    [note] [ntext] NULL,
+    [attach1] [nvarchar](500) NULL,
+    [attach2] [nvarchar](500) NULL,
+    [filename1] [nvarchar](200) NULL,
+    [filename2] [nvarchar](200) NULL,
+    [isfix] [int] NULL
+)
+GO
 
 -- == Salary ==
 CREATE TABLE [dbo].[hr_salary](

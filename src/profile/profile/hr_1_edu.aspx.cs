@@ -4,7 +4,8 @@
  * same four text columns plus dates, note and attachment; only the labels change. A request
  * without id shows the add button, and one with id loads that row and shows the update button.
  * After either save, the HistoryHelper routine matching types is called with the staffid query
- * value, and a message returns to the same URL.
+ * value, a message returns to the same URL and the parent page goes to the staff's history tabs.
+ * For edu and promote, cb_autoupdate also copies the entry into the staff's profile.
  */
 using System;
 using System.Data;
@@ -19,22 +20,8 @@ using System.Text.RegularExpressions;//正则使用的库
 
 namespace profile.profile
 {
-    public class hr_1_edu : System.Web.UI.Page
+    public partial class hr_1_edu : System.Web.UI.Page
     {
-        protected TextBox from1;
-        protected TextBox to1;
-        protected Label lbl_school;
-        protected TextBox school;
-        protected Label lbl_company;
-        protected TextBox company;
-        protected Label lbl_degree;
-        protected TextBox degree;
-        protected Label lbl_majorin;
-        protected TextBox majorin;
-        protected FileUpload f1;
-        protected TextBox note;
-        protected Button btn_add;
-        protected Button btn_update;
 
         /// <summary>
         /// The kind of entry. It is also stored in the types column on insert, which lets entries
@@ -57,47 +44,48 @@ namespace profile.profile
 
             // Runs on every request, before the postback check, so labels are set whichever button
             // posts back. An unknown types leaves the markup's labels unchanged.
-            switch (this._types)
+            switch (_types)
             {
                 case "edu":
-                    this.lbl_school.Text = "所在学校";
-                    this.lbl_company.Text = "院系";
-                    this.lbl_degree.Text = "班级";
-                    this.lbl_majorin.Text = "专业";
+                    lbl_school.Text = "所在学校";
+                    lbl_company.Text = "院系";
+                    lbl_degree.Text = "学历";
+                    lbl_majorin.Text = "专业";
+                    cb_autoupdate.Visible = true;
+                    intro.Visible = true;
                     break;
                 case "works":
-                    this.lbl_school.Text = "所在公司";
-                    this.lbl_company.Text = "部门";
-                    this.lbl_degree.Text = "上级领导";
-                    this.lbl_majorin.Text = "职务";
+                    lbl_school.Text = "所在公司";
+                    lbl_company.Text = "部门";
+                    lbl_degree.Text = "上级领导";
+                    lbl_majorin.Text = "职务";
                     break;
                 case "tech":
-                    this.lbl_school.Text = "职员职称";
-                    this.lbl_company.Text = "职称类型";
-                    this.lbl_degree.Text = "专业方向";
-                    this.lbl_majorin.Text = "专业技术";
+                    lbl_from1text.Text = "获得日期";
+                    lbl_school.Text = "技术职称";
+                    lbl_company.Text = "职称类型";
+                    lbl_degree.Text = "专业方向";
+                    lbl_majorin.Text = "证书等级";
                     break;
-
                 case "promote":
-                    this.lbl_school.Text = "所在公司";
-                    this.lbl_company.Text = "职务类型";
-                    this.lbl_degree.Text = "职务名称";
-                    this.lbl_majorin.Text = "备注";
+                    lbl_school.Text = "原部门";
+                    lbl_company.Text = "新部门";
+                    lbl_degree.Text = "原职务";
+                    lbl_majorin.Text = "新职务";
+                    cb_autoupdate.Visible = true;
+                    intro.Visible = true;
                     break;
                 case "jc":
-                    this.lbl_school.Text = "奖惩情况";
-                    this.lbl_company.Text = "奖惩原因";
-                    this.lbl_degree.Text = "其他";
-                    this.lbl_majorin.Text = "备注";
+                    lbl_school.Text = "奖惩原因";
+                    lbl_company.Text = "奖惩类别";
+                    lbl_degree.Text = "其他";
+                    lbl_majorin.Text = "奖惩金额";
                     break;
-
-                case "other"://体检结果 。体检备注
-                    this.lbl_school.Text = "体检结果";
-                    this.lbl_company.Text = "体检说明";
-                    this.lbl_degree.Text = "其他";
-                    this.lbl_majorin.Text = "备注";
-                    break;
-                default:
+                case "other":
+                    lbl_school.Text = "体检结果";
+                    lbl_company.Text = "体检医院";
+                    lbl_degree.Text = "其他";
+                    lbl_majorin.Text = "体检说明";
                     break;
             }
 
@@ -120,8 +108,10 @@ namespace profile.profile
                     // as yyyy-MM-dd in the text boxes.
                     DataSet ds = DBHelper.Instance.ExeDataSet(" select * from hr_6 where id=" + this.id);
                     DataRow dr = ds.Tables[0].Rows[0];
-                    from1.Text = DateTime.Parse(dr["from1"].ToString()).ToString("yyyy-MM-dd");
-                    to1.Text = DateTime.Parse(dr["to1"].ToString()).ToString("yyyy-MM-dd");
+                    if (dr["from1"].ToString() != "")
+                        from1.Text = DateTime.Parse(dr["from1"].ToString()).ToString("yyyy-MM-dd");
+                    if (dr["to1"].ToString() != "")
+                        to1.Text = DateTime.Parse(dr["to1"].ToString()).ToString("yyyy-MM-dd");
 
                     school.Text = dr["school"].ToString();
                     majorin.Text = dr["majorin"].ToString();
@@ -156,14 +146,24 @@ namespace profile.profile
             }
 
             string str_attach = "";
+            string attach2 = "";
+            string filename1 = "";
+            string filename2 = "";
             // A file is saved only when one was uploaded; otherwise attach1 is inserted as an
             // empty string.
             if (this.f1.HasFile)
             {
+                filename1 = System.IO.Path.GetFileName(f1.PostedFile.FileName);
                 str_attach = AppHelper.SaveFile(this.f1);
             }
+            if (f2.HasFile)
+            {
+                filename2 = System.IO.Path.GetFileName(f2.PostedFile.FileName);
+                attach2 = AppHelper.SaveFile(f2);
+            }
 
-            string sql = " insert into hr_6(staffid, from1, to1, school,majorin,note,attach1,types,company,degree) values (@staffid, @from1, @to1, @school,@majorin,@note,@attach1,@types,@company,@degree)";
+            string sql = " insert into hr_6(staffid, from1, to1, school,majorin,note,attach1,attach2, filename1,filename2, types,company,degree)";
+            sql += " values (@staffid, @from1, @to1, @school,@majorin,@note,@attach1,@attach2, @filename1,@filename2,  @types,@company,@degree)";
 
 
             SqlParameter[] para = new SqlParameter[]{ 
@@ -174,6 +174,9 @@ namespace profile.profile
                  new SqlParameter("@majorin",this.majorin.Text),
                  new SqlParameter("@note",this.note.Text),
                  new SqlParameter("@attach1",str_attach),
+                 new SqlParameter("@attach2",attach2 ),
+                 new SqlParameter("@filename1",filename1 ),
+                 new SqlParameter("@filename2",filename2 ),
                  new SqlParameter("@types",this._types),
                   new SqlParameter("@company",this.company.Text),
                  new SqlParameter("@degree",this.degree.Text)
@@ -209,9 +212,50 @@ namespace profile.profile
             }
 
 
+            switch (_types)
+            {
+                case "edu":
+                    if (cb_autoupdate.Checked)
+                    {
+                        System.Data.SqlClient.SqlParameter[] eps = {
+                            new System.Data.SqlClient.SqlParameter("@graduate", school.Text ),
+                            new System.Data.SqlClient.SqlParameter("@majorin", majorin.Text ),
+                            new System.Data.SqlClient.SqlParameter("@study", degree.Text ),
+                            new System.Data.SqlClient.SqlParameter("@staffid", Request.QueryString["staffid"] )
+                        };
+                        DBHelper.Instance.ExeNonquery("update hr_profiles set graduate=@graduate, majorin=@majorin,study=@study where staffid=@staffid", eps);
+                    }
+                    break;
+                case "promote":
+                    if (cb_autoupdate.Checked)
+                    {
+                        string deptname = company.Text;
+                        string title = majorin.Text;
+                        object r = DBHelper.Instance.ExeScalar(" select id from hr_dept where deptname='" + deptname.Replace("'", "''") + "'");
+                        if (r == null)
+                        {
+                            Helper.Result(this, "新部门名称在部门列表里不存在，请重新输入，例如人事部");
+                            return;
+                        }
+                        else
+                        {
+                            System.Data.SqlClient.SqlParameter[] pps = {
+                                new System.Data.SqlClient.SqlParameter("@deptid", r.ToString() ),
+                                new System.Data.SqlClient.SqlParameter("@dept", deptname ),
+                                new System.Data.SqlClient.SqlParameter("@title", title ),
+                                new System.Data.SqlClient.SqlParameter("@staffid", Request.QueryString["staffid"] )
+                            };
+                            DBHelper.Instance.ExeNonquery("update hr_profiles set deptid=@deptid, dept=@dept,title=@title where staffid=@staffid", pps);
+                        }
+
+                    }
+                    break;
+            }
             // RawUrl keeps the types, id and staffid query values, so the page reopens in the same
             // mode.
             Helper.Result(this, "添加成功，刷新后显示", Request.RawUrl);
+            //动态添加js
+            this.Page.RegisterStartupScript("pop", "<script>parent.location.href='staff_staff_history.aspx?staffid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(staffid)) + "';</script>");
         }
 
         protected void btn_update_Click(object sender, EventArgs e)
@@ -247,13 +291,33 @@ namespace profile.profile
             DBHelper.Instance.ExeNonquery(sql, para);
 
 
-            // The attachment is replaced only when a new file is uploaded, in a second statement,
+            // An attachment is replaced only when a new file is uploaded, in a second statement,
             // so an edit without a file keeps the existing attachment.
-            string str_attach = "";
-            if (this.f1.HasFile)
+            string attach1 = "";
+            string attach2 = "";
+            string filename1 = "";
+            string filename2 = "";
+            if (f1.HasFile)
             {
-                str_attach = AppHelper.SaveFile(this.f1);
-                DBHelper.Instance.ExeNonquery(" update hr_6 set attach1=@attach1 where id=" + id, new SqlParameter[] { new SqlParameter("@attach1", str_attach) });
+                filename1 = System.IO.Path.GetFileName(f1.PostedFile.FileName);
+                attach1 = AppHelper.SaveFile(f1);
+                System.Data.SqlClient.SqlParameter[] fps1 = {
+                    new System.Data.SqlClient.SqlParameter("@filename1", filename1 ),
+                    new System.Data.SqlClient.SqlParameter("@attach1", attach1 ),
+                    new System.Data.SqlClient.SqlParameter("@id", id )
+                };
+                DBHelper.Instance.ExeNonquery(" update hr_6 set filename1=@filename1, attach1=@attach1 where id=@id", fps1);
+            }
+            if (f2.HasFile)
+            {
+                filename2 = System.IO.Path.GetFileName(f2.PostedFile.FileName);
+                attach2 = AppHelper.SaveFile(f2);
+                System.Data.SqlClient.SqlParameter[] fps2 = {
+                    new System.Data.SqlClient.SqlParameter("@filename2", filename2 ),
+                    new System.Data.SqlClient.SqlParameter("@attach2", attach2 ),
+                    new System.Data.SqlClient.SqlParameter("@id", id )
+                };
+                DBHelper.Instance.ExeNonquery(" update hr_6 set filename2=@filename2, attach2=@attach2 where id=@id", fps2);
             }
 
             switch (this._types)
@@ -280,7 +344,47 @@ namespace profile.profile
                     break;
             }
 
+            switch (_types)
+            {
+                case "edu":
+                    if (cb_autoupdate.Checked)
+                    {
+                        System.Data.SqlClient.SqlParameter[] eps = {
+                            new System.Data.SqlClient.SqlParameter("@graduate", school.Text ),
+                            new System.Data.SqlClient.SqlParameter("@majorin", majorin.Text ),
+                            new System.Data.SqlClient.SqlParameter("@study", degree.Text ),
+                            new System.Data.SqlClient.SqlParameter("@staffid", Request.QueryString["staffid"] )
+                        };
+                        DBHelper.Instance.ExeNonquery("update hr_profiles set graduate=@graduate, majorin=@majorin,study=@study where staffid=@staffid", eps);
+                    }
+                    break;
+                case "promote":
+                    if (cb_autoupdate.Checked)
+                    {
+                        string deptname = company.Text;
+                        string title = majorin.Text;
+                        object r = DBHelper.Instance.ExeScalar(" select id from hr_dept where deptname='" + deptname.Replace("'", "''") + "'");
+                        if (r == null)
+                        {
+                            Helper.Result(this, "新部门名称在部门列表里不存在，请重新输入，例如人事部");
+                            return;
+                        }
+                        else
+                        {
+                            System.Data.SqlClient.SqlParameter[] pps = {
+                                new System.Data.SqlClient.SqlParameter("@deptid", r.ToString() ),
+                                new System.Data.SqlClient.SqlParameter("@dept", deptname ),
+                                new System.Data.SqlClient.SqlParameter("@title", title ),
+                                new System.Data.SqlClient.SqlParameter("@staffid", Request.QueryString["staffid"] )
+                            };
+                            DBHelper.Instance.ExeNonquery("update hr_profiles set deptid=@deptid, dept=@dept,title=@title where staffid=@staffid", pps);
+                        }
+
+                    }
+                    break;
+            }
             Helper.Result(this, "更新成功，刷新后显示", Request.RawUrl);
+            this.Page.RegisterStartupScript("pop", "<script>parent.location.href='staff_staff_history.aspx?staffid=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(staffid)) + "';</script>");
         }
 
     }

@@ -7,7 +7,7 @@ using System.Data;
 
 namespace profile.profile
 {
-    public class Staff_staff_history : System.Web.UI.Page
+    public class profile_staff_staff_history : System.Web.UI.Page
     {
         protected ScriptManager ScriptManager1;
         protected Label lbl_name;

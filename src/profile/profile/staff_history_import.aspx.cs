@@ -427,7 +427,7 @@ namespace profile.profile
                 school = dr["奖惩原因"].ToString().Trim();
                 company = dr["奖惩类别"].ToString().Trim();
                 degree = dr["其他"].ToString().Trim();
-                majorin = dr["奖惩金额 "].ToString().Trim();
+                majorin = dr["奖惩金额"].ToString().Trim();
                 note = dr["备注"].ToString().Trim();
 
                 if (sd == "") sd = "1900-1-1";
