@@ -1,7 +1,7 @@
 /*
  * Adds or edits one history entry in hr_6 for a staff member. The types query value picks the
  * kind: education, work, title, promotion, reward/penalty or medical check. Every kind shares the
- * same four text columns plus dates, note and attachment; only the labels change. A request
+ * same four text columns plus dates, note and two attachments; only the labels change. A request
  * without id shows the add button, and one with id loads that row and shows the update button.
  * After either save, the HistoryHelper routine matching types is called with the staffid query
  * value, a message returns to the same URL and the parent page goes to the staff's history tabs.
@@ -104,7 +104,7 @@ namespace profile.profile
                 {
                     this.btn_add.Visible = false;
                     this.btn_update.Visible = true;
-                    // Edit mode expects the row to exist and both dates to parse. Dates are shown
+                    // Edit mode expects the row to exist; an empty date stays empty. Dates are shown
                     // as yyyy-MM-dd in the text boxes.
                     DataSet ds = DBHelper.Instance.ExeDataSet(" select * from hr_6 where id=" + this.id);
                     DataRow dr = ds.Tables[0].Rows[0];

@@ -12,7 +12,7 @@
     <h3>履历</h3>
     <h4>教育经历 <a href="###" onclick="Pop('hr_1_edu.aspx?types=edu&staffid=<%=staffid%>',700,480,'添加教育经历'); return false;">添加</a></h4>
     <asp:UpdatePanel ID="up_edu" runat="server"><ContentTemplate>
-    <asp:GridView ID="gv_edu" runat="server" DataSourceID="sds_edu" DataKeyNames="id" AutoGenerateColumns="false" EmptyDataText="没有记录">
+    <asp:GridView ID="gv_edu" runat="server" DataSourceID="sds_edu" DataKeyNames="id" AutoGenerateColumns="false">
         <Columns>
             <asp:BoundField DataField="from1" HeaderText="开始日期" DataFormatString="{0:yyyy-MM-dd}" />
             <asp:BoundField DataField="to1" HeaderText="结束日期" DataFormatString="{0:yyyy-MM-dd}" />
@@ -30,11 +30,10 @@
     <asp:SqlDataSource ID="sds_edu" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>" OnDeleted="sds_edu_Deleted"
         SelectCommand="select * from hr_6 where staffid=@staffid and types='edu' order by id desc" DeleteCommand="delete from hr_6 where id=@id">
         <SelectParameters><asp:QueryStringParameter Name="staffid" QueryStringField="staffid" Type="Int32" /></SelectParameters>
-        <DeleteParameters><asp:Parameter Name="id" Type="Int32" /></DeleteParameters>
     </asp:SqlDataSource>
     <h4>工作经历 <a href="###" onclick="Pop('hr_1_edu.aspx?types=works&staffid=<%=staffid%>',700,480,'添加工作经历'); return false;">添加</a></h4>
     <asp:UpdatePanel ID="up_works" runat="server"><ContentTemplate>
-    <asp:GridView ID="gv_works" runat="server" DataSourceID="sds_works" DataKeyNames="id" AutoGenerateColumns="false" EmptyDataText="没有记录">
+    <asp:GridView ID="gv_works" runat="server" DataSourceID="sds_works" DataKeyNames="id" AutoGenerateColumns="false">
         <Columns>
             <asp:BoundField DataField="from1" HeaderText="开始日期" DataFormatString="{0:yyyy-MM-dd}" />
             <asp:BoundField DataField="to1" HeaderText="结束日期" DataFormatString="{0:yyyy-MM-dd}" />
@@ -52,11 +51,10 @@
     <asp:SqlDataSource ID="sds_works" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>" OnDeleted="sds_works_Deleted"
         SelectCommand="select * from hr_6 where staffid=@staffid and types='works' order by id desc" DeleteCommand="delete from hr_6 where id=@id">
         <SelectParameters><asp:QueryStringParameter Name="staffid" QueryStringField="staffid" Type="Int32" /></SelectParameters>
-        <DeleteParameters><asp:Parameter Name="id" Type="Int32" /></DeleteParameters>
     </asp:SqlDataSource>
     <h4>技术职称 <a href="###" onclick="Pop('hr_1_edu.aspx?types=tech&staffid=<%=staffid%>',700,480,'添加技术职称'); return false;">添加</a></h4>
     <asp:UpdatePanel ID="up_tech" runat="server"><ContentTemplate>
-    <asp:GridView ID="GridView1" runat="server" DataSourceID="sds_tech" DataKeyNames="id" AutoGenerateColumns="false" EmptyDataText="没有记录">
+    <asp:GridView ID="GridView1" runat="server" DataSourceID="sds_tech" DataKeyNames="id" AutoGenerateColumns="false">
         <Columns>
             <asp:BoundField DataField="from1" HeaderText="获得日期" DataFormatString="{0:yyyy-MM-dd}" />
             <asp:BoundField DataField="to1" HeaderText="结束日期" DataFormatString="{0:yyyy-MM-dd}" />
@@ -74,11 +72,10 @@
     <asp:SqlDataSource ID="sds_tech" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>" OnDeleted="sds_tech_Deleted"
         SelectCommand="select * from hr_6 where staffid=@staffid and types='tech' order by id desc" DeleteCommand="delete from hr_6 where id=@id">
         <SelectParameters><asp:QueryStringParameter Name="staffid" QueryStringField="staffid" Type="Int32" /></SelectParameters>
-        <DeleteParameters><asp:Parameter Name="id" Type="Int32" /></DeleteParameters>
     </asp:SqlDataSource>
     <h4>异动晋升 <a href="###" onclick="Pop('hr_1_edu.aspx?types=promote&staffid=<%=staffid%>',700,480,'添加异动晋升'); return false;">添加</a></h4>
     <asp:UpdatePanel ID="up_promote" runat="server"><ContentTemplate>
-    <asp:GridView ID="GridView2" runat="server" DataSourceID="sds_promote" DataKeyNames="id" AutoGenerateColumns="false" EmptyDataText="没有记录">
+    <asp:GridView ID="GridView2" runat="server" DataSourceID="sds_promote" DataKeyNames="id" AutoGenerateColumns="false">
         <Columns>
             <asp:BoundField DataField="from1" HeaderText="开始日期" DataFormatString="{0:yyyy-MM-dd}" />
             <asp:BoundField DataField="to1" HeaderText="结束日期" DataFormatString="{0:yyyy-MM-dd}" />
@@ -96,11 +93,10 @@
     <asp:SqlDataSource ID="sds_promote" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>" OnDeleted="sds_promote_Deleted"
         SelectCommand="select * from hr_6 where staffid=@staffid and types='promote' order by id desc" DeleteCommand="delete from hr_6 where id=@id">
         <SelectParameters><asp:QueryStringParameter Name="staffid" QueryStringField="staffid" Type="Int32" /></SelectParameters>
-        <DeleteParameters><asp:Parameter Name="id" Type="Int32" /></DeleteParameters>
     </asp:SqlDataSource>
     <h4>奖惩记录 <a href="###" onclick="Pop('hr_1_edu.aspx?types=jc&staffid=<%=staffid%>',700,480,'添加奖惩记录'); return false;">添加</a></h4>
     <asp:UpdatePanel ID="up_jc" runat="server"><ContentTemplate>
-    <asp:GridView ID="GridView3" runat="server" DataSourceID="sds_jc" DataKeyNames="id" AutoGenerateColumns="false" EmptyDataText="没有记录">
+    <asp:GridView ID="GridView3" runat="server" DataSourceID="sds_jc" DataKeyNames="id" AutoGenerateColumns="false">
         <Columns>
             <asp:BoundField DataField="from1" HeaderText="开始日期" DataFormatString="{0:yyyy-MM-dd}" />
             <asp:BoundField DataField="to1" HeaderText="结束日期" DataFormatString="{0:yyyy-MM-dd}" />
@@ -118,11 +114,10 @@
     <asp:SqlDataSource ID="sds_jc" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>" OnDeleted="sds_jc_Deleted"
         SelectCommand="select * from hr_6 where staffid=@staffid and types='jc' order by id desc" DeleteCommand="delete from hr_6 where id=@id">
         <SelectParameters><asp:QueryStringParameter Name="staffid" QueryStringField="staffid" Type="Int32" /></SelectParameters>
-        <DeleteParameters><asp:Parameter Name="id" Type="Int32" /></DeleteParameters>
     </asp:SqlDataSource>
     <h4>体检记录 <a href="###" onclick="Pop('hr_1_edu.aspx?types=other&staffid=<%=staffid%>',700,480,'添加体检记录'); return false;">添加</a></h4>
     <asp:UpdatePanel ID="up_other" runat="server"><ContentTemplate>
-    <asp:GridView ID="GridView4" runat="server" DataSourceID="sds_other" DataKeyNames="id" AutoGenerateColumns="false" EmptyDataText="没有记录">
+    <asp:GridView ID="GridView4" runat="server" DataSourceID="sds_other" DataKeyNames="id" AutoGenerateColumns="false">
         <Columns>
             <asp:BoundField DataField="from1" HeaderText="开始日期" DataFormatString="{0:yyyy-MM-dd}" />
             <asp:BoundField DataField="to1" HeaderText="结束日期" DataFormatString="{0:yyyy-MM-dd}" />
@@ -140,7 +135,6 @@
     <asp:SqlDataSource ID="sds_other" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>" OnDeleted="sds_other_Deleted"
         SelectCommand="select * from hr_6 where staffid=@staffid and types='other' order by id desc" DeleteCommand="delete from hr_6 where id=@id">
         <SelectParameters><asp:QueryStringParameter Name="staffid" QueryStringField="staffid" Type="Int32" /></SelectParameters>
-        <DeleteParameters><asp:Parameter Name="id" Type="Int32" /></DeleteParameters>
     </asp:SqlDataSource>
     <uc:staff_bottom ID="staff_bottom" runat="server" />
 </asp:Content>
