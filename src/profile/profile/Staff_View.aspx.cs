@@ -93,7 +93,7 @@ namespace profile.profile
 
             int id = int.Parse(Request.QueryString["staffid"]);
 
-            string sqlUserInfo = " select * from hr_profiles where staffid=" + id + "; ";
+            string sqlUserInfo = " select * from v_profile where staffid=" + id + "; ";
             string sqlHistory = " SELECT *  FROM  [hr_history] where uid=" + id + "; ";
             string sqlContr = " select id as contrID, contractname, contractstatus, contractno,contracttype,endtime from hr_contracts where staffid=" + id + ";";
             string sqlDoc = "  select contractid, docid,guid from hr_contract_doc where  contractid in ( select id from hr_contracts where staffid=" + id + ")";
@@ -189,10 +189,10 @@ namespace profile.profile
                 DataRow row = dt.Rows[0];
                 edu.Text = row["edu"].ToString().Replace("\n", "<br>");
                 works.Text = row["works"].ToString().Replace("\n", "<br>"); ;
-                spec.Text = row["spec"].ToString().Replace("\n", "<br>"); ;
+                spec.Text = row["tech"].ToString().Replace("\n", "<br>"); ;
                 promote.Text = row["promote"].ToString().Replace("\n", "<br>");
                 jc.Text = row["jc"].ToString().Replace("\n", "<br>");
-                prev.Text = row["prev"].ToString().Replace("\n", "<br>");
+                prev.Text = row["other"].ToString().Replace("\n", "<br>");
 
 
             }
