@@ -142,8 +142,10 @@ public class HistoryTests
 
     // ---- one employee's history grids ----
 
-    [Fact]
-    public async Task HistoryGridsShowEachKindAndDeleteRebuildsTheSummary()
+    [Theory]
+    [InlineData("staff_staff_history.aspx")]
+    [InlineData("profile_staff_staff_history.aspx")]
+    public async Task HistoryTabsShowEachKindAndDeleteRebuildsTheSummary(string tabs)
     {
         string code = U();
         int s = Staff(code);
@@ -151,8 +153,9 @@ public class HistoryTests
         int del = Entry(s, "edu", "2004-09-01", "乙大学");
         Entry(s, "other", "2020-06-01", "体检合格" + code);
         var b = await Admin();
-        var page = await b.Get(P + "profile_staff_staff_history.aspx?staffid=" + s);
-        Assert.Contains(code + "</span> 的履历", page.Html);
+        var page = await b.Get(P + tabs + "?staffid=" + s);
+        Assert.Equal(tabs.StartsWith("profile"), page.Html.Contains(code + "</span> 的履历"));
+        Assert.Equal(tabs.StartsWith("staff"), page.Html.Contains("hl_next"));
         Assert.True(page.Html.IndexOf("乙大学") < page.Html.IndexOf("甲中学"));
         Assert.True(page.Html.IndexOf("甲中学") < page.Html.IndexOf("体检合格" + code));
         Assert.Contains("hr_1_edu.aspx?types=other&staffid=" + s + "&id=", page.Html);

@@ -67,7 +67,9 @@ GO
 
 
 -- == Employee history records ==
-
+-- The history summary of the seeded employee, which the entry form and the history tabs update.
+INSERT INTO hr_history(uid) VALUES (1)
+GO
 
 -- == Salary ==
 
