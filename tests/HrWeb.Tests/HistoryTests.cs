@@ -13,13 +13,6 @@ public class HistoryTests
 
     private static string U() => Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
     /// <summary>An employee (code = name = a unique value) with an empty hr_history row unless noSummary; returns staffid.</summary>
     private static int Staff(string code, string dept = "履历部", bool noSummary = false)
     {
@@ -34,21 +27,12 @@ public class HistoryTests
 
     private static object Summary(int staffid, string col) => Db.Scalar($"select {col} from hr_history where uid=@u", ("u", staffid));
 
+    /// <summary>Clicks the button with the fields given by control id and the files by control id.</summary>
     private static Task<Page> Submit(Browser b, Page page, string button, IDictionary<string, (string, byte[])> files, params (string id, string value)[] fields)
     {
         var form = new Dictionary<string, string> { [Browser.Name(page.Html, button)] = "x" };
         foreach (var (id, value) in fields) form[Browser.Name(page.Html, id)] = value;
-        return b.Post(page, form, files);
-    }
-
-    /// <summary>A postback raised by a link button whose name ends in id.</summary>
-    private static Task<Page> Raise(Browser b, Page page, string id, params (string id, string value)[] fields)
-    {
-        string target = Regex.Match(page.Html, "__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;").Groups[1].Value;
-        Assert.NotEqual("", target);
-        var form = new Dictionary<string, string> { ["__EVENTTARGET"] = target, ["__EVENTARGUMENT"] = "" };
-        foreach (var (fid, value) in fields) form[Browser.Name(page.Html, fid)] = value;
-        return b.Post(page, form);
+        return b.Post(page, form, files.ToDictionary(f => Browser.Name(page.Html, f.Key), f => f.Value));
     }
 
     private static string Form(string types, int staffid, string id = null) =>
@@ -61,11 +45,11 @@ public class HistoryTests
     {
         string code = U();
         int s = Staff(code);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var form = await b.Get(Form("edu", s));
         Assert.Contains("学历", form.Html);
         Assert.Equal("", Browser.Name(form.Html, "btn_update"));
-        var done = await Submit(b, form, "btn_add", new Dictionary<string, (string, byte[])> { [Browser.Name(form.Html, "f1")] = ("diploma.pdf", new byte[] { 37, 80, 68, 70 }) },
+        var done = await Submit(b, form, "btn_add", new Dictionary<string, (string, byte[])> { ["f1"] = ("diploma.pdf", new byte[] { 37, 80, 68, 70 }) },
             ("from1", "2010-09-01"), ("to1", "2014-07-01"), ("school", "北京大学"), ("company", "计算机系"), ("degree", "本科"), ("majorin", "软件"), ("note", "优秀"));
         Assert.Contains("添加成功，刷新后显示", done.Html);
         Assert.Contains("parent.location.href='staff_staff_history.aspx?staffid=" + s + "'", done.Html);
@@ -74,7 +58,7 @@ public class HistoryTests
         Assert.Equal(HttpStatusCode.OK, (await b.Get(attach)).Status);
 
         form = await b.Get(Form("edu", s));
-        await Submit(b, form, "btn_add", null, ("from1", "2015-09-01"), ("school", "清华大学"), ("majorin", "管理"), ("note", "硕士"));
+        await b.Submit(form, "btn_add", ("from1", "2015-09-01"), ("school", "清华大学"), ("majorin", "管理"), ("note", "硕士"));
         Assert.Equal("1900-01-01", Db.Scalar("select to_char(to1,'YYYY-MM-DD') from hr_6 where staffid=@s and school='清华大学'", ("s", s)));
         Assert.Equal("2015-09-01 清华大学 管理 硕士<br>2010-09-01 北京大学 软件 优秀<br>", Summary(s, "edu"));
         Assert.Equal(DBNull.Value, Summary(s, "works"));
@@ -86,12 +70,12 @@ public class HistoryTests
         string code = U();
         int s = Staff(code);
         int id = Entry(s, "works", "2012-03-01", "旧公司", "研发", "工程师");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var form = await b.Get(Form("works", s, id.ToString()));
         Assert.Equal("", Browser.Name(form.Html, "btn_add"));
         Assert.Contains("value=\"2012-03-01\"", form.Html);
         Assert.Contains("value=\"旧公司\"", form.Html);
-        var done = await Submit(b, form, "btn_update", new Dictionary<string, (string, byte[])> { [Browser.Name(form.Html, "f2")] = ("proof.txt", new byte[] { 65 }) },
+        var done = await Submit(b, form, "btn_update", new Dictionary<string, (string, byte[])> { ["f2"] = ("proof.txt", new byte[] { 65 }) },
             ("school", "新公司"), ("to1", ""));
         Assert.Contains("更新成功，刷新后显示", done.Html);
         Assert.Equal("新公司|研发|works|proof.txt|1900-01-01", Db.Scalar("select school||'|'||company||'|'||types||'|'||filename2||'|'||to_char(to1,'YYYY-MM-DD') from hr_6 where id=@i", ("i", id)));
@@ -106,9 +90,9 @@ public class HistoryTests
     {
         string code = U();
         int s = Staff(code);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var form = await b.Get(Form(types, s));
-        var done = await Submit(b, form, "btn_add", null, ("from1", "2020-01-01"), ("school", types == "edu" ? "复旦大学" : "履历部"), ("company", dept),
+        var done = await b.Submit(form, "btn_add", ("from1", "2020-01-01"), ("school", types == "edu" ? "复旦大学" : "履历部"), ("company", dept),
             ("degree", "硕士"), ("majorin", types == "edu" ? "经济" : "主管"), ("cb_autoupdate", "on"));
         Assert.Equal(ok, done.Html.Contains("添加成功"));
         Assert.Equal(!ok, done.Html.Contains("新部门名称在部门列表里不存在"));
@@ -124,7 +108,7 @@ public class HistoryTests
     [InlineData("other", "开始日期", "体检说明")]
     public async Task LabelsFollowTheKind(string types, string from1, string majorin)
     {
-        var page = await (await Admin()).Get(Form(types, Staff(U())));
+        var page = await (await Browser.Admin()).Get(Form(types, Staff(U())));
         Assert.Matches("lbl_from1text\">" + from1 + "<", page.Html);
         Assert.Matches("lbl_majorin\">" + majorin + "<", page.Html);
         Assert.Equal(types == "promote", page.Html.Contains("cb_autoupdate"));
@@ -134,9 +118,9 @@ public class HistoryTests
     public async Task SummaryIsOnlyUpdatedNeverCreated()
     {
         int s = Staff(U(), noSummary: true);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var form = await b.Get(Form("jc", s));
-        Assert.Contains("添加成功", (await Submit(b, form, "btn_add", null, ("from1", "2021-05-05"), ("school", "嘉奖"))).Html);
+        Assert.Contains("添加成功", (await b.Submit(form, "btn_add", ("from1", "2021-05-05"), ("school", "嘉奖"))).Html);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_history where uid=@u", ("u", s)));
     }
 
@@ -152,7 +136,7 @@ public class HistoryTests
         Entry(s, "edu", "2001-09-01", "甲中学");
         int del = Entry(s, "edu", "2004-09-01", "乙大学");
         Entry(s, "other", "2020-06-01", "体检合格" + code);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + tabs + "?staffid=" + s);
         Assert.Equal(tabs.StartsWith("profile"), page.Html.Contains(code + "</span> 的履历"));
         Assert.Equal(tabs.StartsWith("staff"), page.Html.Contains("hl_next"));
@@ -160,8 +144,7 @@ public class HistoryTests
         Assert.True(page.Html.IndexOf("甲中学") < page.Html.IndexOf("体检合格" + code));
         Assert.Contains("hr_1_edu.aspx?types=other&staffid=" + s + "&id=", page.Html);
 
-        string target = Regex.Match(page.Html, "__doPostBack\\(&#39;([^&]*gv_edu\\$ctl02\\$lb_del)&#39;").Groups[1].Value;
-        var after = await b.Post(page, new Dictionary<string, string> { ["__EVENTTARGET"] = target, ["__EVENTARGUMENT"] = "" });
+        var after = await b.PostBack(page, "gv_edu$ctl02$lb_del");
         Assert.DoesNotContain("乙大学", after.Html);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_6 where id=@i", ("i", del)));
         Assert.Equal("2001-09-01 甲中学  <br>", Summary(s, "edu"));
@@ -173,7 +156,7 @@ public class HistoryTests
     [Fact]
     public async Task ListWithoutKindShowsPromotions()
     {
-        var page = await (await Admin()).Get(P + "staff_history_list.aspx");
+        var page = await (await Browser.Admin()).Get(P + "staff_history_list.aspx");
         Assert.True(page.RedirectsTo("staff_history_list.aspx?types=promote"), page.Location);
     }
 
@@ -191,11 +174,9 @@ public class HistoryTests
         Entry(who["B"], "tech", "2019-06-01", "B" + tag, "初级");
         Entry(who["C"], "tech", "2020-06-01", "C" + tag, "丙司");
         Entry(who["A"], "jc", "2020-06-01", "J" + tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_history_list.aspx?types=tech");
-        var form = new Dictionary<string, string> { [Browser.Name(page.Html, "btn_search")] = "x", [Browser.Name(page.Html, "txt_displayname")] = tag };
-        form[Browser.Name(page.Html, box)] = value.Replace("#", tag);
-        var list = await b.Post(page, form);
+        var list = await b.Submit(page, "btn_search", ("txt_displayname", tag), (box, value.Replace("#", tag)));
         foreach (var k in who.Keys) Assert.Equal(found.Contains(k), list.Html.Contains(k + tag));
         Assert.DoesNotContain("J" + tag, list.Html);
     }
@@ -206,16 +187,16 @@ public class HistoryTests
         string tag = U();
         int s = Staff("排" + tag);
         for (int i = 0; i < 22; i++) Entry(s, "other", $"2000-01-{i + 1:00}", $"R{i:00}{tag}");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_history_list.aspx?types=other");
-        page = await b.Post(page, new Dictionary<string, string> { [Browser.Name(page.Html, "txt_displayname")] = tag, [Browser.Name(page.Html, "btn_search")] = "x" });
+        page = await b.Submit(page, "btn_search", ("txt_displayname", tag));
         Assert.Contains("R21" + tag, page.Html);
         Assert.DoesNotContain("R01" + tag, page.Html);
-        var asc = await Raise(b, page, "lb_school");
+        var asc = await b.PostBack(page, "lb_school");
         Assert.Contains("R00" + tag, asc.Html);
         Assert.DoesNotContain("R21" + tag, asc.Html);
         Assert.Contains("lb_school\" class=\"glyphicon glyphicon-sort-by-attributes\"", asc.Html);
-        var desc = await Raise(b, asc, "lb_school");
+        var desc = await b.PostBack(asc, "lb_school");
         Assert.True(desc.Html.IndexOf("R21" + tag) < desc.Html.IndexOf("R20" + tag));
         string pager = Regex.Match(desc.Html, "__doPostBack\\(&#39;([^&]*DataPager1[^&]*)&#39;,&#39;[^&]*&#39;\\)\">2<").Groups[1].Value;
         string arg = Regex.Match(desc.Html, "DataPager1[^&]*&#39;,&#39;([^&]*)&#39;\\)\">2<").Groups[1].Value;
@@ -239,9 +220,9 @@ public class HistoryTests
         int s = Staff("导" + tag);
         Entry(s, types, "2022-02-02", "在" + tag);
         Entry(s, types, "2010-02-02", "旧" + tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_history_list.aspx?types=" + types);
-        var res = await Raise(b, page, "lb_export", ("txt_displayname", tag), ("txt_dt1", "2020-01-01"));
+        var res = await b.PostBack(page, "lb_export", "", ("txt_displayname", tag), ("txt_dt1", "2020-01-01"));
         Assert.Matches("temp/[-0-9a-f]+\\.xlsx$", res.Location ?? "");
         using var http = new HttpClient();
         string text = SheetText(await http.GetByteArrayAsync(new Uri(new Uri(Browser.Root + res.Url), res.Location)));
@@ -282,7 +263,7 @@ public class HistoryTests
     {
         string tag = U(), known = "导" + tag, other = "另" + tag;
         int s = Staff(known), o = Staff(other);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var template = await b.Get("/profile/template/History_Template_edu.xlsx");
         Assert.Equal(HttpStatusCode.OK, template.Status);
         string[] head = { "姓名", "员工号", "开始日期", "结束日期", "所在学校", "院系", "学历", "专业", "备注", "是否更新档案" };
@@ -303,7 +284,7 @@ public class HistoryTests
     {
         string tag = U(), code = "奖" + tag;
         int s = Staff(code);
-        var b = await Admin();
+        var b = await Browser.Admin();
         Assert.Contains("操作成功", (await Import(b, "jc", "jc.xlsx", Xlsx(new[] { "姓名", "员工号", "开始日期", "结束日期", "奖惩原因", "奖惩类别", "其他", "奖惩金额 ", "备注" },
             new[] { code, code, "2023-05-01", "", "全勤", "奖励", "", "500", "年终" }))).Html);
         Assert.Equal("全勤|奖励|500|年终", Db.Scalar("select school||'|'||company||'|'||majorin||'|'||note from hr_6 where staffid=@s and types='jc'", ("s", s)));
@@ -317,7 +298,7 @@ public class HistoryTests
     [InlineData("list.csv", "请选择Excel文件")]
     public async Task ImportRefusesAMissingOrNonExcelFile(string file, string message)
     {
-        var page = await Import(await Admin(), "works", file, file == null ? null : new byte[] { 1, 2 });
+        var page = await Import(await Browser.Admin(), "works", file, file == null ? null : new byte[] { 1, 2 });
         Assert.Contains(message, page.Html);
         Assert.DoesNotContain("操作成功", page.Html);
     }
@@ -332,7 +313,7 @@ public class HistoryTests
         string code = U();
         int s = Staff(code, noSummary: !summaryExists);
         if (summaryExists) Db.Execute($"update hr_history set {t}='旧<br>内容', edu='教育' where uid=@u", ("u", s));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_jl.aspx?id=" + s + "&t=" + t);
         Assert.Contains(code + (t == "promote" ? " 本公司晋升/加薪经历" : " 健康状况/离职原因/其他记录"), page.Html);
         Assert.Equal(t != "promote", page.Html.Contains("健康状况、离职原因"));
