@@ -13,6 +13,11 @@ namespace profile.profile
 
             if (Request.QueryString["t"] == null)
             {
+                url = GetFullUrl("profile/profile_detail.aspx?t=pdf&staffid=" + Uri.EscapeDataString(Request.QueryString["staffid"] + ""));
+            }
+
+            if (Request.QueryString["t"] == "print")
+            {
                 url =GetFullUrl( "profile/print.aspx?staffid=" + Uri.EscapeDataString(Request.QueryString["staffid"] ?? ""));
             }
 
@@ -37,20 +42,22 @@ namespace profile.profile
             Response.AddHeader("content-disposition", "attachment; filename=" + guid + ".pdf");
             Response.ContentType = "application/octet-stream";
             Response.BinaryWrite(bytes);
-            
+            Response.End();
         }
 
+        /// <summary>
+        /// 得到绝对路径
+        /// </summary>
+        /// <param name="url"></param>
+        /// <returns></returns>
         public static string GetFullUrl(string url)
         {
-            if (HttpContext.Current.Request.Url.Port == 80)
+            string Type = System.Web.HttpContext.Current.Request.IsSecureConnection == true ? "https://" : "http://";
+            if (System.Web.HttpContext.Current.Request.Url.Port == 80)
             {
-                return "http://" + HttpContext.Current.Request.Url.Host + AppHelper.GetAppPath() + url;  
+                return Type + System.Web.HttpContext.Current.Request.Url.Host + AppHelper.GetAppPath() + url;
             }
-            else
-            {
-                return "http://" + HttpContext.Current.Request.Url.Host + ":"+ HttpContext.Current.Request.Url.Port + AppHelper.GetAppPath() + url;  
-            }
-
+            return Type + System.Web.HttpContext.Current.Request.Url.Host + ":" + System.Web.HttpContext.Current.Request.Url.Port + AppHelper.GetAppPath() + url;
         }
 
     }
