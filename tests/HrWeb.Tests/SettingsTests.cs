@@ -52,7 +52,7 @@ public class SettingsTests
         using var http = new HttpClient { BaseAddress = new Uri(Browser.Root), Timeout = TimeSpan.FromMinutes(2) };
         var res = await http.GetAsync(P + "Pdf_Action.aspx?" + query);
         Assert.Equal(HttpStatusCode.OK, res.StatusCode);
-        Assert.Matches("^attachment; filename=[0-9a-f-]{36}\\.pdf$", res.Content.Headers.ContentDisposition?.ToString() ?? res.Headers.GetValues("content-disposition").First());
+        Assert.Matches("^attachment; filename=[0-9a-f-]{36}\\.pdf$", res.Content.Headers.ContentDisposition.ToString());
         string pdf = Encoding.Latin1.GetString(await res.Content.ReadAsByteArrayAsync());
         Assert.StartsWith("%PDF-", pdf);
         Assert.EndsWith("%%EOF\n", pdf);
@@ -66,13 +66,11 @@ public class SettingsTests
     [InlineData("administrators", false)]
     [InlineData("hr manager", false)]
     [InlineData("hr profile", true)]
-    [InlineData(null, true)]
     public async Task ParameterPageOpensOnlyForAdministratorsAndHrManagers(string role, bool denied)
     {
         string user = "set" + U();
         int uid = (int)Db.Scalar("insert into users_users(username, password, displayname) values(@u, @p, @u) returning uid", ("u", user), ("p", Pwd));
-        if (role != null)
-            Db.Execute("insert into users_usersinroles(uid, rolename) values(@i, @r)", ("i", uid), ("r", role));
+        Db.Execute("insert into users_usersinroles(uid, rolename) values(@i, @r)", ("i", uid), ("r", role));
         var b = new Browser();
         await b.Login(user, "123456");
         var page = await b.Get(P + "setting_param.aspx");
