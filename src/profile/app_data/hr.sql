@@ -167,6 +167,76 @@ GO
 
 
 -- == Training ==
+-- Courses (hr_courses, with their enrolments hr_course_users and attachments hr_course_doc) and the older
+-- sessions on the training calendar (hr_courses_detail, with their attendees hr_learning_users).
+CREATE TABLE [dbo].[hr_courses](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [courseno] [nvarchar](100) NULL,
+    [coursename] [nvarchar](200) NULL,
+    [faceto] [nvarchar](100) NULL,
+    [coursetype] [nvarchar](100) NULL,
+    [types] [nvarchar](100) NULL,
+    [coursedate] [datetime] NULL,
+    [begintime] [datetime] NULL,
+    [during] [nvarchar](100) NULL,
+    [organize] [nvarchar](200) NULL,
+    [place] [nvarchar](200) NULL,
+    [teacher] [nvarchar](100) NULL,
+    [number] [nvarchar](50) NULL,
+    [fee] [nvarchar](50) NULL,
+    [freq] [nvarchar](50) NULL,
+    [purpose] [nvarchar](max) NULL,
+    [opusername] [nvarchar](100) NULL,
+    [createdate] [datetime] NULL DEFAULT (getdate()),
+    [lastupdate] [datetime] NULL,
+    [lastopusername] [nvarchar](100) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_course_users](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [lid] [int] NOT NULL,
+    [uid] [int] NOT NULL,
+    [cno] [nvarchar](100) NULL,
+    [username] [nvarchar](100) NULL,
+    [displayname] [nvarchar](200) NULL,
+    [dept] [nvarchar](100) NULL,
+    [title] [nvarchar](200) NULL,
+    [staffcode] [nvarchar](50) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_course_doc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [docid] [int] NOT NULL,
+    [guid] [nvarchar](50) NULL,
+    [courseid] [int] NULL
+)
+GO
+CREATE TABLE [dbo].[hr_courses_detail](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [courseno] [nvarchar](100) NULL,
+    [coursename] [nvarchar](200) NULL,
+    [faceto] [nvarchar](100) NULL,
+    [coursetype] [nvarchar](100) NULL,
+    [types] [nvarchar](100) NULL,
+    [purpose] [nvarchar](max) NULL,
+    [during] [nvarchar](100) NULL,
+    [organize] [nvarchar](200) NULL,
+    [teacher] [nvarchar](100) NULL,
+    [fee] [nvarchar](50) NULL,
+    [number] [nvarchar](50) NULL,
+    [place] [nvarchar](200) NULL,
+    [opusername] [nvarchar](100) NULL,
+    [datetime] [datetime] NULL
+)
+GO
+CREATE TABLE [dbo].[hr_learning_users](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [uid] [int] NOT NULL,
+    [lid] [int] NOT NULL,
+    [cno] [nvarchar](100) NULL
+)
+GO
 
 
 -- == Recruiting ==

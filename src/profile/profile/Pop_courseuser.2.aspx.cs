@@ -9,7 +9,7 @@ using System.Data.SqlClient;
 
 namespace profile.profile
 {
-    public partial class Pop_courseuser : System.Web.UI.Page
+    public partial class Pop_courseuser2 : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {

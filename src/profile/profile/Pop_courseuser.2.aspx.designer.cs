@@ -2,7 +2,7 @@ namespace profile.profile
 {
     
     
-    public partial class Pop_courseuser
+    public partial class Pop_courseuser2
     {
         
         /// <summary>

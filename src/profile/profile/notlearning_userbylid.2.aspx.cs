@@ -6,9 +6,9 @@ using System.Web.UI.WebControls;
 
 namespace profile.profile
 {
-    public partial class notlearning_userbylid : System.Web.UI.Page
+    public partial class notlearning_userbylid2 : System.Web.UI.Page
     {
-        protected void Page_Prerender(object sender, EventArgs e)
+        protected void Page_PreRender(object sender, EventArgs e)
         {
             Bind();
         }

@@ -1,7 +1,7 @@
 namespace profile.profile {
     
     
-    public partial class notlearning_userbylid {
+    public partial class notlearning_userbylid2 {
         
         /// <summary>
         /// Head1 control.

@@ -6,7 +6,7 @@ namespace profile.profile
 {
     public partial class notlearning_userbylid : System.Web.UI.Page
     {
-        protected void Page_Prerender(object sender, EventArgs e)
+        protected void Page_PreRender(object sender, EventArgs e)
         {
             Bind();
         }

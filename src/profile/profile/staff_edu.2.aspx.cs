@@ -4,7 +4,7 @@ using System.Web.UI.WebControls;
 namespace profile.profile
 {
 
-    public partial class staff_staff_edu : System.Web.UI.Page
+    public partial class staff_staff_edu2 : System.Web.UI.Page
     {
         public string staffid = "0";
 

@@ -8,10 +8,8 @@ using System.Data;
 
 namespace profile.profile
 {
-    public class staff_staff_edu : System.Web.UI.Page
+    public partial class staff_staff_edu : System.Web.UI.Page
     {
-        protected Label lbl_name;
-        protected Repeater rpt_learning;
         protected global::profile.UserControls.staff_bottom staff_bottom;
 
         public string staffid = "0";

@@ -22,7 +22,7 @@ namespace profile.profile.ajax
                    new System.Data.SqlClient.SqlParameter("@courseno", courseno) ,
                    new System.Data.SqlClient.SqlParameter("@day", day) ,
                    new System.Data.SqlClient.SqlParameter("@name", name) ,
-                   new System.Data.SqlClient.SqlParameter("@opuser", opuser) 
+                   new System.Data.SqlClient.SqlParameter("@opuser", opuser ?? "") 
                 };
 
             if (name == "del")

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="profile.UserControls.learning_js" ContentType="text/javascript" %>
+document.write('<ul class="tab"><li class="<%=index == "0" ? "active" : ""%>"><a href="learning_learning_list.aspx">课程列表</a></li><li class="<%=index == "1" ? "active" : ""%>"><a href="learning_course_addedit.aspx">添加课程</a></li><li class="<%=index == "2" ? "active" : ""%>"><a href="learning_course.aspx">课程日历</a></li><li class="<%=index == "3" ? "active" : ""%>"><a href="learning_learning_cal.aspx">月度课程表</a></li></ul>');

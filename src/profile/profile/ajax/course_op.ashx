@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="profile.profile.ajax.course_op" %>

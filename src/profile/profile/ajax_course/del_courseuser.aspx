@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="profile.profile.ajax_course.del_courseuser" %>
