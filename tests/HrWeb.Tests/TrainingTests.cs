@@ -1,0 +1,534 @@
+using System.Net;
+using System.Net.Http.Headers;
+using System.Text.RegularExpressions;
+using F = System.Collections.Generic.Dictionary<string, string>;
+
+namespace HrWeb.Tests;
+
+/// <summary>Training: courses (hr_courses, hr_course_users) and sessions (hr_courses_detail, hr_learning_users).</summary>
+public class TrainingTests
+{
+    private const string P = "/profile/profile/";
+    private static string Tag() => "T" + Guid.NewGuid().ToString("N")[..8];
+
+    private static async Task<Browser> Admin()
+    {
+        var b = new Browser();
+        await b.Login("admin", "123456");
+        return b;
+    }
+
+    /// <summary>The form name of the control whose id is id (names carry the masters' prefixes).</summary>
+    private static string N(Page page, string id)
+    {
+        var m = Regex.Match(page.Html, "name=\"((?:[^\"]*\\$)?" + Regex.Escape(id) + ")\"");
+        Assert.True(m.Success, "no field " + id);
+        return m.Groups[1].Value;
+    }
+
+    /// <summary>The postback target of the link whose id ends in id.</summary>
+    private static string Target(Page page, string id)
+    {
+        var m = Regex.Match(page.Html, "__doPostBack\\((?:'|&#39;)([^'&]*" + Regex.Escape(id) + ")(?:'|&#39;)");
+        Assert.True(m.Success, "no link " + id);
+        return m.Groups[1].Value;
+    }
+
+    private static Task<Page> Click(Browser b, Page page, string id, F fields = null)
+    {
+        fields ??= new();
+        fields["__EVENTTARGET"] = Target(page, id);
+        fields["__EVENTARGUMENT"] = "";
+        return b.Post(page, fields);
+    }
+
+    private static Task<Page> Press(Browser b, Page page, string button, F fields = null)
+    {
+        fields ??= new();
+        var all = fields.ToDictionary(f => f.Key.StartsWith("__") ? f.Key : N(page, f.Key), f => f.Value);
+        all[N(page, button)] = "x";
+        return b.Post(page, all);
+    }
+
+    private static int Staff(string tag, string dept, string status = "在职") =>
+        (int)Db.Scalar("insert into hr_profiles(staffcode,pwd,displayname,enname,dept,title,status) values(@c,'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C',@n,@e,@d,'工程师',@s) returning staffid",
+            ("c", tag), ("n", "员工" + tag), ("e", "u" + tag), ("d", dept), ("s", status));
+
+    private static int Course(string tag, string date, string faceto = "全体人员", string freq = "一次", string type = "内部培训") =>
+        (int)Db.Scalar("insert into hr_courses(courseno,coursename,coursedate,faceto,freq,coursetype,types,teacher,place,organize) values(@no,@name,@d::timestamp,@f,@q,@t,'必修','李老师','会议室','人事部') returning id",
+            ("no", tag), ("name", "课程" + tag), ("d", date), ("f", faceto), ("q", freq), ("t", type));
+
+    private static int Session(string tag, string date) =>
+        (int)Db.Scalar("insert into hr_courses_detail(courseno,coursename,place,teacher,during,types,coursetype,datetime) values(@no,@name,'会议室','王老师','2','必修','内部培训',@d::timestamp) returning id",
+            ("no", tag), ("name", "场次" + tag), ("d", date));
+
+    private static void Enrol(int lid, int staffid, string tag, string dept) =>
+        Db.Execute("insert into hr_course_users(lid,uid,cno,displayname,dept,title,staffcode) values(@l,@u,@c,@n,@d,'工程师',@s)",
+            ("l", lid), ("u", staffid), ("c", tag), ("n", "员工" + tag), ("d", dept), ("s", tag));
+
+    private static void Attend(int lid, int staffid, string tag) =>
+        Db.Execute("insert into hr_learning_users(lid,uid,cno) values(@l,@u,@c)", ("l", lid), ("u", staffid), ("c", tag));
+
+    private static long Count(string sql, params (string, object)[] parms) => Convert.ToInt64(Db.Scalar(sql, parms));
+
+    [Theory]
+    [InlineData("learning_js.aspx?index=2", "learning_course.aspx\">课程日历")]
+    [InlineData("learning_config_js.aspx?index=4", "learning_status.aspx\">培训统计")]
+    public async Task TabScriptsMarkTheActiveTab(string url, string active)
+    {
+        var page = await new Browser().Get("/profile/UserControls/" + url);
+        Assert.StartsWith("document.write(", page.Html.Trim());
+        Assert.Contains("class=\"active\"><a href=\"" + active, page.Html);
+        Assert.Single(Regex.Matches(page.Html, "class=\"active\""));
+    }
+
+    [Theory]
+    [InlineData("ajax/course_op.aspx")]
+    [InlineData("ajax/course_op.ashx")]
+    public async Task CourseOpPutsACourseOnTheCalendarOnceAndTakesItOff(string url)
+    {
+        var tag = Tag();
+        Course(tag, "2024-05-01");
+        var b = await Admin();
+        for (int i = 0; i < 2; i++) await b.Get(P + url + "?courseno=" + tag + "&day=2024-05-09&name=add");
+        Assert.Equal(1L, Count("select count(*) from hr_courses_detail where courseno=@c and datetime='2024-05-09' and coursename=@n and teacher='李老师' and opusername='admin'", ("c", tag), ("n", "课程" + tag)));
+        await b.Get(P + url + "?courseno=" + tag + "&day=2024-05-09&name=del");
+        Assert.Equal(0L, Count("select count(*) from hr_courses_detail where courseno=@c", ("c", tag)));
+    }
+
+    [Fact]
+    public async Task AddCourseEnrolsAStaffMemberOnce()
+    {
+        var tag = Tag();
+        int lid = Course(tag, "2024-05-01"), sid = Staff(tag, "研发部");
+        var b = await Admin();
+        for (int i = 0; i < 2; i++) await b.Get(P + $"ajax_course/addcourse.aspx?lid={lid}&staffid={sid}&courseno={tag}");
+        Assert.Equal(1L, Count("select count(*) from hr_course_users where lid=@l and uid=@u and cno=@c and displayname=@n and dept='研发部' and staffcode=@c and username=@e",
+            ("l", lid), ("u", sid), ("c", tag), ("n", "员工" + tag), ("e", "u" + tag)));
+    }
+
+    [Fact]
+    public async Task DelCourseByUidDeletesTheListedCourses()
+    {
+        var tag = Tag();
+        int a = Course(tag, "2024-05-01"), c = Course(tag, "2024-05-02"), keep = Course(tag, "2024-05-03");
+        await (await Admin()).Get(P + $"ajax_course/del_coursebyuid.aspx?id={a},x,{c}");
+        Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c", ("c", tag)));
+        Assert.Equal(1L, Count("select count(*) from hr_courses where id=@i", ("i", keep)));
+    }
+
+    [Fact]
+    public async Task DelCourseUserRemovesTheListedEnrolments()
+    {
+        var tag = Tag();
+        int lid = Course(tag, "2024-05-01");
+        Enrol(lid, Staff(tag + "a", "研发部"), tag, "研发部");
+        Enrol(lid, Staff(tag + "b", "研发部"), tag, "研发部");
+        var ids = string.Join(",", new[] { 0, 1 }.Select(i => Db.Scalar("select id from hr_course_users where lid=@l order by id offset @o limit 1", ("l", lid), ("o", i))));
+        await (await Admin()).Get(P + "ajax_course/del_courseuser.aspx?id=" + ids.Split(',')[0]);
+        Assert.Equal(1L, Count("select count(*) from hr_course_users where lid=@l", ("l", lid)));
+        Assert.Equal(1L, Count("select count(*) from hr_course_users where id=@i", ("i", int.Parse(ids.Split(',')[1]))));
+    }
+
+    [Fact]
+    public async Task CoursePickerSearchesByNameOrNumber()
+    {
+        var tag = Tag();
+        Course(tag + "a", "2024-05-01");
+        Course(tag + "b", "2024-05-02");
+        var b = await Admin();
+        var page = await b.Get(P + "add_edu.aspx?staffid=1");
+        page = await Press(b, page, "btn_search", new() { ["txt_key"] = tag + "a" });
+        Assert.Contains("课程" + tag + "a", page.Html);
+        Assert.DoesNotContain("课程" + tag + "b", page.Html);
+        Assert.Contains($"addcourse.aspx?lid=", page.Html);
+    }
+
+    [Fact]
+    public async Task PrintCalendarListsTheSessionsOfTheMonth()
+    {
+        var tag = Tag();
+        int may = Session(tag, "2031-05-10");
+        Session(tag, "2031-06-10");
+        var page = await new Browser().Get(P + "print_calendar.aspx?dt=2031-05-01");
+        Assert.Contains("2031年05月", page.Html);
+        Assert.Contains($"\"cid\":{may},\"thedt\":\"20310510\",\"coursename\":\"场次{tag}(会议室)\"", page.Html);
+        Assert.Single(Regex.Matches(page.Html, "场次" + tag));
+    }
+
+    [Theory]
+    [InlineData("learning_calendar.aspx", "场次", "(会议室)", "btn_prev", "2031-04-01")]
+    [InlineData("learning_course.aspx", "课程", "(李老师 会议室)", "btn_next", "2031-06-01")]
+    public async Task CalendarsShowTheMonthAndMoveByMonth(string url, string prefix, string suffix, string button, string to)
+    {
+        var tag = Tag();
+        if (prefix == "场次") Session(tag, "2031-05-12"); else Course(tag, "2031-05-12");
+        var b = await Admin();
+        var page = await b.Get(P + url + "?dt=2031-05-01");
+        Assert.Contains("\"thedt\":\"20310512\",\"coursename\":\"" + prefix + tag + suffix + "\"", page.Html);
+        Assert.DoesNotContain(prefix + tag, (await b.Get(P + url + "?dt=2031-07-01")).Html);
+        var moved = await Press(b, page, button);
+        Assert.True(moved.RedirectsTo(url + "?dt=" + to), moved.Location);
+    }
+
+    private static Dictionary<string, string> CourseForm(string tag) => new()
+    {
+        ["ddl_faceto"] = "中层与中级管理人员", ["ddl_coursetype"] = "外部培训", ["ddl_types"] = "选修", ["coursename"] = "课程" + tag,
+        ["courseno"] = tag, ["dt_coursedate"] = "2031-03-04", ["during"] = "3", ["organize"] = "人事部", ["place"] = "一楼",
+        ["teacher"] = "赵老师", ["number"] = "20", ["fee"] = "100", ["freq"] = "每年", ["purpose"] = "提升"
+    };
+
+    [Fact]
+    public async Task CreateACourseAndRejectADuplicateNumber()
+    {
+        var tag = Tag();
+        var b = await Admin();
+        var page = await b.Get(P + "learning_course_addedit.aspx");
+        var done = await Press(b, page, "btn_add", CourseForm(tag));
+        Assert.Contains("操作成功", done.Html);
+        Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c and coursename=@n and faceto='中层与中级管理人员' and coursedate='2031-03-04' and freq='每年' and opusername='admin' and isdelete=0", ("c", tag), ("n", "课程" + tag)));
+        var again = await b.Get(P + "learning_course_addedit.aspx");
+        Assert.Matches("<option[^>]*selected[^>]*>中层与中级管理人员<", again.Html);
+        var dup = await Press(b, again, "btn_add", CourseForm(tag));
+        Assert.Contains("课程编号已经存在", dup.Html);
+        Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c", ("c", tag)));
+    }
+
+    [Fact]
+    public async Task EditACourseAndOpenItByNumber()
+    {
+        var tag = Tag();
+        int id = Course(tag, "2031-03-04");
+        var b = await Admin();
+        var byNo = await b.Get(P + "learning_course_addedit.aspx?courseno=" + tag);
+        Assert.True(byNo.RedirectsTo("learning_course_addedit.aspx?id=" + id), byNo.Location);
+        var page = await b.Get(P + "learning_course_addedit.aspx?id=" + id);
+        Assert.Contains("value=\"课程" + tag + "\"", page.Html);
+        Assert.Contains("value=\"2031-03-04\"", page.Html);
+        Assert.Matches("id=\"courseno\"[^>]*disabled|disabled[^>]*id=\"courseno\"", page.Html);
+        var form = CourseForm(tag);
+        form["coursename"] = "新名" + tag;
+        form.Remove("courseno");
+        var done = await Press(b, page, "btn_update", form);
+        Assert.Contains("操作成功", done.Html);
+        Assert.Equal(1L, Count("select count(*) from hr_courses where id=@i and courseno=@c and coursename=@n and teacher='赵老师' and lastopusername='admin'", ("i", id), ("c", tag), ("n", "新名" + tag)));
+    }
+
+    [Fact]
+    public async Task CopyACourseIntoANewOne()
+    {
+        var tag = Tag();
+        int id = Course(tag, "2031-03-04");
+        var b = await Admin();
+        var page = await b.Get(P + $"learning_course_addedit.aspx?id={id}&t=copy");
+        Assert.Contains("value=\"课程" + tag + "\"", page.Html);
+        Assert.DoesNotContain("2031-03-04", page.Html);
+        Assert.Contains(N(page, "btn_add"), page.Html);
+        Assert.DoesNotContain("btn_update", page.Html);
+        var form = CourseForm(tag + "c");
+        var done = await Press(b, page, "btn_add", form);
+        Assert.Contains("操作成功", done.Html);
+        Assert.Equal(2L, Count("select count(*) from hr_courses where courseno like @c", ("c", tag + "%")));
+    }
+
+    [Fact]
+    public async Task DeleteACourseWithItsAttachments()
+    {
+        var tag = Tag();
+        int id = Course(tag, "2031-03-04");
+        var b = await Admin();
+        var page = await b.Get(P + "learning_course_addedit.aspx?id=" + id);
+        var done = await Press(b, page, "btn_del");
+        Assert.Contains("操作成功", done.Html);
+        Assert.Equal(0L, Count("select count(*) from hr_courses where id=@i", ("i", id)));
+    }
+
+    [Fact]
+    public async Task UploadListAndDeleteCourseAttachments()
+    {
+        var tag = Tag();
+        int id = Course(tag, "2031-03-04");
+        var cookies = new CookieContainer();
+        using var http = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Browser.Root) };
+        var login = await http.GetStringAsync("/profile/login.aspx");
+        var lf = Browser.FormFields(login);
+        lf["rbl_type"] = "user"; lf["txt_username"] = "admin"; lf["txt_pwd"] = "123456"; lf["Button1"] = "登录";
+        await http.PostAsync("/profile/login.aspx", new FormUrlEncodedContent(lf));
+        string url = P + "learning_course_addedit.aspx?id=" + id;
+        var html = await http.GetStringAsync(url);
+        var form = new MultipartFormDataContent();
+        foreach (var f in Browser.FormFields(html)) form.Add(new StringContent(f.Value), f.Key);
+        var name = new Page(HttpStatusCode.OK, url, html, null);
+        form.Add(new StringContent("上传"), N(name, "btn_upload"));
+        var file = new ByteArrayContent("课程资料"u8.ToArray());
+        file.Headers.ContentType = new MediaTypeHeaderValue("text/plain");
+        form.Add(file, N(name, "FileUpload1"), tag + ".txt");
+        var res = await http.PostAsync(url, form);
+        var listed = await res.Content.ReadAsStringAsync();
+        Assert.Contains(tag + ".txt", listed);
+        var doc = Db.Scalar("select d.id from hr_docs d join hr_course_doc c on c.docid=d.id where c.courseid=@i and d.filename=@f and d.isdelete=0", ("i", id), ("f", tag + ".txt"));
+        Assert.NotNull(doc);
+        Assert.Contains("Binn.ashx?id=" + doc + "&amp;guid=", listed);
+        var b = await Admin();
+        var page = await b.Get(url);
+        Assert.Contains(tag + ".txt", page.Html);
+        var gone = await Click(b, page, "lb_del");
+        Assert.DoesNotContain(tag + ".txt", gone.Html);
+        Assert.Equal(0L, Count("select count(*) from hr_docs where id=@i", ("i", doc)));
+    }
+
+    [Fact]
+    public async Task CourseListFiltersSortsAndPages()
+    {
+        var tag = Tag();
+        Course(tag + "a", "2031-01-05", freq: "每月");
+        Course(tag + "b", "2031-02-05", freq: "每年");
+        var b = await Admin();
+        var page = await b.Get(P + "learning_learning_list.aspx");
+        page = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
+        Assert.Contains("课程" + tag + "a", page.Html);
+        Assert.Contains("课程" + tag + "b", page.Html);
+        var byFreq = await b.Post(page, new F { [N(page, "ddl_freq")] = "每年", ["__EVENTTARGET"] = N(page, "ddl_freq"), ["__EVENTARGUMENT"] = "" });
+        Assert.DoesNotContain("课程" + tag + "a", byFreq.Html);
+        Assert.Contains("课程" + tag + "b", byFreq.Html);
+        var sorted = await Click(b, page, "lb_coursedate");
+        Assert.True(sorted.Html.IndexOf("课程" + tag + "a") < sorted.Html.IndexOf("课程" + tag + "b"));
+        Assert.Contains("glyphicon-sort-by-attributes\"", sorted.Html);
+        var desc = await Click(b, sorted, "lb_coursedate");
+        Assert.True(desc.Html.IndexOf("课程" + tag + "b") < desc.Html.IndexOf("课程" + tag + "a"));
+        var dated = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "2031-02-01", ["txt_to"] = "2031-02-05" });
+        Assert.DoesNotContain("课程" + tag + "a", dated.Html);
+        Assert.Contains("课程" + tag + "b", dated.Html);
+    }
+
+    [Fact]
+    public async Task MonthGridColoursCoursesByAudience()
+    {
+        var tag = Tag();
+        int year = DateTime.Now.Year;
+        Course(tag + "a", $"{year}-03-02", faceto: "全体人员");
+        Course(tag + "b", $"{year}-03-03", faceto: "高层与高级管理人员", type: "外部培训");
+        var b = await Admin();
+        var page = await b.Get(P + "learning_learning_cal.aspx");
+        var march = await Click(b, page, "lb_m3");
+        Assert.Contains(year + "-3", march.Html);
+        Assert.Matches("data-courseno=\"" + tag + "a\"[^>]*>课程" + tag + "a</td>(<td[^>]*>&nbsp;</td>)<td[^>]*><div title='面向全体人员'", march.Html);
+        Assert.Matches("data-courseno=\"" + tag + "b\"[^>]*>课程" + tag + "b</td>(<td[^>]*>&nbsp;</td>){2}<td[^>]*><div title='面向高层与高级管理人员'", march.Html);
+        var inner = await b.Post(march, new F { [N(march, "ddl_coursetype")] = "内部培训", ["__EVENTTARGET"] = N(march, "ddl_coursetype"), ["__EVENTARGUMENT"] = "" });
+        Assert.Contains("课程" + tag + "a", inner.Html);
+        Assert.DoesNotContain("课程" + tag + "b", inner.Html);
+    }
+
+    [Fact]
+    public async Task StatisticsCountCoursesAndAttendeesPerDepartment()
+    {
+        var tag = Tag();
+        int c1 = Course(tag + "a", "2031-04-01"), c2 = Course(tag + "b", "2031-04-02");
+        Enrol(c1, Staff(tag + "1", "部" + tag), tag + "a", "部" + tag);
+        Enrol(c1, Staff(tag + "2", "部" + tag), tag + "a", "部" + tag);
+        Enrol(c2, Staff(tag + "3", "部" + tag), tag + "b", "部" + tag);
+        var b = await Admin();
+        var page = await b.Get(P + "learning_status.aspx");
+        page = await Press(b, page, "btn_search", new() { ["txt_dept"] = tag, ["txt_from"] = "2031-01-01", ["txt_to"] = "2031-04-01" });
+        Assert.Matches("<td>部" + tag + "</td>\\s*<td>2</td>", page.Html);
+        Assert.Matches("lbl_coursenum\">1<", page.Html);
+        Assert.Matches("lbl_num\">2<", page.Html);
+    }
+
+    [Fact]
+    public async Task EmployeeSeesOnlyOwnCourses()
+    {
+        var tag = Tag();
+        int me = Staff(tag, "研发部"), other = Staff(tag + "x", "研发部");
+        Enrol(Course(tag + "a", "2031-04-01"), me, tag + "a", "研发部");
+        Enrol(Course(tag + "b", "2031-04-01"), other, tag + "b", "研发部");
+        var b = new Browser();
+        await b.Login(tag, "123456", "staff");
+        var page = await b.Get(P + "mylearning.aspx");
+        Assert.Contains("课程" + tag + "a", page.Html);
+        Assert.Contains("2031-04-01", page.Html);
+        Assert.DoesNotContain("课程" + tag + "b", page.Html);
+    }
+
+    [Fact]
+    public async Task EditAndDeleteOneSession()
+    {
+        var tag = Tag();
+        int id = Session(tag, "2031-05-10");
+        var b = await Admin();
+        var page = await b.Get(P + "learning_detail_edit.aspx?id=" + id);
+        Assert.Contains("value=\"2031-05-10\"", page.Html);
+        Assert.Contains("value=\"王老师\"", page.Html);
+        var done = await Press(b, page, "edit", new() { ["datetime"] = "2031-05-11", ["during"] = "4", ["place"] = "二楼", ["teacher"] = "钱老师" });
+        Assert.Contains("更新成功", done.Html);
+        Assert.Equal(1L, Count("select count(*) from hr_courses_detail where id=@i and datetime='2031-05-11' and place='二楼' and teacher='钱老师' and during='4'", ("i", id)));
+        Assert.Contains("删除成功", (await Press(b, done, "del")).Html);
+        Assert.Equal(0L, Count("select count(*) from hr_courses_detail where id=@i", ("i", id)));
+    }
+
+    [Fact]
+    public async Task SearchSessionAttendance()
+    {
+        var tag = Tag();
+        int s1 = Session(tag, "2031-05-10");
+        int a = Staff(tag + "a", "研发部"), c = Staff(tag + "b", "销售部");
+        Attend(s1, a, tag);
+        Attend(s1, c, tag);
+        var b = await Admin();
+        var page = await b.Get(P + "learning_detail_search.aspx");
+        var byCourse = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
+        Assert.Contains("员工" + tag + "a", byCourse.Html);
+        Assert.Contains("员工" + tag + "b", byCourse.Html);
+        var byName = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_name"] = tag + "b" });
+        Assert.DoesNotContain("员工" + tag + "a", byName.Html);
+        Assert.Contains("员工" + tag + "b", byName.Html);
+        var byDate = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "2031-05-11" });
+        Assert.DoesNotContain("员工" + tag, byDate.Html);
+    }
+
+    [Theory]
+    [InlineData("learning_detail_userbylid.aspx", false)]
+    [InlineData("learning_learning_users.aspx", true)]
+    public async Task AttendeesOfOneSessionOrCourseByDepartment(string url, bool course)
+    {
+        var tag = Tag();
+        Db.Execute("insert into hr_dept(pid,deptname,fulldeptname,path) values(1,@d,@d,'1.9.')", ("d", "部" + tag));
+        int lid = course ? Course(tag, "2031-05-10") : Session(tag, "2031-05-10");
+        int a = Staff(tag + "a", "部" + tag), c = Staff(tag + "b", "销售部");
+        foreach (var (s, d) in new[] { (a, "部" + tag), (c, "销售部") })
+            if (course) Enrol(lid, s, tag + (s == a ? "a" : "b"), d); else Attend(lid, s, tag);
+        var b = await Admin();
+        var page = await b.Get(P + url + "?lid=" + lid);
+        Assert.Contains("员工" + tag + "a", page.Html);
+        Assert.Contains("员工" + tag + "b", page.Html);
+        var fields = new F { [N(page, "ddl_dept")] = "部" + tag };
+        if (course) fields[N(page, "btn_search")] = "查询"; else { fields["__EVENTTARGET"] = N(page, "ddl_dept"); fields["__EVENTARGUMENT"] = ""; }
+        var one = await b.Post(page, fields);
+        Assert.Contains("员工" + tag + "a", one.Html);
+        Assert.DoesNotContain("员工" + tag + "b", one.Html);
+    }
+
+    [Theory]
+    [InlineData("Pop_courseuser.aspx", "hr_learning_users", "learning_detail_userbylid.aspx")]
+    [InlineData("Pop_courseuser.2.aspx", "hr_course_users", "learning_learning_users.aspx")]
+    public async Task PopupAddsTheChosenStaffOnceAndHidesThoseEnrolled(string url, string table, string back)
+    {
+        var tag = Tag();
+        int lid = table == "hr_course_users" ? Course(tag, "2031-05-10") : Session(tag, "2031-05-10");
+        int a = Staff(tag + "a", "部" + tag), c = Staff(tag + "b", "部" + tag);
+        var b = await Admin();
+        var page = await b.Get(P + url + "?lid=" + lid);
+        Assert.Contains($"<option value=\"{a}\">员工{tag}a</option>", page.Html);
+        var fields = new F { ["BhMover1$right"] = $"{a}\t员工{tag}a", ["Add"] = "确定" };
+        for (int i = 0; i < 2; i++)
+        {
+            var done = await b.Post(page, fields);
+            Assert.Contains($"window.opener.location='{back}?lid={lid}'", done.Html);
+        }
+        Assert.Equal(1L, Count($"select count(*) from {table} where lid=@l and uid=@u and cno=@c", ("l", lid), ("u", a), ("c", tag)));
+        var hidden = await b.Post(page, new F { ["cb_hidecourse"] = "on", ["__EVENTTARGET"] = "cb_hidecourse", ["__EVENTARGUMENT"] = "" });
+        Assert.DoesNotContain($"<option value=\"{a}\">", hidden.Html);
+        Assert.Contains($"<option value=\"{c}\">", hidden.Html);
+    }
+
+    [Theory]
+    [InlineData("notlearning_userbylid.aspx", false)]
+    [InlineData("notlearning_userbylid.2.aspx", true)]
+    public async Task NotTrainedListsActiveStaffWithoutTheCourse(string url, bool course)
+    {
+        var tag = Tag();
+        int lid = course ? Course(tag, "2031-05-10") : Session(tag, "2031-05-10");
+        int a = Staff(tag + "a", "研发部"), c = Staff(tag + "b", "研发部");
+        Staff(tag + "c", "研发部", "离职");
+        if (course) Enrol(lid, a, tag, "研发部"); else Attend(lid, a, tag);
+        var page = await (await Admin()).Get(P + url + "?lid=" + lid);
+        Assert.DoesNotContain("员工" + tag + "a", page.Html);
+        Assert.Contains("员工" + tag + "b", page.Html);
+        Assert.DoesNotContain("员工" + tag + "c", page.Html);
+    }
+
+    [Fact]
+    public async Task NotTrainedOfSessionsIgnoresABadLid()
+    {
+        var page = await (await Admin()).Get(P + "notlearning_userbylid.aspx?lid=x");
+        Assert.Equal(HttpStatusCode.OK, page.Status);
+        Assert.Contains("没有记录", page.Html);
+    }
+
+    [Fact]
+    public async Task AttendanceListFiltersAndSorts()
+    {
+        var tag = Tag();
+        Enrol(Course(tag + "a", "2031-06-01"), Staff(tag + "1", "研发部"), tag + "a", "研发部");
+        Enrol(Course(tag + "b", "2031-06-02"), Staff(tag + "2", "销售部"), tag + "b", "销售部");
+        var b = await Admin();
+        var page = await b.Get(P + "learning_attend_list.aspx");
+        page = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
+        Assert.Contains("课程" + tag + "a", page.Html);
+        Assert.Contains("课程" + tag + "b", page.Html);
+        Assert.True(page.Html.IndexOf("课程" + tag + "b") < page.Html.IndexOf("课程" + tag + "a"));
+        var sorted = await Click(b, page, "lb_coursedate");
+        Assert.True(sorted.Html.IndexOf("课程" + tag + "a") < sorted.Html.IndexOf("课程" + tag + "b"));
+        var byDept = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_dept"] = "销售", ["txt_to"] = "2031-06-30" });
+        Assert.DoesNotContain("课程" + tag + "a", byDept.Html);
+        Assert.Contains("课程" + tag + "b", byDept.Html);
+    }
+
+    [Theory]
+    [InlineData("administrators", true)]
+    [InlineData("learning", true)]
+    [InlineData("hr profile", false)]
+    public async Task LearningMasterLetsOnlyTrainingRolesIn(string role, bool allowed)
+    {
+        var tag = Tag();
+        int uid = (int)Db.Scalar("insert into users_users(username,password,displayname) values(@u,'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C',@u) returning uid", ("u", tag));
+        Db.Execute("insert into users_usersinroles(uid,rolename) values(@i,@r)", ("i", uid), ("r", role));
+        var b = new Browser();
+        await b.Login(tag, "123456");
+        var page = await b.Get(P + "learning_status.aspx");
+        Assert.Equal(allowed, !page.Html.Contains("无权访问"));
+        Assert.Contains("learning_attend_list.aspx\">参训记录", page.Html);
+    }
+
+    [Fact]
+    public async Task StaffTabListsTheStaffMembersCourses()
+    {
+        var tag = Tag();
+        int me = Staff(tag, "研发部");
+        Enrol(Course(tag + "a", "2031-04-01"), me, tag + "a", "研发部");
+        var page = await (await Admin()).Get(P + "staff_edu.2.aspx?staffid=" + me);
+        Assert.Contains("员工" + tag + " 的课程培训记录", page.Html);
+        Assert.Contains("课程" + tag + "a", page.Html);
+        Assert.Contains("del_courseuser.aspx?id=" + Db.Scalar("select id from hr_course_users where uid=@u", ("u", me)), page.Html);
+    }
+
+    [Fact]
+    public async Task StaffTabListsTheStaffMembersSessions()
+    {
+        var tag = Tag();
+        int me = Staff(tag, "研发部");
+        Attend(Session(tag, "2031-04-03"), me, tag);
+        var page = await (await Admin()).Get(P + "staff_edu.aspx?staffid=" + me);
+        Assert.Contains("员工" + tag + " 的培训记录", page.Html);
+        Assert.Contains("场次" + tag, page.Html);
+        Assert.Contains("2031-04-03", page.Html);
+    }
+
+    [Fact]
+    public async Task SearchStaffLearningRecords()
+    {
+        var tag = Tag();
+        int s = Session(tag, "2031-04-03");
+        Attend(s, Staff(tag + "a", "研发部"), tag);
+        Attend(s, Staff(tag + "b", "销售部"), tag);
+        var b = await Admin();
+        var page = await b.Get(P + "staff_learning.aspx");
+        Assert.Contains("value=\"" + DateTime.Now.Year + "-01-01\"", page.Html);
+        var all = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "" });
+        Assert.Contains("员工" + tag + "a", all.Html);
+        Assert.Contains("员工" + tag + "b", all.Html);
+        var one = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "", ["txt_dept"] = "销售" });
+        Assert.DoesNotContain("员工" + tag + "a", one.Html);
+        Assert.Contains("员工" + tag + "b", one.Html);
+    }
+}
