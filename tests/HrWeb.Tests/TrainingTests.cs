@@ -124,10 +124,10 @@ public class TrainingTests
         int lid = Course(tag, "2024-05-01");
         Enrol(lid, Staff(tag + "a", "研发部"), tag, "研发部");
         Enrol(lid, Staff(tag + "b", "研发部"), tag, "研发部");
-        var ids = string.Join(",", new[] { 0, 1 }.Select(i => Db.Scalar("select id from hr_course_users where lid=@l order by id offset @o limit 1", ("l", lid), ("o", i))));
-        await (await Admin()).Get(P + "ajax_course/del_courseuser.aspx?id=" + ids.Split(',')[0]);
+        var first = Db.Scalar("select min(id) from hr_course_users where lid=@l", ("l", lid));
+        await (await Admin()).Get(P + $"ajax_course/del_courseuser.aspx?id=x,{first}");
+        Assert.Equal(0L, Count("select count(*) from hr_course_users where id=@i", ("i", first)));
         Assert.Equal(1L, Count("select count(*) from hr_course_users where lid=@l", ("l", lid)));
-        Assert.Equal(1L, Count("select count(*) from hr_course_users where id=@i", ("i", int.Parse(ids.Split(',')[1]))));
     }
 
     [Fact]
@@ -195,7 +195,7 @@ public class TrainingTests
     }
 
     [Fact]
-    public async Task EditACourseAndOpenItByNumber()
+    public async Task EditOrCopyACourseAndOpenItByNumber()
     {
         var tag = Tag();
         int id = Course(tag, "2031-03-04");
@@ -212,22 +212,11 @@ public class TrainingTests
         var done = await Press(b, page, "btn_update", form);
         Assert.Contains("操作成功", done.Html);
         Assert.Equal(1L, Count("select count(*) from hr_courses where id=@i and courseno=@c and coursename=@n and teacher='赵老师' and lastopusername='admin'", ("i", id), ("c", tag), ("n", "新名" + tag)));
-    }
-
-    [Fact]
-    public async Task CopyACourseIntoANewOne()
-    {
-        var tag = Tag();
-        int id = Course(tag, "2031-03-04");
-        var b = await Admin();
-        var page = await b.Get(P + $"learning_course_addedit.aspx?id={id}&t=copy");
-        Assert.Contains("value=\"课程" + tag + "\"", page.Html);
-        Assert.DoesNotContain("2031-03-04", page.Html);
-        Assert.Contains(N(page, "btn_add"), page.Html);
-        Assert.DoesNotContain("btn_update", page.Html);
-        var form = CourseForm(tag + "c");
-        var done = await Press(b, page, "btn_add", form);
-        Assert.Contains("操作成功", done.Html);
+        var copy = await b.Get(P + $"learning_course_addedit.aspx?id={id}&t=copy");
+        Assert.Contains("value=\"新名" + tag + "\"", copy.Html);
+        Assert.DoesNotContain("2031-03-04", copy.Html);
+        Assert.DoesNotContain("btn_update", copy.Html);
+        Assert.Contains("操作成功", (await Press(b, copy, "btn_add", CourseForm(tag + "c"))).Html);
         Assert.Equal(2L, Count("select count(*) from hr_courses where courseno like @c", ("c", tag + "%")));
     }
 
@@ -491,24 +480,18 @@ public class TrainingTests
     }
 
     [Fact]
-    public async Task StaffTabListsTheStaffMembersCourses()
+    public async Task StaffTabsListTheStaffMembersCoursesAndSessions()
     {
         var tag = Tag();
         int me = Staff(tag, "研发部");
         Enrol(Course(tag + "a", "2031-04-01"), me, tag + "a", "研发部");
-        var page = await (await Admin()).Get(P + "staff_edu.2.aspx?staffid=" + me);
+        Attend(Session(tag, "2031-04-03"), me, tag);
+        var b = await Admin();
+        var page = await b.Get(P + "staff_edu.2.aspx?staffid=" + me);
         Assert.Contains("员工" + tag + " 的课程培训记录", page.Html);
         Assert.Contains("课程" + tag + "a", page.Html);
         Assert.Contains("del_courseuser.aspx?id=" + Db.Scalar("select id from hr_course_users where uid=@u", ("u", me)), page.Html);
-    }
-
-    [Fact]
-    public async Task StaffTabListsTheStaffMembersSessions()
-    {
-        var tag = Tag();
-        int me = Staff(tag, "研发部");
-        Attend(Session(tag, "2031-04-03"), me, tag);
-        var page = await (await Admin()).Get(P + "staff_edu.aspx?staffid=" + me);
+        page = await b.Get(P + "staff_edu.aspx?staffid=" + me);
         Assert.Contains("员工" + tag + " 的培训记录", page.Html);
         Assert.Contains("场次" + tag, page.Html);
         Assert.Contains("2031-04-03", page.Html);
