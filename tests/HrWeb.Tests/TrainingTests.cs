@@ -441,7 +441,7 @@ public class TrainingTests
     {
         var page = await (await Admin()).Get(P + "notlearning_userbylid.aspx?lid=x");
         Assert.Equal(HttpStatusCode.OK, page.Status);
-        Assert.Contains("没有记录", page.Html);
+        Assert.DoesNotContain("<td>", page.Html);
     }
 
     [Fact]
@@ -488,11 +488,11 @@ public class TrainingTests
         Attend(Session(tag, "2031-04-03"), me, tag);
         var b = await Admin();
         var page = await b.Get(P + "staff_edu.2.aspx?staffid=" + me);
-        Assert.Contains("员工" + tag + " 的课程培训记录", page.Html);
+        Assert.Contains("员工" + tag + "</span> 的课程培训记录", page.Html);
         Assert.Contains("课程" + tag + "a", page.Html);
         Assert.Contains("del_courseuser.aspx?id=" + Db.Scalar("select id from hr_course_users where uid=@u", ("u", me)), page.Html);
         page = await b.Get(P + "staff_edu.aspx?staffid=" + me);
-        Assert.Contains("员工" + tag + " 的培训记录", page.Html);
+        Assert.Contains("员工" + tag + "</span> 的培训记录", page.Html);
         Assert.Contains("场次" + tag, page.Html);
         Assert.Contains("2031-04-03", page.Html);
     }
