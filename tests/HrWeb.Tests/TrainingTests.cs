@@ -375,6 +375,21 @@ public class TrainingTests
         Assert.DoesNotContain("员工" + tag, byDate.Html);
     }
 
+    [Fact]
+    public async Task SessionAttendancePagesThroughTheFoundRows()
+    {
+        var tag = Tag();
+        int s = Session(tag, "2031-05-10");
+        Db.Execute("insert into hr_profiles(staffcode,displayname) select @t||g, '员工'||@t||g from generate_series(1,21) g", ("t", tag));
+        Db.Execute("insert into hr_learning_users(lid,uid,cno) select @l, staffid, @t from hr_profiles where staffcode like @t||'%'", ("l", s), ("t", tag));
+        var b = await Admin();
+        var page = await b.Get(P + "learning_detail_search.aspx");
+        page = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
+        Assert.Equal(20, Regex.Matches(page.Html, "场次" + tag).Count);
+        var next = await Click(b, page, "DataPager1$ctl00$ctl01");
+        Assert.Single(Regex.Matches(next.Html, "场次" + tag));
+    }
+
     [Theory]
     [InlineData("learning_detail_userbylid.aspx", false)]
     [InlineData("learning_learning_users.aspx", true)]

@@ -80,5 +80,11 @@ courseno,coursename,during,teacher,datetime  , hr_profiles.dept,  username, disp
         {
             Bind();
         }
+
+        protected void lv_lists_PagePropertiesChanging(object sender, PagePropertiesChangingEventArgs e)
+        {
+            DataPager1.SetPageProperties(e.StartRowIndex, e.MaximumRows, false);
+            Bind();
+        }
     }
 }
