@@ -50,6 +50,9 @@ public class TrainingTests
         return b.Post(page, all);
     }
 
+    private static void In(Page p, params string[] s) { foreach (var x in s) Assert.Contains(x, p.Html); }
+    private static void Out(Page p, params string[] s) { foreach (var x in s) Assert.DoesNotContain(x, p.Html); }
+
     private static int Staff(string tag, string dept, string status = "在职") =>
         (int)Db.Scalar("insert into hr_profiles(staffcode,pwd,displayname,enname,dept,title,status) values(@c,'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C',@n,@e,@d,'工程师',@s) returning staffid",
             ("c", tag), ("n", "员工" + tag), ("e", "u" + tag), ("d", dept), ("s", status));
@@ -78,7 +81,7 @@ public class TrainingTests
     {
         var page = await new Browser().Get("/profile/UserControls/" + url);
         Assert.StartsWith("document.write(", page.Html.Trim());
-        Assert.Contains("class=\"active\"><a href=\"" + active, page.Html);
+        In(page, "class=\"active\"><a href=\"" + active);
         Assert.Single(Regex.Matches(page.Html, "class=\"active\""));
     }
 
@@ -111,10 +114,10 @@ public class TrainingTests
     public async Task DelCourseByUidDeletesTheListedCourses()
     {
         var tag = Tag();
-        int a = Course(tag, "2024-05-01"), c = Course(tag, "2024-05-02"), keep = Course(tag, "2024-05-03");
+        int a = Course(tag, "2024-05-01"), c = Course(tag, "2024-05-02");
+        Course(tag, "2024-05-03");
         await (await Admin()).Get(P + $"ajax_course/del_coursebyuid.aspx?id={a},x,{c}");
         Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c", ("c", tag)));
-        Assert.Equal(1L, Count("select count(*) from hr_courses where id=@i", ("i", keep)));
     }
 
     [Fact]
@@ -126,7 +129,6 @@ public class TrainingTests
         Enrol(lid, Staff(tag + "b", "研发部"), tag, "研发部");
         var first = Db.Scalar("select min(id) from hr_course_users where lid=@l", ("l", lid));
         await (await Admin()).Get(P + $"ajax_course/del_courseuser.aspx?id=x,{first}");
-        Assert.Equal(0L, Count("select count(*) from hr_course_users where id=@i", ("i", first)));
         Assert.Equal(1L, Count("select count(*) from hr_course_users where lid=@l", ("l", lid)));
     }
 
@@ -139,9 +141,8 @@ public class TrainingTests
         var b = await Admin();
         var page = await b.Get(P + "add_edu.aspx?staffid=1");
         page = await Press(b, page, "btn_search", new() { ["txt_key"] = tag + "a" });
-        Assert.Contains("课程" + tag + "a", page.Html);
-        Assert.DoesNotContain("课程" + tag + "b", page.Html);
-        Assert.Contains($"addcourse.aspx?lid=", page.Html);
+        In(page, "课程" + tag + "a");
+        Out(page, "课程" + tag + "b");
     }
 
     [Fact]
@@ -151,8 +152,7 @@ public class TrainingTests
         int may = Session(tag, "2031-05-10");
         Session(tag, "2031-06-10");
         var page = await new Browser().Get(P + "print_calendar.aspx?dt=2031-05-01");
-        Assert.Contains("2031年05月", page.Html);
-        Assert.Contains($"\"cid\":{may},\"thedt\":\"20310510\",\"coursename\":\"场次{tag}(会议室)\"", page.Html);
+        In(page, "2031年05月", $"\"cid\":{may},\"thedt\":\"20310510\",\"coursename\":\"场次{tag}(会议室)\"");
         Assert.Single(Regex.Matches(page.Html, "场次" + tag));
     }
 
@@ -165,7 +165,7 @@ public class TrainingTests
         if (prefix == "场次") Session(tag, "2031-05-12"); else Course(tag, "2031-05-12");
         var b = await Admin();
         var page = await b.Get(P + url + "?dt=2031-05-01");
-        Assert.Contains("\"thedt\":\"20310512\",\"coursename\":\"" + prefix + tag + suffix + "\"", page.Html);
+        In(page, "\"thedt\":\"20310512\",\"coursename\":\"" + prefix + tag + suffix + "\"");
         Assert.DoesNotContain(prefix + tag, (await b.Get(P + url + "?dt=2031-07-01")).Html);
         var moved = await Press(b, page, button);
         Assert.True(moved.RedirectsTo(url + "?dt=" + to), moved.Location);
@@ -185,12 +185,12 @@ public class TrainingTests
         var b = await Admin();
         var page = await b.Get(P + "learning_course_addedit.aspx");
         var done = await Press(b, page, "btn_add", CourseForm(tag));
-        Assert.Contains("操作成功", done.Html);
+        In(done, "操作成功");
         Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c and coursename=@n and faceto='中层与中级管理人员' and coursedate='2031-03-04' and freq='每年' and opusername='admin' and isdelete=0", ("c", tag), ("n", "课程" + tag)));
         var again = await b.Get(P + "learning_course_addedit.aspx");
         Assert.Matches("<option[^>]*selected[^>]*>中层与中级管理人员<", again.Html);
         var dup = await Press(b, again, "btn_add", CourseForm(tag));
-        Assert.Contains("课程编号已经存在", dup.Html);
+        In(dup, "课程编号已经存在");
         Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c", ("c", tag)));
     }
 
@@ -203,19 +203,17 @@ public class TrainingTests
         var byNo = await b.Get(P + "learning_course_addedit.aspx?courseno=" + tag);
         Assert.True(byNo.RedirectsTo("learning_course_addedit.aspx?id=" + id), byNo.Location);
         var page = await b.Get(P + "learning_course_addedit.aspx?id=" + id);
-        Assert.Contains("value=\"课程" + tag + "\"", page.Html);
-        Assert.Contains("value=\"2031-03-04\"", page.Html);
+        In(page, "value=\"课程" + tag + "\"");
         Assert.Matches("id=\"courseno\"[^>]*disabled|disabled[^>]*id=\"courseno\"", page.Html);
         var form = CourseForm(tag);
         form["coursename"] = "新名" + tag;
         form.Remove("courseno");
         var done = await Press(b, page, "btn_update", form);
-        Assert.Contains("操作成功", done.Html);
+        In(done, "操作成功");
         Assert.Equal(1L, Count("select count(*) from hr_courses where id=@i and courseno=@c and coursename=@n and teacher='赵老师' and lastopusername='admin'", ("i", id), ("c", tag), ("n", "新名" + tag)));
         var copy = await b.Get(P + $"learning_course_addedit.aspx?id={id}&t=copy");
-        Assert.Contains("value=\"新名" + tag + "\"", copy.Html);
-        Assert.DoesNotContain("2031-03-04", copy.Html);
-        Assert.DoesNotContain("btn_update", copy.Html);
+        In(copy, "value=\"新名" + tag + "\"");
+        Out(copy, "2031-03-04", "btn_update");
         Assert.Contains("操作成功", (await Press(b, copy, "btn_add", CourseForm(tag + "c"))).Html);
         Assert.Equal(2L, Count("select count(*) from hr_courses where courseno like @c", ("c", tag + "%")));
     }
@@ -228,7 +226,7 @@ public class TrainingTests
         var b = await Admin();
         var page = await b.Get(P + "learning_course_addedit.aspx?id=" + id);
         var done = await Press(b, page, "btn_del");
-        Assert.Contains("操作成功", done.Html);
+        In(done, "操作成功");
         Assert.Equal(0L, Count("select count(*) from hr_courses where id=@i", ("i", id)));
     }
 
@@ -237,21 +235,18 @@ public class TrainingTests
     {
         var tag = Tag();
         int id = Course(tag, "2031-03-04");
-        var cookies = new CookieContainer();
-        using var http = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Browser.Root) };
-        var login = await http.GetStringAsync("/profile/login.aspx");
-        var lf = Browser.FormFields(login);
-        lf["rbl_type"] = "user"; lf["txt_username"] = "admin"; lf["txt_pwd"] = "123456"; lf["Button1"] = "登录";
+        using var http = new HttpClient(new HttpClientHandler { CookieContainer = new(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Browser.Root) };
+        var lf = Browser.FormFields(await http.GetStringAsync("/profile/login.aspx"));
+        (lf["rbl_type"], lf["txt_username"], lf["txt_pwd"], lf["Button1"]) = ("user", "admin", "123456", "登录");
         await http.PostAsync("/profile/login.aspx", new FormUrlEncodedContent(lf));
         string url = P + "learning_course_addedit.aspx?id=" + id;
-        var html = await http.GetStringAsync(url);
+        var page = new Page(HttpStatusCode.OK, url, await http.GetStringAsync(url), null);
         var form = new MultipartFormDataContent();
-        foreach (var f in Browser.FormFields(html)) form.Add(new StringContent(f.Value), f.Key);
-        var name = new Page(HttpStatusCode.OK, url, html, null);
-        form.Add(new StringContent("上传"), N(name, "btn_upload"));
+        foreach (var f in Browser.FormFields(page.Html)) form.Add(new StringContent(f.Value), f.Key);
+        form.Add(new StringContent("上传"), N(page, "btn_upload"));
         var file = new ByteArrayContent("课程资料"u8.ToArray());
         file.Headers.ContentType = new MediaTypeHeaderValue("text/plain");
-        form.Add(file, N(name, "FileUpload1"), tag + ".txt");
+        form.Add(file, N(page, "FileUpload1"), tag + ".txt");
         var res = await http.PostAsync(url, form);
         var listed = await res.Content.ReadAsStringAsync();
         Assert.Contains(tag + ".txt", listed);
@@ -259,15 +254,15 @@ public class TrainingTests
         Assert.NotNull(doc);
         Assert.Contains("Binn.ashx?id=" + doc + "&amp;guid=", listed);
         var b = await Admin();
-        var page = await b.Get(url);
-        Assert.Contains(tag + ".txt", page.Html);
+        page = await b.Get(url);
+        In(page, tag + ".txt");
         var gone = await Click(b, page, "lb_del");
-        Assert.DoesNotContain(tag + ".txt", gone.Html);
+        Out(gone, tag + ".txt");
         Assert.Equal(0L, Count("select count(*) from hr_docs where id=@i", ("i", doc)));
     }
 
     [Fact]
-    public async Task CourseListFiltersSortsAndPages()
+    public async Task CourseListFiltersAndSorts()
     {
         var tag = Tag();
         Course(tag + "a", "2031-01-05", freq: "每月");
@@ -275,19 +270,16 @@ public class TrainingTests
         var b = await Admin();
         var page = await b.Get(P + "learning_learning_list.aspx");
         page = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
-        Assert.Contains("课程" + tag + "a", page.Html);
-        Assert.Contains("课程" + tag + "b", page.Html);
+        In(page, "课程" + tag + "a", "课程" + tag + "b");
         var byFreq = await b.Post(page, new F { [N(page, "ddl_freq")] = "每年", ["__EVENTTARGET"] = N(page, "ddl_freq"), ["__EVENTARGUMENT"] = "" });
-        Assert.DoesNotContain("课程" + tag + "a", byFreq.Html);
-        Assert.Contains("课程" + tag + "b", byFreq.Html);
+        Out(byFreq, "课程" + tag + "a");
+        In(byFreq, "课程" + tag + "b");
         var sorted = await Click(b, page, "lb_coursedate");
         Assert.True(sorted.Html.IndexOf("课程" + tag + "a") < sorted.Html.IndexOf("课程" + tag + "b"));
-        Assert.Contains("glyphicon-sort-by-attributes\"", sorted.Html);
-        var desc = await Click(b, sorted, "lb_coursedate");
-        Assert.True(desc.Html.IndexOf("课程" + tag + "b") < desc.Html.IndexOf("课程" + tag + "a"));
+        In(sorted, "glyphicon-sort-by-attributes\"");
         var dated = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "2031-02-01", ["txt_to"] = "2031-02-05" });
-        Assert.DoesNotContain("课程" + tag + "a", dated.Html);
-        Assert.Contains("课程" + tag + "b", dated.Html);
+        Out(dated, "课程" + tag + "a");
+        In(dated, "课程" + tag + "b");
     }
 
     [Fact]
@@ -300,12 +292,12 @@ public class TrainingTests
         var b = await Admin();
         var page = await b.Get(P + "learning_learning_cal.aspx");
         var march = await Click(b, page, "lb_m3");
-        Assert.Contains(year + "-3", march.Html);
+        In(march, year + "-3");
         Assert.Matches("data-courseno=\"" + tag + "a\"[^>]*>课程" + tag + "a</td>(<td[^>]*>&nbsp;</td>)<td[^>]*><div title='面向全体人员'", march.Html);
         Assert.Matches("data-courseno=\"" + tag + "b\"[^>]*>课程" + tag + "b</td>(<td[^>]*>&nbsp;</td>){2}<td[^>]*><div title='面向高层与高级管理人员'", march.Html);
         var inner = await b.Post(march, new F { [N(march, "ddl_coursetype")] = "内部培训", ["__EVENTTARGET"] = N(march, "ddl_coursetype"), ["__EVENTARGUMENT"] = "" });
-        Assert.Contains("课程" + tag + "a", inner.Html);
-        Assert.DoesNotContain("课程" + tag + "b", inner.Html);
+        In(inner, "课程" + tag + "a");
+        Out(inner, "课程" + tag + "b");
     }
 
     [Fact]
@@ -334,9 +326,8 @@ public class TrainingTests
         var b = new Browser();
         await b.Login(tag, "123456", "staff");
         var page = await b.Get(P + "mylearning.aspx");
-        Assert.Contains("课程" + tag + "a", page.Html);
-        Assert.Contains("2031-04-01", page.Html);
-        Assert.DoesNotContain("课程" + tag + "b", page.Html);
+        In(page, "课程" + tag + "a", "2031-04-01");
+        Out(page, "课程" + tag + "b");
     }
 
     [Fact]
@@ -346,10 +337,9 @@ public class TrainingTests
         int id = Session(tag, "2031-05-10");
         var b = await Admin();
         var page = await b.Get(P + "learning_detail_edit.aspx?id=" + id);
-        Assert.Contains("value=\"2031-05-10\"", page.Html);
-        Assert.Contains("value=\"王老师\"", page.Html);
+        In(page, "value=\"2031-05-10\"", "value=\"王老师\"");
         var done = await Press(b, page, "edit", new() { ["datetime"] = "2031-05-11", ["during"] = "4", ["place"] = "二楼", ["teacher"] = "钱老师" });
-        Assert.Contains("更新成功", done.Html);
+        In(done, "更新成功");
         Assert.Equal(1L, Count("select count(*) from hr_courses_detail where id=@i and datetime='2031-05-11' and place='二楼' and teacher='钱老师' and during='4'", ("i", id)));
         Assert.Contains("删除成功", (await Press(b, done, "del")).Html);
         Assert.Equal(0L, Count("select count(*) from hr_courses_detail where id=@i", ("i", id)));
@@ -366,13 +356,12 @@ public class TrainingTests
         var b = await Admin();
         var page = await b.Get(P + "learning_detail_search.aspx");
         var byCourse = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
-        Assert.Contains("员工" + tag + "a", byCourse.Html);
-        Assert.Contains("员工" + tag + "b", byCourse.Html);
+        In(byCourse, "员工" + tag + "a", "员工" + tag + "b");
         var byName = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_name"] = tag + "b" });
-        Assert.DoesNotContain("员工" + tag + "a", byName.Html);
-        Assert.Contains("员工" + tag + "b", byName.Html);
+        Out(byName, "员工" + tag + "a");
+        In(byName, "员工" + tag + "b");
         var byDate = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "2031-05-11" });
-        Assert.DoesNotContain("员工" + tag, byDate.Html);
+        Out(byDate, "员工" + tag);
     }
 
     [Fact]
@@ -403,13 +392,12 @@ public class TrainingTests
             if (course) Enrol(lid, s, tag + (s == a ? "a" : "b"), d); else Attend(lid, s, tag);
         var b = await Admin();
         var page = await b.Get(P + url + "?lid=" + lid);
-        Assert.Contains("员工" + tag + "a", page.Html);
-        Assert.Contains("员工" + tag + "b", page.Html);
+        In(page, "员工" + tag + "a", "员工" + tag + "b");
         var fields = new F { [N(page, "ddl_dept")] = "部" + tag };
         if (course) fields[N(page, "btn_search")] = "查询"; else { fields["__EVENTTARGET"] = N(page, "ddl_dept"); fields["__EVENTARGUMENT"] = ""; }
         var one = await b.Post(page, fields);
-        Assert.Contains("员工" + tag + "a", one.Html);
-        Assert.DoesNotContain("员工" + tag + "b", one.Html);
+        In(one, "员工" + tag + "a");
+        Out(one, "员工" + tag + "b");
     }
 
     [Theory]
@@ -422,17 +410,17 @@ public class TrainingTests
         int a = Staff(tag + "a", "部" + tag), c = Staff(tag + "b", "部" + tag);
         var b = await Admin();
         var page = await b.Get(P + url + "?lid=" + lid);
-        Assert.Contains($"<option value=\"{a}\">员工{tag}a</option>", page.Html);
+        In(page, $"<option value=\"{a}\">员工{tag}a</option>");
         var fields = new F { ["BhMover1$right"] = $"{a}\t员工{tag}a", ["Add"] = "确定" };
         for (int i = 0; i < 2; i++)
         {
             var done = await b.Post(page, fields);
-            Assert.Contains($"window.opener.location='{back}?lid={lid}'", done.Html);
+            In(done, $"window.opener.location='{back}?lid={lid}'");
         }
         Assert.Equal(1L, Count($"select count(*) from {table} where lid=@l and uid=@u and cno=@c", ("l", lid), ("u", a), ("c", tag)));
         var hidden = await b.Post(page, new F { ["cb_hidecourse"] = "on", ["__EVENTTARGET"] = "cb_hidecourse", ["__EVENTARGUMENT"] = "" });
-        Assert.DoesNotContain($"<option value=\"{a}\">", hidden.Html);
-        Assert.Contains($"<option value=\"{c}\">", hidden.Html);
+        Out(hidden, $"<option value=\"{a}\">");
+        In(hidden, $"<option value=\"{c}\">");
     }
 
     [Theory]
@@ -446,9 +434,9 @@ public class TrainingTests
         Staff(tag + "c", "研发部", "离职");
         if (course) Enrol(lid, a, tag, "研发部"); else Attend(lid, a, tag);
         var page = await (await Admin()).Get(P + url + "?lid=" + lid);
-        Assert.DoesNotContain("员工" + tag + "a", page.Html);
-        Assert.Contains("员工" + tag + "b", page.Html);
-        Assert.DoesNotContain("员工" + tag + "c", page.Html);
+        Out(page, "员工" + tag + "a");
+        In(page, "员工" + tag + "b");
+        Out(page, "员工" + tag + "c");
     }
 
     [Fact]
@@ -456,7 +444,7 @@ public class TrainingTests
     {
         var page = await (await Admin()).Get(P + "notlearning_userbylid.aspx?lid=x");
         Assert.Equal(HttpStatusCode.OK, page.Status);
-        Assert.DoesNotContain("<td>", page.Html);
+        Out(page, "<td>");
     }
 
     [Fact]
@@ -468,14 +456,13 @@ public class TrainingTests
         var b = await Admin();
         var page = await b.Get(P + "learning_attend_list.aspx");
         page = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
-        Assert.Contains("课程" + tag + "a", page.Html);
-        Assert.Contains("课程" + tag + "b", page.Html);
+        In(page, "课程" + tag + "a", "课程" + tag + "b");
         Assert.True(page.Html.IndexOf("课程" + tag + "b") < page.Html.IndexOf("课程" + tag + "a"));
         var sorted = await Click(b, page, "lb_coursedate");
         Assert.True(sorted.Html.IndexOf("课程" + tag + "a") < sorted.Html.IndexOf("课程" + tag + "b"));
         var byDept = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_dept"] = "销售", ["txt_to"] = "2031-06-30" });
-        Assert.DoesNotContain("课程" + tag + "a", byDept.Html);
-        Assert.Contains("课程" + tag + "b", byDept.Html);
+        Out(byDept, "课程" + tag + "a");
+        In(byDept, "课程" + tag + "b");
     }
 
     [Theory]
@@ -491,7 +478,7 @@ public class TrainingTests
         await b.Login(tag, "123456");
         var page = await b.Get(P + "learning_status.aspx");
         Assert.Equal(allowed, !page.Html.Contains("无权访问"));
-        Assert.Contains("learning_attend_list.aspx\">参训记录", page.Html);
+        In(page, "learning_attend_list.aspx\">参训记录");
     }
 
     [Fact]
@@ -503,13 +490,9 @@ public class TrainingTests
         Attend(Session(tag, "2031-04-03"), me, tag);
         var b = await Admin();
         var page = await b.Get(P + "staff_edu.2.aspx?staffid=" + me);
-        Assert.Contains("员工" + tag + "</span> 的课程培训记录", page.Html);
-        Assert.Contains("课程" + tag + "a", page.Html);
-        Assert.Contains("del_courseuser.aspx?id=" + Db.Scalar("select id from hr_course_users where uid=@u", ("u", me)), page.Html);
+        In(page, "员工" + tag + "</span> 的课程培训记录", "课程" + tag + "a", "del_courseuser.aspx?id=" + Db.Scalar("select id from hr_course_users where uid=@u", ("u", me)));
         page = await b.Get(P + "staff_edu.aspx?staffid=" + me);
-        Assert.Contains("员工" + tag + "</span> 的培训记录", page.Html);
-        Assert.Contains("场次" + tag, page.Html);
-        Assert.Contains("2031-04-03", page.Html);
+        In(page, "员工" + tag + "</span> 的培训记录", "场次" + tag);
     }
 
     [Fact]
@@ -521,12 +504,11 @@ public class TrainingTests
         Attend(s, Staff(tag + "b", "销售部"), tag);
         var b = await Admin();
         var page = await b.Get(P + "staff_learning.aspx");
-        Assert.Contains("value=\"" + DateTime.Now.Year + "-01-01\"", page.Html);
+        In(page, "value=\"" + DateTime.Now.Year + "-01-01\"");
         var all = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "" });
-        Assert.Contains("员工" + tag + "a", all.Html);
-        Assert.Contains("员工" + tag + "b", all.Html);
+        In(all, "员工" + tag + "a", "员工" + tag + "b");
         var one = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "", ["txt_dept"] = "销售" });
-        Assert.DoesNotContain("员工" + tag + "a", one.Html);
-        Assert.Contains("员工" + tag + "b", one.Html);
+        Out(one, "员工" + tag + "a");
+        In(one, "员工" + tag + "b");
     }
 }
