@@ -411,7 +411,7 @@ public class TrainingTests
         var b = await Admin();
         var page = await b.Get(P + url + "?lid=" + lid);
         In(page, $"<option value=\"{a}\">员工{tag}a</option>");
-        var fields = new F { ["BhMover1$right"] = $"{a}\t员工{tag}a", ["Add"] = "确定" };
+        var fields = new F { ["BhMover1"] = $"[[\"员工{tag}a\",\"{a}\"]]", ["Add"] = "确定" };
         for (int i = 0; i < 2; i++)
         {
             var done = await b.Post(page, fields);

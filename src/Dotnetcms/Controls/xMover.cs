@@ -1,20 +1,30 @@
-using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Data;
+using System.Text;
 using System.Web;
+using System.Web.Script.Serialization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
 namespace Dotnetcms.Controls
 {
     /// <summary>
-    /// Two lists side by side, leftlstbox and rightlstbox, between which the user moves items in the browser.
-    /// Before the form is sent, the items of each list are written into hidden fields, and the postback reads
-    /// them back into LeftItems and RightItems. AddListItem(list, text, value) is its script for adding an item.
+    /// Two lists side by side, leftlstbox and rightlstbox (client ids &lt;ClientID&gt;_leftlstbox and
+    /// &lt;ClientID&gt;_rightlstbox), between which the user moves items in the browser. On submit the items of
+    /// the right list go back in a hidden field named as the control, as JSON pairs [text, value], and
+    /// make RightItems on the postback; the other items make LeftItems. Client script: AddListItem(list, text, value).
     /// </summary>
     public class xMover : WebControl, IPostBackDataHandler
     {
         private readonly ListItemCollection leftItems = new ListItemCollection();
         private readonly ListItemCollection rightItems = new ListItemCollection();
+
+        public object LeftListDataSource { get; set; }
+        public string LeftListDataTextField { get; set; }
+        public string LeftListDataValueField { get; set; }
+        public object RightListDataSource { get; set; }
 
         public ListItemCollection LeftItems
         {
@@ -26,71 +36,62 @@ namespace Dotnetcms.Controls
             get { return rightItems; }
         }
 
-        public object LeftListDataSource { get; set; }
-        public string LeftListDataTextField { get; set; }
-        public string LeftListDataValueField { get; set; }
-        public object RightListDataSource { get; set; }
-        public string RightListDataTextField { get; set; }
-        public string RightListDataValueField { get; set; }
-
-        public xMover() : base(HtmlTextWriterTag.Table)
+        public override void DataBind()
         {
+            base.DataBind();
+            Bind(LeftListDataSource, LeftListDataTextField, LeftListDataValueField, leftItems);
+            Bind(RightListDataSource, null, null, rightItems);
         }
 
-        /// <summary>Fills a list from its data source, as a ListBox does; a list without a data source keeps its items.</summary>
-        protected override void OnDataBinding(EventArgs e)
-        {
-            base.OnDataBinding(e);
-            Fill(leftItems, LeftListDataSource, LeftListDataTextField, LeftListDataValueField);
-            Fill(rightItems, RightListDataSource, RightListDataTextField, RightListDataValueField);
-        }
-
-        private void Fill(ListItemCollection items, object source, string textField, string valueField)
+        private static void Bind(object source, string textField, string valueField, ListItemCollection items)
         {
             if (source == null)
             {
                 return;
             }
-            ListBox box = new ListBox { DataSource = source, DataTextField = textField ?? "", DataValueField = valueField ?? "" };
-            box.DataBind();
-            items.Clear();
-            foreach (ListItem li in box.Items)
+            if (source is DataSet)
             {
-                items.Add(li);
+                source = ((DataSet)source).Tables[0].DefaultView;
             }
-        }
-
-        protected override void OnInit(EventArgs e)
-        {
-            base.OnInit(e);
-            Page.RegisterRequiresPostBack(this);
+            items.Clear();
+            foreach (object o in (IEnumerable)source)
+            {
+                string text = string.IsNullOrEmpty(textField) ? o.ToString() : DataBinder.GetPropertyValue(o, textField, null);
+                string value = string.IsNullOrEmpty(valueField) ? text : DataBinder.GetPropertyValue(o, valueField, null);
+                if (text != "")
+                {
+                    items.Add(new ListItem(text, value));
+                }
+            }
         }
 
         protected override void LoadViewState(object savedState)
         {
             Pair p = (Pair)savedState;
             base.LoadViewState(p.First);
-            Read(leftItems, (string)((Pair)p.Second).First);
-            Read(rightItems, (string)((Pair)p.Second).Second);
+            Fill(leftItems, (string)p.Second);
         }
 
         protected override object SaveViewState()
         {
-            return new Pair(base.SaveViewState(), new Pair(Write(leftItems), Write(rightItems)));
+            // Every item, so that the left list can be told from the right one on the postback.
+            List<ListItem> all = new List<ListItem>();
+            foreach (ListItem li in leftItems) all.Add(li);
+            foreach (ListItem li in rightItems) all.Add(li);
+            return new Pair(base.SaveViewState(), ToJson(all));
         }
 
         public bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
-            string left = postCollection[UniqueID + "$left"];
-            string right = postCollection[UniqueID + "$right"];
-            if (left != null)
+            rightItems.Clear();
+            Fill(rightItems, postCollection[postDataKey]);
+            List<ListItem> left = new List<ListItem>();
+            foreach (ListItem li in leftItems)
             {
-                Read(leftItems, left);
+                if (rightItems.FindByValue(li.Value) == null) left.Add(li);
             }
-            if (right != null)
-            {
-                Read(rightItems, right);
-            }
+            leftItems.Clear();
+            leftItems.AddRange(left.ToArray());
             return false;
         }
 
@@ -98,69 +99,69 @@ namespace Dotnetcms.Controls
         {
         }
 
-        /// <summary>Items as lines of value, tab, text.</summary>
-        private static string Write(ListItemCollection items)
+        private static void Fill(ListItemCollection items, string json)
         {
-            string s = "";
-            foreach (ListItem li in items)
+            if (string.IsNullOrEmpty(json))
             {
-                s += (s == "" ? "" : "\n") + li.Value + "\t" + li.Text;
+                return;
             }
-            return s;
-        }
-
-        private static void Read(ListItemCollection items, string s)
-        {
-            items.Clear();
-            foreach (string line in s.Split('\n'))
+            foreach (object[] pair in new JavaScriptSerializer().Deserialize<object[][]>(json))
             {
-                int tab = line.IndexOf('\t');
-                if (tab >= 0)
-                {
-                    items.Add(new ListItem(line.Substring(tab + 1), line.Substring(0, tab)));
-                }
-                else if (line != "")
-                {
-                    items.Add(new ListItem(line));
-                }
+                items.Add(new ListItem((string)pair[0], (string)pair[1]));
             }
         }
 
-        protected override void OnPreRender(EventArgs e)
+        private static string ToJson(IEnumerable<ListItem> items)
+        {
+            List<string[]> pairs = new List<string[]>();
+            foreach (ListItem li in items) pairs.Add(new[] { li.Text, li.Value });
+            return new JavaScriptSerializer().Serialize(pairs);
+        }
+
+        protected override void OnPreRender(System.EventArgs e)
         {
             base.OnPreRender(e);
-            Page.ClientScript.RegisterClientScriptBlock(typeof(xMover), "xMover",
-                "function AddListItem(list,text,value){list.options.add(new Option(text,value));}\n" +
-                "function xMoverMove(from,to){from=document.getElementById(from);to=document.getElementById(to);" +
-                "for(var i=0;i<from.options.length;i++){var o=from.options[i];if(o.selected){AddListItem(to,o.text,o.value);from.remove(i);i--;}}}\n" +
-                "function xMoverSave(id){var k=['left','right'];for(var j=0;j<2;j++){var l=document.getElementById(id+'_'+k[j]+'lstbox'),s=[];" +
-                "for(var i=0;i<l.options.length;i++){s.push(l.options[i].value+'\\t'+l.options[i].text);}document.getElementById(id+'_'+k[j]).value=s.join('\\n');}}\n", true);
+            Page.ClientScript.RegisterClientScriptBlock(typeof(xMover), "xMover", @"
+function AddListItem(list, text, value) {
+    for (var i = 0; i < list.options.length; i++) if (list.options[i].value == value) return;
+    list.options[list.options.length] = new Option(text, value);
+}
+function xMoverMove(from, to) {
+    from = document.getElementById(from); to = document.getElementById(to);
+    for (var i = from.options.length - 1; i >= 0; i--) if (from.options[i].selected) { AddListItem(to, from.options[i].text, from.options[i].value); from.remove(i); }
+}
+function xMoverSave(id) {
+    var list = document.getElementById(id + '_rightlstbox'), items = [];
+    for (var i = 0; i < list.options.length; i++) items.push([list.options[i].text, list.options[i].value]);
+    document.getElementById(id + '_rightvalues').value = JSON.stringify(items);
+}", true);
             Page.ClientScript.RegisterOnSubmitStatement(typeof(xMover), ClientID, "xMoverSave('" + ClientID + "');");
         }
 
         protected override void RenderContents(HtmlTextWriter writer)
         {
-            string left = ClientID + "_leftlstbox", right = ClientID + "_rightlstbox";
-            writer.Write("<tr><td>");
-            RenderList(writer, left, right, leftItems);
-            writer.Write("</td><td>");
-            writer.Write("<input type=\"button\" value=\"&gt;&gt;\" onclick=\"xMoverMove('" + left + "','" + right + "')\" /><br />");
-            writer.Write("<input type=\"button\" value=\"&lt;&lt;\" onclick=\"xMoverMove('" + right + "','" + left + "')\" />");
-            writer.Write("</td><td>");
-            RenderList(writer, right, left, rightItems);
-            writer.Write("<input type=\"hidden\" id=\"" + ClientID + "_left\" name=\"" + UniqueID + "$left\" value=\"" + HttpUtility.HtmlAttributeEncode(Write(leftItems)) + "\" />");
-            writer.Write("<input type=\"hidden\" id=\"" + ClientID + "_right\" name=\"" + UniqueID + "$right\" value=\"" + HttpUtility.HtmlAttributeEncode(Write(rightItems)) + "\" />");
-            writer.Write("</td></tr>");
+            writer.Write("<table><tr><td>");
+            RenderList(writer, "leftlstbox", leftItems);
+            writer.Write("</td><td><input type=\"button\" value=\"&gt;&gt;\" onclick=\"xMoverMove('{0}_leftlstbox','{0}_rightlstbox')\" /><br />"
+                + "<input type=\"button\" value=\"&lt;&lt;\" onclick=\"xMoverMove('{0}_rightlstbox','{0}_leftlstbox')\" /></td><td>", ClientID);
+            RenderList(writer, "rightlstbox", rightItems);
+            writer.Write("<input type=\"hidden\" id=\"{0}_rightvalues\" name=\"{1}\" value=\"{2}\" /></td></tr></table>",
+                ClientID, UniqueID, HttpUtility.HtmlAttributeEncode(ToJson(EnumerateItems(rightItems))));
         }
 
-        private static void RenderList(HtmlTextWriter writer, string id, string other, ListItemCollection items)
+        private static IEnumerable<ListItem> EnumerateItems(ListItemCollection items)
         {
-            writer.Write("<select id=\"" + id + "\" multiple=\"multiple\" size=\"15\" style=\"width:200px\" ondblclick=\"xMoverMove('" + id + "','" + other + "')\">");
+            foreach (ListItem li in items) yield return li;
+        }
+
+        private void RenderList(HtmlTextWriter writer, string id, ListItemCollection items)
+        {
+            StringBuilder sb = new StringBuilder();
             foreach (ListItem li in items)
             {
-                writer.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(li.Value) + "\">" + HttpUtility.HtmlEncode(li.Text) + "</option>");
+                sb.AppendFormat("<option value=\"{0}\">{1}</option>", HttpUtility.HtmlAttributeEncode(li.Value), HttpUtility.HtmlEncode(li.Text));
             }
-            writer.Write("</select>");
+            writer.Write("<select id=\"{0}_{1}\" multiple=\"multiple\" size=\"10\">{2}</select>", ClientID, id, sb);
         }
     }
 }
