@@ -1,5 +1,4 @@
 using System.Net;
-using System.Net.Http.Headers;
 using System.Text.RegularExpressions;
 using F = System.Collections.Generic.Dictionary<string, string>;
 
@@ -235,25 +234,14 @@ public class TrainingTests
     {
         var tag = Tag();
         int id = Course(tag, "2031-03-04");
-        using var http = new HttpClient(new HttpClientHandler { CookieContainer = new(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Browser.Root) };
-        var lf = Browser.FormFields(await http.GetStringAsync("/profile/login.aspx"));
-        (lf["rbl_type"], lf["txt_username"], lf["txt_pwd"], lf["Button1"]) = ("user", "admin", "123456", "登录");
-        await http.PostAsync("/profile/login.aspx", new FormUrlEncodedContent(lf));
+        var b = await Admin();
         string url = P + "learning_course_addedit.aspx?id=" + id;
-        var page = new Page(HttpStatusCode.OK, url, await http.GetStringAsync(url), null);
-        var form = new MultipartFormDataContent();
-        foreach (var f in Browser.FormFields(page.Html)) form.Add(new StringContent(f.Value), f.Key);
-        form.Add(new StringContent("上传"), N(page, "btn_upload"));
-        var file = new ByteArrayContent("课程资料"u8.ToArray());
-        file.Headers.ContentType = new MediaTypeHeaderValue("text/plain");
-        form.Add(file, N(page, "FileUpload1"), tag + ".txt");
-        var res = await http.PostAsync(url, form);
-        var listed = await res.Content.ReadAsStringAsync();
-        Assert.Contains(tag + ".txt", listed);
+        var page = await b.Get(url);
+        var listed = await b.Post(page, new F { [N(page, "btn_upload")] = "上传" }, new Dictionary<string, (string, byte[])> { [N(page, "FileUpload1")] = (tag + ".txt", "课程资料"u8.ToArray()) });
+        In(listed, tag + ".txt");
         var doc = Db.Scalar("select d.id from hr_docs d join hr_course_doc c on c.docid=d.id where c.courseid=@i and d.filename=@f and d.isdelete=0", ("i", id), ("f", tag + ".txt"));
         Assert.NotNull(doc);
-        Assert.Contains("Binn.ashx?id=" + doc + "&amp;guid=", listed);
-        var b = await Admin();
+        In(listed, "Binn.ashx?id=" + doc + "&amp;guid=");
         page = await b.Get(url);
         In(page, tag + ".txt");
         var gone = await Click(b, page, "lb_del");
