@@ -10,45 +10,6 @@ public class TrainingTests
     private const string P = "/profile/profile/";
     private static string Tag() => "T" + Guid.NewGuid().ToString("N")[..8];
 
-    private static async Task<Browser> Admin()
-    {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
-    }
-
-    /// <summary>The form name of the control whose id is id (names carry the masters' prefixes).</summary>
-    private static string N(Page page, string id)
-    {
-        var m = Regex.Match(page.Html, "name=\"((?:[^\"]*\\$)?" + Regex.Escape(id) + ")\"");
-        Assert.True(m.Success, "no field " + id);
-        return m.Groups[1].Value;
-    }
-
-    /// <summary>The postback target of the link whose id ends in id.</summary>
-    private static string Target(Page page, string id)
-    {
-        var m = Regex.Match(page.Html, "__doPostBack\\((?:'|&#39;)([^'&]*" + Regex.Escape(id) + ")(?:'|&#39;)");
-        Assert.True(m.Success, "no link " + id);
-        return m.Groups[1].Value;
-    }
-
-    private static Task<Page> Click(Browser b, Page page, string id, F fields = null)
-    {
-        fields ??= new();
-        fields["__EVENTTARGET"] = Target(page, id);
-        fields["__EVENTARGUMENT"] = "";
-        return b.Post(page, fields);
-    }
-
-    private static Task<Page> Press(Browser b, Page page, string button, F fields = null)
-    {
-        fields ??= new();
-        var all = fields.ToDictionary(f => f.Key.StartsWith("__") ? f.Key : N(page, f.Key), f => f.Value);
-        all[N(page, button)] = "x";
-        return b.Post(page, all);
-    }
-
     private static void In(Page p, params string[] s) { foreach (var x in s) Assert.Contains(x, p.Html); }
     private static void Out(Page p, params string[] s) { foreach (var x in s) Assert.DoesNotContain(x, p.Html); }
 
@@ -91,7 +52,7 @@ public class TrainingTests
     {
         var tag = Tag();
         Course(tag, "2024-05-01");
-        var b = await Admin();
+        var b = await Browser.Admin();
         for (int i = 0; i < 2; i++) await b.Get(P + url + "?courseno=" + tag + "&day=2024-05-09&name=add");
         Assert.Equal(1L, Count("select count(*) from hr_courses_detail where courseno=@c and datetime='2024-05-09' and coursename=@n and teacher='李老师' and opusername='admin'", ("c", tag), ("n", "课程" + tag)));
         await b.Get(P + url + "?courseno=" + tag + "&day=2024-05-09&name=del");
@@ -103,7 +64,7 @@ public class TrainingTests
     {
         var tag = Tag();
         int lid = Course(tag, "2024-05-01"), sid = Staff(tag, "研发部");
-        var b = await Admin();
+        var b = await Browser.Admin();
         for (int i = 0; i < 2; i++) await b.Get(P + $"ajax_course/addcourse.aspx?lid={lid}&staffid={sid}&courseno={tag}");
         Assert.Equal(1L, Count("select count(*) from hr_course_users where lid=@l and uid=@u and cno=@c and displayname=@n and dept='研发部' and staffcode=@c and username=@e",
             ("l", lid), ("u", sid), ("c", tag), ("n", "员工" + tag), ("e", "u" + tag)));
@@ -115,7 +76,7 @@ public class TrainingTests
         var tag = Tag();
         int a = Course(tag, "2024-05-01"), c = Course(tag, "2024-05-02");
         Course(tag, "2024-05-03");
-        await (await Admin()).Get(P + $"ajax_course/del_coursebyuid.aspx?id={a},x,{c}");
+        await (await Browser.Admin()).Get(P + $"ajax_course/del_coursebyuid.aspx?id={a},x,{c}");
         Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c", ("c", tag)));
     }
 
@@ -127,7 +88,7 @@ public class TrainingTests
         Enrol(lid, Staff(tag + "a", "研发部"), tag, "研发部");
         Enrol(lid, Staff(tag + "b", "研发部"), tag, "研发部");
         var first = Db.Scalar("select min(id) from hr_course_users where lid=@l", ("l", lid));
-        await (await Admin()).Get(P + $"ajax_course/del_courseuser.aspx?id=x,{first}");
+        await (await Browser.Admin()).Get(P + $"ajax_course/del_courseuser.aspx?id=x,{first}");
         Assert.Equal(1L, Count("select count(*) from hr_course_users where lid=@l", ("l", lid)));
     }
 
@@ -137,9 +98,9 @@ public class TrainingTests
         var tag = Tag();
         Course(tag + "a", "2024-05-01");
         Course(tag + "b", "2024-05-02");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "add_edu.aspx?staffid=1");
-        page = await Press(b, page, "btn_search", new() { ["txt_key"] = tag + "a" });
+        page = await b.Submit(page, "btn_search", ("txt_key", tag + "a"));
         In(page, "课程" + tag + "a");
         Out(page, "课程" + tag + "b");
     }
@@ -162,33 +123,33 @@ public class TrainingTests
     {
         var tag = Tag();
         if (prefix == "场次") Session(tag, "2031-05-12"); else Course(tag, "2031-05-12");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + url + "?dt=2031-05-01");
         In(page, "\"thedt\":\"20310512\",\"coursename\":\"" + prefix + tag + suffix + "\"");
         Assert.DoesNotContain(prefix + tag, (await b.Get(P + url + "?dt=2031-07-01")).Html);
-        var moved = await Press(b, page, button);
+        var moved = await b.Submit(page, button);
         Assert.True(moved.RedirectsTo(url + "?dt=" + to), moved.Location);
     }
 
-    private static Dictionary<string, string> CourseForm(string tag) => new()
-    {
-        ["ddl_faceto"] = "中层与中级管理人员", ["ddl_coursetype"] = "外部培训", ["ddl_types"] = "选修", ["coursename"] = "课程" + tag,
-        ["courseno"] = tag, ["dt_coursedate"] = "2031-03-04", ["during"] = "3", ["organize"] = "人事部", ["place"] = "一楼",
-        ["teacher"] = "赵老师", ["number"] = "20", ["fee"] = "100", ["freq"] = "每年", ["purpose"] = "提升"
-    };
+    private static (string, string)[] CourseForm(string tag, string name) =>
+    [
+        ("ddl_faceto", "中层与中级管理人员"), ("ddl_coursetype", "外部培训"), ("ddl_types", "选修"), ("coursename", name), ("courseno", tag),
+        ("dt_coursedate", "2031-03-04"), ("during", "3"), ("organize", "人事部"), ("place", "一楼"), ("teacher", "赵老师"), ("number", "20"),
+        ("fee", "100"), ("freq", "每年"), ("purpose", "提升")
+    ];
 
     [Fact]
     public async Task CreateACourseAndRejectADuplicateNumber()
     {
         var tag = Tag();
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_course_addedit.aspx");
-        var done = await Press(b, page, "btn_add", CourseForm(tag));
+        var done = await b.Submit(page, "btn_add", CourseForm(tag, "课程" + tag));
         In(done, "操作成功");
         Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c and coursename=@n and faceto='中层与中级管理人员' and coursedate='2031-03-04' and freq='每年' and opusername='admin' and isdelete=0", ("c", tag), ("n", "课程" + tag)));
         var again = await b.Get(P + "learning_course_addedit.aspx");
         Assert.Matches("<option[^>]*selected[^>]*>中层与中级管理人员<", again.Html);
-        var dup = await Press(b, again, "btn_add", CourseForm(tag));
+        var dup = await b.Submit(again, "btn_add", CourseForm(tag, "课程" + tag));
         In(dup, "课程编号已经存在");
         Assert.Equal(1L, Count("select count(*) from hr_courses where courseno=@c", ("c", tag)));
     }
@@ -198,22 +159,19 @@ public class TrainingTests
     {
         var tag = Tag();
         int id = Course(tag, "2031-03-04");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var byNo = await b.Get(P + "learning_course_addedit.aspx?courseno=" + tag);
         Assert.True(byNo.RedirectsTo("learning_course_addedit.aspx?id=" + id), byNo.Location);
         var page = await b.Get(P + "learning_course_addedit.aspx?id=" + id);
         In(page, "value=\"课程" + tag + "\"");
         Assert.Matches("id=\"courseno\"[^>]*disabled|disabled[^>]*id=\"courseno\"", page.Html);
-        var form = CourseForm(tag);
-        form["coursename"] = "新名" + tag;
-        form.Remove("courseno");
-        var done = await Press(b, page, "btn_update", form);
+        var done = await b.Submit(page, "btn_update", CourseForm(tag, "新名" + tag));
         In(done, "操作成功");
         Assert.Equal(1L, Count("select count(*) from hr_courses where id=@i and courseno=@c and coursename=@n and teacher='赵老师' and lastopusername='admin'", ("i", id), ("c", tag), ("n", "新名" + tag)));
         var copy = await b.Get(P + $"learning_course_addedit.aspx?id={id}&t=copy");
         In(copy, "value=\"新名" + tag + "\"");
         Out(copy, "2031-03-04", "btn_update");
-        Assert.Contains("操作成功", (await Press(b, copy, "btn_add", CourseForm(tag + "c"))).Html);
+        Assert.Contains("操作成功", (await b.Submit(copy, "btn_add", CourseForm(tag + "c", "课程" + tag))).Html);
         Assert.Equal(2L, Count("select count(*) from hr_courses where courseno like @c", ("c", tag + "%")));
     }
 
@@ -222,9 +180,9 @@ public class TrainingTests
     {
         var tag = Tag();
         int id = Course(tag, "2031-03-04");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_course_addedit.aspx?id=" + id);
-        var done = await Press(b, page, "btn_del");
+        var done = await b.Submit(page, "btn_del");
         In(done, "操作成功");
         Assert.Equal(0L, Count("select count(*) from hr_courses where id=@i", ("i", id)));
     }
@@ -234,17 +192,17 @@ public class TrainingTests
     {
         var tag = Tag();
         int id = Course(tag, "2031-03-04");
-        var b = await Admin();
+        var b = await Browser.Admin();
         string url = P + "learning_course_addedit.aspx?id=" + id;
         var page = await b.Get(url);
-        var listed = await b.Post(page, new F { [N(page, "btn_upload")] = "上传" }, new Dictionary<string, (string, byte[])> { [N(page, "FileUpload1")] = (tag + ".txt", "课程资料"u8.ToArray()) });
+        var listed = await b.Post(page, new F { [Browser.Name(page.Html, "btn_upload")] = "上传" }, new Dictionary<string, (string, byte[])> { [Browser.Name(page.Html, "FileUpload1")] = (tag + ".txt", "课程资料"u8.ToArray()) });
         In(listed, tag + ".txt");
         var doc = Db.Scalar("select d.id from hr_docs d join hr_course_doc c on c.docid=d.id where c.courseid=@i and d.filename=@f and d.isdelete=0", ("i", id), ("f", tag + ".txt"));
         Assert.NotNull(doc);
         In(listed, "Binn.ashx?id=" + doc + "&amp;guid=");
         page = await b.Get(url);
         In(page, tag + ".txt");
-        var gone = await Click(b, page, "lb_del");
+        var gone = await b.PostBack(page, "lb_del");
         Out(gone, tag + ".txt");
         Assert.Equal(0L, Count("select count(*) from hr_docs where id=@i", ("i", doc)));
     }
@@ -255,17 +213,17 @@ public class TrainingTests
         var tag = Tag();
         Course(tag + "a", "2031-01-05", freq: "每月");
         Course(tag + "b", "2031-02-05", freq: "每年");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_learning_list.aspx");
-        page = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
+        page = await b.Submit(page, "btn_search", ("txt_coursename", tag));
         In(page, "课程" + tag + "a", "课程" + tag + "b");
-        var byFreq = await b.Post(page, new F { [N(page, "ddl_freq")] = "每年", ["__EVENTTARGET"] = N(page, "ddl_freq"), ["__EVENTARGUMENT"] = "" });
+        var byFreq = await b.PostBack(page, "ddl_freq", "", ("ddl_freq", "每年"));
         Out(byFreq, "课程" + tag + "a");
         In(byFreq, "课程" + tag + "b");
-        var sorted = await Click(b, page, "lb_coursedate");
+        var sorted = await b.PostBack(page, "lb_coursedate");
         Assert.True(sorted.Html.IndexOf("课程" + tag + "a") < sorted.Html.IndexOf("课程" + tag + "b"));
         In(sorted, "glyphicon-sort-by-attributes\"");
-        var dated = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "2031-02-01", ["txt_to"] = "2031-02-05" });
+        var dated = await b.Submit(page, "btn_search", ("txt_coursename", tag), ("txt_from", "2031-02-01"), ("txt_to", "2031-02-05"));
         Out(dated, "课程" + tag + "a");
         In(dated, "课程" + tag + "b");
     }
@@ -277,13 +235,13 @@ public class TrainingTests
         int year = DateTime.Now.Year;
         Course(tag + "a", $"{year}-03-02", faceto: "全体人员");
         Course(tag + "b", $"{year}-03-03", faceto: "高层与高级管理人员", type: "外部培训");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_learning_cal.aspx");
-        var march = await Click(b, page, "lb_m3");
+        var march = await b.PostBack(page, "lb_m3");
         In(march, year + "-3");
         Assert.Matches("data-courseno=\"" + tag + "a\"[^>]*>课程" + tag + "a</td>(<td[^>]*>&nbsp;</td>)<td[^>]*><div title='面向全体人员'", march.Html);
         Assert.Matches("data-courseno=\"" + tag + "b\"[^>]*>课程" + tag + "b</td>(<td[^>]*>&nbsp;</td>){2}<td[^>]*><div title='面向高层与高级管理人员'", march.Html);
-        var inner = await b.Post(march, new F { [N(march, "ddl_coursetype")] = "内部培训", ["__EVENTTARGET"] = N(march, "ddl_coursetype"), ["__EVENTARGUMENT"] = "" });
+        var inner = await b.PostBack(march, "ddl_coursetype", "", ("ddl_coursetype", "内部培训"));
         In(inner, "课程" + tag + "a");
         Out(inner, "课程" + tag + "b");
     }
@@ -296,9 +254,9 @@ public class TrainingTests
         Enrol(c1, Staff(tag + "1", "部" + tag), tag + "a", "部" + tag);
         Enrol(c1, Staff(tag + "2", "部" + tag), tag + "a", "部" + tag);
         Enrol(c2, Staff(tag + "3", "部" + tag), tag + "b", "部" + tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_status.aspx");
-        page = await Press(b, page, "btn_search", new() { ["txt_dept"] = tag, ["txt_from"] = "2031-01-01", ["txt_to"] = "2031-04-01" });
+        page = await b.Submit(page, "btn_search", ("txt_dept", tag), ("txt_from", "2031-01-01"), ("txt_to", "2031-04-01"));
         Assert.Matches("<td>部" + tag + "</td>\\s*<td>2</td>", page.Html);
         Assert.Matches("lbl_coursenum\">1<", page.Html);
         Assert.Matches("lbl_num\">2<", page.Html);
@@ -323,13 +281,13 @@ public class TrainingTests
     {
         var tag = Tag();
         int id = Session(tag, "2031-05-10");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_detail_edit.aspx?id=" + id);
         In(page, "value=\"2031-05-10\"", "value=\"王老师\"");
-        var done = await Press(b, page, "edit", new() { ["datetime"] = "2031-05-11", ["during"] = "4", ["place"] = "二楼", ["teacher"] = "钱老师" });
+        var done = await b.Submit(page, "edit", ("datetime", "2031-05-11"), ("during", "4"), ("place", "二楼"), ("teacher", "钱老师"));
         In(done, "更新成功");
         Assert.Equal(1L, Count("select count(*) from hr_courses_detail where id=@i and datetime='2031-05-11' and place='二楼' and teacher='钱老师' and during='4'", ("i", id)));
-        Assert.Contains("删除成功", (await Press(b, done, "del")).Html);
+        Assert.Contains("删除成功", (await b.Submit(done, "del")).Html);
         Assert.Equal(0L, Count("select count(*) from hr_courses_detail where id=@i", ("i", id)));
     }
 
@@ -341,14 +299,14 @@ public class TrainingTests
         int a = Staff(tag + "a", "研发部"), c = Staff(tag + "b", "销售部");
         Attend(s1, a, tag);
         Attend(s1, c, tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_detail_search.aspx");
-        var byCourse = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
+        var byCourse = await b.Submit(page, "btn_search", ("txt_coursename", tag));
         In(byCourse, "员工" + tag + "a", "员工" + tag + "b");
-        var byName = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_name"] = tag + "b" });
+        var byName = await b.Submit(page, "btn_search", ("txt_coursename", tag), ("txt_name", tag + "b"));
         Out(byName, "员工" + tag + "a");
         In(byName, "员工" + tag + "b");
-        var byDate = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "2031-05-11" });
+        var byDate = await b.Submit(page, "btn_search", ("txt_coursename", tag), ("txt_from", "2031-05-11"));
         Out(byDate, "员工" + tag);
     }
 
@@ -359,11 +317,11 @@ public class TrainingTests
         int s = Session(tag, "2031-05-10");
         Db.Execute("insert into hr_profiles(staffcode,displayname) select @t||g, '员工'||@t||g from generate_series(1,21) g", ("t", tag));
         Db.Execute("insert into hr_learning_users(lid,uid,cno) select @l, staffid, @t from hr_profiles where staffcode like @t||'%'", ("l", s), ("t", tag));
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_detail_search.aspx");
-        page = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
+        page = await b.Submit(page, "btn_search", ("txt_coursename", tag));
         Assert.Equal(20, Regex.Matches(page.Html, "场次" + tag).Count);
-        var next = await Click(b, page, "DataPager1$ctl00$ctl01");
+        var next = await b.PostBack(page, "DataPager1$ctl00$ctl01");
         Assert.Single(Regex.Matches(next.Html, "场次" + tag));
     }
 
@@ -378,12 +336,10 @@ public class TrainingTests
         int a = Staff(tag + "a", "部" + tag), c = Staff(tag + "b", "销售部");
         foreach (var (s, d) in new[] { (a, "部" + tag), (c, "销售部") })
             if (course) Enrol(lid, s, tag + (s == a ? "a" : "b"), d); else Attend(lid, s, tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + url + "?lid=" + lid);
         In(page, "员工" + tag + "a", "员工" + tag + "b");
-        var fields = new F { [N(page, "ddl_dept")] = "部" + tag };
-        if (course) fields[N(page, "btn_search")] = "查询"; else { fields["__EVENTTARGET"] = N(page, "ddl_dept"); fields["__EVENTARGUMENT"] = ""; }
-        var one = await b.Post(page, fields);
+        var one = await (course ? b.Submit(page, "btn_search", ("ddl_dept", "部" + tag)) : b.PostBack(page, "ddl_dept", "", ("ddl_dept", "部" + tag)));
         In(one, "员工" + tag + "a");
         Out(one, "员工" + tag + "b");
     }
@@ -396,7 +352,7 @@ public class TrainingTests
         var tag = Tag();
         int lid = table == "hr_course_users" ? Course(tag, "2031-05-10") : Session(tag, "2031-05-10");
         int a = Staff(tag + "a", "部" + tag), c = Staff(tag + "b", "部" + tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + url + "?lid=" + lid);
         In(page, $"<option value=\"{a}\">员工{tag}a</option>");
         var fields = new F { ["BhMover1"] = $"[[\"员工{tag}a\",\"{a}\"]]", ["Add"] = "确定" };
@@ -406,7 +362,7 @@ public class TrainingTests
             In(done, $"window.opener.location='{back}?lid={lid}'");
         }
         Assert.Equal(1L, Count($"select count(*) from {table} where lid=@l and uid=@u and cno=@c", ("l", lid), ("u", a), ("c", tag)));
-        var hidden = await b.Post(page, new F { ["cb_hidecourse"] = "on", ["__EVENTTARGET"] = "cb_hidecourse", ["__EVENTARGUMENT"] = "" });
+        var hidden = await b.PostBack(page, "cb_hidecourse", "", ("cb_hidecourse", "on"));
         Out(hidden, $"<option value=\"{a}\">");
         In(hidden, $"<option value=\"{c}\">");
     }
@@ -421,7 +377,7 @@ public class TrainingTests
         int a = Staff(tag + "a", "研发部"), c = Staff(tag + "b", "研发部");
         Staff(tag + "c", "研发部", "离职");
         if (course) Enrol(lid, a, tag, "研发部"); else Attend(lid, a, tag);
-        var page = await (await Admin()).Get(P + url + "?lid=" + lid);
+        var page = await (await Browser.Admin()).Get(P + url + "?lid=" + lid);
         Out(page, "员工" + tag + "a");
         In(page, "员工" + tag + "b");
         Out(page, "员工" + tag + "c");
@@ -430,7 +386,7 @@ public class TrainingTests
     [Fact]
     public async Task NotTrainedOfSessionsIgnoresABadLid()
     {
-        var page = await (await Admin()).Get(P + "notlearning_userbylid.aspx?lid=x");
+        var page = await (await Browser.Admin()).Get(P + "notlearning_userbylid.aspx?lid=x");
         Assert.Equal(HttpStatusCode.OK, page.Status);
         Out(page, "<td>");
     }
@@ -441,14 +397,14 @@ public class TrainingTests
         var tag = Tag();
         Enrol(Course(tag + "a", "2031-06-01"), Staff(tag + "1", "研发部"), tag + "a", "研发部");
         Enrol(Course(tag + "b", "2031-06-02"), Staff(tag + "2", "销售部"), tag + "b", "销售部");
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "learning_attend_list.aspx");
-        page = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag });
+        page = await b.Submit(page, "btn_search", ("txt_coursename", tag));
         In(page, "课程" + tag + "a", "课程" + tag + "b");
         Assert.True(page.Html.IndexOf("课程" + tag + "b") < page.Html.IndexOf("课程" + tag + "a"));
-        var sorted = await Click(b, page, "lb_coursedate");
+        var sorted = await b.PostBack(page, "lb_coursedate");
         Assert.True(sorted.Html.IndexOf("课程" + tag + "a") < sorted.Html.IndexOf("课程" + tag + "b"));
-        var byDept = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_dept"] = "销售", ["txt_to"] = "2031-06-30" });
+        var byDept = await b.Submit(page, "btn_search", ("txt_coursename", tag), ("txt_dept", "销售"), ("txt_to", "2031-06-30"));
         Out(byDept, "课程" + tag + "a");
         In(byDept, "课程" + tag + "b");
     }
@@ -476,7 +432,7 @@ public class TrainingTests
         int me = Staff(tag, "研发部");
         Enrol(Course(tag + "a", "2031-04-01"), me, tag + "a", "研发部");
         Attend(Session(tag, "2031-04-03"), me, tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_edu.2.aspx?staffid=" + me);
         In(page, "员工" + tag + "</span> 的课程培训记录", "课程" + tag + "a", "del_courseuser.aspx?id=" + Db.Scalar("select id from hr_course_users where uid=@u", ("u", me)));
         page = await b.Get(P + "staff_edu.aspx?staffid=" + me);
@@ -490,12 +446,12 @@ public class TrainingTests
         int s = Session(tag, "2031-04-03");
         Attend(s, Staff(tag + "a", "研发部"), tag);
         Attend(s, Staff(tag + "b", "销售部"), tag);
-        var b = await Admin();
+        var b = await Browser.Admin();
         var page = await b.Get(P + "staff_learning.aspx");
         In(page, "value=\"" + DateTime.Now.Year + "-01-01\"");
-        var all = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "" });
+        var all = await b.Submit(page, "btn_search", ("txt_coursename", tag), ("txt_from", ""));
         In(all, "员工" + tag + "a", "员工" + tag + "b");
-        var one = await Press(b, page, "btn_search", new() { ["txt_coursename"] = tag, ["txt_from"] = "", ["txt_dept"] = "销售" });
+        var one = await b.Submit(page, "btn_search", ("txt_coursename", tag), ("txt_from", ""), ("txt_dept", "销售"));
         Out(one, "员工" + tag + "a");
         In(one, "员工" + tag + "b");
     }
