@@ -318,6 +318,38 @@ GO
 
 
 -- == Contracts ==
+CREATE TABLE [dbo].[hr_contracts](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffid] [int] NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](200) NULL,
+    [contractname] [nvarchar](200) NULL,
+    [contracttype] [nvarchar](100) NULL,
+    [contractstatus] [nvarchar](100) NULL,
+    [contractno] [nvarchar](100) NULL,
+    [opusername] [nvarchar](100) NULL,
+    [begintime] [datetime] NULL,
+    [endtime] [datetime] NULL,
+    [shiyongstart] [datetime] NULL,
+    [shiyongend] [datetime] NULL,
+    [zzstart] [datetime] NULL,
+    [orderdate] [datetime] NULL,
+    [isxq] [nvarchar](10) NULL,
+    [ip] [nvarchar](50) NULL,
+    [adddate] [datetime] NULL DEFAULT (getdate()),
+    [isdelete] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_contract_doc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [contractid] [int] NULL,
+    [docid] [int] NOT NULL,
+    [guid] [nvarchar](50) NULL
+)
+GO
+-- Contract types carry a template name, a term and the probation months (contract_param).
+ALTER TABLE [dbo].[hr_config] ADD [pname] [nvarchar](200) NULL, [pvalue] [nvarchar](200) NULL, [pid] [int] NULL
+GO
 
 
 -- == Joining, leaving and regularisation ==
@@ -400,7 +432,26 @@ GO
 
 
 -- == Employee history records ==
-
+-- One history entry of an employee; types is edu, works, tech, promote, jc or other, and the four text
+-- columns hold what the kind's labels name. hr_1_edu and the import write 1900-1-1 for an empty date.
+CREATE TABLE [dbo].[hr_6](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffid] [int] NULL,
+    [types] [nvarchar](20) NULL,
+    [from1] [datetime] NULL,
+    [to1] [datetime] NULL,
+    [school] [nvarchar](200) NULL,
+    [company] [nvarchar](200) NULL,
+    [degree] [nvarchar](200) NULL,
+    [majorin] [nvarchar](200) NULL,
+    [note] [ntext] NULL,
+    [attach1] [nvarchar](500) NULL,
+    [attach2] [nvarchar](500) NULL,
+    [filename1] [nvarchar](200) NULL,
+    [filename2] [nvarchar](200) NULL,
+    [isfix] [int] NULL
+)
+GO
 
 -- == Salary ==
 CREATE TABLE [dbo].[hr_salary](
