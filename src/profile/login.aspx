@@ -15,6 +15,7 @@
         <p>用户名/员工号：<asp:TextBox ID="txt_username" runat="server" /></p>
         <p>密码：<asp:TextBox ID="txt_pwd" runat="server" TextMode="Password" /></p>
         <asp:Button ID="Button1" runat="server" Text="登录" OnClick="Button1_Click" />
+        <a href="staff/getpwd.aspx">忘记密码</a>
     </form>
 </body>
 </html>
