@@ -277,9 +277,6 @@ public class SelfServiceTests
     [Fact]
     public async Task ContractsAndAttachmentsAreMyOwnOnly()
     {
-        // The Contracts part owns these tables; on a branch without them the test makes the columns the pages read.
-        Db.Execute("create table if not exists hr_contracts(id serial, staffid int, displayname text, contractname text, contractstatus text, contractno text, contracttype text, endtime timestamp);" +
-            "create table if not exists hr_contract_doc(contractid int, docid int, guid text)");
         string me = "t" + U(), other = "v" + U();
         int id = Staff(me), oid = Staff(other);
         int cid = Convert.ToInt32(Db.Scalar("insert into hr_contracts(staffid,contractname,contractno,contracttype,contractstatus,endtime) values(@s,@n,'HT-1','劳动合同','生效','2030-01-31') returning id", ("s", id), ("n", "合同" + me)));

@@ -402,11 +402,6 @@ public class StaffRecordsTests
     [Fact]
     public async Task InfoBundleHoldsProfileHistoryContractsAndCourses()
     {
-        // The Contracts and Training parts own these tables; on a branch without them the test makes the columns info.ashx reads.
-        Db.Execute("create table if not exists hr_contracts(id serial, staffid int, displayname text, contractname text, contractstatus text, contractno text, contracttype text, endtime timestamp);" +
-            "create table if not exists hr_contract_doc(contractid int, docid int, guid text);" +
-            "create table if not exists hr_courses(id serial, courseno text, begintime timestamp, coursename text, coursetype text, teacher text, place text);" +
-            "create table if not exists hr_learning_users(lid int, uid int)");
         string tag = U();
         int a = Staff("K" + tag, "title,htend='专员','2031-05-06'"), c = Staff("K2" + tag);
         Db.Execute("insert into hr_history(uid,works) values(@i,'某厂')", ("i", a));
