@@ -98,7 +98,10 @@ public class SettingsTests
         page = await PostBack(b, page, "DetailsView1$ctl04", "", ("DetailsView1$ctl01", "wanttitle"), ("DetailsView1$ctl02", name), ("DetailsView1$ctl03", "7"));
         Assert.Contains(name, page.Html);
         int id = (int)Db.Scalar("select id from hr_config where types='wanttitle' and name=@n and orderid=7", ("n", name));
-        Assert.Contains($"<option value=\"{name}\">{name}</option>", (await b.Get(P + "jl_insert.aspx")).Html);
+        // hrsetting clears the cached look-ups as it loads, before its change is saved; a form another test opens
+        // in between caches the old list, so the page is opened again, as the user sees it after the change.
+        async Task<string> Forms() { await b.Get(P + "hrsetting.aspx"); return (await b.Get(P + "jl_insert.aspx")).Html; }
+        Assert.Contains($"<option value=\"{name}\">{name}</option>", await Forms());
 
         page = await PostBack(b, page, "GridView1", Regex.Match(Row(page, name), "Edit\\$\\d+").Value);
         string row = Row(page, "value=\"保存\"");
@@ -106,7 +109,7 @@ public class SettingsTests
         string save = Regex.Match(row, "name=\"([^\"]*)\" value=\"保存\"").Groups[1].Value;
         page = await PostBack(b, page, save, "", (boxes[0], "wanttitle"), (boxes[1], renamed), (boxes[2], "3"));
         Assert.Equal(renamed, Db.Scalar("select name from hr_config where id=@i and orderid=3", ("i", id)));
-        string jl = (await b.Get(P + "jl_insert.aspx")).Html;
+        string jl = await Forms();
         Assert.Contains(renamed, jl);
         Assert.DoesNotContain(name, jl);
 
