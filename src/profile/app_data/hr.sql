@@ -143,15 +143,10 @@ FROM hr_profiles p LEFT JOIN hr_dept d ON p.deptid = d.id
 GO
 
 -- == Staff records ==
-
-
--- == Staff import, export and printing ==
--- The batch guid of the bulk import; the reserved fields and the columns of the list-export import that the
--- Staff records part adds too (added here only when it has not).
-ALTER TABLE [dbo].[hr_profiles] ADD [guid] [nvarchar](50) NULL
-GO
-IF NOT EXISTS (SELECT * FROM sys.columns WHERE object_id = OBJECT_ID('hr_profiles') AND name = 'prev6')
+-- Columns the staff pages read from hr_profiles (info.ashx, Staff_View, the list counters and exports, soft delete).
 ALTER TABLE [dbo].[hr_profiles] ADD
+    [duty] [nvarchar](200) NULL,
+    [qualification] [nvarchar](200) NULL,
     [prev6] [nvarchar](200) NULL,
     [prev7] [nvarchar](200) NULL,
     [prev8] [nvarchar](200) NULL,
@@ -164,7 +159,58 @@ ALTER TABLE [dbo].[hr_profiles] ADD
     [ugtrelation2] [nvarchar](200) NULL,
     [ugtcompany2] [nvarchar](200) NULL,
     [ugttel2] [nvarchar](200) NULL,
-    [leaveto] [nvarchar](200) NULL
+    [leaveto] [nvarchar](200) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0)),
+    [deletedate] [datetime] NULL,
+    [deleteuser] [nvarchar](100) NULL
+GO
+-- An employee's free-text history (uid = staffid), read by Staff_View, print and the advanced search.
+CREATE TABLE [dbo].[hr_history](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [uid] [int] NOT NULL,
+    [edu] [ntext] NULL,
+    [works] [ntext] NULL,
+    [tech] [ntext] NULL,
+    [promote] [ntext] NULL,
+    [jc] [ntext] NULL,
+    [other] [ntext] NULL
+)
+GO
+-- Documents (scans, attachments) kept in the database; Binn.ashx streams them.
+CREATE TABLE [dbo].[hr_docs](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffid] [int] NULL,
+    [samaccount] [nvarchar](200) NULL,
+    [history] [image] NULL,
+    [filename] [nvarchar](200) NULL,
+    [ext] [nvarchar](200) NULL,
+    [length] [int] NULL,
+    [contentType] [nvarchar](200) NULL,
+    [size] [float] NULL,
+    [doctype] [nvarchar](200) NULL,
+    [docname] [nvarchar](200) NULL,
+    [docno] [nvarchar](200) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0)),
+    [guid] [nvarchar](50) NULL,
+    [createdate] [datetime] NULL DEFAULT (getdate())
+)
+GO
+CREATE TABLE [dbo].[staff_images](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [imgurl] [nvarchar](500) NULL,
+    [types] [nvarchar](50) NULL,
+    [note] [nvarchar](500) NULL,
+    [staffid] [int] NULL,
+    [opusername] [nvarchar](50) NULL,
+    [opuid] [int] NULL,
+    [opdate] [datetime] NULL
+)
+GO
+
+
+-- == Staff import, export and printing ==
+-- The batch guid of the bulk import.
+ALTER TABLE [dbo].[hr_profiles] ADD [guid] [nvarchar](50) NULL
 GO
 
 
@@ -172,6 +218,38 @@ GO
 
 
 -- == Contracts ==
+CREATE TABLE [dbo].[hr_contracts](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffid] [int] NULL,
+    [staffcode] [nvarchar](50) NULL,
+    [displayname] [nvarchar](200) NULL,
+    [contractname] [nvarchar](200) NULL,
+    [contracttype] [nvarchar](100) NULL,
+    [contractstatus] [nvarchar](100) NULL,
+    [contractno] [nvarchar](100) NULL,
+    [opusername] [nvarchar](100) NULL,
+    [begintime] [datetime] NULL,
+    [endtime] [datetime] NULL,
+    [shiyongstart] [datetime] NULL,
+    [shiyongend] [datetime] NULL,
+    [zzstart] [datetime] NULL,
+    [orderdate] [datetime] NULL,
+    [isxq] [nvarchar](10) NULL,
+    [ip] [nvarchar](50) NULL,
+    [adddate] [datetime] NULL DEFAULT (getdate()),
+    [isdelete] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_contract_doc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [contractid] [int] NULL,
+    [docid] [int] NOT NULL,
+    [guid] [nvarchar](50) NULL
+)
+GO
+-- Contract types carry a template name, a term and the probation months (contract_param).
+ALTER TABLE [dbo].[hr_config] ADD [pname] [nvarchar](200) NULL, [pvalue] [nvarchar](200) NULL, [pid] [int] NULL
+GO
 
 
 -- == Joining, leaving and regularisation ==
@@ -254,7 +332,26 @@ GO
 
 
 -- == Employee history records ==
-
+-- One history entry of an employee; types is edu, works, tech, promote, jc or other, and the four text
+-- columns hold what the kind's labels name. hr_1_edu and the import write 1900-1-1 for an empty date.
+CREATE TABLE [dbo].[hr_6](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [staffid] [int] NULL,
+    [types] [nvarchar](20) NULL,
+    [from1] [datetime] NULL,
+    [to1] [datetime] NULL,
+    [school] [nvarchar](200) NULL,
+    [company] [nvarchar](200) NULL,
+    [degree] [nvarchar](200) NULL,
+    [majorin] [nvarchar](200) NULL,
+    [note] [ntext] NULL,
+    [attach1] [nvarchar](500) NULL,
+    [attach2] [nvarchar](500) NULL,
+    [filename1] [nvarchar](200) NULL,
+    [filename2] [nvarchar](200) NULL,
+    [isfix] [int] NULL
+)
+GO
 
 -- == Salary ==
 CREATE TABLE [dbo].[hr_salary](
@@ -322,6 +419,76 @@ GO
 
 
 -- == Training ==
+-- Courses (hr_courses, with their enrolments hr_course_users and attachments hr_course_doc) and the older
+-- sessions on the training calendar (hr_courses_detail, with their attendees hr_learning_users).
+CREATE TABLE [dbo].[hr_courses](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [courseno] [nvarchar](100) NULL,
+    [coursename] [nvarchar](200) NULL,
+    [faceto] [nvarchar](100) NULL,
+    [coursetype] [nvarchar](100) NULL,
+    [types] [nvarchar](100) NULL,
+    [coursedate] [datetime] NULL,
+    [begintime] [datetime] NULL,
+    [during] [nvarchar](100) NULL,
+    [organize] [nvarchar](200) NULL,
+    [place] [nvarchar](200) NULL,
+    [teacher] [nvarchar](100) NULL,
+    [number] [nvarchar](50) NULL,
+    [fee] [nvarchar](50) NULL,
+    [freq] [nvarchar](50) NULL,
+    [purpose] [nvarchar](max) NULL,
+    [opusername] [nvarchar](100) NULL,
+    [createdate] [datetime] NULL DEFAULT (getdate()),
+    [lastupdate] [datetime] NULL,
+    [lastopusername] [nvarchar](100) NULL,
+    [isdelete] [int] NOT NULL DEFAULT ((0))
+)
+GO
+CREATE TABLE [dbo].[hr_course_users](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [lid] [int] NOT NULL,
+    [uid] [int] NOT NULL,
+    [cno] [nvarchar](100) NULL,
+    [username] [nvarchar](100) NULL,
+    [displayname] [nvarchar](200) NULL,
+    [dept] [nvarchar](100) NULL,
+    [title] [nvarchar](200) NULL,
+    [staffcode] [nvarchar](50) NULL
+)
+GO
+CREATE TABLE [dbo].[hr_course_doc](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [docid] [int] NOT NULL,
+    [guid] [nvarchar](50) NULL,
+    [courseid] [int] NULL
+)
+GO
+CREATE TABLE [dbo].[hr_courses_detail](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [courseno] [nvarchar](100) NULL,
+    [coursename] [nvarchar](200) NULL,
+    [faceto] [nvarchar](100) NULL,
+    [coursetype] [nvarchar](100) NULL,
+    [types] [nvarchar](100) NULL,
+    [purpose] [nvarchar](max) NULL,
+    [during] [nvarchar](100) NULL,
+    [organize] [nvarchar](200) NULL,
+    [teacher] [nvarchar](100) NULL,
+    [fee] [nvarchar](50) NULL,
+    [number] [nvarchar](50) NULL,
+    [place] [nvarchar](200) NULL,
+    [opusername] [nvarchar](100) NULL,
+    [datetime] [datetime] NULL
+)
+GO
+CREATE TABLE [dbo].[hr_learning_users](
+    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [uid] [int] NOT NULL,
+    [lid] [int] NOT NULL,
+    [cno] [nvarchar](100) NULL
+)
+GO
 
 
 -- == Recruiting ==
@@ -360,23 +527,6 @@ CREATE TABLE [dbo].[hr_jl_database](
     [isnotice] [int] NOT NULL DEFAULT ((0)),
     [isarchive] [int] NOT NULL DEFAULT ((0)),
     [isdeleted] [int] NOT NULL DEFAULT ((0))
-)
-GO
-CREATE TABLE [dbo].[hr_docs](
-    [id] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    [samaccount] [nvarchar](200) NULL,
-    [history] [image] NULL,
-    [filename] [nvarchar](200) NULL,
-    [ext] [nvarchar](200) NULL,
-    [length] [int] NULL,
-    [contentType] [nvarchar](200) NULL,
-    [size] [float] NULL,
-    [doctype] [nvarchar](200) NULL,
-    [docname] [nvarchar](200) NULL,
-    [docno] [nvarchar](200) NULL,
-    [isdelete] [int] NOT NULL DEFAULT ((0)),
-    [guid] [nvarchar](50) NULL,
-    [createdate] [datetime] NULL DEFAULT (getdate())
 )
 GO
 CREATE TABLE [dbo].[hr_job_doc](
@@ -542,3 +692,7 @@ CREATE TABLE [dbo].[helpdesk_software](
 )
 GO
 
+-- == Last: the staff archive (Staff records) ==
+-- del_staff.aspx copies into it with insert ... select *: made last, it has every column of hr_profiles in their order.
+SELECT * INTO [dbo].[hr_profiles2] FROM [dbo].[hr_profiles] WHERE 1=0
+GO

@@ -28,6 +28,30 @@ VALUES ('1001', 'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C', N'张三', N'
 GO
 
 -- == Staff records ==
+-- The choice lists of the profile form and the staff list (hr_config), and the departments of the staff picker.
+INSERT INTO hr_config(types, name, orderid) VALUES ('office', N'总部办公室', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('office', N'分公司办公室', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('title', N'经理', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('title', N'主管', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('title', N'专员', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('study', N'大专', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('study', N'本科', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('study', N'硕士', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('position', N'初级', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('position', N'中级', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('position', N'高级', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('rank', N'P1', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('rank', N'P2', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('rank', N'P3', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('idcardtype', N'身份证', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('idcardtype', N'护照', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('politics', N'群众', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('politics', N'党员', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('jianlisource', N'招聘网站', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('jianlisource', N'内部推荐', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('dept', N'总公司', 0)
+INSERT INTO hr_config(types, name, orderid) VALUES ('dept', N'人事部', 1)
+GO
 
 
 -- == Staff import, export and printing ==
@@ -37,13 +61,23 @@ GO
 
 
 -- == Contracts ==
+-- The contract types and states the contract pages list (the first state is preselected).
+INSERT INTO hr_config(types, name, orderid) VALUES ('contracttype', N'劳动合同', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contracttype', N'劳务合同', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contracttype', N'保密协议', 3)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contractstatus', N'有效', 1)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contractstatus', N'到期', 2)
+INSERT INTO hr_config(types, name, orderid) VALUES ('contractstatus', N'终止', 3)
+GO
 
 
 -- == Joining, leaving and regularisation ==
 
 
 -- == Employee history records ==
-
+-- The history summary of the seeded employee, which the entry form and the history tabs update.
+INSERT INTO hr_history(uid) VALUES (1)
+GO
 
 -- == Salary ==
 
