@@ -12,15 +12,12 @@ public class OtherAdminTests
     public static readonly string Src = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../src"));
     public static string U() => Guid.NewGuid().ToString("N")[..8];
 
-    public static async Task<Browser> Admin()
+    /// <summary>Gets url as the administrator and clicks button with the fields.</summary>
+    public static async Task<Page> Click(string url, string button, params (string, string)[] fields)
     {
-        var b = new Browser();
-        await b.Login("admin", "123456");
-        return b;
+        var b = await Browser.Admin();
+        return await b.Submit(await b.Get(url), button, fields);
     }
-
-    public static async Task<Page> Click(Browser b, string url, params (string, string)[] fields)
-        => await b.Post(await b.Get(url), fields.ToDictionary(f => f.Item1, f => f.Item2));
 
     private static byte[] Xlsx(params string[][] rows)
     {
@@ -80,14 +77,14 @@ public class OtherAdminTests
     [Fact]
     public async Task AdminHomeShowsTheApplicationFolder()
     {
-        var page = await (await Admin()).Get("/helpdesk/Admin/Default.aspx");
+        var page = await (await Browser.Admin()).Get("/helpdesk/Admin/Default.aspx");
         Assert.Contains($"<span id=\"lb_path\">{Src}/helpdesk/</span>", page.Html);
     }
 
     [Fact]
     public async Task VoteAboutPageShowsItsTitleInTheMasterWithinTheTrial()
     {
-        var page = await (await Admin()).Get("/Vote/Admin/About_Intro.aspx");
+        var page = await (await Browser.Admin()).Get("/Vote/Admin/About_Intro.aspx");
         Assert.Contains("<span id=\"ctl00_lbl_current_page_name\">关于</span>", page.Html);
         Assert.DoesNotContain("试用版", page.Html);
     }
@@ -124,8 +121,8 @@ public class OtherAdminTests
     [Fact]
     public async Task BackupWritesTheDatabaseToDbbackAndSendsTheBrowserThere()
     {
-        var b = await Admin();
-        var page = await Click(b, "/helpdesk/Admin/Setting_Tool.aspx", ("btn_back", "备份数据库"));
+        var b = await Browser.Admin();
+        var page = await b.Submit(await b.Get("/helpdesk/Admin/Setting_Tool.aspx"), "btn_back");
         string url = Regex.Match(page.Html, @"alert\('操作成功,请保存数据库'\);location.href='(\.\./dbback/appform_\d{14}\.bak)'").Groups[1].Value;
         Assert.NotEqual("", url);
         Assert.Contains("helpdesk_software", File.ReadAllText(Path.Combine(Src, "helpdesk", url[3..])));
@@ -136,7 +133,7 @@ public class OtherAdminTests
     public async Task InstallRunsTheSchemaFileAndReportsTheFirstFailingBatch()
     {
         // The database is installed already: the first batch of hr.sql (users_users) cannot run again.
-        var page = await Click(await Admin(), "/helpdesk/Admin/Setting_Tool.aspx", ("btn_install", "安装数据库"));
+        var page = await Click("/helpdesk/Admin/Setting_Tool.aspx", "btn_install");
         Assert.Matches("An error occured: System.Data.SqlClient.SqlException[^\n]*users_users", page.Html);
         Assert.DoesNotContain("alert('操作成功')", page.Html);
     }
@@ -157,16 +154,18 @@ public class OtherAdminSerialTests
     private static string Kept(string dir, string to)
         => Directory.GetFiles(Path.Combine(Src, "../.run", dir, "new")).Select(File.ReadAllText).Single(m => m.Contains(to));
 
-
-    /// <summary>Gets url until the page shows the box issendmail as on says: a changed web.config restarts the
-    /// application, and until the new one runs a request may still get the old settings.</summary>
+    /// <summary>Gets url until the page shows the box issendmail as on says. A changed web.config restarts the
+    /// application; Mono cuts off or leaves unanswered the requests that come while the old one unloads, and until
+    /// the new one runs a request may still get the old settings: so it waits a little first.</summary>
     private static async Task<Page> Await(Browser b, string url, bool on)
     {
         for (int i = 0; ; i++)
         {
-            var page = await b.Get(url);
-            if (Regex.IsMatch(page.Html, "id=\"cb_issendmail\" type=\"checkbox\" name=\"cb_issendmail\"" + (on ? " checked" : " />")) || i == 60) return page;
-            await Task.Delay(500);
+            await Task.Delay(i == 0 ? 3000 : 500);
+            Page page = null;
+            try { page = await b.Get(url); }
+            catch (Exception e) when (e is HttpRequestException || e is IOException) { }
+            if (page != null && Regex.IsMatch(page.Html, "id=\"cb_issendmail\" type=\"checkbox\" name=\"cb_issendmail\"" + (on ? " checked" : " />")) || i == 60) return page;
         }
     }
 
@@ -177,11 +176,11 @@ public class OtherAdminSerialTests
     {
         string config = Path.Combine(Src, url.Split('/')[1], "web.config");
         byte[] webConfig = File.ReadAllBytes(config), email = File.ReadAllBytes(EmailXml);
-        var b = await OtherAdminTests.Admin();
+        var b = await Browser.Admin();
         string tag = "org" + U(), off = "<input id=\"cb_issendmail\" type=\"checkbox\" name=\"cb_issendmail\" />";
         try
         {
-            var page = await OtherAdminTests.Click(b, url, (button, "x"), ("cb_issendmail", ""), ("txt_organizer", tag));
+            var page = await b.Submit(await b.Get(url), button, ("cb_issendmail", ""), ("txt_organizer", tag));
             Assert.Contains($"alert('{message}')", page.Html);
             Assert.Contains("<key>organizer</key>\n    <value>" + tag + "</value>", File.ReadAllText(EmailXml));
             page = await Await(b, url, false);
@@ -191,7 +190,7 @@ public class OtherAdminSerialTests
             Assert.Contains($"<add key=\"isusenetsendmail\" value=\"{netSendmail}\" />", settings);
             Assert.Contains($"value=\"{tag}\" name=\"txt_organizer\"", page.Html);
             // Saving the first values again gives back the files as they were.
-            page = await b.Post(page, new Dictionary<string, string> { [button] = "x", ["cb_issendmail"] = "on", ["txt_organizer"] = "" });
+            page = await b.Submit(page, button, ("cb_issendmail", "on"), ("txt_organizer", ""));
             Assert.Contains($"alert('{message}')", page.Html);
             Assert.DoesNotContain(off, (await Await(b, url, true)).Html);
             Assert.Equal(email, File.ReadAllBytes(EmailXml));
@@ -212,7 +211,7 @@ public class OtherAdminSerialTests
         string to = $"t{U()}@example.com", name = "HR-" + U();
         try
         {
-            var page = await OtherAdminTests.Click(await OtherAdminTests.Admin(), "/helpdesk/Admin/Config_Email.aspx", ("test", "x"), ("txt_testemail", to), ("txt_friendlyname", name));
+            var page = await OtherAdminTests.Click("/helpdesk/Admin/Config_Email.aspx", "test", ("txt_testemail", to), ("txt_friendlyname", name));
             Assert.Contains("alert('系统已经发送邮件，请检测收件箱')", page.Html);
             string mail = Kept("mail", "To: " + to);
             Assert.Contains($"From: \"{name}\" <hr@example.com>", mail);
@@ -231,7 +230,7 @@ public class OtherAdminSerialTests
         string a = $"a{U()}@example.com", c = $"c{U()}@example.com", user = "u" + U();
         try
         {
-            var page = await OtherAdminTests.Click(await OtherAdminTests.Admin(), "/Appform/Admin/Config_Email_EWS.aspx", ("btn_test", "x"), ("txt_text", a + ";" + c), ("txt_ews_username", user));
+            var page = await OtherAdminTests.Click("/Appform/Admin/Config_Email_EWS.aspx", "btn_test", ("txt_text", a + ";" + c), ("txt_ews_username", user));
             Assert.Contains("alert('请检查邮箱')", page.Html);
             string mail = Kept("ews", a);
             Assert.Contains($"X-EWS-User: HR\\{user}\n", mail);
@@ -240,7 +239,7 @@ public class OtherAdminSerialTests
             Assert.Contains("Subject: test email\n", mail);
             Assert.Contains("你能收到此封邮件说明邮件配置正确。", mail);
             // Without a recipient the service refuses the message, and the page fails with its answer.
-            page = await OtherAdminTests.Click(await OtherAdminTests.Admin(), "/Appform/Admin/Config_Email_EWS.aspx", ("btn_test", "x"), ("txt_text", ""));
+            page = await OtherAdminTests.Click("/Appform/Admin/Config_Email_EWS.aspx", "btn_test", ("txt_text", ""));
             Assert.Equal(HttpStatusCode.InternalServerError, page.Status);
             Assert.Contains("At least one recipient is required", page.Html);
         }
@@ -256,7 +255,7 @@ public class OtherAdminSerialTests
         string temp = Path.Combine(Src, "helpdesk/temp"), file = Path.Combine(temp, U() + ".xlsx");
         Directory.CreateDirectory(Path.Combine(temp, "sub"));
         File.WriteAllText(file, "x");
-        var page = await OtherAdminTests.Click(await OtherAdminTests.Admin(), "/helpdesk/Admin/Setting_Tool.aspx", ("btn_clear", "清理临时文件"));
+        var page = await OtherAdminTests.Click("/helpdesk/Admin/Setting_Tool.aspx", "btn_clear");
         Assert.Contains("alert('操作成功')", page.Html);
         Assert.True(Directory.Exists(temp));
         Assert.Empty(Directory.GetFileSystemEntries(temp));
@@ -270,7 +269,7 @@ public class OtherAdminSerialTests
         Db.Execute("insert into hr_config(types,name,orderid) values('wipe',@n,0)", ("n", tag));
         try
         {
-            var page = await OtherAdminTests.Click(await OtherAdminTests.Admin(), "/helpdesk/Admin/Setting_Tool.aspx", ("btn_del", "清空数据"));
+            var page = await OtherAdminTests.Click("/helpdesk/Admin/Setting_Tool.aspx", "btn_del");
             Assert.True(page.RedirectsTo("/helpdesk/Admin/Setting_Tool.aspx"), page.Location);
             Assert.Equal(0L, Db.Scalar("select count(*) from helpdesk_pc"));
             Assert.Equal(0L, Db.Scalar("select count(*) from hr_profiles"));
