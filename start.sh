@@ -7,7 +7,7 @@ set -e
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN=$ROOT/.run
 PGBIN=/usr/lib/postgresql/15/bin
-mkdir -p "$RUN/pg" "$RUN/nginx/logs" "$RUN/nginx/tmp"
+mkdir -p "$RUN/pg" "$RUN/nginx/logs" "$RUN/nginx/tmp" "$ROOT/src/helpdesk/temp"
 export LANG=C.UTF-8 MONO_IOMAP=all
 
 wait_port() { # port name
@@ -45,6 +45,11 @@ wait_port 389 ldap
 nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$RUN/mail" > "$RUN/mail.log" 2>&1 &
 echo $! > "$RUN/mail.pid"
 wait_port 2525 mail
+
+# The Exchange (EWS) stand-in: stubs/ews on 127.0.0.1:8081 keeps each message it is given to send in .run/ews.
+nohup /usr/bin/python3 "$ROOT/stubs/ews/server.py" 127.0.0.1:8081 "$RUN/ews" > "$RUN/ews.log" 2>&1 &
+echo $! > "$RUN/ews.pid"
+wait_port 8081 ews
 
 # Mono's FastCGI server with every web application, and nginx in front of it.
 APPS=/profile:$ROOT/src/profile,/Dotnet:$ROOT/src/Dotnet,/helpdesk:$ROOT/src/helpdesk,/Vote:$ROOT/src/Vote,/Appform:$ROOT/src/Appform,/Book:$ROOT/src/Book,/purchase:$ROOT/src/purchase

@@ -3,7 +3,7 @@
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN=$ROOT/.run
 [ -f "$RUN/nginx/nginx.pid" ] && nginx -p "$RUN/nginx" -c "$RUN/nginx/nginx.conf" -s stop 2>/dev/null
-for p in fastcgi mail sqlserver; do
+for p in fastcgi mail ews sqlserver; do
     [ -f "$RUN/$p.pid" ] && kill "$(cat "$RUN/$p.pid")" 2>/dev/null
     rm -f "$RUN/$p.pid"
 done
