@@ -392,7 +392,8 @@ public class JoinLeaveTests
         int left = Profile("C" + U(), d, joinin: new DateTime(year, 5, 1), leavedate: new DateTime(year + 1, 2, 1), reason: "违纪");
         Db.Execute($"update hr_profiles set status='离职' where staffid={left}");
         var res = await new Browser().Get(P + "ajax_profile/staff_leave.aspx?t=" + t + "&year=" + (t == "joindept" ? year : year + 1));
-        Assert.Contains(json.Replace("\"D\"", "\"" + d + "\""), res.Html);
+        // Other tests may leave staff in the same random year: the department's own entry is what counts.
+        Assert.Contains(json.Replace("\"D\"", "\"" + d + "\"").Trim('[', ']'), res.Html);
     }
 
     [Theory]
