@@ -9,6 +9,7 @@ public class HistoryHelper
     public static void ResetEdu(string staffid)
     {
 
+        EnsureRow(staffid);
         string history = GetHistory(staffid, "edu");
 
         DBHelper.Instance.ExeNonquery("update hr_history set edu='" + history.Replace("'", "''") + "' where uid=" + SafeId(staffid));
@@ -22,6 +23,7 @@ public class HistoryHelper
     public static void ResetWorks(string staffid)
     {
 
+        EnsureRow(staffid);
         string history = GetHistory(staffid, "works");
 
         DBHelper.Instance.ExeNonquery("update hr_history set works='" + history.Replace("'", "''") + "' where uid=" + SafeId(staffid));
@@ -32,6 +34,7 @@ public class HistoryHelper
     public static void ResetTech(string staffid)
     {
 
+        EnsureRow(staffid);
         string history = GetHistory(staffid, "tech");
 
         DBHelper.Instance.ExeNonquery("update hr_history set tech='" + history.Replace("'", "''") + "' where uid=" + SafeId(staffid));
@@ -42,6 +45,7 @@ public class HistoryHelper
     public static void ResetPromote(string staffid)
     {
 
+        EnsureRow(staffid);
         string history = GetHistory(staffid, "promote");
 
         DBHelper.Instance.ExeNonquery("update hr_history set promote='" + history.Replace("'", "''") + "' where uid=" + SafeId(staffid));
@@ -52,6 +56,7 @@ public class HistoryHelper
     public static void ResetJc(string staffid)
     {
 
+        EnsureRow(staffid);
         string history = GetHistory(staffid, "jc");
 
         DBHelper.Instance.ExeNonquery("update hr_history set jc='" + history.Replace("'", "''") + "' where uid=" + SafeId(staffid));
@@ -63,6 +68,7 @@ public class HistoryHelper
     public static void ResetOther(string staffid)
     {
 
+        EnsureRow(staffid);
         string history = GetHistory(staffid, "other");
 
         DBHelper.Instance.ExeNonquery("update hr_history set other='" + history.Replace("'", "''") + "' where uid=" + SafeId(staffid));
@@ -102,6 +108,12 @@ public class HistoryHelper
 
 
 
+    }
+
+    /// <summary>Creates the employee's empty hr_history row when it is absent, so Reset* has a row to update.</summary>
+    private static void EnsureRow(string staffid)
+    {
+        DBHelper.Instance.ExeNonquery("if(not exists(select * from hr_history where uid=@uid)) insert into hr_history(uid) values(@uid)", new System.Data.SqlClient.SqlParameter("@uid", int.Parse(SafeId(staffid))));
     }
 
     private static string SafeId(string staffid)

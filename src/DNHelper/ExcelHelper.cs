@@ -8,7 +8,7 @@ using NPOI.XSSF.UserModel;
 
 /// <summary>
 /// Excel files (.xls and .xlsx, with NPOI) to and from DataTables; the first row holds the column names.
-/// A path may be virtual (~/ or relative to the page) or physical.
+/// A path may be virtual (~/ or relative to the page) or physical. A blank cell stays DBNull.
 /// </summary>
 public partial class ExcelHelper
 {
@@ -50,7 +50,10 @@ public partial class ExcelHelper
                 ICell cell = row.GetCell(c);
                 string val = cell != null && cell.CellType == CellType.Numeric && DateUtil.IsCellDateFormatted(cell)
                     ? cell.DateCellValue.ToString("yyyy-MM-dd") : formatter.FormatCellValue(cell);
-                dr[c] = val;
+                if (val != "")
+                {
+                    dr[c] = val;
+                }
                 empty = empty && val == "";
             }
             if (!empty)

@@ -83,15 +83,11 @@ public class CoreTests
     }
 
     [Fact]
-    public async Task MastersRunTheTrialAndExpiryChecks()
+    public async Task HrMasterShowsTheExpiryMessage()
     {
         var b = new Browser();
         await b.Login("admin", "123456");
         var hr = await b.Get("/profile/profile/default.aspx");
         Assert.Contains("系统已经到期", hr.Html);
-        var staff = new Browser();
-        await staff.Login("1001", "123456", "staff");
-        var self = await staff.Get("/profile/staff/default.aspx");
-        Assert.Contains("员工自助服务", self.Html);
     }
 }

@@ -115,13 +115,15 @@ public class HistoryTests
     }
 
     [Fact]
-    public async Task SummaryIsOnlyUpdatedNeverCreated()
+    public async Task AnEmployeeAddedThroughTheAddPageShowsItsEducationInTheView()
     {
-        int s = Staff(U(), noSummary: true);
+        string code = "H" + U();
         var b = await Browser.Admin();
-        var form = await b.Get(Form("jc", s));
-        Assert.Contains("添加成功", (await b.Submit(form, "btn_add", ("from1", "2021-05-05"), ("school", "嘉奖"))).Html);
-        Assert.Equal(0L, Db.Scalar("select count(*) from hr_history where uid=@u", ("u", s)));
+        await b.Submit(await b.Get(P + "staff_staff_addeditprofile.aspx"), "add", ("displayname", code), ("staffcode", code), ("ddl_deptid", "2"), ("rbl_sex", "男"));
+        int s = Convert.ToInt32(Db.Scalar("select staffid from hr_profiles where staffcode=@c", ("c", code)));
+        var form = await b.Get(Form("edu", s));
+        Assert.Contains("添加成功", (await b.Submit(form, "btn_add", ("from1", "2021-09-01"), ("school", "南开大学"), ("majorin", "数学"))).Html);
+        Assert.Contains("2021-09-01 南开大学 数学 <br>", (await b.Get(P + "Staff_View.aspx?staffid=" + s)).Html);
     }
 
     // ---- one employee's history grids ----

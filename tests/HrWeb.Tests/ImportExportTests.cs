@@ -191,13 +191,13 @@ public class ImportExportTests
     // ---- J-PA-9: bulk import with the staff id kept ----
 
     [Fact]
-    public async Task ProfileImportKeepsTheStaffIdAndSkipsEmptyRows()
+    public async Task ProfileImportKeepsTheStaffIdSkipsEmptyRowsAndLeavesEmptyDatesNull()
     {
         string a = U("P"), c = U("P");
         int id = 700000 + Random.Shared.Next(200000);
         (string, string)[] Filled(string code, int staffid, string name) => new[] { ("员工ID", staffid.ToString()), ("中文姓名", name), ("员工号", code), ("职务", "主管"), ("员工状态", "在职"),
             ("入职日期", "2018-03-04"), ("合同到期", "2024-03-03"), ("出生年月", "1990-05-06"), ("预留字段8", "八"), ("QQ", "888") };
-        byte[] file = Xlsx(ProfileHeaders.Split(','), Row(ProfileHeaders, Filled(a, id, "档案甲")), new string[0], Row(ProfileHeaders, Filled(c, id + 1, "档案乙")));
+        byte[] file = Xlsx(ProfileHeaders.Split(','), Row(ProfileHeaders, Filled(a, id, "档案甲")), new string[0], Row(ProfileHeaders, Filled(c, id + 1, "档案乙").Where(f => f.Item1 != "入职日期").ToArray()));
         string html = await Upload("Import_Profile.aspx", "profiles.xlsx", file);
         Assert.Contains("操作成功", html);
         Assert.Equal(id, Col(a, "staffid"));
@@ -206,6 +206,7 @@ public class ImportExportTests
         Assert.Equal("在职", Col(a, "status"));
         Assert.Equal(new DateTime(2024, 3, 3), Col(a, "htend"));
         Assert.Equal(new DateTime(1990, 5, 6), Col(a, "birthday"));
+        Assert.Equal(DBNull.Value, Col(c, "joinin"));
         Assert.Equal("八", Col(c, "prev8"));
         Assert.Equal("888", Col(c, "qq"));
         Assert.Equal(2L, (long)Db.Scalar("select count(*) from hr_profiles where staffid in (@a,@b)", ("a", id), ("b", id + 1)));

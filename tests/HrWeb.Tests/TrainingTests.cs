@@ -229,16 +229,18 @@ public class TrainingTests
     }
 
     [Fact]
-    public async Task MonthGridColoursCoursesByAudience()
+    public async Task MonthGridHoldsOnlyTheMonthsCoursesColouredByAudience()
     {
         var tag = Tag();
         int year = DateTime.Now.Year;
         Course(tag + "a", $"{year}-03-02", faceto: "全体人员");
         Course(tag + "b", $"{year}-03-03", faceto: "高层与高级管理人员", type: "外部培训");
+        Course(tag + "c", $"{year}-04-01");
         var b = await Browser.Admin();
         var page = await b.Get(P + "learning_learning_cal.aspx");
         var march = await b.PostBack(page, "lb_m3");
         In(march, year + "-3");
+        Out(march, "课程" + tag + "c");
         Assert.Matches("data-courseno=\"" + tag + "a\"[^>]*>课程" + tag + "a</td>(<td[^>]*>&nbsp;</td>)<td[^>]*><div title='面向全体人员'", march.Html);
         Assert.Matches("data-courseno=\"" + tag + "b\"[^>]*>课程" + tag + "b</td>(<td[^>]*>&nbsp;</td>){2}<td[^>]*><div title='面向高层与高级管理人员'", march.Html);
         var inner = await b.PostBack(march, "ddl_coursetype", "", ("ddl_coursetype", "内部培训"));

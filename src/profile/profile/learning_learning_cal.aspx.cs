@@ -83,13 +83,13 @@ namespace profile.profile
             string sql = "";
             if (ddl_coursetype.SelectedItem.Value == "")
             {
-                sql = sql + @"  select distinct courseno, coursename   from hr_courses   where  coursedate>='" + condi1 + "' and coursedate<'" + DateTime.Parse(condi2).AddDays(1) + "' ;  ";
-                sql = sql + @"  select courseno, coursename, faceto,coursetype, coursedate datetime  from hr_courses   where  coursedate>='" + condi1 + "' and coursedate<'" + DateTime.Parse(condi2).AddDays(1) + "' ;  ";
+                sql = sql + @"  select distinct courseno, coursename   from hr_courses   where  coursedate>='" + condi1 + "' and coursedate<'" + condi2 + "' ;  ";
+                sql = sql + @"  select courseno, coursename, faceto,coursetype, coursedate datetime  from hr_courses   where  coursedate>='" + condi1 + "' and coursedate<'" + condi2 + "' ;  ";
             }
             else
             {
-                sql = sql + @"  select distinct courseno, coursename   from hr_courses       where coursetype='" + coursetype.Replace("'", "''") + "' and coursedate>='" + condi1 + "' and coursedate<'" + DateTime.Parse(condi2).AddDays(1) + "' ;  ";
-                sql = sql + @"  select courseno, coursename, faceto,coursetype,coursedate datetime  from hr_courses       where coursetype='" + coursetype.Replace("'", "''") + "' and coursedate>='" + condi1 + "' and coursedate<'" + DateTime.Parse(condi2).AddDays(1) + "' ;  ";
+                sql = sql + @"  select distinct courseno, coursename   from hr_courses       where coursetype='" + coursetype.Replace("'", "''") + "' and coursedate>='" + condi1 + "' and coursedate<'" + condi2 + "' ;  ";
+                sql = sql + @"  select courseno, coursename, faceto,coursetype,coursedate datetime  from hr_courses       where coursetype='" + coursetype.Replace("'", "''") + "' and coursedate>='" + condi1 + "' and coursedate<'" + condi2 + "' ;  ";
             }
 
             DataSet users = DBHelper.Instance.ExeDataSet(sql);
