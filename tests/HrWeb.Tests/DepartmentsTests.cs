@@ -87,27 +87,55 @@ public class DepartmentsTests
     }
 
     [Theory]
-    [InlineData(true, "无法将自己部门移动到自己部门中")]
-    [InlineData(false, "操作失败，类别名称已经存在")]
-    public async Task MoveIsRefusedIntoItselfOrBesideATwin(bool intoItself, string message)
+    [InlineData("staff_dept_addedit", "self", "无法将自己部门移动到自己部门中")]
+    [InlineData("staff_dept_addedit", "twin", "操作失败，类别名称已经存在")]
+    [InlineData("staff_dept_addedit", "child", "无法将自己部门移动到自己部门中")]
+    [InlineData("staff_dept_addedit", "sibling", "操作失败，类别名称已经存在")]
+    [InlineData("dept_addedit", "child", "无法将自己部门移动到自己部门中")]
+    [InlineData("dept_addedit", "sibling", "操作失败，类别名称已经存在")]
+    public async Task MoveIsRefusedIntoItselfItsChildOrBesideATwin(string pg, string into, string message)
     {
-        int a = Dept(U("A"), 0), bb = Dept(U("B"), 0), c = Dept(U("C"), a);
-        string twin = U("T");
+        int a = Dept(U("A"), 0), bb = Dept(U("B"), 0), c = Dept(U("C"), a), d = Dept(U("D"), c);
+        string twin = U("T"), sibling = U("S");
         Dept(twin, bb);
+        Dept(sibling, a);
+        var (name, parent) = into switch { "self" => (twin, c), "twin" => (twin, bb), "child" => (twin, d), _ => (sibling, a) };
         var b = await Browser.Admin();
-        var done = await b.Submit(await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c), "edit", ("txt_deptname", twin), ("ddl_parentname", (intoItself ? c : bb).ToString()));
+        var done = await b.Submit(await b.Get($"/profile/profile/{pg}.aspx?treeid={c}"), "edit", ("txt_deptname", name), ("ddl_parentname", parent.ToString()));
         Assert.Contains(message, done.Html);
         Assert.Equal(a.ToString(), Col(c, "pid"));
         Assert.Equal($".{a}.{c}.", Col(c, "path"));
+        Assert.Equal("/" + Col(c, "deptname"), Col(c, "fulldeptname"));
+        Assert.Equal($".{a}.{c}.{d}.", Col(d, "path"));
     }
 
-    [Fact]
-    public async Task DeleteDepartment()
+    [Theory]
+    [InlineData("staff_dept_addedit")]
+    [InlineData("dept_addedit")]
+    public async Task RenameRewritesOnlyItsOwnSubtreesFullNames(string pg)
     {
-        int c = Dept(U("C"), Dept(U("A"), 0));
+        string n = U("销售"), m = U("市场");
+        int s = Dept(n, Dept(U("R"), 0)), group = Dept(n + "一组", s), elsewhere = Dept(n, Dept(U("R"), 0));
         var b = await Browser.Admin();
-        var done = await b.Submit(await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c), "del");
-        Assert.Contains("删除成功", done.Html);
+        var done = await b.Submit(await b.Get($"/profile/profile/{pg}.aspx?treeid={s}"), "edit", ("txt_deptname", m));
+        Assert.Contains("操作成功", done.Html);
+        Assert.Equal($"/{m}/{n}一组", Col(group, "fulldeptname"));
+        Assert.Equal("/" + n, Col(elsewhere, "fulldeptname"));
+    }
+
+    [Theory]
+    [InlineData("staff_dept_addedit", "删除成功")]
+    [InlineData("dept_addedit", "操作成功")]
+    public async Task DeleteDepartmentOnlyWhenItHasNoChildren(string pg, string message)
+    {
+        int c = Dept(U("C"), Dept(U("A"), 0)), d = Dept(U("D"), c);
+        var b = await Browser.Admin();
+        Assert.Contains("请先删除下级部门", (await b.Submit(await b.Get($"/profile/profile/{pg}.aspx?treeid={c}"), "del")).Html);
+        Assert.Equal(c.ToString(), Col(d, "pid"));
+        Assert.NotNull(Col(c, "id"));
+        await b.Submit(await b.Get($"/profile/profile/{pg}.aspx?treeid={d}"), "del");
+        var done = await b.Submit(await b.Get($"/profile/profile/{pg}.aspx?treeid={c}"), "del");
+        Assert.Contains(message, done.Html);
         Assert.Null(Col(c, "id"));
     }
 
@@ -122,6 +150,8 @@ public class DepartmentsTests
         else { string n = U("hr"); HrUser(n); await b.Login(n, "123456"); }
         var add = await b.Get("/profile/profile/staff_dept_addedit.aspx");
         var edit = await b.Get("/profile/profile/staff_dept_addedit.aspx?treeid=" + c);
+        var frame = await b.Get("/profile/profile/dept_addedit.aspx?treeid=" + c);
+        Assert.Equal(admin, Browser.Name(frame.Html, "edit") != "" && Browser.Name(frame.Html, "del") != "");
         Assert.Equal(admin, Browser.Name(add.Html, "add") != "");
         Assert.Equal(admin, Browser.Name(edit.Html, "edit") != "");
         Assert.Equal(admin, Browser.Name(edit.Html, "del") != "");
@@ -161,7 +191,7 @@ public class DepartmentsTests
     [InlineData(false)]
     public async Task FramePageDeletesOnlyDepartmentsBelowARoot(bool root)
     {
-        int a = Dept(U("A"), 0), c = Dept(U("C"), a), target = root ? a : c;
+        int a = Dept(U("A"), 0), target = root ? a : Dept(U("C"), a);
         var b = await Browser.Admin();
         var done = await b.Submit(await b.Get("/profile/profile/dept_addedit.aspx?treeid=" + target), "del");
         Assert.Contains("操作成功", done.Html);

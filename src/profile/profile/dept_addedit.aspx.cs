@@ -33,6 +33,12 @@ namespace profile.profile
                 del.Visible = false;
             }
 
+            if (!UserHelper.IsInRole("administrators"))
+            {
+                add.Visible = false;
+                edit.Visible = false;
+                del.Visible = false;
+            }
 
             if (!Page.IsPostBack)
             {
@@ -80,6 +86,7 @@ namespace profile.profile
 
         protected void add_Click(object sender, EventArgs e)
         {
+            if (!UserHelper.IsInRole("administrators")) return;
 
             string PageName = txt_deptname.Text;
             string ParentID = "0";
@@ -124,6 +131,7 @@ namespace profile.profile
 
         protected void edit_Click(object sender, EventArgs e)
         {
+            if (!UserHelper.IsInRole("administrators")) return;
 
             string catname = txt_deptname.Text;
             string parentid = (ddl_parentname.SelectedItem == null) ? "0" : ddl_parentname.SelectedItem.Value;
@@ -170,7 +178,11 @@ namespace profile.profile
                 modifyPath = ".";//要修改的目录
                 modifyFullpath = "";//要修改的目录
             }
-
+            if (modifyPath.StartsWith(currentPath))
+            {
+                Helper.Result(this, "无法将自己部门移动到自己部门中");
+                return;
+            }
 
 
 
@@ -212,7 +224,7 @@ else
 begin
 /* 自己类别更新 */
  
-if(not exists( select * from hr_dept where pid=@newparentid and deptname=@newcatname ))
+if(not exists( select * from hr_dept where pid=@newparentid and deptname=@newcatname and id<>@currentid ))
  begin
     update hr_dept set deptname=@newcatname, orderid=@orderid where id=@currentid
    select 1  
@@ -222,7 +234,7 @@ if(not exists( select * from hr_dept where pid=@newparentid and deptname=@newcat
 
 begin
     update hr_dept set   orderid=@orderid   where id=@currentid
-select 1
+select -1
 end
  
 end
@@ -258,12 +270,12 @@ end
             string NewestFullpath = modifyFullpath + "/" + catname;
 
 
-            // 必须修改所有的子路径
+            // 必须修改所有的子路径（只改自己和下级，全称只换开头自己这一段；顶级部门的全称为空，下级全称不变）
 
-            string sql1 = @" update hr_dept set   path=replace(path,'" + currentPath + "','" + NewestPath + "'), fulldeptname=replace(fulldeptname,'" + currentFullpath.Replace("'", "''") + "','" + NewestFullpath.Replace("'", "''") + "') ";
+            string sql1 = @" update hr_dept set   path=replace(path,'" + currentPath + "','" + NewestPath + "'), fulldeptname=@fullpath+substring(fulldeptname,@start,1000) where path like @path+'%'";
 
 
-            DBHelper.Instance.ExeNonquery(sql1);
+            DBHelper.Instance.ExeNonquery(sql1, new SqlParameter("@fullpath", currentFullpath == "" ? "" : NewestFullpath), new SqlParameter("@start", currentFullpath.Length + 1), new SqlParameter("@path", currentPath));
 
 
 
@@ -293,6 +305,12 @@ end
 
         protected void del_Click(object sender, EventArgs e)
         {
+            if (!UserHelper.IsInRole("administrators")) return;
+            if (Convert.ToInt32(DBHelper.Instance.ExeScalar("select count(*) from hr_dept where pid=@id", new SqlParameter("@id", treeid))) > 0)
+            {
+                Helper.Result(this, "请先删除下级部门");
+                return;
+            }
 
             DBHelper.Instance.ExeNonquery("delete from hr_dept where pid!=0 and id=" + treeid);
 

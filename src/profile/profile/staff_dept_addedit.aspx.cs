@@ -95,6 +95,7 @@ namespace profile.profile
 
         protected void add_Click(object sender, EventArgs e)
         {
+            if (!UserHelper.IsInRole("administrators")) return;
             string pagename = txt_deptname.Text;
             string parentid = ddl_parentname.SelectedItem.Value;
             string orderid = txt_orderid.Text;
@@ -144,6 +145,7 @@ namespace profile.profile
 
         protected void edit_Click(object sender, EventArgs e)
         {
+            if (!UserHelper.IsInRole("administrators")) return;
             string deptname = txt_deptname.Text;
             string parentid = ddl_parentname.SelectedItem == null ?  "0": ddl_parentname.SelectedItem.Value;
             string orderid = txt_orderid.Text == "" ? "0" : txt_orderid.Text;
@@ -183,6 +185,11 @@ namespace profile.profile
                     newparentpath = ".";
                     newparentfulldeptname = "";
                 }
+                if (newparentpath.StartsWith(parentpath))
+                {
+                    Helper.Result(this, "无法将自己部门移动到自己部门中");
+                    return;
+                }
 
                 //update
 
@@ -221,7 +228,7 @@ else
 begin
 /* 自己类别更新 */
  
-if(not exists( select * from hr_dept where pid=@newparentid and deptname=@newcatname ))
+if(not exists( select * from hr_dept where pid=@newparentid and deptname=@newcatname and id<>@currentid ))
  begin
     update hr_dept set deptname=@newcatname, orderid=@orderid where id=@currentid
    select 1  
@@ -231,7 +238,7 @@ if(not exists( select * from hr_dept where pid=@newparentid and deptname=@newcat
 
 begin
     update hr_dept set   orderid=@orderid   where id=@currentid
-select 1
+select -1
 end
  
 end
@@ -253,9 +260,9 @@ end
                         string newpath = newparentpath+treeid+".";
                         string newfulldeptname = newparentfulldeptname+"/"+deptname;
 
-                        //先修改子类
-                        string sqlchild = " update hr_dept set   path=replace(path,'" + parentpath.Replace("'", "''") + @"','" + newpath.Replace("'", "''") + @"'), fulldeptname=replace(fulldeptname,'" + parentfulldeptname.Replace("'", "''") + @"','" + newfulldeptname.Replace("'", "''") + @"') ";
-                        DBHelper.Instance.ExeNonquery(sqlchild);
+                        //先修改子类（只改自己和下级，全称只换开头自己这一段；顶级部门的全称为空，下级全称不变）
+                        string sqlchild = " update hr_dept set   path=replace(path,'" + parentpath.Replace("'", "''") + @"','" + newpath.Replace("'", "''") + @"'), fulldeptname=@fullpath+substring(fulldeptname,@start,1000) where path like @path+'%'";
+                        DBHelper.Instance.ExeNonquery(sqlchild, new SqlParameter("@fullpath", parentfulldeptname == "" ? "" : newfulldeptname), new SqlParameter("@start", parentfulldeptname.Length + 1), new SqlParameter("@path", parentpath));
                         //再修改自己
                         string sqlparent = " update hr_dept set path='" + newpath.Replace("'", "''") + @"', fulldeptname='" + newfulldeptname.Replace("'", "''") + @"' where id=" + treeid;
                         DBHelper.Instance.ExeNonquery(sqlparent);
@@ -282,6 +289,12 @@ end
 
         protected void del_Click(object sender, EventArgs e)
         {
+            if (!UserHelper.IsInRole("administrators")) return;
+            if (Convert.ToInt32(DBHelper.Instance.ExeScalar("select count(*) from hr_dept where pid=@id", new SqlParameter("@id", treeid))) > 0)
+            {
+                Helper.Result(this, "请先删除下级部门");
+                return;
+            }
             DBHelper.Instance.ExeNonquery("delete from hr_dept where id="+treeid);
             Helper.Result(this, "删除成功", "staff_dept_list.aspx");
 
