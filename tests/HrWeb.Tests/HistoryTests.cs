@@ -98,7 +98,7 @@ public class HistoryTests
         Assert.Equal(!ok, done.Html.Contains("新部门名称在部门列表里不存在"));
         string cols = types == "edu" ? "graduate||'|'||majorin||'|'||study" : "coalesce(deptid,0)||'|'||dept||'|'||title";
         Assert.Equal(profile, Db.Scalar($"select {cols} from hr_profiles where staffid=@s", ("s", s)));
-        Assert.Equal(1L, Db.Scalar("select count(*) from hr_6 where staffid=@s", ("s", s)));
+        Assert.Equal(ok ? 1L : 0L, Db.Scalar("select count(*) from hr_6 where staffid=@s", ("s", s)));
     }
 
     [Theory]
@@ -261,7 +261,7 @@ public class HistoryTests
     }
 
     [Fact]
-    public async Task ImportAddsEachRowUpdatesTheProfileWhenAskedAndKeepsUnknownStaffAsZero()
+    public async Task ImportAddsEachRowUpdatesTheProfileWhenAskedAndSkipsUnknownStaff()
     {
         string tag = U(), known = "导" + tag, other = "另" + tag;
         int s = Staff(known), o = Staff(other);
@@ -273,12 +273,12 @@ public class HistoryTests
             new[] { known, known, "2008-09-01", "2012-07-01", "浙大" + tag, "数学系", "本科", "数学", "", "是" },
             new[] { other, other, "", "", "复旦" + tag, "", "硕士", "物理", "", "否" },
             new[] { "无名", "无此人" + tag, "2000-01-01", "", "无名校" + tag, "", "", "", "", "是" }));
-        Assert.Contains("操作成功", page.Html);
+        Assert.Contains("以下员工号不存在，未导入：无此人" + tag, page.Html);
         Assert.Equal("2008-09-01|2012-07-01|数学系|0", Db.Scalar("select to_char(from1,'YYYY-MM-DD')||'|'||to_char(to1,'YYYY-MM-DD')||'|'||company||'|'||isfix from hr_6 where staffid=@s and types='edu'", ("s", s)));
         Assert.Equal("1900-01-01", Db.Scalar("select to_char(from1,'YYYY-MM-DD') from hr_6 where staffid=@s", ("s", o)));
         Assert.Equal("浙大" + tag + "|数学|本科", Db.Scalar("select graduate||'|'||majorin||'|'||study from hr_profiles where staffid=@s", ("s", s)));
         Assert.Equal(DBNull.Value, Db.Scalar("select graduate from hr_profiles where staffid=@s", ("s", o)));
-        Assert.Equal(0, Db.Scalar("select staffid from hr_6 where school=@n", ("n", "无名校" + tag)));
+        Assert.Equal(0L, Db.Scalar("select count(*) from hr_6 where school=@n", ("n", "无名校" + tag)));
     }
 
     [Fact]

@@ -131,6 +131,12 @@ namespace profile.profile
             // staffid comes from the query string, not from a loaded row, so the URL must carry it
             // for both add and update.
             string staffid = Request.QueryString["staffid"];
+            // A promotion that updates the profile needs a known department before anything is saved.
+            if (_types == "promote" && cb_autoupdate.Checked && DBHelper.Instance.ExeScalar(" select id from hr_dept where deptname=@deptname", new SqlParameter("@deptname", company.Text)) == null)
+            {
+                Helper.Result(this, "新部门名称在部门列表里不存在，请重新输入，例如人事部");
+                return;
+            }
 
             string d1 = from1.Text;
             // An empty date is stored as 1900-1-1 rather than NULL; for example, an entry with no
@@ -261,6 +267,12 @@ namespace profile.profile
         protected void btn_update_Click(object sender, EventArgs e)
         {
             string staffid = Request.QueryString["staffid"];
+            // A promotion that updates the profile needs a known department before anything is saved.
+            if (_types == "promote" && cb_autoupdate.Checked && DBHelper.Instance.ExeScalar(" select id from hr_dept where deptname=@deptname", new SqlParameter("@deptname", company.Text)) == null)
+            {
+                Helper.Result(this, "新部门名称在部门列表里不存在，请重新输入，例如人事部");
+                return;
+            }
 
             string d1 = from1.Text;
             if (d1 == "")

@@ -9,6 +9,8 @@ namespace profile.profile
     {
 
         public string templte_name = "";
+        //员工号不存在的行不导入，记下员工号
+        private string notfound = "";
         
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -65,7 +67,7 @@ namespace profile.profile
             }
 
             fixData(); //纠正部分数据错误
-            Helper.Result(this, "操作成功");
+            Helper.Result(this, notfound == "" ? "操作成功" : "以下员工号不存在，未导入：" + notfound);
       }
 
         //执行数据修复的SQL 脚本 : 无
@@ -131,7 +133,7 @@ namespace profile.profile
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@staffcode", staffcode);
                 try { staffid =  (cmd.ExecuteScalar().ToString()); }
-                catch { staffid = "0"; }
+                catch { notfound += staffcode + " "; continue; }
    
 
                 school = dr["所在学校"].ToString().Trim();
@@ -204,7 +206,7 @@ namespace profile.profile
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@staffcode", staffcode);
                 try { staffid =  (cmd.ExecuteScalar().ToString()); }
-                catch { staffid = "0"; }
+                catch { notfound += staffcode + " "; continue; }
    
 
                 school = dr["所在公司"].ToString().Trim();
@@ -268,7 +270,7 @@ namespace profile.profile
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@staffcode", staffcode);
                 try { staffid = (cmd.ExecuteScalar().ToString()); }
-                catch { staffid = "0"; }
+                catch { notfound += staffcode + " "; continue; }
 
 
                 school = dr["技术职称"].ToString().Trim();
@@ -331,7 +333,7 @@ namespace profile.profile
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@staffcode", staffcode);
                 try { staffid =  (cmd.ExecuteScalar().ToString()); }
-                catch { staffid = "0"; }
+                catch { notfound += staffcode + " "; continue; }
 
                 school = dr["原部门"].ToString().Trim();
                 company = dr["新部门"].ToString().Trim();
@@ -421,7 +423,7 @@ namespace profile.profile
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@staffcode", staffcode);
                 try { staffid = (cmd.ExecuteScalar().ToString()); }
-                catch { staffid = "0"; }
+                catch { notfound += staffcode + " "; continue; }
 
 
                 school = dr["奖惩原因"].ToString().Trim();
@@ -484,7 +486,7 @@ namespace profile.profile
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@staffcode", staffcode);
                 try { staffid = (cmd.ExecuteScalar().ToString()); }
-                catch { staffid = "0"; }
+                catch { notfound += staffcode + " "; continue; }
 
 
                 school = dr["体检结果"].ToString().Trim();
