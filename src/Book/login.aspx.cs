@@ -19,7 +19,7 @@ namespace Book
         protected void Button1_Click(object sender, EventArgs e)
         {
             string apppath = System.Web.HttpContext.Current.Request.ApplicationPath;
-            Session.Abandon();
+            Session.Clear();
 
 
             if (rbl_type.SelectedItem.Value == "staff")

@@ -80,7 +80,7 @@ public class SelfServiceTests
         string me = "p" + U(), other = "q" + U();
         int id = Staff(me, me + "@example.com", new DateTime(1990, 6, 1));
         Staff(other);
-        Db.Execute("insert into hr_history(uid,edu,jc) values(@u,@e,'优秀员工')", ("u", id), ("e", "大学\n硕士"));
+        Db.Execute("insert into hr_history(uid,edu,jc,works) values(@u,@e,'优秀员工',@w)", ("u", id), ("e", "大学\n硕士"), ("w", "2019 甲厂<br>2021 R&D <Sales>"));
         var b = await LoggedIn(me);
         var page = await b.Get(S + "myprofile.aspx");
         Assert.Equal(System.Net.HttpStatusCode.OK, page.Status);
@@ -90,6 +90,7 @@ public class SelfServiceTests
         Assert.Contains("年龄：" + (DateTime.Now.Year - 1990) + "岁", page.Html);
         Assert.Contains("大学<br>硕士", page.Html);
         Assert.Contains("优秀员工", page.Html);
+        Assert.Contains("2019 甲厂<br>2021 R&amp;D &lt;Sales&gt;", page.Html);
         Assert.Contains("../uploads/staff/" + me + ".jpg", page.Html);
         Assert.DoesNotContain(other, page.Html);
     }
@@ -169,6 +170,20 @@ public class SelfServiceTests
         var ok = await b.Post(set, new Dictionary<string, string> { ["pwd"] = "mail42", ["btn_submit"] = "提交" });
         Assert.Contains("alert('更新成功，请重新登陆')", ok.Html);
         await LoggedIn(me, "mail42");
+    }
+
+    [Fact]
+    public async Task ForgottenPasswordLinkKeepsTheSiteAddressWhenThePageIsOpenedByAnotherName()
+    {
+        string me = "o" + U(), email = me + "@example.com";
+        int id = Staff(me, email);
+        var http = new HttpClient { BaseAddress = new Uri(Browser.Root) };
+        http.DefaultRequestHeaders.Host = "hr.local";
+        var form = Browser.FormFields(await http.GetStringAsync(S + "getpwd.aspx"));
+        form["myemail"] = email;
+        form["btn_getpassword"] = "取回密码";
+        await http.PostAsync(S + "getpwd.aspx", new FormUrlEncodedContent(form));
+        Assert.Contains("href=http://127.0.0.1:8080/profile/staff/chagepwd.aspx?uid=" + id + "&code=", MailTo(email));
     }
 
     [Theory]

@@ -45,25 +45,25 @@ namespace profile.staff
                 string sql = "select staffid as uid,displayname as username from hr_profiles where email='" + safeEmail + "'";
                 System.Data.SqlClient.SqlDataReader dr = DBHelper.Instance.ExeDataReader(sql);
 
-                HttpContext current = HttpContext.Current;
                 dr.Read();
                 if (dr.HasRows)
                 {
                     string uid = dr["uid"].ToString();
                     string username = dr["username"].ToString();
+                    dr.Close();
                     string randstring = Helper.GetRand(8);
                     string apppath = AppHelper.GetAppPath();
                     string url = "";
                     if (apppath == "/")
                     {
-                        url = "http://" + current.Request.Url.Host + ":" + current.Request.Url.Port + "/staff/chagepwd.aspx?uid=" + uid + "&code=" + randstring;
+                        url = Helper.GetWebconfig("weburl") + "/staff/chagepwd.aspx?uid=" + uid + "&code=" + randstring;
                     }
                     else {
                         if (!apppath.EndsWith("/"))
                         {
                             apppath +="/";
                         }
-                        url = "http://" + current.Request.Url.Host + ":" + current.Request.Url.Port + apppath + "staff/chagepwd.aspx?uid=" + uid + "&code=" + randstring;
+                        url = Helper.GetWebconfig("weburl") + apppath + "staff/chagepwd.aspx?uid=" + uid + "&code=" + randstring;
                     }
                     string body = "Dear " + username + ":" + "<br> 您已经要求取回密码，请单击  <a target=_blank href=" + url + " >" + url + "</a> 更改密码，如果此邮件不是您所申请，可以忽略";
                     string sql1 = "update hr_profiles set guid='" + randstring + "' where email='" + safeEmail + "'";
@@ -80,6 +80,7 @@ namespace profile.staff
                 }
                 else
                 {
+                    dr.Close();
                     return false;
                 }
             }

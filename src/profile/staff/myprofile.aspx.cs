@@ -100,12 +100,12 @@ namespace profile.staff
             if (ds.Tables[0].Rows.Count > 0)
             {
                 DataRow r = ds.Tables[0].Rows[0];
-                lbl_edu.Text = r["edu"].ToString().Replace("\n", "<br>");
-                lbl_works.Text = r["works"].ToString().Replace("\n", "<br>");
-                lbl_tech.Text = r["tech"].ToString().Replace("\n", "<br>"); 
-                lbl_promote.Text = r["promote"].ToString().Replace("\n", "<br>"); 
-                lbl_jc.Text = r["jc"].ToString().Replace("\n", "<br>"); 
-                lbl_other.Text = r["other"].ToString().Replace("\n", "<br>");
+                lbl_edu.Text = HttpUtility.HtmlEncode(r["edu"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                lbl_works.Text = HttpUtility.HtmlEncode(r["works"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                lbl_tech.Text = HttpUtility.HtmlEncode(r["tech"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>"); 
+                lbl_promote.Text = HttpUtility.HtmlEncode(r["promote"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>"); 
+                lbl_jc.Text = HttpUtility.HtmlEncode(r["jc"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>"); 
+                lbl_other.Text = HttpUtility.HtmlEncode(r["other"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
                 
             }
         }
