@@ -120,6 +120,19 @@ public class SelfServiceTests
             "select concat_ws('|',mobile,address,ugtname1,ugtrelation1,ugttel1,ugtcompany1,ugtname2,ugtrelation2,ugttel2,ugtcompany2) from hr_profiles where staffid=@i", ("i", id)));
     }
 
+    [Fact]
+    public async Task UpdateProfileKeepsAnImportedRelationOutsideTheList()
+    {
+        string me = "e" + U();
+        int id = Staff(me);
+        Db.Execute("update hr_profiles set ugtrelation1='母亲' where staffid=@i", ("i", id));
+        var b = await LoggedIn(me);
+        var page = await b.Get(S + "updateprofile.aspx");
+        var done = await b.Post(page, new Dictionary<string, string> { [Name(page, "mobile")] = "13900000000", [Name(page, "btn_update")] = "保存" });
+        Assert.Contains("alert('更新成功')", done.Html);
+        Assert.Equal("13900000000|母亲", Db.Scalar("select concat_ws('|',mobile,ugtrelation1) from hr_profiles where staffid=@i", ("i", id)));
+    }
+
     // ---- J-SELF-6: change my password ----
 
     [Fact]
@@ -296,7 +309,7 @@ public class SelfServiceTests
         int id = Staff(me), oid = Staff(other);
         int cid = Convert.ToInt32(Db.Scalar("insert into hr_contracts(staffid,contractname,contractno,contracttype,contractstatus,endtime) values(@s,@n,'HT-1','劳动合同','生效','2030-01-31') returning id", ("s", id), ("n", "合同" + me)));
         int ocid = Convert.ToInt32(Db.Scalar("insert into hr_contracts(staffid,contractname,contractno) values(@s,@n,'HT-2') returning id", ("s", oid), ("n", "合同" + other)));
-        foreach (var (c, f) in new[] { (cid, "scan-" + me + ".pdf"), (ocid, "scan-" + other + ".pdf") })
+        foreach (var (c, f) in new[] { (cid, "scan-" + me + ".pdf"), (ocid, "scan-" + other + ".pdf"), (cid, "R&D <Sales>.pdf") })
         {
             int doc = Convert.ToInt32(Db.Scalar("insert into hr_docs(filename,guid) values(@f,'g" + c + "') returning id", ("f", f)));
             Db.Execute("insert into hr_contract_doc(contractid,docid) values(@c,@d)", ("c", c), ("d", doc));
@@ -308,6 +321,7 @@ public class SelfServiceTests
         Assert.DoesNotContain(other, list);
         var att = await b.Get(S + "Contarct_Attach.aspx?cid=" + cid);
         Assert.Matches("href=\"../profile/Binn.ashx\\?id=\\d+&(amp;)?guid=g" + cid + "\"[^>]*>scan-" + me + ".pdf</a>", att.Html);
+        Assert.Contains(">R&amp;D &lt;Sales&gt;.pdf</a>", att.Html);
         var others = await b.Get(S + "Contarct_Attach.aspx?cid=" + ocid);
         Assert.DoesNotContain("scan-" + other, others.Html);
         Assert.Contains("没有附件", others.Html);

@@ -11,7 +11,7 @@
             <Columns>
                 <asp:BoundField DataField="contractname" HeaderText="合同名称" />
                 <asp:TemplateField HeaderText="附件">
-                    <ItemTemplate><a href="../profile/Binn.ashx?id=<%# Eval("id") %>&guid=<%# Eval("guid") %>" target="_blank"><%# Eval("filename") %></a></ItemTemplate>
+                    <ItemTemplate><a href="../profile/Binn.ashx?id=<%# Eval("id") %>&guid=<%# Eval("guid") %>" target="_blank"><%# HttpUtility.HtmlEncode(Eval("filename")) %></a></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

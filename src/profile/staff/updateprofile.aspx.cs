@@ -35,6 +35,7 @@ namespace profile.staff
                
                
                 ugtname1.Text = ds.Tables[0].Rows[0]["ugtname1"].ToString();
+                if (ddl_ugtrelation1.Items.FindByValue(ds.Tables[0].Rows[0]["ugtrelation1"].ToString()) == null) ddl_ugtrelation1.Items.Add(ds.Tables[0].Rows[0]["ugtrelation1"].ToString());
                 ddl_ugtrelation1.Text = ds.Tables[0].Rows[0]["ugtrelation1"].ToString();
                 ugttel1.Text = ds.Tables[0].Rows[0]["ugttel1"].ToString();
                 ugtcompany1.Text = ds.Tables[0].Rows[0]["ugtcompany1"].ToString();
@@ -42,6 +43,7 @@ namespace profile.staff
 
                 //2
                 ugtname2.Text = ds.Tables[0].Rows[0]["ugtname2"].ToString();
+                if (ddl_ugtrelation2.Items.FindByValue(ds.Tables[0].Rows[0]["ugtrelation2"].ToString()) == null) ddl_ugtrelation2.Items.Add(ds.Tables[0].Rows[0]["ugtrelation2"].ToString());
                 ddl_ugtrelation2.Text = ds.Tables[0].Rows[0]["ugtrelation2"].ToString();
                 ugttel2.Text = ds.Tables[0].Rows[0]["ugttel2"].ToString();
                 ugtcompany2.Text = ds.Tables[0].Rows[0]["ugtcompany2"].ToString();
