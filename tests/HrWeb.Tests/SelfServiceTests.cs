@@ -37,6 +37,7 @@ public class SelfServiceTests
     [InlineData("updateprofile.aspx")]
     [InlineData("kaoqin.aspx")]
     [InlineData("staff_contract.aspx")]
+    [InlineData("resetpwd.aspx")]
     public async Task PagesSendVisitorsToTheLogin(string page)
     {
         var res = await new Browser().Get(S + page);
@@ -143,7 +144,7 @@ public class SelfServiceTests
         Staff(other);
         var b = await LoggedIn(me);
         var page = await b.Get(S + "resetpwd.aspx");
-        var done = await b.Post(page, new Dictionary<string, string> { ["txt_pwd"] = "n3w'pwd", ["Button1"] = "修改" });
+        var done = await b.Post(page, new Dictionary<string, string> { [Name(page, "txt_pwd")] = "n3w'pwd", [Name(page, "Button1")] = "修改" });
         Assert.Contains("alert('操作成功')", done.Html);
         await LoggedIn(me, "n3w'pwd");
         Assert.Contains("账户或者密码不正确", (await new Browser().Login(me, "123456", "staff")).Html);
