@@ -235,6 +235,7 @@ public class SelfServiceTests
 
     [Theory]
     [InlineData("uid={id}&code=", "验证码不能为空")]
+    [InlineData("uid={id}", "验证码不能为空")]
     [InlineData("uid={id}&code=11111111", "您输入的验证码不正确")]
     [InlineData("uid=x&code=90817263", "您输入的验证码不正确")]
     public async Task MailedLinkWithAWrongCodeChangesNothing(string query, string message)

@@ -26,7 +26,7 @@ namespace profile.staff
             string uid = Request.QueryString["uid"];
             string code = Request.QueryString["code"];
 
-            if (code == "")
+            if (string.IsNullOrEmpty(code))
             {
                 Helper.Result(this, "验证码不能为空");
                 return;
