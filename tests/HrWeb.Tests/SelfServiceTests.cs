@@ -37,6 +37,7 @@ public class SelfServiceTests
     [InlineData("updateprofile.aspx")]
     [InlineData("kaoqin.aspx")]
     [InlineData("staff_contract.aspx")]
+    [InlineData("resetpwd.aspx")]
     public async Task PagesSendVisitorsToTheLogin(string page)
     {
         var res = await new Browser().Get(S + page);
@@ -80,7 +81,7 @@ public class SelfServiceTests
         string me = "p" + U(), other = "q" + U();
         int id = Staff(me, me + "@example.com", new DateTime(1990, 6, 1));
         Staff(other);
-        Db.Execute("insert into hr_history(uid,edu,jc) values(@u,@e,'优秀员工')", ("u", id), ("e", "大学\n硕士"));
+        Db.Execute("insert into hr_history(uid,edu,jc,works) values(@u,@e,'优秀员工',@w)", ("u", id), ("e", "大学\n硕士"), ("w", "2019 甲厂<br>2021 R&D <Sales>"));
         var b = await LoggedIn(me);
         var page = await b.Get(S + "myprofile.aspx");
         Assert.Equal(System.Net.HttpStatusCode.OK, page.Status);
@@ -90,6 +91,7 @@ public class SelfServiceTests
         Assert.Contains("年龄：" + (DateTime.Now.Year - 1990) + "岁", page.Html);
         Assert.Contains("大学<br>硕士", page.Html);
         Assert.Contains("优秀员工", page.Html);
+        Assert.Contains("2019 甲厂<br>2021 R&amp;D &lt;Sales&gt;", page.Html);
         Assert.Contains("../uploads/staff/" + me + ".jpg", page.Html);
         Assert.DoesNotContain(other, page.Html);
     }
@@ -119,6 +121,19 @@ public class SelfServiceTests
             "select concat_ws('|',mobile,address,ugtname1,ugtrelation1,ugttel1,ugtcompany1,ugtname2,ugtrelation2,ugttel2,ugtcompany2) from hr_profiles where staffid=@i", ("i", id)));
     }
 
+    [Fact]
+    public async Task UpdateProfileKeepsAnImportedRelationOutsideTheList()
+    {
+        string me = "e" + U();
+        int id = Staff(me);
+        Db.Execute("update hr_profiles set ugtrelation1='母亲' where staffid=@i", ("i", id));
+        var b = await LoggedIn(me);
+        var page = await b.Get(S + "updateprofile.aspx");
+        var done = await b.Post(page, new Dictionary<string, string> { [Name(page, "mobile")] = "13900000000", [Name(page, "btn_update")] = "保存" });
+        Assert.Contains("alert('更新成功')", done.Html);
+        Assert.Equal("13900000000|母亲", Db.Scalar("select concat_ws('|',mobile,ugtrelation1) from hr_profiles where staffid=@i", ("i", id)));
+    }
+
     // ---- J-SELF-6: change my password ----
 
     [Fact]
@@ -129,7 +144,7 @@ public class SelfServiceTests
         Staff(other);
         var b = await LoggedIn(me);
         var page = await b.Get(S + "resetpwd.aspx");
-        var done = await b.Post(page, new Dictionary<string, string> { ["txt_pwd"] = "n3w'pwd", ["Button1"] = "修改" });
+        var done = await b.Post(page, new Dictionary<string, string> { [Name(page, "txt_pwd")] = "n3w'pwd", [Name(page, "Button1")] = "修改" });
         Assert.Contains("alert('操作成功')", done.Html);
         await LoggedIn(me, "n3w'pwd");
         Assert.Contains("账户或者密码不正确", (await new Browser().Login(me, "123456", "staff")).Html);
@@ -171,6 +186,20 @@ public class SelfServiceTests
         await LoggedIn(me, "mail42");
     }
 
+    [Fact]
+    public async Task ForgottenPasswordLinkKeepsTheSiteAddressWhenThePageIsOpenedByAnotherName()
+    {
+        string me = "o" + U(), email = me + "@example.com";
+        int id = Staff(me, email);
+        var http = new HttpClient { BaseAddress = new Uri(Browser.Root) };
+        http.DefaultRequestHeaders.Host = "hr.local";
+        var form = Browser.FormFields(await http.GetStringAsync(S + "getpwd.aspx"));
+        form["myemail"] = email;
+        form["btn_getpassword"] = "取回密码";
+        await http.PostAsync(S + "getpwd.aspx", new FormUrlEncodedContent(form));
+        Assert.Contains("href=http://127.0.0.1:8080/profile/staff/chagepwd.aspx?uid=" + id + "&code=", MailTo(email));
+    }
+
     [Theory]
     [InlineData("nobody-{u}@example.com")]
     [InlineData("{u}.example.com")]
@@ -206,6 +235,7 @@ public class SelfServiceTests
 
     [Theory]
     [InlineData("uid={id}&code=", "验证码不能为空")]
+    [InlineData("uid={id}", "验证码不能为空")]
     [InlineData("uid={id}&code=11111111", "您输入的验证码不正确")]
     [InlineData("uid=x&code=90817263", "您输入的验证码不正确")]
     public async Task MailedLinkWithAWrongCodeChangesNothing(string query, string message)
@@ -281,7 +311,7 @@ public class SelfServiceTests
         int id = Staff(me), oid = Staff(other);
         int cid = Convert.ToInt32(Db.Scalar("insert into hr_contracts(staffid,contractname,contractno,contracttype,contractstatus,endtime) values(@s,@n,'HT-1','劳动合同','生效','2030-01-31') returning id", ("s", id), ("n", "合同" + me)));
         int ocid = Convert.ToInt32(Db.Scalar("insert into hr_contracts(staffid,contractname,contractno) values(@s,@n,'HT-2') returning id", ("s", oid), ("n", "合同" + other)));
-        foreach (var (c, f) in new[] { (cid, "scan-" + me + ".pdf"), (ocid, "scan-" + other + ".pdf") })
+        foreach (var (c, f) in new[] { (cid, "scan-" + me + ".pdf"), (ocid, "scan-" + other + ".pdf"), (cid, "R&D <Sales>.pdf") })
         {
             int doc = Convert.ToInt32(Db.Scalar("insert into hr_docs(filename,guid) values(@f,'g" + c + "') returning id", ("f", f)));
             Db.Execute("insert into hr_contract_doc(contractid,docid) values(@c,@d)", ("c", c), ("d", doc));
@@ -293,6 +323,7 @@ public class SelfServiceTests
         Assert.DoesNotContain(other, list);
         var att = await b.Get(S + "Contarct_Attach.aspx?cid=" + cid);
         Assert.Matches("href=\"../profile/Binn.ashx\\?id=\\d+&(amp;)?guid=g" + cid + "\"[^>]*>scan-" + me + ".pdf</a>", att.Html);
+        Assert.Contains(">R&amp;D &lt;Sales&gt;.pdf</a>", att.Html);
         var others = await b.Get(S + "Contarct_Attach.aspx?cid=" + ocid);
         Assert.DoesNotContain("scan-" + other, others.Html);
         Assert.Contains("没有附件", others.Html);
