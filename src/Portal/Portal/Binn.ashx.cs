@@ -43,6 +43,12 @@ namespace Portal.Portal
                 guid = guid.Substring(0, 80);
             }
 
+            //令牌是文件自己的guid，或合同附件关系(hr_contract_doc)的guid；简历列表的链接不带令牌(guid为空)，只认简历库(hr_jl_database)里的文件
+            if (DBHelper.Instance.ExeScalar(" select id from hr_docs where id=@id and (guid=@guid or id in (select docid from hr_contract_doc where guid=@guid) or (@guid='' and id in (select docid from hr_jl_database)))", new SqlParameter("@id", int.Parse(id)), new SqlParameter("@guid", guid)) == null)
+            {
+                return;
+            }
+
             SqlDataReader dr1 = DBHelper.Instance.ExeDataReader(" select * from hr_docs where id=" + int.Parse(id));
             dr1.Read();
 
