@@ -39,29 +39,29 @@ public partial class SimlpeUploadFile : System.Web.UI.Page
 
         if (files2 == "")
         {
-            fileName = " <a href=\"" + uploadPath + "\">" + filesa + "</a>";
+            fileName = " <a href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(filesa) + "</a>";
         }
         else
         {
-            fileName = " <a href=\"" + uploadPath + "\">" + files2 + "</a>";
+            fileName = " <a href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(files2) + "</a>";
         }
         #region
         string js="<script>"
-        +"window.opener."+"tinyMCE"+".execCommand('mceReplaceContent',false,'"+fileName+"'   )  ;"
+        +"window.opener."+"tinyMCE"+".execCommand('mceReplaceContent',false,'"+HttpUtility.JavaScriptStringEncode(fileName)+"'   )  ;"
         +"self.close(); "
         +"</script>";
         if(Request.QueryString["f"]=="pageform"){
         string cid=Request.QueryString["cid"];
-        this.Page.RegisterClientScriptBlock("uploads", "<script>window.opener.document.getElementById('" + cid + "').value='" + uploadPath + "'; self.close();</script>");}
+        this.Page.RegisterClientScriptBlock("uploads", "<script>window.opener.document.getElementById('" + HttpUtility.JavaScriptStringEncode(cid) + "').value='" + uploadPath + "'; self.close();</script>");}
         else if(Request.QueryString["f"]=="news"){
          string cid=Request.QueryString["cid"];
-        this.Page.RegisterClientScriptBlock("uploads", "<script>window.opener.document.getElementById('" + cid + "').value='" + uploadPath + "'; self.close();</script>");}
+        this.Page.RegisterClientScriptBlock("uploads", "<script>window.opener.document.getElementById('" + HttpUtility.JavaScriptStringEncode(cid) + "').value='" + uploadPath + "'; self.close();</script>");}
         //合同添加附件
         else if (Request.QueryString["f"] == "contract")
         {
             string cid1 = Request.QueryString["cid"];
-            fileName = " <a target=_blank href=\"" + uploadPath + "\">" + (files2 == "" ? filesa : files2) + "</a>";
-            RegisterClientScriptBlock("uploads", "<script>parent.document.getElementById('" + cid1 + "').value='"+fileName+"'; parent.layer.closeAll();</script>");
+            fileName = " <a target=_blank href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(files2 == "" ? filesa : files2) + "</a>";
+            RegisterClientScriptBlock("uploads", "<script>parent.document.getElementById('" + HttpUtility.JavaScriptStringEncode(cid1) + "').value='"+HttpUtility.JavaScriptStringEncode(fileName)+"'; parent.layer.closeAll();</script>");
         }
         else if(Request.QueryString["t"]=="insertimg"){fileName = " <a target=_blank href=\"" + uploadPath + "\"> <img src=" + uploadPath + " style=\"max-width:700px;\" /></a>";
 string js1="<script>"
@@ -78,7 +78,7 @@ string js1="<script>"
              string datenum=System.DateTime.Now.ToString("yyMMddHHmmss");
         string divid="div_"+datenum;
         string cid=Request.QueryString["cid"];
-        string js2="window.opener.AddAttach('" + cid + "','" + divid + "','" + uploadPath + "','" + filesa + "'); self.close();";
+        string js2="window.opener.AddAttach('" + HttpUtility.JavaScriptStringEncode(cid) + "','" + divid + "','" + uploadPath + "','" + HttpUtility.JavaScriptStringEncode(filesa) + "'); self.close();";
         this.Page.RegisterStartupScript("uploads", "<script>" + js2 + "</script>");}
 
         else

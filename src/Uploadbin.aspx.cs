@@ -103,7 +103,7 @@ public class Uploadbin : System.Web.UI.Page
             string aID = "a_" + id;
             string img = "r_" + id;
             string fid = Lid.ToString();
-            strReturn = "window.opener.AddAttach('" + fid + "','" + divID + "','" + url1 + "','" + filename + "');  self.close(); ";
+            strReturn = "window.opener.AddAttach('" + fid + "','" + divID + "','" + HttpUtility.JavaScriptStringEncode(url1) + "','" + HttpUtility.JavaScriptStringEncode(filename) + "');  self.close(); ";
             this.Page.RegisterStartupScript("uploads", "<script>" + strReturn + "</script>");
         }
     }

@@ -52,7 +52,7 @@ public partial class SimpleUpload : System.Web.UI.Page
 
 
 
-                Page.RegisterClientScriptBlock("uploads", "<script>window.opener.setAvtor('" + savePath + "'); self.close();</script>");
+                Page.RegisterClientScriptBlock("uploads", "<script>window.opener.setAvtor('" + HttpUtility.JavaScriptStringEncode(savePath) + "'); self.close();</script>");
             }
 
 
@@ -85,7 +85,7 @@ public partial class SimpleUpload : System.Web.UI.Page
 
 
 
-                Page.RegisterClientScriptBlock("uploads", "<script>window.opener.setAvtor('" + savePath + staffcode + ".jpg'); self.close();</script>");
+                Page.RegisterClientScriptBlock("uploads", "<script>window.opener.setAvtor('" + HttpUtility.JavaScriptStringEncode(savePath + staffcode + ".jpg") + "'); self.close();</script>");
             }
 
         }

@@ -49,7 +49,7 @@ namespace profile.profile
                                           new SqlParameter("@opdate", DateTime.Now) };
 
                 DBHelper.Instance.ExeNonquery(sql, _pms);
-                this.Page.RegisterStartupScript("pop", "<script>parent.location.href='staff_image.aspx?staffid="+staffid+"';</script>");
+                this.Page.RegisterStartupScript("pop", "<script>parent.location.href='staff_image.aspx?staffid="+HttpUtility.JavaScriptStringEncode(staffid)+"';</script>");
             }
         }
     }

@@ -56,7 +56,7 @@ namespace profile.profile.ajax_profile
                 DBHelper.Instance.ExeNonquery(strSql);
             }
 
-            this.Page.RegisterClientScriptBlock("cls", "<script>parent.layer.closeAll();parent.setdept('" + strdeptname + "'); </script>");
+            this.Page.RegisterClientScriptBlock("cls", "<script>parent.layer.closeAll();parent.setdept('" + HttpUtility.JavaScriptStringEncode(strdeptname) + "'); </script>");
         }
 
         private static string SqlIdList(string ids)
