@@ -20,8 +20,8 @@ namespace profile.profile
         private void SaveFile(string vPath = "~/uploads/staff/")
         {
 
-            //上传文件名称要保证唯一，比如说加时间戳等等。这里我取的是绝对时间
-            string fileName = DateTime.Now.ToString("yyyyMMddHHmmss")+".jpg";
+            //上传文件名称要保证唯一，比如说加时间戳等等。这里我取的是绝对时间加GUID（同一秒内的上传不互相覆盖）
+            string fileName = DateTime.Now.ToString("yyyyMMddHHmmss")+Guid.NewGuid().ToString("N")+".jpg";
 
             //给上传文件目录参数Value,并创建文件夹
             string vSavePath = HttpContext.Current.Server.MapPath(vPath);

@@ -20,9 +20,9 @@ namespace profile.profile.ajax_profile
                 try
                 {
                     DBHelper.Instance.ExeNonquery(" insert into hr_profiles2  select * from hr_profiles where staffid in (" + strids + "); ");
+                    DBHelper.Instance.ExeNonquery(" delete from hr_profiles  where staffid in (" + strids + ")");
                 }
                 catch {}
-                DBHelper.Instance.ExeNonquery(" delete from hr_profiles  where staffid in (" + strids + ")");
             }
         }
 
