@@ -47,6 +47,11 @@ public class StaffRecordsTests
         return b.Post(page, form, files);
     }
 
+    /// <summary>The script's string literals that follow "at" (a call's "f(" or ".value="), comma-separated, unescaped.</summary>
+    private static string[] JsArgs(string html, string at) =>
+        Regex.Match(html, Regex.Escape(at) + "'((?:[^'\\\\]|\\\\.)*)'(?:,\\s*'((?:[^'\\\\]|\\\\.)*)')*").Groups.Cast<Group>().Skip(1)
+            .SelectMany(g => g.Captures).OrderBy(c => c.Index).Select(c => Regex.Unescape(c.Value)).ToArray();
+
     /// <summary>A black 24-bit BMP.</summary>
     private static byte[] Bmp(int w, int h)
     {
@@ -346,29 +351,45 @@ public class StaffRecordsTests
     }
 
     [Theory]
-    [InlineData("avtor")]
-    [InlineData("job")]
-    public async Task AvatarUploadSavesAShrunkJpeg(string t)
+    [InlineData("avtor", "A")]
+    [InlineData("avtor", "O'N")]
+    [InlineData("job", "O'J")]
+    public async Task AvatarUploadSavesAShrunkJpeg(string t, string prefix)
     {
-        string code = "A" + U();
+        string code = prefix + U();
         var b = await Browser.Admin();
-        var done = await Upload(b, await b.Get($"/profile/simpleupload.aspx?t={t}&staffcode={code}"), "Button1", ("f", "big.bmp", Bmp(1200, 100)));
+        var done = await Upload(b, await b.Get($"/profile/simpleupload.aspx?t={t}&staffcode={Uri.EscapeDataString(code)}"), "Button1", ("f", "big.bmp", Bmp(1200, 100)));
         string path = t == "avtor" ? "uploads/staff/" + code + ".jpg" : $"uploads/{DateTime.Now:yyyy-MM}/{code}.jpg.jpg";
-        Assert.Contains($"window.opener.setAvtor('{path}')", done.Html);
+        Assert.Equal(new[] { path }, JsArgs(done.Html, "window.opener.setAvtor("));
         Assert.Equal((1000, 83), JpegSize(File.ReadAllBytes(Path.Combine(Web, path))));
         File.Delete(Path.Combine(Web, path));
+    }
+
+    [Fact]
+    public async Task PhotoUploadsInTheSameSecondKeepTheirOwnFiles()
+    {
+        var b = await Browser.Admin();
+        var handler = new Page(System.Net.HttpStatusCode.OK, P + "_uploadfile.ashx", "", null);
+        var sent = new[] { "one", "two" };
+        var replies = await Task.WhenAll(sent.Select(x => b.Post(handler, new Dictionary<string, string>(), new Dictionary<string, (string, byte[])> { ["file"] = (x + ".jpg", Encoding.ASCII.GetBytes(x)) })));
+        var files = replies.Select(r => Path.Combine(Web, "uploads/staff/", Regex.Match(r.Html, "\"id\" : \"([\\w.]+)\"").Groups[1].Value)).ToArray();
+        Assert.Equal(sent, files.Select(File.ReadAllText));
+        foreach (var f in files) File.Delete(f);
     }
 
     [Theory]
     [InlineData("t=customlist&cid=c1", "a.txt", "window.opener.AddAttach('c1',")]
     [InlineData("f=pageform&cid=c2", "a.txt", "window.opener.document.getElementById('c2').value='/profile/uploads/")]
     [InlineData("f=pageform&cid=c3", "a.exe", "禁止上传.exe类型的文件")]
+    [InlineData("t=customlist&cid=c4", "O'Brien.txt", "O'Brien.txt")]
+    [InlineData("f=contract&cid=c5", "R&D's <plan>.txt", "R&D's <plan>.txt</a>")]
     public async Task AttachmentUploadSavesTheFileAndTellsTheOpener(string query, string file, string expect)
     {
         string body = U();
         var b = await Browser.Admin();
         var done = await Upload(b, await b.Get("/profile/SimlpeUploadFile.aspx?" + query), "Button1", ("f", file, Encoding.ASCII.GetBytes(body)));
-        Assert.Contains(expect, done.Html);
+        if (file.Contains('\'')) Assert.EndsWith(expect, System.Net.WebUtility.HtmlDecode(JsArgs(done.Html, query[0] == 't' ? "AddAttach(" : ".value=").Last()));
+        else Assert.Contains(expect, done.Html);
         var url = Regex.Match(done.Html, "/profile/(uploads/[\\w/-]+\\.txt)").Groups[1].Value;
         Assert.Equal(file == "a.exe", url == "");
         if (url != "") Assert.Equal(body, File.ReadAllText(Path.Combine(Web, url)));
@@ -381,10 +402,16 @@ public class StaffRecordsTests
         var b = await Browser.Admin();
         var form = await b.Get("/profile/Uploadbin.aspx?t=customlist");
         Assert.Contains("请选择文件", (await b.Submit(form, "Button1")).Html);
-        var done = await Upload(b, form, "Button1", ("FileUpload1", "b.txt", Encoding.ASCII.GetBytes(body)));
-        var link = Regex.Match(done.Html, "AddAttach\\('\\d+','div_\\d+','(binn.ashx\\?id=\\d+&guid=[\\w-]+)','b.txt'\\)").Groups[1].Value;
-        Assert.Equal(body, (await b.Get("/profile/" + link)).Html);
-        Assert.Equal("", (await b.Get("/profile/" + link.Split('&')[0])).Html);
+        var done = await Upload(b, form, "Button1", ("FileUpload1", "O'Brien b.txt", Encoding.ASCII.GetBytes(body)));
+        var args = JsArgs(done.Html, "AddAttach(");
+        Assert.Equal("O'Brien b.txt", args[3]);
+        var link = Regex.Match(args[2], "^binn.ashx\\?id=(\\d+)&guid=[\\w-]+$");
+        Assert.Equal(body, (await b.Get("/profile/" + link.Value)).Html);
+        Assert.Equal("", (await b.Get("/profile/" + link.Value.Split('&')[0])).Html);
+        Assert.Equal("", (await b.Get("/profile/" + link.Value + "0")).Html);
+        // a contract's attachment links carry the contract's token
+        Db.Execute("insert into hr_contract_doc(docid,guid) values(@d,@g)", ("d", int.Parse(link.Groups[1].Value)), ("g", "ht" + link.Groups[1].Value));
+        Assert.Equal(body, (await b.Get($"/profile/binn.ashx?id={link.Groups[1].Value}&guid=ht{link.Groups[1].Value}")).Html);
     }
 
     [Fact]
@@ -422,13 +449,15 @@ public class StaffRecordsTests
     [InlineData("ajax_profile/change.aspx?id=", "rbl_prop", "实习", "save", "prop")]
     [InlineData("ajax_profile/change_status.aspx?id=", "rbl_status", "离职", "save", "status")]
     [InlineData("ajax_profile/changeDept.aspx?id=", "ddl_dept", "/人事部", "btn_save", "dept")]
-    [InlineData("ajax_profile/changeDept.aspx?staffid=", "ddl_dept", "/人事部", "btn_single", "dept")]
+    [InlineData("ajax_profile/changeDept.aspx?staffid=", "ddl_dept", "R&D's", "btn_single", "dept")]
     public async Task PopupsChangeTheChosenEmployees(string url, string field, string value, string button, string col)
     {
         int a = Staff("C" + U()), c = Staff("C" + U()), untouched = Staff("C" + U());
         string ids = url.EndsWith("staffid=") ? a.ToString() : a + "," + c;
+        if (value == "R&D's") { string tag = value + U(); Dept(tag); value = "/部" + tag; } // a new department with that name
         var b = await Browser.Admin();
-        await b.Submit(await b.Get(P + url + ids), button, (field, value));
+        var done = await b.Submit(await b.Get(P + url + ids), button, (field, value));
+        if (button == "btn_single") Assert.Equal(new[] { value }, JsArgs(done.Html, "parent.setdept("));
         foreach (var id in ids.Split(',')) Assert.Equal(value, Col(int.Parse(id), col));
         Assert.NotEqual(value, Col(untouched, col));
     }
