@@ -89,6 +89,7 @@ public class StaffRecordsTests
         var gone = await b.Submit(await b.Get(P + "staff_staff_addeditprofile.aspx?staffid=" + id), "del");
         Assert.Contains("staff_list.aspx", gone.Html);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_profiles where staffid=@i", ("i", id)));
+        Assert.Contains("该员工不存在", (await b.Get(P + "staff_staff_addeditprofile.aspx?staffid=" + id)).Html);
     }
 
     [Theory]
@@ -181,20 +182,24 @@ public class StaffRecordsTests
     }
 
     [Theory]
-    [InlineData("staff_list.aspx", "export", "txt_displayname", "姓名")]
-    [InlineData("profile_staff_list.aspx", "btn_export", "txt_displayname", "员工号")]
-    [InlineData("staff_staff_advsearch.aspx", "btn_export", "displayname", "员工号")]
-    public async Task ListsExportToExcel(string page, string button, string filter, string header)
+    [InlineData("staff_list.aspx", "export", "txt_displayname", "姓名", "txt_htend2")]
+    [InlineData("profile_staff_list.aspx", "btn_export", "txt_displayname", "员工号", "txt_htend2")]
+    [InlineData("staff_staff_advsearch.aspx", "btn_export", "displayname", "员工号", "txt_birthday2")]
+    public async Task ListsExportToExcel(string page, string button, string filter, string header, string before)
     {
         string tag = "导" + U();
-        Staff(tag);
+        Staff(tag, "birthday,htend='1980-01-01','2020-01-01'");
+        Staff(tag + "后");
         var b = await Browser.Admin();
-        var done = await b.Submit(await b.Get(P + page), button, (filter, tag));
+        var list = await b.Submit(await b.Get(P + page), page.Contains("adv") ? "btn_search" : "search", (filter, tag), (before, "2021-01-01"));
+        var done = await b.Submit(list, button, (filter, tag), (before, "2021-01-01"));
         Assert.Contains("/profile/temp/", done.Location);
+        Assert.NotEqual(done.Location, (await b.Submit(await b.Get(P + page), button, (filter, "无" + tag))).Location);
         var file = Path.Combine(Web, "temp", Path.GetFileName(Uri.UnescapeDataString(done.Location)));
         using var zip = System.IO.Compression.ZipFile.OpenRead(file);
         string all = string.Concat(zip.Entries.Where(e => e.FullName.EndsWith(".xml")).Select(e => new StreamReader(e.Open()).ReadToEnd()));
         Assert.Contains(tag, all);
+        Assert.DoesNotContain(tag + "后", all);
         Assert.Contains(header, all);
     }
 
@@ -236,23 +241,30 @@ public class StaffRecordsTests
     public async Task ViewPrintAndDetailShowTheProfile()
     {
         string code = "V" + U();
-        int id = Staff(code, "birthday,title,htend='1990-03-04','经理','2030-01-01'");
-        Db.Execute("insert into hr_history(uid,edu,tech,other) values(@i,E'小学\\n大学','焊工','无')", ("i", id));
+        int id = Staff(code, "birthday,title,htend,address='1990-03-04','经理','2030-01-01','R&D <Sales>'");
+        Db.Execute("insert into hr_history(uid,edu,tech,other) values(@i,E'小学\\n大学','焊工 <初级>','无')", ("i", id));
+        Db.Execute("insert into hr_contracts(staffid,displayname,contractname) values(@i,'x','无期 <合同>')", ("i", id));
         var b = await Browser.Admin();
         var view = await b.Get(P + "Staff_View.aspx?staffid=" + id);
         Assert.Contains(code, view.Html);
         Assert.Contains("小学<br>大学", view.Html);
         Assert.Contains("焊工", view.Html);
         Assert.Contains("2030-01-01", view.Html);
+        Assert.Contains("R&amp;D &lt;Sales&gt;", view.Html);
+        Assert.Contains("焊工 &lt;初级&gt;", view.Html);
+        Assert.Contains("<td>无期 &lt;合同&gt;</td><td></td><td></td>", view.Html);
 
         var print = await b.Get(P + "print.aspx?staffid=" + id + "&filetype=doc");
         Assert.Contains("小学<br>大学", print.Html);
+        Assert.Contains("R&amp;D &lt;Sales&gt;", print.Html);
+        Assert.Contains("焊工 &lt;初级&gt;", print.Html);
         Assert.Contains("<script>doc();</script>", print.Html);
 
         var detail = await b.Get(P + "profile_detail.aspx?staffid=" + id);
         Assert.Contains("经理", detail.Html);
         Assert.Contains("1990-03-04", detail.Html);
         Assert.Contains("nopic.jpg", detail.Html);
+        Assert.Contains("R&amp;D &lt;Sales&gt;", detail.Html);
         Assert.Contains(code, (await b.Get(P + "staff_gen_staffcard.aspx?id=" + id)).Html);
     }
 
@@ -405,6 +417,7 @@ public class StaffRecordsTests
         string tag = U();
         int a = Staff("K" + tag, "title,htend='专员','2031-05-06'"), c = Staff("K2" + tag);
         Db.Execute("insert into hr_history(uid,works) values(@i,'某厂')", ("i", a));
+        Db.Execute("insert into hr_contracts(staffid,displayname,contractname) values(@i,'x','无期')", ("i", c));
         int ht = Convert.ToInt32(Db.Scalar("insert into hr_contracts(staffid,displayname,contractname,endtime) values(@i,'x','合同" + tag + "','2031-01-01') returning id", ("i", a)));
         Db.Execute("insert into hr_contract_doc(contractid,docid,guid) values(@h,77,'g77')", ("h", ht));
         int lid = Convert.ToInt32(Db.Scalar("insert into hr_courses(coursename,begintime) values('课" + tag + "','2026-01-02') returning id"));
@@ -414,6 +427,7 @@ public class StaffRecordsTests
         Assert.Contains("\"expireto\":\"2031-05-06\"", js);
         Assert.Contains("某厂", js);
         Assert.Contains("合同" + tag, js);
+        Assert.Contains("\"contractname\":\"无期\",", js);
         Assert.Contains("Binn.ashx?id=77&guid=g77", js.Replace("\\u0026", "&"));
         Assert.Contains("课" + tag, js);
     }

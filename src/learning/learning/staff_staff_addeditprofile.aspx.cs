@@ -375,7 +375,12 @@ namespace learning.learning
             string sql = " select * from hr_profiles where staffid=" + SqlNumber(catid) + "; ";
             DataSet dscs = DBHelper.Instance.ExeDataSet(sql);
             DataTable dt = dscs.Tables[0];
-            // Rows[0] requires the query to return a row for the given staffid.
+            // A staffid with no row (deleted, or not a number) shows a message and goes back to the list.
+            if (dt.Rows.Count == 0)
+            {
+                Helper.Result(this, "该员工不存在", "staff_list.aspx");
+                return;
+            }
             DataRow dr = dt.Rows[0];
 
             // 根据记录恢复表单

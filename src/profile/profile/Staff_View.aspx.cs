@@ -144,7 +144,7 @@ namespace profile.profile
                             }
                             else
                             {
-                                ((Label)ctrl).Text = fieldValue;
+                                ((Label)ctrl).Text = HttpUtility.HtmlEncode(fieldValue);
                             }
                             break;
                         case "DropDownList":
@@ -175,7 +175,7 @@ namespace profile.profile
                     }
                 }
                 string staffcode1 = row["staffcode"].ToString();
-                this.lbl_avtor.Text = string.Format("<a target=_blank href=../uploads/staff/{0}.jpg>" + "<img id=avtor  class='img-thumbnail' src=../uploads/staff/{0}.jpg></a>", staffcode1);
+                this.lbl_avtor.Text = string.Format("<a target=_blank href=\"../uploads/staff/{0}.jpg\">" + "<img id=avtor  class='img-thumbnail' src=\"../uploads/staff/{0}.jpg\"></a>", HttpUtility.HtmlAttributeEncode(Uri.EscapeDataString(staffcode1)));
 
             }
 
@@ -187,12 +187,12 @@ namespace profile.profile
             if (dt.Rows.Count > 0)
             {
                 DataRow row = dt.Rows[0];
-                edu.Text = row["edu"].ToString().Replace("\n", "<br>");
-                works.Text = row["works"].ToString().Replace("\n", "<br>"); ;
-                spec.Text = row["tech"].ToString().Replace("\n", "<br>"); ;
-                promote.Text = row["promote"].ToString().Replace("\n", "<br>");
-                jc.Text = row["jc"].ToString().Replace("\n", "<br>");
-                prev.Text = row["other"].ToString().Replace("\n", "<br>");
+                edu.Text = HttpUtility.HtmlEncode(row["edu"].ToString()).Replace("\n", "<br>");
+                works.Text = HttpUtility.HtmlEncode(row["works"].ToString()).Replace("\n", "<br>"); ;
+                spec.Text = HttpUtility.HtmlEncode(row["tech"].ToString()).Replace("\n", "<br>"); ;
+                promote.Text = HttpUtility.HtmlEncode(row["promote"].ToString()).Replace("\n", "<br>");
+                jc.Text = HttpUtility.HtmlEncode(row["jc"].ToString()).Replace("\n", "<br>");
+                prev.Text = HttpUtility.HtmlEncode(row["other"].ToString()).Replace("\n", "<br>");
 
 
             }
@@ -211,11 +211,11 @@ namespace profile.profile
                 contrID = trow["contrID"].ToString();
                 attachs = "";
                 build.Append("<tr>");
-                build.Append("<td>" + trow["contracttype"] + "</td>");
-                build.Append("<td>" + trow["contractno"] + "</td>");
-                build.Append("<td>" + trow["contractname"] + "</td>");
-                build.Append("<td>" + trow["contractstatus"] + "</td>");
-                build.Append("<td>" + DateTime.Parse(trow["endtime"].ToString()).ToString("yyyy-MM-dd") + "</td>");
+                build.Append("<td>" + HttpUtility.HtmlEncode(trow["contracttype"].ToString()) + "</td>");
+                build.Append("<td>" + HttpUtility.HtmlEncode(trow["contractno"].ToString()) + "</td>");
+                build.Append("<td>" + HttpUtility.HtmlEncode(trow["contractname"].ToString()) + "</td>");
+                build.Append("<td>" + HttpUtility.HtmlEncode(trow["contractstatus"].ToString()) + "</td>");
+                build.Append("<td>" + (trow["endtime"].ToString() == "" ? "" : DateTime.Parse(trow["endtime"].ToString()).ToString("yyyy-MM-dd")) + "</td>");
                 DataRow[] rows = docs.Select("contractid=" + contrID);
                 int i = 1;
                 foreach (DataRow row in rows)

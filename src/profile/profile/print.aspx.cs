@@ -102,7 +102,7 @@ namespace profile.profile
                             }
                             else
                             {
-                                ((Label)c).Text = i;
+                                ((Label)c).Text = HttpUtility.HtmlEncode(i);
 
                             }
 
@@ -140,8 +140,8 @@ namespace profile.profile
 
 
 
-                string staffcode = dr["staffcode"] + "";
-                lbl_avtor.Text = "<a target=_blank href=../uploads/staff/" + staffcode + ".jpg><img id=avtor  class='img-thumbnail' src=../uploads/staff/" + staffcode + ".jpg></a>";
+                string staffcode = HttpUtility.HtmlAttributeEncode(Uri.EscapeDataString(dr["staffcode"] + ""));
+                lbl_avtor.Text = "<a target=_blank href=\"../uploads/staff/" + staffcode + ".jpg\"><img id=avtor  class='img-thumbnail' src=\"../uploads/staff/" + staffcode + ".jpg\"></a>";
             }
         }
 
@@ -152,12 +152,12 @@ namespace profile.profile
             if (dt.Rows.Count > 0)
             {
                 DataRow dr = dt.Rows[0];
-                edu.Text = (dr["edu"] + "").Replace("\n", "<br>");
-                works.Text = (dr["works"] + "").Replace("\n", "<br>");
-                tech.Text = (dr["tech"] + "").Replace("\n", "<br>");
-                promote.Text = (dr["promote"] + "").Replace("\n", "<br>");
-                jc.Text = (dr["jc"] + "").Replace("\n", "<br>");
-                other.Text = (dr["other"] + "").Replace("\n", "<br>");
+                edu.Text = HttpUtility.HtmlEncode(dr["edu"] + "").Replace("\n", "<br>");
+                works.Text = HttpUtility.HtmlEncode(dr["works"] + "").Replace("\n", "<br>");
+                tech.Text = HttpUtility.HtmlEncode(dr["tech"] + "").Replace("\n", "<br>");
+                promote.Text = HttpUtility.HtmlEncode(dr["promote"] + "").Replace("\n", "<br>");
+                jc.Text = HttpUtility.HtmlEncode(dr["jc"] + "").Replace("\n", "<br>");
+                other.Text = HttpUtility.HtmlEncode(dr["other"] + "").Replace("\n", "<br>");
             }
 
         }

@@ -67,7 +67,7 @@ namespace profile.profile
                         }
                         else
                         {
-                            txt.Text = dr[txt.ID.Split('_')[1]].ToString();
+                            txt.Text = HttpUtility.HtmlEncode(dr[txt.ID.Split('_')[1]].ToString());
                         }
 
 
@@ -88,7 +88,8 @@ namespace profile.profile
 
                         if (System.IO.File.Exists(Server.MapPath(imgurl)))
                         {
-                            avtor.Text = "<a target=_blank href=" + imgurl + "><img id=avtor  class='img-thumbnail' src=" + imgurl + "></a>";
+                            imgurl = HttpUtility.HtmlAttributeEncode("../uploads/staff/" + Uri.EscapeDataString(staffcode) + ".jpg");
+                            avtor.Text = "<a target=_blank href=\"" + imgurl + "\"><img id=avtor  class='img-thumbnail' src=\"" + imgurl + "\"></a>";
                         }
                         else
                         {

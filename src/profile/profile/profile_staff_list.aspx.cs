@@ -119,7 +119,7 @@ namespace profile.profile
             }
             if (txt_displayname.Text != "")
             {
-                sqlWhere += " and  displayname+enname+mobile  like '" + SqlSafe(txt_displayname.Text) + "%' ";
+                sqlWhere += " and  isnull(displayname,'')+isnull(enname,'')+isnull(mobile,'')  like '" + SqlSafe(txt_displayname.Text) + "%' ";
             }
             if (ddl_sex.SelectedIndex != 0)
             {
@@ -348,7 +348,7 @@ leaveto 离职去向
             {
                 System.IO.Directory.CreateDirectory(tgx);
             }
-            string filename = "员工列表.xlsx";
+            string filename = Guid.NewGuid() + ".xlsx";
 
             ExcelHelper.TableToExcel(ds.Tables[0], "../temp/" + filename);
 

@@ -291,13 +291,33 @@ namespace profile.profile
             {
                 sql += " and status=" + AddParam(paras, ddl_status.SelectedItem.Value);
             }
+            if (ddl_sex.SelectedIndex != 0)
+            {
+                sql += " and  sex=" + AddParam(paras, ddl_sex.SelectedItem.Value);
+            }
+            if (txt_leavedate1.Text != "")
+            {
+                sql += " and  leavedate>=" + AddParam(paras, txt_leavedate1.Text) + " ";
+            }
+            if (txt_leavedate2.Text != "")
+            {
+                sql += " and  ( leavedate<=" + AddParam(paras, txt_leavedate2.Text) + " )";
+            }
+            if (txt_htend1.Text != "")
+            {
+                sql += " and  htend>=" + AddParam(paras, txt_htend1.Text) + " ";
+            }
+            if (txt_htend2.Text != "")
+            {
+                sql += " and  ( htend<=" + AddParam(paras, txt_htend2.Text) + " )";
+            }
 
             sql += " order by staffid desc ";
 
             DataSet ds = ExeDataSet(sql, paras.ToArray());
 
 
-            string filename = System.DateTime.Now.ToString("yyyyMmddHHmmss") + ".xlsx";
+            string filename = System.Guid.NewGuid() + ".xlsx";
             ExcelHelper.TableToExcel(ds.Tables[0], "../temp/" + filename);
             Response.Redirect("../temp/" + filename);
 

@@ -171,6 +171,23 @@ namespace profile.profile
 
 
             }
+            if (txt_birthday1.Text != "")
+            {
+                sql += " and birthday>='" + txt_birthday1.Text.Replace("'", "''") + "'";
+            }
+            if (txt_birthday2.Text != "")
+            {
+                sql += " and birthday<='" + txt_birthday2.Text.Replace("'", "''") + "'";
+            }
+
+            if (txt_ht1.Text != "")
+            {
+                sql += " and htend>='" + txt_ht1.Text.Replace("'", "''") + "'";
+            }
+            if (txt_ht2.Text != "")
+            {
+                sql += " and htend<='" + txt_ht2.Text.Replace("'", "''") + "'";
+            }
             sql += " order by staffid desc ";
 
             string filename = Guid.NewGuid().ToString() + ".xlsx";

@@ -42,7 +42,7 @@ namespace profile.profile.ajax
                 hi.contractstatus = dr["contractstatus"].ToString();
                 hi.contractno = dr["contractno"].ToString();
                 hi.contracttype = dr["contracttype"].ToString();
-                hi.endtime = DateTime.Parse(dr["endtime"].ToString()).ToString("yyyy-MM-dd");
+                hi.endtime = dr["endtime"].ToString() == "" ? "" : DateTime.Parse(dr["endtime"].ToString()).ToString("yyyy-MM-dd");
                 string strtext = "";
                 DataRow[] drss = ds.Tables[3].Select("contractid=" + dr["contrid"] + "");
                 int i = 1;
