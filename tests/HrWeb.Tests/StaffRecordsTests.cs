@@ -164,9 +164,10 @@ public class StaffRecordsTests
     public async Task StaffListForADepartmentAdminShowsOnlyTheirDepartments()
     {
         int dept = Dept(U());
-        int mine = Staff("M" + U(), "deptid=" + dept), other = Staff("O" + U());
+        int mine = Staff("M" + U(), "deptid,title=" + dept + ",'R&D <经理>'"), other = Staff("O" + U());
         var page = await (await User("hr profile", dept)).Get(P + "staff_list.aspx");
         Assert.Contains("staffid=" + mine + "\"", page.Html);
+        Assert.Contains("<td>R&amp;D &lt;经理&gt;</td>", page.Html);
         Assert.DoesNotContain("staffid=" + other + "\"", page.Html);
         Assert.DoesNotContain("txt_dept_key", page.Html);
         Assert.DoesNotContain("无权访问", page.Html);
@@ -253,6 +254,8 @@ public class StaffRecordsTests
         Assert.Contains("R&amp;D &lt;Sales&gt;", view.Html);
         Assert.Contains("焊工 &lt;初级&gt;", view.Html);
         Assert.Contains("<td>无期 &lt;合同&gt;</td><td></td><td></td>", view.Html);
+        Assert.Equal(System.Net.HttpStatusCode.OK, (await b.Get(P + "Staff_View.aspx?staffid=0")).Status);
+        Assert.Equal(System.Net.HttpStatusCode.OK, (await b.Get(P + "print.aspx?staffid=0")).Status);
 
         var print = await b.Get(P + "print.aspx?staffid=" + id + "&filetype=doc");
         Assert.Contains("小学<br>大学", print.Html);

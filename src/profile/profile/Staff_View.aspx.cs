@@ -109,7 +109,7 @@ namespace profile.profile
             //desp 加载员工档案资料
             string ctrlType = "";
             string fieldValue = "";
-            DataRow row = dt_user.Rows[0];
+            DataRow row = dt_user.Rows.Count > 0 ? dt_user.Rows[0] : null;
             if (row != null)
             {
                 foreach (Control ctrl in pnl.Controls)

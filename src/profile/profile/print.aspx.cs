@@ -62,7 +62,7 @@ namespace profile.profile
         {
             string part = "";
             string i = "";
-            DataRow dr = dt_user.Rows[0];
+            DataRow dr = dt_user.Rows.Count > 0 ? dt_user.Rows[0] : null;
             if (dr != null)
             {
                 foreach (System.Web.UI.Control c in pnl.Controls)

@@ -63,18 +63,18 @@
         </LayoutTemplate>
         <ItemTemplate>
             <tr>
-                <td><%# Eval("staffcode") %></td>
-                <td><a href="staff_staff_addeditprofile.aspx?staffid=<%# Eval("staffid") %>"><%# Eval("displayname") %></a></td>
-                <td><%# Eval("enname") %></td>
-                <td><%# Eval("sex") %></td>
-                <td><%# Eval("dept") %></td>
-                <td><%# Eval("title") %></td>
-                <td><%# Eval("position") %></td>
-                <td><%# Eval("study") %></td>
-                <td><%# Eval("mobile") %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("staffcode")) %></td>
+                <td><a href="staff_staff_addeditprofile.aspx?staffid=<%# Eval("staffid") %>"><%# HttpUtility.HtmlEncode(Eval("displayname")) %></a></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("enname")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("sex")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("dept")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("title")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("position")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("study")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("mobile")) %></td>
                 <td><%# FormatDate(Eval("birthday")) %></td>
                 <td><%# FormatDate(Eval("joinin")) %></td>
-                <td><%# Eval("status") %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("status")) %></td>
             </tr>
         </ItemTemplate>
         <EmptyDataTemplate><p>没有员工</p></EmptyDataTemplate>

@@ -54,21 +54,21 @@
         <ItemTemplate>
             <tr>
                 <td><input type="checkbox" class="staffid" value="<%# Eval("staffid") %>" /></td>
-                <td><%# Eval("staffcode") %></td>
-                <td><a href="staff_staff_addeditprofile.aspx?staffid=<%# Eval("staffid") %>"><%# Eval("displayname") %></a></td>
-                <td><%# Eval("enname") %></td>
-                <td><%# Eval("sex") %></td>
-                <td><%# Eval("fulldeptname") %></td>
-                <td><%# Eval("title") %></td>
-                <td><%# Eval("position") %></td>
-                <td><%# Eval("rank") %></td>
-                <td><%# Eval("study") %></td>
-                <td><%# Eval("tel") %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("staffcode")) %></td>
+                <td><a href="staff_staff_addeditprofile.aspx?staffid=<%# Eval("staffid") %>"><%# HttpUtility.HtmlEncode(Eval("displayname")) %></a></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("enname")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("sex")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("fulldeptname")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("title")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("position")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("rank")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("study")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("tel")) %></td>
                 <td><%# FormatDate(Eval("birthday")) %></td>
                 <td><%# FormatDate(Eval("joinin")) %></td>
                 <td><%# FormatDate(Eval("expireto")) %></td>
-                <td><%# Eval("prop") %></td>
-                <td><%# Eval("status") %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("prop")) %></td>
+                <td><%# HttpUtility.HtmlEncode(Eval("status")) %></td>
                 <td><a href="Staff_View.aspx?staffid=<%# Eval("staffid") %>" target="_blank">查看</a> <a href="print.aspx?staffid=<%# Eval("staffid") %>" target="_blank">打印</a> <a href="print.aspx?staffid=<%# Eval("staffid") %>&amp;filetype=doc" target="_blank">导出Word</a></td>
             </tr>
         </ItemTemplate>
