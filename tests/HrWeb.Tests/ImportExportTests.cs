@@ -42,7 +42,7 @@ public class ImportExportTests
     private static string Cell(int c) => (c >= 26 ? ((char)('A' + c / 26 - 1)).ToString() : "") + (char)('A' + c % 26);
 
     /// <summary>The plainest .xlsx: one sheet of inline strings; an empty row stays empty.</summary>
-    private static byte[] Xlsx(params string[][] rows)
+    internal static byte[] Xlsx(params string[][] rows)
     {
         const string rel = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
         var ms = new MemoryStream();
@@ -68,14 +68,16 @@ public class ImportExportTests
     }
 
     /// <summary>Posts file to the upload page (Button1); returns the answer's html.</summary>
-    private static async Task<string> Upload(string page, string fileName, byte[] file, params (string, string)[] fields)
+    private static async Task<string> Upload(string page, string fileName, byte[] file, params (string, string)[] fields) => await Upload(false, page, fileName, file, fields);
+
+    private static async Task<string> Upload(bool fails, string page, string fileName, byte[] file, params (string, string)[] fields)
     {
         var b = await Browser.Admin();
         var form = await b.Get(P + page);
         var post = new Dictionary<string, string> { ["Button1"] = "x" };
         foreach (var (k, v) in fields) post[k] = v;
         var res = await b.Post(form, post, file == null ? null : new Dictionary<string, (string, byte[])> { ["FileUpload1"] = (fileName, file) });
-        Assert.Equal(HttpStatusCode.OK, res.Status);
+        Assert.Equal(fails ? HttpStatusCode.InternalServerError : HttpStatusCode.OK, res.Status);
         return res.Html;
     }
 
@@ -141,8 +143,9 @@ public class ImportExportTests
     }
 
     [Fact]
-    public async Task ImportRefusesAFileThatIsNotExcel()
+    public async Task ImportRefusesNoFileOrAFileThatIsNotExcel()
     {
+        Assert.Contains("请选择文件", await Upload("staff_staff_Import.aspx", null, null));
         string a = U("X");
         byte[] file = Xlsx(ExportHeaders.Split(','), Row(ExportHeaders, ("中文姓名", "不导入"), ("员工号", a)));
         string html = await Upload("staff_staff_Import.aspx", "profiles.txt", file);
@@ -212,12 +215,19 @@ public class ImportExportTests
         Assert.Equal(2L, (long)Db.Scalar("select count(*) from hr_profiles where staffid in (@a,@b)", ("a", id), ("b", id + 1)));
     }
 
-    [Fact]
-    public async Task ProfileImportWithoutAFileClearsNothing()
+    [Theory]
+    [InlineData(null, "")]
+    [InlineData("profiles.txt", "请上传Excel文件(.xls或.xlsx)")]
+    [InlineData("profiles.xlsx", null)]
+    public async Task ProfileImportWithoutAGoodFileClearsNothing(string fileName, string message)
     {
-        string html = await Upload("Import_Profile.aspx", null, null, ("cb_del", "on"));
+        string a = U("P");
+        byte[] file = fileName == null ? null : Xlsx(ProfileHeaders.Split(','), Row(ProfileHeaders, ("员工ID", (700000 + Random.Shared.Next(200000)).ToString()), ("中文姓名", "档案丙"), ("员工号", a), ("入职日期", message == null ? "待定" : "2018-03-04")));
+        string html = await Upload(message == null, "Import_Profile.aspx", fileName, file, ("cb_del", "on"));
+        Assert.Contains(message ?? "", html);
         Assert.DoesNotContain("操作成功", html);
         Assert.Equal(1L, Count("1001"));
+        Assert.Equal(0L, Count(a));
     }
 
     // ---- J-PS-21: the fields of the profile export ----
@@ -262,7 +272,7 @@ public class ImportExportTests
         foreach (var (code, month, total) in new[] { (a, 11, 5101.5), (c, 11, 5202.0), (other, 12, 5303.0) })
             Db.Execute("insert into hr_salary(staffcode,displayname,dept,basic,total,year,month) values(@c,@c,'薪资部',5000,@t,@y,@m)", ("c", code), ("t", total), ("y", year), ("m", month));
         var (location, file) = await Download("staff_print_list.aspx", ("ddl_year", year.ToString()), ("ddl_month", "11"));
-        Assert.Equal("/profile/temp/salary_detail.xls", location);
+        Assert.Matches("^/profile/temp/[-0-9a-f]{36}\\.xls$", location);
         string latin = Encoding.Latin1.GetString(file), utf16 = Encoding.Unicode.GetString(file) + Encoding.Unicode.GetString(file, 1, file.Length - 1);
         Assert.Contains(a, latin);
         Assert.Contains(c, latin);

@@ -16,21 +16,29 @@ namespace profile.profile
 
             if (FileUpload1.HasFile)
             {
-                filepath = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
-                FileUpload1.SaveAs(Server.MapPath(filepath));
-
-                //先清理数据
-                if (cb_del.Checked)
+                string ext = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).ToLowerInvariant();
+                if (ext != ".xls" && ext != ".xlsx")
                 {
-                    DBHelper.Instance.ExeNonquery(" truncate table hr_profiles ");
-
+                    Helper.Result(this, "请上传Excel文件(.xls或.xlsx)");
+                    return;
                 }
+                filepath = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ext;
+                FileUpload1.SaveAs(Server.MapPath(filepath));
 
             }
             if (filepath == "")
                 return;
             System.Data.DataTable DT = ExcelHelper.ExcelToTable(filepath);
-            BuckCopy("hr_profiles", DT);
+            using (System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(Helper.GetCon("connectionString")))
+            {
+                con.Open();
+                System.Data.SqlClient.SqlTransaction tran = con.BeginTransaction();
+                //先清理数据（与导入同在一个事务中，导入失败则不清理）
+                if (cb_del.Checked)
+                    new System.Data.SqlClient.SqlCommand(" truncate table hr_profiles ", con, tran).ExecuteNonQuery();
+                BuckCopy("hr_profiles", DT, tran);
+                tran.Commit();
+            }
 
             Helper.Result(this, "操作成功");
 
@@ -41,9 +49,9 @@ namespace profile.profile
         /// </summary>
         /// <param name="strTableName"></param>
         /// <param name="dtData"></param>
-        public void BuckCopy(string strTableName, System.Data.DataTable dtData)
+        /// <param name="tran">清理数据所在的事务</param>
+        public void BuckCopy(string strTableName, System.Data.DataTable dtData, System.Data.SqlClient.SqlTransaction tran)
         {
-            string strCon = Helper.GetCon("connectionString");
             System.Data.DataTable table = new System.Data.DataTable();
             System.Collections.Generic.List<string[]> list = new System.Collections.Generic.List<string[]>();
             //xls列名和库中的列名
@@ -106,7 +114,7 @@ namespace profile.profile
             list.Add(new string[2] { "prev8", "预留字段8" });
             list.Add(new string[2] { "note", "备注" });
             
-            using (System.Data.SqlClient.SqlBulkCopy sqlBulkCopy = new System.Data.SqlClient.SqlBulkCopy(strCon, System.Data.SqlClient.SqlBulkCopyOptions.KeepIdentity))
+            using (System.Data.SqlClient.SqlBulkCopy sqlBulkCopy = new System.Data.SqlClient.SqlBulkCopy(tran.Connection, System.Data.SqlClient.SqlBulkCopyOptions.KeepIdentity, tran))
             {
                 sqlBulkCopy.DestinationTableName = strTableName;
                 for (int i = 0; i < list.Count; i++)

@@ -11,11 +11,8 @@ namespace profile.profile
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!Page.IsPostBack)
-            {
-                if (!RoleHelper.CanViewLearning)
-                    Helper.Result(this.Page, "无权访问", "default.aspx");
-            }
+            if (!RoleHelper.CanViewLearning)
+                Helper.Result(this.Page, "无权访问", "default.aspx");
         }
 
         public string GetCss(string url)

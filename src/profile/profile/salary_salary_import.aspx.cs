@@ -57,20 +57,15 @@ namespace profile.profile
             string path = "";
             if (FileUpload1.HasFile)
             {
-                path = "../temp/" + System.DateTime.Now.ToString("yyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                string ext = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).ToLowerInvariant();
+                if (ext != ".xls" && ext != ".xlsx")
+                {
+                    Helper.Result(this, "请上传Excel文件(.xls或.xlsx)");
+                    return;
+                }
+                path = "../temp/" + System.DateTime.Now.ToString("yyMMddHHmmss") + ext;
 
                 FileUpload1.SaveAs(Server.MapPath(path));
-
-                //只删除导入的年月
-                if (cb_del.Checked)
-                {
-
-                    DBHelper.Instance.ExeNonquery(" delete from hr_salary where year=@year and month=@month", new SqlParameter[] {
-                        new SqlParameter("@year", int.Parse(ddl_year.Text)),
-                        new SqlParameter("@month", int.Parse(ddl_month.Text))
-                    });
-
-                }
 
             }
             if (path == "")  return;
@@ -79,6 +74,17 @@ namespace profile.profile
             DataTable dt = ExcelHelper.ExcelToTable(path);
 
             BuckCopy("hr_salary", dt);
+
+            //只删除导入的年月（新导入的行年月仍为空，不会被删除）
+            if (cb_del.Checked)
+            {
+
+                DBHelper.Instance.ExeNonquery(" delete from hr_salary where year=@year and month=@month", new SqlParameter[] {
+                    new SqlParameter("@year", int.Parse(ddl_year.Text)),
+                    new SqlParameter("@month", int.Parse(ddl_month.Text))
+                });
+
+            }
 
             //检查数据有效性
             string sql = "";

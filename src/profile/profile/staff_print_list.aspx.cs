@@ -177,7 +177,7 @@ dept ,
                 shape.ShapeType = 20;
                 shape.LineStyle = NPOI.SS.UserModel.LineStyle.DashDotDotSys;
             }
-            string filepath = "../temp/salary_detail.xls";
+            string filepath = "../temp/" + Guid.NewGuid() + ".xls";
             FileStream fs = new FileStream(Server.MapPath(filepath), FileMode.Create);
             workbook.Write(fs);
             fs.Close();

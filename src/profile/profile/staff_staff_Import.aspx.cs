@@ -40,7 +40,11 @@ namespace profile.profile
                 url="../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ext;
                 FileUpload1.SaveAs(Server.MapPath(url));
             }
-            
+            if (url == "")
+            {
+                Helper.Result(this, "请选择文件");
+                return;
+            }
             DataTable dt = ExcelHelper.ExcelToTable(url);
             //员工列表导出的表头（姓名、员工号…）：按员工号逐行新增或更新
             if (!dt.Columns.Contains("中文姓名"))
