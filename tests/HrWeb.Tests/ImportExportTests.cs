@@ -107,7 +107,7 @@ public class ImportExportTests
         Db.Execute("insert into hr_profiles(staffcode,displayname,deptid,dept,joinin,rank) values(@c,'导出甲',@d,'x','2019-04-05','P3')", ("c", a), ("d", deptid));
         Db.Execute("insert into hr_profiles(staffcode,displayname) values(@c,'导出乙')", ("c", c));
         var (location, file) = await Download("staff_staff_export.aspx");
-        Assert.Matches("^/profile/temp/\\d{14}\\.xlsx$", location);
+        Assert.Matches("^/profile/temp/[-0-9a-f]{36}\\.xlsx$", location);
         string text = XlsxText(file);
         foreach (string h in ExportHeaders.Split(','))
             Assert.Contains(">" + h + "<", text);

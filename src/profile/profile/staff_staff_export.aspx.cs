@@ -103,7 +103,7 @@ prev5 as 预留字段5
 ";
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
 
-            string filename = DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
+            string filename = Guid.NewGuid() + ".xlsx";
             ExcelHelper.TableToExcel(ds.Tables[0], "../temp/" + filename);
             Response.Redirect("../temp/" + filename);
         }
