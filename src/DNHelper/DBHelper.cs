@@ -24,12 +24,12 @@ public class DBHelper
     }
 
     /// <summary>Every result set of the batch, one table each.</summary>
-    public DataSet ExeDataSet(string sql)
+    public DataSet ExeDataSet(string sql, params SqlParameter[] parms)
     {
         using (SqlConnection con = new SqlConnection(Helper.GetCon()))
         {
             DataSet ds = new DataSet();
-            new SqlDataAdapter(sql, con).Fill(ds);
+            new SqlDataAdapter(CreateCommand(con, sql, parms)).Fill(ds);
             return ds;
         }
     }

@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace profile.profile
 {
@@ -173,25 +174,25 @@ namespace profile.profile
             }
             if (txt_birthday1.Text != "")
             {
-                sql += " and birthday>='" + txt_birthday1.Text.Replace("'", "''") + "'";
+                sql += " and birthday>=@birthday1";
             }
             if (txt_birthday2.Text != "")
             {
-                sql += " and birthday<='" + txt_birthday2.Text.Replace("'", "''") + "'";
+                sql += " and birthday<=@birthday2";
             }
 
             if (txt_ht1.Text != "")
             {
-                sql += " and htend>='" + txt_ht1.Text.Replace("'", "''") + "'";
+                sql += " and htend>=@ht1";
             }
             if (txt_ht2.Text != "")
             {
-                sql += " and htend<='" + txt_ht2.Text.Replace("'", "''") + "'";
+                sql += " and htend<=@ht2";
             }
             sql += " order by staffid desc ";
 
             string filename = Guid.NewGuid().ToString() + ".xlsx";
-            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql, new SqlParameter("@birthday1", txt_birthday1.Text), new SqlParameter("@birthday2", txt_birthday2.Text), new SqlParameter("@ht1", txt_ht1.Text), new SqlParameter("@ht2", txt_ht2.Text));
             ExcelHelper.TableToExcel(ds.Tables[0], "../temp/"+filename);
             Response.Redirect("../temp/" + filename);
         }
