@@ -23,7 +23,7 @@ public class AttendanceTests
     [InlineData("hr_kqtype.aspx", "hr_kqtype", "")]
     public async Task AddTypeNeedsAColourAndShowsInTheListAndTheLegend(string page, string table, string color)
     {
-        string name = "类" + U();
+        string name = "类&" + U(), shown = System.Net.WebUtility.HtmlEncode(name);
         var b = await Browser.Admin();
         bool bc = table == "hr_bc";
         var res = await b.Submit(await b.Get(P + page), "btn_add", ("txt_name", name), ("ddl_color", color),
@@ -37,9 +37,10 @@ public class AttendanceTests
         Assert.True(res.RedirectsTo(P + page), res.Html);
         string saved = table == "hr_bc" ? "value1||'|'||value2||'|'||color" : "fullname||'|'||note||'|'||color";
         Assert.Equal((table == "hr_bc" ? "08:30|17:30|" : "全" + name + "|注|") + color, Db.Scalar($"select {saved} from {table} where name=@n", ("n", name)));
-        Assert.Contains(name, (await b.Get(P + page)).Html);
+        Assert.Contains(">" + shown + "</span>", (await b.Get(P + page)).Html);
         var cal = await b.Get(P + (table == "hr_bc" ? "bc_list.aspx" : "hr_kqlist.aspx"));
-        Assert.Contains("data-name=\"" + name + "\" data-color=\"" + color + "\"", cal.Html);
+        Assert.Contains("data-name=\"" + shown + "\" data-color=\"" + color + "\"", cal.Html);
+        Assert.Contains(">" + shown + "</span>", cal.Html);
     }
 
     [Theory]
@@ -70,12 +71,12 @@ public class AttendanceTests
     {
         string tag = U(), a = "A" + tag, c = "C" + tag, other = "部" + tag;
         int year = DateTime.Now.Year - 1, last = DateTime.DaysInMonth(year, 2);
-        Db.Execute("insert into hr_profiles(staffcode,displayname,dept,status) values(@a,@a,'人事部','在职'),(@c,@c,@o,'在职')", ("a", a), ("c", c), ("o", other));
+        Db.Execute("insert into hr_profiles(staffcode,displayname,dept,status) values(@a,@a,'人事部','在职'),(@c,@c||' & Co',@o,'在职')", ("a", a), ("c", c), ("o", other));
         void Day(string code, DateTime day, string name) =>
             Db.Execute($"insert into {table}(displayname,staffcode,datetime,name,color) values(@c,@c,@d,@n,'#00a65a')", ("c", code), ("d", day), ("n", name));
         Day(a, new DateTime(year, 2, last), "末" + tag);
         Day(a, new DateTime(year, 3, 1), "三" + tag);
-        Day(c, new DateTime(year, 2, 10), "十" + tag);
+        Day(c, new DateTime(year, 2, 10), "十" + tag + " <半天>");
 
         var b = await Browser.Admin();
         var cal = await b.Get(P + page);
@@ -86,7 +87,8 @@ public class AttendanceTests
         Assert.Contains(year + "-2<", cal.Html);
         Assert.Equal(last + 1, Row(cal, a).Count);
         Assert.Contains("末" + tag, Row(cal, a)[last]);
-        Assert.Contains("十" + tag, Row(cal, c)[10]);
+        Assert.Contains("十" + tag + " &lt;半天&gt;", Row(cal, c)[10]);
+        Assert.Contains(c + " &amp; Co", Row(cal, c)[0]);
         Assert.DoesNotContain("三" + tag, cal.Html);
 
         cal = await b.PostBack(cal, "ddl_dept", "", ("ddl_dept", "人事部"));

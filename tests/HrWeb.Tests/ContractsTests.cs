@@ -144,6 +144,7 @@ public class ContractsTests
 
         var none = await PostFile(b, page, new F { [N(page, "btn_submit")] = "导入" }, null, null);
         Assert.Contains("请选择文件", none.Html);
+        Assert.Contains("请上传Excel文件", (await PostFile(b, page, new F { [N(page, "btn_submit")] = "导入" }, "c.csv", Encoding.UTF8.GetBytes("员工号\n"))).Html);
     }
 
     // J-PA-4: a contract type is added with its template, term and probation months and listed at once.
@@ -213,6 +214,12 @@ public class ContractsTests
         var page = await b.Open(P + "ContractHtListExp.aspx");
         Assert.Equal(denied, page.Html.Contains("无权访问"));
         Assert.Equal(denied, page.Html.Contains("location.href='default.aspx'"));
+        // Nor may one without the right import by posting the page back.
+        string name = "权" + U();
+        page = await b.Open(P + "ContractHtListImp.aspx");
+        await PostFile(b, page, new F { [N(page, "btn_submit")] = "导入" }, "c.xlsx", Xlsx(new[] { "员工号", "合同名称", "合同类别", "合同状态", "合同编号", "开始日期", "结束日期", "签订日期", "经办人", "是否更新档案" },
+            new[] { "", name, "", "", "", "", "", "", "", "否" }));
+        Assert.Equal(denied ? 0L : 1L, Count("select count(*) from hr_contracts where contractname=@n", ("n", name)));
     }
 
     // J-AJAX-18: listed contracts go with their attachments; bad ids are skipped, others stay.
@@ -252,6 +259,26 @@ public class ContractsTests
         Assert.Matches($"Binn.ashx\\?id={d}&(amp;)?guid=g{c}\"? target=_blank>附件{tag}.pdf", page.Html);
         Assert.DoesNotContain("已删" + tag, page.Html);
         Assert.Contains(string.Format(edit, s, c), page.Html);
+    }
+
+    // Typed text with markup characters shows as text; a contract without an end date shows "--".
+    [Theory]
+    [InlineData("profile_staff_staff_contract.aspx")]
+    [InlineData("staff_staff_contract.aspx")]
+    public async Task EmployeeContractListShowsTypedTextAndMissingEndDate(string url)
+    {
+        string tag = U();
+        int s = NewStaff(tag);
+        Db.Execute("update hr_profiles set displayname=@d where staffid=@s", ("d", "R&D " + tag), ("s", s));
+        int c = NewContract(s, "R&D <Sales> " + tag);
+        Db.Execute("update hr_contracts set endtime=null, contracttype='A&B' where id=@c", ("c", c));
+        NewDoc(c, "报价&计划" + tag + ".pdf");
+        var page = await (await Browser.Admin()).Open(P + url + "?staffid=" + s);
+        Assert.Contains("R&amp;D " + tag + "</span>", page.Html);
+        Assert.Contains("<td>R&amp;D &lt;Sales&gt; " + tag + "</td>", page.Html);
+        Assert.Contains("<td>A&amp;B</td>", page.Html);
+        Assert.Contains(">报价&amp;计划" + tag + ".pdf</a>", page.Html);
+        Assert.Contains("<td>--</td>", page.Html);
     }
 
     // J-PS-11: add a contract for an employee; empty dates are kept as 1900-01-01; the profile may take the term.

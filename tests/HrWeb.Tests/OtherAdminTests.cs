@@ -48,13 +48,13 @@ public class OtherAdminTests
     private static string[] Row(string headers, int id, string name, string dept)
         => headers.Split(',').Select((h, i) => i == 0 ? id.ToString() : i == 1 ? name : h == "使用部门" ? dept : h).ToArray();
 
-    private static async Task<Page> Import(string types, byte[] file, bool del = false)
+    private static async Task<Page> Import(string types, byte[] file, bool del = false, string fileName = "list.xlsx")
     {
         var b = new Browser();
         var page = await b.Get("/helpdesk/helpdesk/Import_Data.aspx?types=" + types);
         var fields = new Dictionary<string, string> { ["Button1"] = "导入" };
         if (del) fields["cb_del"] = "on";
-        return await b.Post(page, fields, file == null ? null : new Dictionary<string, (string, byte[])> { ["FileUpload1"] = ("list.xlsx", file) });
+        return await b.Post(page, fields, file == null ? null : new Dictionary<string, (string, byte[])> { ["FileUpload1"] = (fileName, file) });
     }
 
     private static int NewId() => Random.Shared.Next(1_000_000, 2_000_000_000);
@@ -116,6 +116,16 @@ public class OtherAdminTests
         Assert.Equal(withFile, page.Html.Contains("alert('操作成功')"));
         Assert.Equal(withFile ? 0L : 1L, Db.Scalar("select count(*) from helpdesk_software where id=@id", ("id", old)));
         Assert.Equal(withFile ? 1L : 0L, Db.Scalar("select count(*) from helpdesk_software where id=@id", ("id", id)));
+    }
+
+    [Fact]
+    public async Task ImportTakesOnlyExcelFilesAndKeepsTheTableOtherwise()
+    {
+        int old = NewId();
+        Db.Execute("insert into helpdesk_software(id,softwarename) values(@id,'旧')", ("id", old));
+        var page = await Import("software", Encoding.UTF8.GetBytes("ID,软件名称\n1,新"), del: true, fileName: "list.csv");
+        Assert.Contains("请上传Excel文件", page.Html);
+        Assert.Equal(1L, Db.Scalar("select count(*) from helpdesk_software where id=@id", ("id", old)));
     }
 
     [Fact]

@@ -123,7 +123,14 @@ namespace helpdesk.helpdesk
 
             if (FileUpload1.HasFile)
             {
-                filepath = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                string ext = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                string extLower = ext.ToLowerInvariant();
+                if (extLower != ".xls" && extLower != ".xlsx")
+                {
+                    Helper.Result(this, "请上传Excel文件(.xls或.xlsx)");
+                    return;
+                }
+                filepath = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ext;
                 FileUpload1.SaveAs(Server.MapPath(filepath));
 
                 //先清理数据

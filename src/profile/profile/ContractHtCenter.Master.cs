@@ -15,14 +15,14 @@ namespace profile.profile
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            if (!Page.IsPostBack)
+            if (!RoleHelper.CanViewContract)
             {
-
-
-                if (!RoleHelper.CanViewContract)
+                // A postback goes back to the page, which shows the message, before any of its actions runs.
+                if (Page.IsPostBack)
                 {
-                    Helper.Result(Page, "无权访问", "default.aspx");
+                    Response.Redirect(Request.RawUrl);
                 }
+                Helper.Result(Page, "无权访问", "default.aspx");
             }
         }
 

@@ -28,7 +28,14 @@ namespace profile.profile
             if (FileUpload1.HasFile)
             {
 
-                filepath ="../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + Path.GetExtension(FileUpload1.PostedFile.FileName);
+                string ext = Path.GetExtension(FileUpload1.PostedFile.FileName);
+                string extLower = ext.ToLowerInvariant();
+                if (extLower != ".xls" && extLower != ".xlsx")
+                {
+                    Helper.Result(this, "请上传Excel文件(.xls或.xlsx)");
+                    return;
+                }
+                filepath ="../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + ext;
                 FileUpload1.SaveAs(Server.MapPath(filepath));
 
                DataTable dt= ExcelHelper.ExcelToTable(filepath);

@@ -16,7 +16,7 @@
     <asp:Button ID="btn_add" runat="server" Text="添加" OnClick="btn_add_Click" />
     <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" DataSourceID="SqlDataSource1">
         <Columns>
-            <asp:TemplateField HeaderText="名称"><ItemTemplate><span style="color:#ffffff;background-color:<%#Eval("color")%>"><%#Eval("name")%></span></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="名称"><ItemTemplate><span style="color:#ffffff;background-color:<%#HttpUtility.HtmlEncode(Eval("color"))%>"><%#HttpUtility.HtmlEncode(Eval("name"))%></span></ItemTemplate></asp:TemplateField>
             <asp:BoundField DataField="value1" HeaderText="上班时间" />
             <asp:BoundField DataField="value2" HeaderText="下班时间" />
         </Columns>

@@ -25,7 +25,7 @@
         <asp:Label ID="lbl_y_m" runat="server" />
     </p>
     <p id="types">考勤类型：
-        <asp:Repeater ID="rpt_color" runat="server"><ItemTemplate><span class="type" data-name="<%#Eval("name")%>" data-color="<%#Eval("color")%>" style="color:#ffffff;background-color:<%#Eval("color")%>"><%#Eval("name")%></span> </ItemTemplate></asp:Repeater>
+        <asp:Repeater ID="rpt_color" runat="server"><ItemTemplate><span class="type" data-name="<%#HttpUtility.HtmlEncode(Eval("name"))%>" data-color="<%#HttpUtility.HtmlEncode(Eval("color"))%>" style="color:#ffffff;background-color:<%#HttpUtility.HtmlEncode(Eval("color"))%>"><%#HttpUtility.HtmlEncode(Eval("name"))%></span> </ItemTemplate></asp:Repeater>
         <span class="type" data-name="" data-color="">清除</span>
     </p>
     <table id="tbl_cal" runat="server" border="1" cellspacing="0"></table>

@@ -193,7 +193,7 @@ namespace profile.profile
                             HtmlTableCell hd = new HtmlTableCell();
                             hd.Attributes.Add("class", "tbheader");
                             hd.Attributes.Add("data-staffcode",users.Rows[i - 1]["staffcode"].ToString());
-                            hd.Controls.Add(new LiteralControl(users.Rows[i - 1]["username"].ToString()));
+                            hd.Controls.Add(new LiteralControl(HttpUtility.HtmlEncode(users.Rows[i - 1]["username"].ToString())));
                             hr.Cells.Add(hd);
                         }
                         else
@@ -209,8 +209,8 @@ namespace profile.profile
                                 htmltd = new HtmlTableCell();
                                 htmltd.Attributes.Add("class", "tbcell");
                                 htmltd.Attributes.Add("id", "tdid_" + i + "_" + j);
-                                strleaveshow = "<div style='color:#ffffff;background-color:" + dv[0]["color"] +
-                                               "'>" + dv[0]["name"] + "</div>";
+                                strleaveshow = "<div style='color:#ffffff;background-color:" + HttpUtility.HtmlAttributeEncode(dv[0]["color"] + "") +
+                                               "'>" + HttpUtility.HtmlEncode(dv[0]["name"] + "") + "</div>";
                                 htmltd.Controls.Add(new LiteralControl(strleaveshow));
                                 hr.Cells.Add(htmltd);
                             }

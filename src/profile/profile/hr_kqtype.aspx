@@ -19,7 +19,7 @@
     <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" DataSourceID="SqlDataSource1">
         <Columns>
             <asp:BoundField DataField="fullname" HeaderText="全称" />
-            <asp:TemplateField HeaderText="简称"><ItemTemplate><span style="color:#ffffff;background-color:<%#Eval("color")%>"><%#Eval("name")%></span></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="简称"><ItemTemplate><span style="color:#ffffff;background-color:<%#HttpUtility.HtmlEncode(Eval("color"))%>"><%#HttpUtility.HtmlEncode(Eval("name"))%></span></ItemTemplate></asp:TemplateField>
             <asp:BoundField DataField="note" HeaderText="备注" />
         </Columns>
     </asp:GridView>

@@ -31,10 +31,10 @@ namespace profile.profile
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
                 string str ="\r\n<tr>\r\n<td>$contracttype$</td>\r\n<td>$contractno$</td>\r\n<td>$contractname$</td>\r\n<td>$contractstatus$</td>\r\n<td>$begintime$</td>\r\n<td>$endtime$</td>\r\n<td>$atta$</td>\r\n<td>$action$</td>\r\n</tr>\r\n";
-                str = str.Replace("$contracttype$",dr["contracttype"].ToString());
-                str = str.Replace("$contractno$",dr["contractno"].ToString());
-                str = str.Replace("$contractname$",dr["contractname"].ToString());
-                str = str.Replace("$contractstatus$",dr["contractstatus"].ToString());
+                str = str.Replace("$contracttype$",HttpUtility.HtmlEncode(dr["contracttype"].ToString()));
+                str = str.Replace("$contractno$",HttpUtility.HtmlEncode(dr["contractno"].ToString()));
+                str = str.Replace("$contractname$",HttpUtility.HtmlEncode(dr["contractname"].ToString()));
+                str = str.Replace("$contractstatus$",HttpUtility.HtmlEncode(dr["contractstatus"].ToString()));
                 str = str.Replace("$begintime$",FormatDate(dr["begintime"]));
                 str = str.Replace("$endtime$",FormatDate(dr["endtime"]));
                 str = str.Replace("$action$", "<a href=###   onclick=\"Pop('staff_contract_addedit.aspx?staffid=" + dr["staffid"] + "&id=" + dr["contrID"].ToString() + "',1000,620,'修改合同'); return false;\" > 更新删除</a>");
@@ -50,7 +50,7 @@ namespace profile.profile
 
                 foreach (DataRow _dr in drArry)
                 {
-                    str_atta += "<a href=Binn.ashx?id=" + _dr["docid"] + "&guid=" + _dr["guid"] + " target=_blank>"+ _dr["filename"]+"</a>&nbsp;&nbsp;";
+                    str_atta += "<a href=Binn.ashx?id=" + _dr["docid"] + "&guid=" + _dr["guid"] + " target=_blank>"+ HttpUtility.HtmlEncode(_dr["filename"].ToString())+"</a>&nbsp;&nbsp;";
                 }
 
 
@@ -64,7 +64,7 @@ namespace profile.profile
             lt_contract.Text = sb.ToString();
 
 
-            lbl_name.Text = ds.Tables[2].Rows[0][0].ToString();
+            lbl_name.Text = HttpUtility.HtmlEncode(ds.Tables[2].Rows[0][0].ToString());
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace profile.profile
                 mystr = mystr.Replace("$contractno$", HttpUtility.HtmlEncode(dr["contractno"].ToString()));
                 mystr = mystr.Replace("$contractname$", HttpUtility.HtmlEncode(dr["contractname"].ToString()));
                 mystr = mystr.Replace("$contractstatus$", HttpUtility.HtmlEncode(dr["contractstatus"].ToString()));
-                mystr = mystr.Replace("$endtime$", DateTime.Parse(dr["endtime"].ToString()).ToString("yyyy-MM-dd"));
+                mystr = mystr.Replace("$endtime$", FormatDate(dr["endtime"]));
                 mystr = mystr.Replace("$action$", "<a href=###   onclick=\"Pop('staff_staff_contract_addedit.aspx?id=" + dr["contrid"].ToString() + "',1000,580,'修改合同'); return false;\" > 更新删除</a>");
 
                 string att = "";
