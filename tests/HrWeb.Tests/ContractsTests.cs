@@ -263,9 +263,9 @@ public class ContractsTests
 
     // Typed text with markup characters shows as text; a contract without an end date shows "--".
     [Theory]
-    [InlineData("profile_staff_staff_contract.aspx")]
-    [InlineData("staff_staff_contract.aspx")]
-    public async Task EmployeeContractListShowsTypedTextAndMissingEndDate(string url)
+    [InlineData("profile_staff_staff_contract.aspx", "staff_contract_addedit.aspx")]
+    [InlineData("staff_staff_contract.aspx", "staff_staff_contract_addedit.aspx")]
+    public async Task EmployeeContractListShowsTypedTextAndMissingEndDate(string url, string edit)
     {
         string tag = U();
         int s = NewStaff(tag);
@@ -273,12 +273,16 @@ public class ContractsTests
         int c = NewContract(s, "R&D <Sales> " + tag);
         Db.Execute("update hr_contracts set endtime=null, contracttype='A&B' where id=@c", ("c", c));
         NewDoc(c, "报价&计划" + tag + ".pdf");
-        var page = await (await Browser.Admin()).Open(P + url + "?staffid=" + s);
+        var b = await Browser.Admin();
+        var page = await b.Open(P + url + "?staffid=" + s);
         Assert.Contains("R&amp;D " + tag + "</span>", page.Html);
         Assert.Contains("<td>R&amp;D &lt;Sales&gt; " + tag + "</td>", page.Html);
         Assert.Contains("<td>A&amp;B</td>", page.Html);
         Assert.Contains(">报价&amp;计划" + tag + ".pdf</a>", page.Html);
         Assert.Contains("<td>--</td>", page.Html);
+        Assert.Contains(">报价&amp;计划" + tag + ".pdf</a>", (await b.Open(P + edit + "?id=" + c)).Html);
+        page = await b.Submit(await b.Open(P + "ContractHtList.aspx"), "btn_search", ("txt_contractname", tag));
+        Assert.Contains("<td>R&amp;D &lt;Sales&gt; " + tag + "</td>", page.Html);
     }
 
     // J-PS-11: add a contract for an employee; empty dates are kept as 1900-01-01; the profile may take the term.

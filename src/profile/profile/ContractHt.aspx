@@ -14,9 +14,9 @@
         </LayoutTemplate>
         <ItemTemplate>
             <tr>
-                <td><a href="Binn.ashx?id=<%#Eval("id")%>&guid=<%#Eval("guid")%>" target="_blank"><%#Eval("filename")%></a></td>
+                <td><a href="Binn.ashx?id=<%#Eval("id")%>&guid=<%#Eval("guid")%>" target="_blank"><%#HttpUtility.HtmlEncode(Eval("filename"))%></a></td>
                 <td><%#Eval("size")%></td>
-                <td><%#Eval("samaccount")%></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("samaccount"))%></td>
                 <td><%#Eval("createdate")%></td>
             </tr>
         </ItemTemplate>

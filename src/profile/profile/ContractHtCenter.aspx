@@ -15,10 +15,10 @@
         </LayoutTemplate>
         <ItemTemplate>
             <tr>
-                <td><a href="Binn.ashx?id=<%#Eval("id")%>&guid=<%#Eval("guid")%>" target="_blank"><%#Eval("filename")%></a></td>
-                <td><%#Eval("displayname")%></td>
-                <td><%#Eval("contracttype")%></td>
-                <td><%#Eval("contractstatus")%></td>
+                <td><a href="Binn.ashx?id=<%#Eval("id")%>&guid=<%#Eval("guid")%>" target="_blank"><%#HttpUtility.HtmlEncode(Eval("filename"))%></a></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("displayname"))%></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("contracttype"))%></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("contractstatus"))%></td>
                 <td><%#Eval("createdate")%></td>
             </tr>
         </ItemTemplate>

@@ -42,13 +42,13 @@
             <tr <%#Warning(Eval("contractstatus"), Eval("endtime"))%>>
                 <td><input type="checkbox" name="cb_id" value="<%#Eval("id")%>" /></td>
                 <td><%#Eval("id")%></td>
-                <td><%#Eval("contractname")%></td>
-                <td><%#Eval("displayname")%></td>
-                <td><%#Eval("contracttype")%></td>
-                <td><%#Eval("contractstatus")%></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("contractname"))%></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("displayname"))%></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("contracttype"))%></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("contractstatus"))%></td>
                 <td><%#FormatDate(Eval("begintime"))%></td>
                 <td><%#FormatDate(Eval("endtime"))%></td>
-                <td><%#Eval("contractno")%></td>
+                <td><%#HttpUtility.HtmlEncode(Eval("contractno"))%></td>
             </tr>
         </ItemTemplate>
         <EmptyDataTemplate>没有合同</EmptyDataTemplate>

@@ -26,7 +26,7 @@
         <asp:GridView ID="gv_docs" runat="server" AutoGenerateColumns="false" OnRowCommand="gv_docs_RowCommand">
             <Columns>
                 <asp:TemplateField HeaderText="文件名">
-                    <ItemTemplate><a href="Binn.ashx?id=<%#Eval("id")%>&guid=<%#Eval("guid")%>" target="_blank"><%#Eval("filename")%></a></ItemTemplate>
+                    <ItemTemplate><a href="Binn.ashx?id=<%#Eval("id")%>&guid=<%#Eval("guid")%>" target="_blank"><%#HttpUtility.HtmlEncode(Eval("filename"))%></a></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="size" HeaderText="大小(KB)" />
                 <asp:BoundField DataField="samaccount" HeaderText="上传人" />
