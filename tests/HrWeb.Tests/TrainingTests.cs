@@ -425,7 +425,8 @@ public class TrainingTests
         var page = await b.Get(P + "learning_status.aspx");
         Assert.Equal(allowed, !page.Html.Contains("无权访问"));
         In(page, "learning_attend_list.aspx\">参训记录");
-        Assert.Equal(allowed, !(await b.Submit(page, "btn_search")).Html.Contains("无权访问"));
+        var post = await b.Submit(page, "btn_search");
+        Assert.Equal(!allowed, post.RedirectsTo("learning_status.aspx")); // a denied postback runs none of the page's actions
     }
 
     [Fact]

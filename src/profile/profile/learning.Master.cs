@@ -12,7 +12,12 @@ namespace profile.profile
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!RoleHelper.CanViewLearning)
+            {
+                // A postback goes back to the page, which shows the message, before any of its actions runs.
+                if (Page.IsPostBack)
+                    Response.Redirect(Request.RawUrl);
                 Helper.Result(this.Page, "无权访问", "default.aspx");
+            }
         }
 
         public string GetCss(string url)
