@@ -101,9 +101,11 @@ public class UserAdminTests
     {
         string name = U("upd");
         int uid = NewUser(name, "总公司", "旧名");
+        Db.Execute("update users_users set avtor='/uploads/o''neil.jpg' where uid=@u", ("u", uid));
         var b = await Browser.Admin();
         var page = await b.Get(Admin + "Users_EditUser.aspx?id=" + uid);
         Assert.Contains("value=\"旧名\"", page.Html);
+        Assert.Contains("ResetImg('/uploads/o\\u0027neil.jpg','/uploads/o\\u0027neil.jpg')", page.Html);
         Assert.DoesNotContain("name=\"password\"", page.Html);
         var done = await Send(b, page, ("displayname", "李娜"), ("title", "会计"), ("update", "更新"));
         Assert.Contains("更新成功", done.Html);
@@ -349,7 +351,7 @@ public class UserAdminTests
         Db.Execute("delete from users_users where username = any(@n)", ("n", Directory));
         NewUser("lina", "", "本地李娜");
         var done = await Click(await Browser.Admin(), Admin + "Imports_AD_Users2.aspx", ("txt_ad", Ldap), ("btn_imports", "导入数据"));
-        Assert.Contains("操作完成", done.Html);
+        Assert.Matches("alert\\('操作完成，以下用户未导入：\\\\n[^\\\\']*cn=wangfang,ou=users,dc=hr,dc=local'", done.Html);
         Assert.Equal("zhangwei|张伟|技术部|13800001001", Db.Scalar("select username||'|'||displayname||'|'||department||'|'||mobile from users_users where username='zhangwei'"));
         Assert.Equal("本地李娜", Db.Scalar("select displayname from users_users where username='lina'"));
         Assert.Equal(4L, Db.Scalar("select count(*) from users_users where username = any(@n)", ("n", Directory)));

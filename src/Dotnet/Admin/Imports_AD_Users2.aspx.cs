@@ -22,6 +22,7 @@ namespace Dotnet.Admin
             DirectorySearcher search = new DirectorySearcher(entry);
             search.Filter = "(&(objectClass=user)(objectCategory=person)(|(samaccountname=*)))";
             SearchResult result = null;
+            string failed = "";
 
             SearchResultCollection reulst = search.FindAll();
             int number = reulst.Count;
@@ -52,11 +53,11 @@ namespace Dotnet.Admin
         
                     myCommand.ExecuteNonQuery();
                 }
-                catch { }
+                catch { failed += "\n" + result.Path; }
 
             }
             con.Close();
-            Helper.Result(this, "操作完成");
+            Helper.Result(this, failed == "" ? "操作完成" : "操作完成，以下用户未导入：" + failed);
                                  
         }
 

@@ -88,7 +88,7 @@ namespace Dotnet.Admin
                         {
 
                         }
-                        Page.RegisterStartupScript("initimg", "<script>ResetImg('" + image_small.Text + "','" + image_small.Text + "');</script>");
+                        Page.RegisterStartupScript("initimg", "<script>ResetImg('" + HttpUtility.JavaScriptStringEncode(image_small.Text) + "','" + HttpUtility.JavaScriptStringEncode(image_small.Text) + "');</script>");
                     }
                 }
             }
