@@ -320,9 +320,10 @@ public class JoinLeaveTests
     [Fact]
     public async Task StatisticsPagesCountByDepartment()
     {
-        string d = "统" + U(), e = "统" + U();
-        Profile("S" + U(), d, joinin: new DateTime(2021, 3, 5), birthday: new DateTime(DateTime.Now.Year - 28, 1, 1), province2: "广东");
-        Profile("S" + U(), d, joinin: new DateTime(2021, 3, 20), birthday: new DateTime(DateTime.Now.Year - 45, 1, 1), province2: "广东");
+        string d = "统'" + U(), e = "统" + U();
+        // Ages at joining: 30 (a day before the 31st birthday) and 45.
+        Profile("S" + U(), d, joinin: new DateTime(2021, 3, 5), birthday: new DateTime(1990, 3, 6), province2: "广东");
+        Profile("S" + U(), d, joinin: new DateTime(2021, 3, 20), birthday: new DateTime(1976, 1, 1), province2: "广东");
         Profile("S" + U(), e, joinin: new DateTime(2016, 1, 1), leavedate: new DateTime(2021, 6, 1), reason: "家庭原因");
         var b = new Browser();
         string q = "&timetype=year&year1=2021&year2=2021&depts=" + Uri.EscapeDataString(d + ";" + e + ";");
@@ -410,5 +411,6 @@ public class JoinLeaveTests
         var page = await b.Get(P + "staff_joinin.aspx");
         Assert.Equal(refused, page.Html.Contains("无权访问"));
         Assert.Contains("staff_leave.aspx", page.Html);
+        Assert.Equal(refused, (await b.Submit(page, "Search", ("txt_key", "x"))).RedirectsTo("default.aspx"));
     }
 }

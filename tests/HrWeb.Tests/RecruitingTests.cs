@@ -130,6 +130,7 @@ public class RecruitingTests
         Assert.Equal(HttpStatusCode.OK, page.Status);
         Assert.Contains("禁止上传此类型文件", page.Html);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_docs where filename=@f", ("f", file)));
+        if (url == "job_jl_insert.aspx") Assert.Equal(0L, Db.Scalar("select count(*) from hr_jl_database where filename=@f", ("f", file)));
     }
 
     [Fact]
@@ -143,6 +144,8 @@ public class RecruitingTests
         Assert.Contains($"r{u}c.doc", page.Html);
         Assert.DoesNotContain($"r{u}a.doc", page.Html);
         Assert.DoesNotContain($"r{u}d.doc", page.Html);
+        var bad = await Post(b, page, ("txt_from", "2024-13-01"), ("txt_to", "2024-02-30"), ("btn_search", "查询"));
+        Assert.Contains($"r{u}a.doc", bad.Html);
 
         page = await Post(b, page, ("txt_from", ""), ("txt_to", ""), ("hf_ids", $"{c},x"), ("btnDel", "删除"));
         Assert.Equal(1, Col("hr_jl_database", "isdeleted", c));
@@ -179,7 +182,7 @@ public class RecruitingTests
         var b = await Browser.Admin();
         string u = U();
         int id = Candidate("编辑" + u, "销售部");
-        Db.Execute("update hr_jobs set sex='女', study='本科' where id=@id", ("id", id));
+        Db.Execute("update hr_jobs set sex='女', study='本科', avtor=@a where id=@id", ("id", id), ("a", $"../uploads/staff/O'Neil{u}.jpg"));
         int doc = (int)Db.Scalar("insert into hr_docs(filename, samaccount, isdelete, guid) values(@f, 'admin', 0, @g) returning id", ("f", $"g{u}.txt"), ("g", u));
         Db.Execute("insert into hr_job_doc(docid, guid, jobid) values(@d, @g, @j)", ("d", doc), ("g", u), ("j", id));
 
@@ -190,6 +193,7 @@ public class RecruitingTests
         Assert.Equal("本科", form["ddl_study"]);
         Assert.Equal("销售部", form["ddl_dept"]);
         Assert.Contains($"g{u}.txt", page.Html);
+        Assert.Contains($"src='../uploads/staff/O&#39;Neil{u}.jpg'", page.Html);
 
         page = await Post(b, page, ("mobile", "139" + u), ("ddl_dept", "技术部"), ("btn_update", "保存"));
         Assert.Contains("操作成功", page.Html);
@@ -219,9 +223,10 @@ public class RecruitingTests
     public async Task CandidateListFiltersByTreeStageAndFieldsAndDeletes()
     {
         var b = await Browser.Admin();
-        string u = U(), dept = "部" + u;
+        string u = U(), dept = "部'" + u;
         Db.Execute("insert into hr_config(types, name, orderid) values('dept', @n, 99)", ("n", dept));
         int a = Candidate("甲" + u, dept, "初筛有意向"), c = Candidate("乙" + u, dept), z = Candidate("丙" + u, dept, "正式工", 1);
+        Assert.Contains(dept + "(2)", (await b.Get(P + "job_job_list.aspx")).Html);
         var page = await b.Get(P + "job_list.aspx");
         Assert.Contains(dept + "(2)", page.Html);
         var node = Regex.Match(page.Html, "&#39;(sel\\|[0-9_]+)&#39;\\)\">" + dept + "\\(2\\)</a>").Groups[1].Value;
@@ -241,6 +246,7 @@ public class RecruitingTests
         Assert.True(done.RedirectsTo("job_list.aspx"), done.Location);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_jobs where id in (@a, @c)", ("a", a), ("c", c)));
         Assert.Equal(z, Col("hr_jobs", "id", z));
+        Db.Execute("delete from hr_config where name=@n", ("n", dept));
     }
 
     [Fact]

@@ -53,18 +53,24 @@ namespace profile.profile
             {
                 string filename = System.IO.Path.GetFileName(fu1.PostedFile.FileName);
                 // did is the hr_docs identity as a string and goes into the SQL quoted; a refused
-                // file gives '', which the int column takes as 0.
+                // file gives '' and records no résumé.
                 string did = Upload(fu1);
-                sql = "insert into hr_jl_database (adddate,opusername,docid,note,filename,jianlisource) values (getdate(),'" + opname.Replace("'", "''") + "','" + did+"','"+ txt_filename1.Text.Replace("'", "''")+"','"+ filename.Replace("'", "''")+ "','"+ ddl_jlsource.SelectedItem.Text.Replace("'", "''")+"');";
-                DBHelper.Instance.ExeNonquery(sql);
+                if (did != "")
+                {
+                    sql = "insert into hr_jl_database (adddate,opusername,docid,note,filename,jianlisource) values (getdate(),'" + opname.Replace("'", "''") + "','" + did+"','"+ txt_filename1.Text.Replace("'", "''")+"','"+ filename.Replace("'", "''")+ "','"+ ddl_jlsource.SelectedItem.Text.Replace("'", "''")+"');";
+                    DBHelper.Instance.ExeNonquery(sql);
+                }
             }
 
             if (fu2.HasFile)
             {
                 string filename = System.IO.Path.GetFileName(fu2.PostedFile.FileName);
                 string did = Upload(fu2);
-                sql = "insert into hr_jl_database (adddate,opusername,docid,note,filename,jianlisource) values (getdate(),'" + opname.Replace("'", "''") + "','" + did + "','" + txt_filename2.Text.Replace("'", "''") + "','" + filename.Replace("'", "''") + "','" + ddl_jlsource.SelectedItem.Text.Replace("'", "''") + "');";
-                DBHelper.Instance.ExeNonquery(sql);
+                if (did != "")
+                {
+                    sql = "insert into hr_jl_database (adddate,opusername,docid,note,filename,jianlisource) values (getdate(),'" + opname.Replace("'", "''") + "','" + did + "','" + txt_filename2.Text.Replace("'", "''") + "','" + filename.Replace("'", "''") + "','" + ddl_jlsource.SelectedItem.Text.Replace("'", "''") + "');";
+                    DBHelper.Instance.ExeNonquery(sql);
+                }
             }
 
             Session["lj"] = ddl_jlsource.SelectedItem.Text;

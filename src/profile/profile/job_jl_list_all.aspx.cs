@@ -57,15 +57,17 @@ namespace profile.profile
             {
                 sql = sql + @" and filename like'%" + txt_title.Text.Replace("'", "''") + @"%' ";
             }
-            if (txt_from.Text != "")
+            DateTime from, to;
+            if (DateTime.TryParse(txt_from.Text, out from))
             {
                 sql = sql + @" and adddate>='"+ txt_from.Text.Replace("'", "''") +"'";
             }
-            if (txt_to.Text != "")
+            if (DateTime.TryParse(txt_to.Text, out to))
             {
                 // The end date is inclusive: one day is added and compared with <, so a to-date of
-                // 2024-03-10 keeps entries added at any time on the 10th.
-                sql = sql + @"  and adddate<'"+ DateTime.Parse(txt_to.Text).AddDays(1)+"'";
+                // 2024-03-10 keeps entries added at any time on the 10th. A box that holds no date
+                // sets no bound.
+                sql = sql + @"  and adddate<'"+ to.AddDays(1)+"'";
             }
 
             sql = sql + " order by id desc ";

@@ -368,7 +368,7 @@ namespace profile.profile
 
             DataSet ds = ExeDataSet(sql, new SqlParameter("@id", (object)id ?? ""));
 
-            lbl_avtor.Text = "<a target=_blank href='" + ds.Tables[0].Rows[0]["avtor"].ToString() + "' ><img id=avtor  class='img-thumbnail' src='" + ds.Tables[0].Rows[0]["avtor"].ToString() + "'></a>";
+            lbl_avtor.Text = "<a target=_blank href='" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["avtor"].ToString()) + "' ><img id=avtor  class='img-thumbnail' src='" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["avtor"].ToString()) + "'></a>";
             DataTable dt = ds.Tables[0];
 
             string ctl = "";

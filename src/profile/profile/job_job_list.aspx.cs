@@ -75,7 +75,7 @@ select  COUNT(*) count, dept, jianlistatus from hr_jobs  where isdelete=0 and is
                         TreeNode stn = new TreeNode();
                         stn.Text = name;
                         stn.Value = title + "$" + name;
-                        dv.RowFilter = "dept='" + title + "' and jianlistatus='" + name + "'";
+                        dv.RowFilter = "dept='" + title.Replace("'", "''") + "' and jianlistatus='" + name + "'";
                         if (dv.Count > 0)
                         {
                             count = dv[0]["count"].ToString();

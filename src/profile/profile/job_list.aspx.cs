@@ -90,7 +90,7 @@ select  COUNT(*) count, dept, jianlistatus from hr_jobs  where isdelete=0 and is
                         // The '$' separator lets Bind tell a stage node from a department node and
                         // split the value into department and stage.
                         tChild1.Value = dept+"$"+s;
-                        dv.RowFilter = "dept='" + dept + "' and jianlistatus='" + s + "'";
+                        dv.RowFilter = "dept='" + dept.Replace("'", "''") + "' and jianlistatus='" + s + "'";
                         // A stage with no applicants keeps its plain name. Because table 1 is
                         // grouped by dept and jianlistatus, at most one row can match, so dv[0] is
                         // that row.

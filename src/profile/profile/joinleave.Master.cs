@@ -13,12 +13,13 @@ namespace profile.profile
         public string apppath = AppHelper.GetAppPath();
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!Page.IsPostBack)
+            if (!RoleHelper.CanViewJoinLeave)
             {
-                if (!RoleHelper.CanViewJoinLeave)
+                if (Page.IsPostBack)
                 {
-                    Helper.Result(Page, "无权访问", "default.aspx");
+                    Response.Redirect("default.aspx");
                 }
+                Helper.Result(Page, "无权访问", "default.aspx");
             }
         }
         public string GetCss(string url)

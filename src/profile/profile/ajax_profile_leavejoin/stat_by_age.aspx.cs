@@ -60,9 +60,9 @@ namespace profile.profile.ajax_profile_leavejoin
             strsql = @"
 select dept,
 COUNT(*) count,
-DATEDIFF(year,birthday,getdate()) as age 
+DATEDIFF(year,birthday,joinin)-(case when DATEADD(year,DATEDIFF(year,birthday,joinin),birthday)>joinin then 1 else 0 end) as age 
  from v_profile where  joinin>='" + s + "' and joinin<='" + e + @"'  
- group by dept, DATEDIFF(year,birthday,getdate())   
+ group by dept, DATEDIFF(year,birthday,joinin)-(case when DATEADD(year,DATEDIFF(year,birthday,joinin),birthday)>joinin then 1 else 0 end)   
 ";
             DataTable mdt = DBHelper.Instance.ExeDataSet(strsql).Tables[0];
 
@@ -112,7 +112,7 @@ DATEDIFF(year,birthday,getdate()) as age
                     filter = getYearFilter(ageList[r]);
                
                     //过滤数据
-                    DataView dv = new DataView(mdt); dv.RowFilter = " dept='" + colName + "' and " + filter;
+                    DataView dv = new DataView(mdt); dv.RowFilter = " dept='" + colName.Replace("'", "''") + "' and " + filter;
                     int age_count = 0;
                     foreach (DataRowView drv in dv)
                     {

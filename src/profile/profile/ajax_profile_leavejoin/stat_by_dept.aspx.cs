@@ -115,7 +115,7 @@ namespace profile.profile.ajax_profile_leavejoin
                     year = (startDate.Year + i) + "";
                     dept = depts2[j-1]; 
                     DataView dv = new DataView(odt);
-                    dv.RowFilter = " year='" + year + "' and dept='" + dept + "' ";
+                    dv.RowFilter = " year='" + year + "' and dept='" + dept.Replace("'", "''") + "' ";
                     if (dv.Count > 0)
                         dt.Rows[i][j] = dv[0]["count"].ToString();
                    
@@ -210,7 +210,7 @@ from v_profile where   leavedate>='" + startDate + "' and leavedate<='" + endDat
                     year = month.ToString("yyyy-M");
                     dept = depts2[j - 1];
                     DataView dv = new DataView(odt);
-                    dv.RowFilter = " month='" + year + "' and dept='" + dept + "' ";
+                    dv.RowFilter = " month='" + year + "' and dept='" + dept.Replace("'", "''") + "' ";
                     if (dv.Count > 0)
                         dt.Rows[i][j] = dv[0]["count"].ToString();
                 } 

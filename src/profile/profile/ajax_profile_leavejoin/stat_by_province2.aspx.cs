@@ -107,7 +107,7 @@ namespace profile.profile.ajax_profile_leavejoin
                     pro2 = pro2s2[i]; 
                     dept = depts2[j - 1];
                     DataView dv = new DataView(odt);
-                    dv.RowFilter = " province2='" + pro2 + "' and dept='" + dept + "' ";
+                    dv.RowFilter = " province2='" + pro2.Replace("'", "''") + "' and dept='" + dept.Replace("'", "''") + "' ";
                     if (dv.Count > 0)
                         dt.Rows[i][j] = dv.Count.ToString();
                     else

@@ -108,7 +108,7 @@ namespace profile.profile.ajax_profile_leavejoin
                     reason = reasons2[i]; 
                     dept = depts2[j - 1];
                     DataView dv = new DataView(odt);
-                    dv.RowFilter = " leavereason='" + reason + "' and dept='" + dept + "' ";
+                    dv.RowFilter = " leavereason='" + reason.Replace("'", "''") + "' and dept='" + dept.Replace("'", "''") + "' ";
                     if (dv.Count > 0)
                         dt.Rows[i][j] = dv[0]["count"].ToString();
                 } 

@@ -139,7 +139,7 @@ namespace profile.profile.ajax_profile_leavejoin
                             dept = depts2[j];
                             workyear1 = getYearFilter(workyears2[k]);
                             DataView dv = new DataView(odt);
-                            dv.RowFilter = " month='" + fmonth + "' and dept='" + dept + "' and "+ workyear1+" ";
+                            dv.RowFilter = " month='" + fmonth + "' and dept='" + dept.Replace("'", "''") + "' and "+ workyear1+" ";
                            int total = 0;
                            foreach (DataRowView dr in dv)
                            {
@@ -243,7 +243,7 @@ namespace profile.profile.ajax_profile_leavejoin
                             dept = depts2[j];
                             workyear = getYearFilter(workyears2[k]);
                             DataView dv = new DataView(odt);
-                            dv.RowFilter = " year='" + fyear + "' and dept='" + dept + "' and "+ workyear +" ";
+                            dv.RowFilter = " year='" + fyear + "' and dept='" + dept.Replace("'", "''") + "' and "+ workyear +" ";
                             int total = 0;
                             foreach (DataRowView dr in dv)
                             {
