@@ -270,6 +270,9 @@ public class JoinLeaveTests
         var res = await b.Submit(await b.Get(P + "staff_Zz_New.aspx"), "btn_add", ("staffcode", code), ("monthchange", "两个月"));
         Assert.Contains("日期变化必须是数字", res.Html);
         Assert.Equal(0L, Db.Scalar("select count(*) from hr_data_zz where staffcode=@c", ("c", code)));
+        int id = Row("hr_data_zz", code, "ozzdate,zzdate=current_date,current_date");
+        res = await b.Submit(await b.Get(P + "staff_Zz_New.aspx?id=" + id), "btn_update", ("monthchange", "两个月"));
+        Assert.Contains("日期变化必须是数字", res.Html);
     }
 
     [Theory]

@@ -109,6 +109,15 @@ values (
 
         protected void btn_update_Click(object sender, EventArgs e)
         {
+            try
+            {
+                int months = int.Parse(monthchange.Text);
+            }
+            catch
+            {
+                Helper.Result(this, "日期变化必须是数字");
+                return;
+            }
 
             string sql = @"
 update hr_data_zz set 
