@@ -414,6 +414,6 @@ public class JoinLeaveTests
         var page = await b.Get(P + "staff_joinin.aspx");
         Assert.Equal(refused, page.Html.Contains("无权访问"));
         Assert.Contains("staff_leave.aspx", page.Html);
-        Assert.Equal(refused, (await b.Submit(page, "Search", ("txt_key", "x"))).RedirectsTo("default.aspx"));
+        Assert.Equal(refused, (await b.Submit(page, "Search", ("txt_key", "x"))).RedirectsTo("staff_joinin.aspx"));
     }
 }

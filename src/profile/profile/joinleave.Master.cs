@@ -15,9 +15,10 @@ namespace profile.profile
         {
             if (!RoleHelper.CanViewJoinLeave)
             {
+                // A postback goes back to the page, which shows the message, before any of its actions runs.
                 if (Page.IsPostBack)
                 {
-                    Response.Redirect("default.aspx");
+                    Response.Redirect(Request.RawUrl);
                 }
                 Helper.Result(Page, "无权访问", "default.aspx");
             }
