@@ -187,12 +187,12 @@ namespace profile.profile
             if (dt.Rows.Count > 0)
             {
                 DataRow row = dt.Rows[0];
-                edu.Text = HttpUtility.HtmlEncode(row["edu"].ToString()).Replace("\n", "<br>");
-                works.Text = HttpUtility.HtmlEncode(row["works"].ToString()).Replace("\n", "<br>"); ;
-                spec.Text = HttpUtility.HtmlEncode(row["tech"].ToString()).Replace("\n", "<br>"); ;
-                promote.Text = HttpUtility.HtmlEncode(row["promote"].ToString()).Replace("\n", "<br>");
-                jc.Text = HttpUtility.HtmlEncode(row["jc"].ToString()).Replace("\n", "<br>");
-                prev.Text = HttpUtility.HtmlEncode(row["other"].ToString()).Replace("\n", "<br>");
+                edu.Text = HttpUtility.HtmlEncode(row["edu"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                works.Text = HttpUtility.HtmlEncode(row["works"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>"); ;
+                spec.Text = HttpUtility.HtmlEncode(row["tech"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>"); ;
+                promote.Text = HttpUtility.HtmlEncode(row["promote"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                jc.Text = HttpUtility.HtmlEncode(row["jc"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                prev.Text = HttpUtility.HtmlEncode(row["other"].ToString()).Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
 
 
             }

@@ -152,12 +152,12 @@ namespace profile.profile
             if (dt.Rows.Count > 0)
             {
                 DataRow dr = dt.Rows[0];
-                edu.Text = HttpUtility.HtmlEncode(dr["edu"] + "").Replace("\n", "<br>");
-                works.Text = HttpUtility.HtmlEncode(dr["works"] + "").Replace("\n", "<br>");
-                tech.Text = HttpUtility.HtmlEncode(dr["tech"] + "").Replace("\n", "<br>");
-                promote.Text = HttpUtility.HtmlEncode(dr["promote"] + "").Replace("\n", "<br>");
-                jc.Text = HttpUtility.HtmlEncode(dr["jc"] + "").Replace("\n", "<br>");
-                other.Text = HttpUtility.HtmlEncode(dr["other"] + "").Replace("\n", "<br>");
+                edu.Text = HttpUtility.HtmlEncode(dr["edu"] + "").Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                works.Text = HttpUtility.HtmlEncode(dr["works"] + "").Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                tech.Text = HttpUtility.HtmlEncode(dr["tech"] + "").Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                promote.Text = HttpUtility.HtmlEncode(dr["promote"] + "").Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                jc.Text = HttpUtility.HtmlEncode(dr["jc"] + "").Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
+                other.Text = HttpUtility.HtmlEncode(dr["other"] + "").Replace("&lt;br&gt;", "<br>").Replace("\n", "<br>");
             }
 
         }
