@@ -27,15 +27,15 @@ namespace profile.profile
             }
           
             String guid = Guid.NewGuid().ToString();
-            string tpplt = "../temp/" + guid + ".pdf";
+            string pdfPath = "../temp/" + guid + ".pdf";
 
             string exe = Helper.GetWebconfig("pdf_exe");
-            System.Diagnostics.Process p = System.Diagnostics.Process.Start(exe, url + " \"" + Server.MapPath(tpplt) + "\"");
+            System.Diagnostics.Process p = System.Diagnostics.Process.Start(exe, url + " \"" + Server.MapPath(pdfPath) + "\"");
             p.WaitForExit();
 
-            System.IO.FileStream file = new System.IO.FileStream(Server.MapPath(tpplt), System.IO.FileMode.Open);
+            System.IO.FileStream file = new System.IO.FileStream(Server.MapPath(pdfPath), System.IO.FileMode.Open);
             byte[] bytes = new byte[file.Length];
-            file.Read(bytes, 0, (int)bytes.Length);
+            file.Read(bytes, 0, bytes.Length);
             file.Close();
 
             Response.Clear();
@@ -52,12 +52,12 @@ namespace profile.profile
         /// <returns></returns>
         public static string GetFullUrl(string url)
         {
-            string Type = System.Web.HttpContext.Current.Request.IsSecureConnection == true ? "https://" : "http://";
+            string scheme = System.Web.HttpContext.Current.Request.IsSecureConnection ? "https://" : "http://";
             if (System.Web.HttpContext.Current.Request.Url.Port == 80)
             {
-                return Type + System.Web.HttpContext.Current.Request.Url.Host + AppHelper.GetAppPath() + url;
+                return scheme + System.Web.HttpContext.Current.Request.Url.Host + AppHelper.GetAppPath() + url;
             }
-            return Type + System.Web.HttpContext.Current.Request.Url.Host + ":" + System.Web.HttpContext.Current.Request.Url.Port + AppHelper.GetAppPath() + url;
+            return scheme + System.Web.HttpContext.Current.Request.Url.Host + ":" + System.Web.HttpContext.Current.Request.Url.Port + AppHelper.GetAppPath() + url;
         }
 
     }
