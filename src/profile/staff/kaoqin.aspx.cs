@@ -44,17 +44,17 @@ namespace profile.staff
             if (ds != null)
             {
                 DataTable users = ds.Tables[0];
-                DataTable leave = ds.Tables[1];
+                DataTable shifts = ds.Tables[1];
                 DataTable kq = ds.Tables[2];
-                CountWeekAndDay(dt, users, leave,kq);
+                CountWeekAndDay(dt, users, shifts,kq);
             }
         }
         public DataSet GetData(DateTime dt)
         {
-            string time1 = dt.Year + "-" + dt.Month + "-1";
-            DateTime selecteddt = DateTime.Parse(time1);
+            string monthStart = dt.Year + "-" + dt.Month + "-1";
+            DateTime selecteddt = DateTime.Parse(monthStart);
             selecteddt = selecteddt.AddMonths(1);
-            string time2 = selecteddt.ToString("yyyy-MM-dd");
+            string nextMonthStart = selecteddt.ToString("yyyy-MM-dd");
 
 
             string staffcode = lbl_staffcode.Text.Replace("'", "''");
@@ -62,14 +62,14 @@ namespace profile.staff
 
             string sql = "";
             sql = " select staffid as uid, displayname as username, staffcode from hr_profiles where staffcode=N'" + staffcode + "'   ; ";
-            sql = sql + ";   select staffcode, displayname as username, name, datetime, color  from hr_bc_list where  datetime>='" + time1 + "' and datetime<'" + time2 + "' and staffcode='" + staffcode + "'   ";
-            sql = sql + ";   select staffcode, displayname as username, name, datetime, color  from hr_kq_list where  datetime>='" + time1 + "' and datetime<'" + time2 + "' and staffcode='" + staffcode + "'   ";
+            sql = sql + ";   select staffcode, displayname as username, name, datetime, color  from hr_bc_list where  datetime>='" + monthStart + "' and datetime<'" + nextMonthStart + "' and staffcode='" + staffcode + "'   ";
+            sql = sql + ";   select staffcode, displayname as username, name, datetime, color  from hr_kq_list where  datetime>='" + monthStart + "' and datetime<'" + nextMonthStart + "' and staffcode='" + staffcode + "'   ";
 
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
             return ds;
         }
 
-        private void CountWeekAndDay(DateTime dt, DataTable users, DataTable leave,DataTable kq)
+        private void CountWeekAndDay(DateTime dt, DataTable users, DataTable shifts,DataTable kq)
         {
             string filter = "";
             string staffcode = lbl_staffcode.Text ;
@@ -136,7 +136,7 @@ namespace profile.staff
                     else
                     {
                         filter = @"  datetime= #" + firstDay.AddDays(j - 1) + "# ";
-                        DataView dv = new DataView(leave);
+                        DataView dv = new DataView(shifts);
                         dv.RowFilter = " staffcode='" + staffcode + "' and  " + filter;
                         HtmlTableCell htmlCell1 = new HtmlTableCell();
                         if (dv.Count > 0)

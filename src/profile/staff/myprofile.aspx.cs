@@ -112,7 +112,7 @@ namespace profile.staff
         public void RestoreUserInfo()
         {
 
-            string cid = "";
+            string typeName = "";
             string s = "";
 
             string staffid = ProfileHelper.GetStaffId();
@@ -134,8 +134,8 @@ namespace profile.staff
             {
                 foreach (System.Web.UI.Control cc in this.pnl.Controls)
                 {
-                    cid = cc.GetType().Name;
-                    switch (cid)
+                    typeName = cc.GetType().Name;
+                    switch (typeName)
                     {
                         case "TextBox":
                             s = r[cc.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString(); 

@@ -20,8 +20,8 @@ namespace profile.staff
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            String pname = Helper.Encrypt(txt_pwd.Text);
-            DBHelper.Instance.ExeNonquery(" update hr_profiles set pwd='"+pname.Replace("'", "''")+"' where staffid=" + int.Parse(ProfileHelper.GetStaffId()));
+            String encryptedPwd = Helper.Encrypt(txt_pwd.Text);
+            DBHelper.Instance.ExeNonquery(" update hr_profiles set pwd='"+encryptedPwd.Replace("'", "''")+"' where staffid=" + int.Parse(ProfileHelper.GetStaffId()));
             Helper.Result(this, "操作成功");
         }
     }
