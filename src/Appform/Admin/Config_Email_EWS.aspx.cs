@@ -42,8 +42,8 @@ namespace Appform.Admin
             txt_organizer.Text = Helper.ReadConfigValue(dt, "organizer").ToString();
             try
             {
-                string ddl = Helper.ReadConfigValue(dt, "ews_exchangeversion").ToString();
-                ddl_ews_exchangeversion.Items.FindByValue(ddl).Selected = true;
+                string version = Helper.ReadConfigValue(dt, "ews_exchangeversion").ToString();
+                ddl_ews_exchangeversion.Items.FindByValue(version).Selected = true;
             }
             catch
             {

@@ -38,24 +38,24 @@ namespace Helpdesk.Admin
 
         protected void btn_del_ext_Click(object sender, EventArgs e)
         {
-            string sql = GetTable();
+            string sql = GetTruncateSql();
             DBHelper.Instance.ExeNonquery(sql);
             Helper.Refresh();
         }
-        public string GetTable()
+        public string GetTruncateSql()
         {
             string keepdbstr = File.ReadAllText(Server.MapPath("~/app_data/keep_db.txt"));
             string result = "";
             var tables = DBHelper.Instance.ExeDataReader(" select name from sysobjects where type='U' ");
-            string sname = "";
+            string tableName = "";
             while (tables.Read())
             {
-                sname = tables["name"].ToString().ToLower();
-                if (keepdbstr.Contains(sname))
+                tableName = tables["name"].ToString().ToLower();
+                if (keepdbstr.Contains(tableName))
                 {
                     continue;
                 }
-                result += " truncate table " + sname + " ; ";
+                result += " truncate table " + tableName + " ; ";
             }
             return result;
         }
@@ -66,8 +66,8 @@ namespace Helpdesk.Admin
                 Directory.CreateDirectory(Server.MapPath("../dbback"));
             }
             string path = "../dbback/appform_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
-            SqlConnection constr = new SqlConnection(Helper.GetCon());
-            string dbname = constr.Database; //当前数据库名
+            SqlConnection con = new SqlConnection(Helper.GetCon());
+            string dbname = con.Database; //当前数据库名
             string sql = " use " + dbname + "; backup database " + dbname + " to disk='" + Server.MapPath(path) + "'";    // 输入数据库名    
             DBHelper.Instance.ExeNonquery(sql);   // 执行语句    
             Helper.Result(this, "操作成功,请保存数据库", path);
@@ -76,10 +76,10 @@ namespace Helpdesk.Admin
         protected void btn_install_ext_Click(object sender, EventArgs e)
         {
             SqlConnection con = new SqlConnection(Helper.GetCon());
-            string sql = con.Database + ".sql";
+            string scriptFile = con.Database + ".sql";
             try
             {
-                using (StreamReader sr = new StreamReader(Server.MapPath("~/app_data/" + sql)))
+                using (StreamReader sr = new StreamReader(Server.MapPath("~/app_data/" + scriptFile)))
                 {
                     con.Open();
                     while (!sr.EndOfStream)

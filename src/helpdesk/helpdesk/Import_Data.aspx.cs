@@ -144,7 +144,7 @@ namespace helpdesk.helpdesk
                 return;
 
             DataTable DT = ExcelHelper.ExcelToTable(filepath);
-            BuckCopy(tablename, DT);
+            BulkCopy(tablename, DT);
 
             Helper.Result(this, "操作成功");
         }
@@ -154,7 +154,7 @@ namespace helpdesk.helpdesk
         /// </summary>
         /// <param name="strTableName"></param>
         /// <param name="dtData"></param>
-        public void BuckCopy(string strTableName, DataTable dtData)
+        public void BulkCopy(string strTableName, DataTable dtData)
         {
             string strCon = Helper.GetCon("connectionString");
             DataTable table = new DataTable();
