@@ -28,11 +28,11 @@ namespace profile.profile.ajax
             }
             else if(t=="arc")
             {
-                string flag=DBHelper.Instance .ExeScalar (" select isarchive from hr_jl_database where id="+id).ToString ();
-                if(flag=="1")
+                string isarchive=DBHelper.Instance .ExeScalar (" select isarchive from hr_jl_database where id="+id).ToString ();
+                if(isarchive=="1")
                 {
                      DBHelper.Instance.ExeNonquery(" update hr_jl_database set isarchive=0 where id=" + id);
-                }else if(flag=="0")
+                }else if(isarchive=="0")
                 {
                     DBHelper.Instance.ExeNonquery(" update hr_jl_database set isarchive=1 where id=" + id);
                 }
