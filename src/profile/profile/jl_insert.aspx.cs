@@ -137,15 +137,14 @@ namespace profile.profile
                 Helper.Result(this, "禁止上传此类型文件");
                 return "";
             }
-            string user = opname;
             string guid = System.Guid.NewGuid().ToString();
             int usize = FileUpload1.PostedFile.ContentLength;
-            string ucotenttype = FileUpload1.PostedFile.ContentType;
+            string ucontenttype = FileUpload1.PostedFile.ContentType;
             string uname = System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName);
             string uext = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).Replace(".", "");
-            string samaccount = user;
+            string samaccount = opname;
             Byte[] history = new Byte[usize];
-            float usize2 = (float)usize / 1024;
+            float usizekb = (float)usize / 1024;
             FileUpload1.PostedFile.InputStream.Read(history, 0, usize);
             SqlConnection conn = new SqlConnection(Helper.GetCon());
             SqlCommand cmd = new SqlCommand();
@@ -169,10 +168,10 @@ namespace profile.profile
             p_length.Value = usize;
             cmd.Parameters.Add(p_length);
             SqlParameter p_contentType = new SqlParameter("@contentType", System.Data.SqlDbType.NVarChar, 200);
-            p_contentType.Value = ucotenttype;
+            p_contentType.Value = ucontenttype;
             cmd.Parameters.Add(p_contentType);
             SqlParameter p_size = new SqlParameter("@size", System.Data.SqlDbType.Float);
-            p_size.Value = usize2;
+            p_size.Value = usizekb;
             cmd.Parameters.Add(p_size);
             cmd.Parameters.AddWithValue("@guid", guid);
             cmd.Parameters.AddWithValue("@doctype", "");

@@ -52,12 +52,12 @@ namespace profile.profile
             if (fu1.HasFile)
             {
                 string filename = System.IO.Path.GetFileName(fu1.PostedFile.FileName);
-                // did is the hr_docs identity as a string and goes into the SQL quoted; a refused
+                // docid is the hr_docs identity as a string and goes into the SQL quoted; a refused
                 // file gives '' and records no résumé.
-                string did = Upload(fu1);
-                if (did != "")
+                string docid = Upload(fu1);
+                if (docid != "")
                 {
-                    sql = "insert into hr_jl_database (adddate,opusername,docid,note,filename,jianlisource) values (getdate(),'" + opname.Replace("'", "''") + "','" + did+"','"+ txt_filename1.Text.Replace("'", "''")+"','"+ filename.Replace("'", "''")+ "','"+ ddl_jlsource.SelectedItem.Text.Replace("'", "''")+"');";
+                    sql = "insert into hr_jl_database (adddate,opusername,docid,note,filename,jianlisource) values (getdate(),'" + opname.Replace("'", "''") + "','" + docid+"','"+ txt_filename1.Text.Replace("'", "''")+"','"+ filename.Replace("'", "''")+ "','"+ ddl_jlsource.SelectedItem.Text.Replace("'", "''")+"');";
                     DBHelper.Instance.ExeNonquery(sql);
                 }
             }
@@ -65,10 +65,10 @@ namespace profile.profile
             if (fu2.HasFile)
             {
                 string filename = System.IO.Path.GetFileName(fu2.PostedFile.FileName);
-                string did = Upload(fu2);
-                if (did != "")
+                string docid = Upload(fu2);
+                if (docid != "")
                 {
-                    sql = "insert into hr_jl_database (adddate,opusername,docid,note,filename,jianlisource) values (getdate(),'" + opname.Replace("'", "''") + "','" + did + "','" + txt_filename2.Text.Replace("'", "''") + "','" + filename.Replace("'", "''") + "','" + ddl_jlsource.SelectedItem.Text.Replace("'", "''") + "');";
+                    sql = "insert into hr_jl_database (adddate,opusername,docid,note,filename,jianlisource) values (getdate(),'" + opname.Replace("'", "''") + "','" + docid + "','" + txt_filename2.Text.Replace("'", "''") + "','" + filename.Replace("'", "''") + "','" + ddl_jlsource.SelectedItem.Text.Replace("'", "''") + "');";
                     DBHelper.Instance.ExeNonquery(sql);
                 }
             }
@@ -103,9 +103,9 @@ namespace profile.profile
 
             string guid = Guid.NewGuid().ToString();//文件32位唯一标识
             int length = FileUpload1.PostedFile.ContentLength;//文件大小
-            string contentTye = FileUpload1.PostedFile.ContentType;//文件类型
+            string contentType = FileUpload1.PostedFile.ContentType;//文件类型
             string filename = System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName);//文件名
-            string Ext = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).Replace(".", "");//文件后缀，不带点
+            string fileExt = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).Replace(".", "");//文件后缀，不带点
             string uploadby = samaccount;//上传人 
             // The whole file is buffered in memory; size is the length in kilobytes, e.g. 2560
             // bytes gives 2.5.
@@ -135,7 +135,7 @@ namespace profile.profile
             comm.Parameters.Add(p2);
 
             System.Data.SqlClient.SqlParameter p3 = new System.Data.SqlClient.SqlParameter("@ext", System.Data.SqlDbType.NVarChar, 200);
-            p3.Value = Ext;
+            p3.Value = fileExt;
             comm.Parameters.Add(p3);
 
             System.Data.SqlClient.SqlParameter p4 = new System.Data.SqlClient.SqlParameter("@length", System.Data.SqlDbType.Int);
@@ -143,7 +143,7 @@ namespace profile.profile
             comm.Parameters.Add(p4);
 
             System.Data.SqlClient.SqlParameter p5 = new System.Data.SqlClient.SqlParameter("@contentType", System.Data.SqlDbType.NVarChar, 200);
-            p5.Value = contentTye;
+            p5.Value = contentType;
             comm.Parameters.Add(p5);
 
             System.Data.SqlClient.SqlParameter p6 = new System.Data.SqlClient.SqlParameter("@size", System.Data.SqlDbType.Float);

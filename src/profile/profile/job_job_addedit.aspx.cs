@@ -120,7 +120,7 @@ namespace profile.profile
                     string FileContentType = FileUpload1.PostedFile.ContentType;
                     string FileName = System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName);
                     string FileExt = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).Replace(".", "");
-                    string FileHistory = samaccount;
+                    string FileUploader = samaccount;
                     byte[] FileData = new byte[FileLen];
                     float FileSize = FileLen / (1024.0f);
                     FileUpload1.PostedFile.InputStream.Read(FileData, 0, FileLen);
@@ -132,7 +132,7 @@ namespace profile.profile
 
                     myCommand.CommandText = " insert into hr_docs(samaccount,history,filename,ext,length,contentType,size,doctype,docname,docno,isdelete,guid) values (@samaccount,@history,@filename,@ext,@length,@contenttype,@size,@doctype,@docname,@docno,0,@guid);  select SCOPE_IDENTITY()";
                     SqlParameter para1 = new SqlParameter("@samaccount", System.Data.SqlDbType.NVarChar, 200);
-                    para1.Value = FileHistory;
+                    para1.Value = FileUploader;
                     myCommand.Parameters.Add(para1);
                     SqlParameter para2 = new SqlParameter("@history", System.Data.SqlDbType.Image);
                     para2.Value = FileData;
@@ -160,7 +160,7 @@ namespace profile.profile
                     myCommand.Parameters.AddWithValue("@docno", "");
 
                     myConnection.Open();
-                    object reval = myCommand.ExecuteScalar();
+                    object docid = myCommand.ExecuteScalar();
                     myConnection.Close();
 
                     string sql = "  insert into hr_job_doc(docid,guid) values(@docid,@guid) ";
@@ -171,7 +171,7 @@ namespace profile.profile
 
 
                     ExeSql(sql, false,
-                        new SqlParameter("@docid", reval),
+                        new SqlParameter("@docid", docid),
                         new SqlParameter("@guid", hf_guid.Value),
                         new SqlParameter("@jobid", (object)id ?? DBNull.Value));
 
