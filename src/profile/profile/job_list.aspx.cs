@@ -79,18 +79,18 @@ select  COUNT(*) count, dept, jianlistatus from hr_jobs  where isdelete=0 and is
                     cnt = "";
                     // The order of this array sets index i, and i picks the label style in the
                     // switch, so reordering the stages changes their colours.
-                    string[] arr = { "待安排", "初筛有意向", "第一轮面试","第二轮面试","第三轮面试", "淘汰", "录用"  };
+                    string[] stages = { "待安排", "初筛有意向", "第一轮面试","第二轮面试","第三轮面试", "淘汰", "录用"  };
                     int i = 0;
-                    foreach (string s in arr)
+                    foreach (string stage in stages)
                     {
 
-                        TreeNode tChild1 = new TreeNode();
+                        TreeNode stageNode = new TreeNode();
 
-                        tChild1.Text = s;
+                        stageNode.Text = stage;
                         // The '$' separator lets Bind tell a stage node from a department node and
                         // split the value into department and stage.
-                        tChild1.Value = dept+"$"+s;
-                        dv.RowFilter = "dept='" + dept.Replace("'", "''") + "' and jianlistatus='" + s + "'";
+                        stageNode.Value = dept+"$"+stage;
+                        dv.RowFilter = "dept='" + dept.Replace("'", "''") + "' and jianlistatus='" + stage + "'";
                         // A stage with no applicants keeps its plain name. Because table 1 is
                         // grouped by dept and jianlistatus, at most one row can match, so dv[0] is
                         // that row.
@@ -101,34 +101,34 @@ select  COUNT(*) count, dept, jianlistatus from hr_jobs  where isdelete=0 and is
                             switch(i)
                             {
                                 case 0: 
-                                    tChild1.Text = s + "(<span class='label label-warning'>" + cnt + "</span>)";
+                                    stageNode.Text = stage + "(<span class='label label-warning'>" + cnt + "</span>)";
                                     break;
                                 case 1:
-                                    tChild1.Text = s + "(<span class='label label-danger'>" + cnt + "</span>)";
+                                    stageNode.Text = stage + "(<span class='label label-danger'>" + cnt + "</span>)";
                                     break;
                                 case 2:
-                                    tChild1.Text = s + "(<span class='label label-success'>" + cnt + "</span>)";
+                                    stageNode.Text = stage + "(<span class='label label-success'>" + cnt + "</span>)";
                                     break;
                                 case 3:
-                                    tChild1.Text = s + "(<span class='label label-info'>" + cnt + "</span>)";
+                                    stageNode.Text = stage + "(<span class='label label-info'>" + cnt + "</span>)";
                                     break;
                                 case 4:
-                                    tChild1.Text = s + "(<span class='label label-primary'>" + cnt + "</span>)";
+                                    stageNode.Text = stage + "(<span class='label label-primary'>" + cnt + "</span>)";
                                     break;
                                 case 5:
-                                    tChild1.Text = s + "(<span class='label label-default'>" + cnt + "</span>)";
+                                    stageNode.Text = stage + "(<span class='label label-default'>" + cnt + "</span>)";
                                     break;
                                 case 6:
-                                    tChild1.Text = s + "(" + cnt + ")";
+                                    stageNode.Text = stage + "(" + cnt + ")";
                                     break;
                             }
 
                             
                         }
                         // i advances for every stage, matched or not, so it always equals the
-                        // stage's index in arr.
+                        // stage's index in stages.
                         i++;
-                        tn.ChildNodes.Add(tChild1);
+                        tn.ChildNodes.Add(stageNode);
                     }
                     // Departments are added under the first root node, which must already exist in
                     // the tree's markup.
@@ -210,8 +210,8 @@ select  COUNT(*) count, dept, jianlistatus from hr_jobs  where isdelete=0 and is
 
                 if (tv_dept.SelectedValue.Contains('$'))
                 {
-                    string[] tmparr = tv_dept.SelectedValue.Split('$');
-                    sql = sql + " and  dept='" + tmparr[0].Replace("'", "''") + "' and jianlistatus='" + tmparr[1].Replace("'", "''") + "'";
+                    string[] parts = tv_dept.SelectedValue.Split('$');
+                    sql = sql + " and  dept='" + parts[0].Replace("'", "''") + "' and jianlistatus='" + parts[1].Replace("'", "''") + "'";
                 
                 }else{
 
