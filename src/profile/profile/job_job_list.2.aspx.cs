@@ -46,7 +46,7 @@ namespace profile.profile
         }
         public void ListView_Sorting(object sender, ListViewSortEventArgs e)
         {
-            string sortexpression = ""; ;
+            string sortexpression = "";
             this.ViewState["sort"] = sortexpression = e.SortExpression;
             ((LinkButton)lv_lists.FindControl("lb_filename")).CssClass = "glyphicon glyphicon-sort";
             ((LinkButton)lv_lists.FindControl("lb_wantsalary")).CssClass = "glyphicon glyphicon-sort";
