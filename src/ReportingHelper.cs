@@ -52,21 +52,21 @@ public partial class ReportingHelper
     public static void CountWeekAndDay(DateTime dt, DataTable dtSum, DataTable dtDetail, HtmlTable tbl_cal)
     {
         // The month is zero-padded to two digits for the header, so 7 becomes 07 and 11 stays 11.
-        string monthday = "";
+        string monthText = "";
         int mm = dt.Month;
         if (mm > 9)
         {
-            monthday = mm.ToString();
+            monthText = mm.ToString();
         }
         else
         {
-            monthday = "0" + mm;
+            monthText = "0" + mm;
         }
         //   dtSum 姓名 统计值
         //   dtDetail  姓名 创建日期
-        string f1 = "";
-        string fr = "";
-        string fs = "";
+        string name = "";
+        string dayFilter = "";
+        string cellHtml = "";
 
         int rowcount = dtSum.Rows.Count;
         // One column per day plus the label column and the total column. A 30-day month gives 32
@@ -88,7 +88,7 @@ public partial class ReportingHelper
                     {
                         HtmlTableCell tc = new HtmlTableCell();
                         tc.Attributes.Add("class", "tbheader");
-                        tc.Controls.Add(new LiteralControl("<div class=bioheader>" + dt.Year + "年" + monthday + "月<br>问题数</div>"));
+                        tc.Controls.Add(new LiteralControl("<div class=bioheader>" + dt.Year + "年" + monthText + "月<br>问题数</div>"));
                         tr.Cells.Add(tc);
                     }
                     else if (c == colcount - 1)
@@ -154,23 +154,22 @@ public partial class ReportingHelper
                     }
                     else
                     {
-                        f1 = dtSum.Rows[r - 1]["name"].ToString();
+                        name = dtSum.Rows[r - 1]["name"].ToString();
                         // A half-open range from the start of day c to the start of the next day,
                         // so an item timestamped late in the evening still lands on its own day.
-                        fr = " ( createdate >= #" + que_date.AddDays(c - 1) + "#  and  createdate < #" + que_date.AddDays(c) + "# ) ";
+                        dayFilter = " ( createdate >= #" + que_date.AddDays(c - 1) + "#  and  createdate < #" + que_date.AddDays(c) + "# ) ";
 
                         DataView dv = new DataView(dtDetail);//动态去查询
                         // Single quotes in the name are doubled to keep the RowFilter literal
                         // intact. A new DataView is built per cell, so the work grows with persons
                         // × days × detail rows.
-                        dv.RowFilter = "   name='" + f1.Replace("'", "''") + "' and " + fr;
+                        dv.RowFilter = "   name='" + name.Replace("'", "''") + "' and " + dayFilter;
                         if (dv.Count > 0)
                         {
                             HtmlTableCell tc = new HtmlTableCell();
                             tc.Attributes.Add("class", "tbcell");
-                            fs = "";
-                            fs = "<div class=cellred>" + dv.Count + "</div>";
-                            tc.Controls.Add(new LiteralControl(fs));
+                            cellHtml = "<div class=cellred>" + dv.Count + "</div>";
+                            tc.Controls.Add(new LiteralControl(cellHtml));
                             tr.Cells.Add(tc);
                         }
                         else
