@@ -12,7 +12,7 @@ namespace helpdesk.helpdesk.ajax
     {
         protected void Page_Load(object sender, EventArgs e)
         { 
-            string opt = ""; 
+            string sql = ""; 
 
             string sType = Request["types"] ?? "";
             sType = Server.UrlDecode(sType).ToString();
@@ -31,39 +31,39 @@ namespace helpdesk.helpdesk.ajax
                 return;
             }
 
-            string sql1 = ""; 
+            string conditions = ""; 
             if (sDept != "")
             {
-                sql1 = sql1 + " and dept like '%" + SqlText(sDept) + "%' ";
+                conditions = conditions + " and dept like '%" + SqlText(sDept) + "%' ";
             }
             if (sTitle != "")
             {  
-                sql1 = sql1 + " and title='" + SqlText(sTitle) + "'";
+                conditions = conditions + " and title='" + SqlText(sTitle) + "'";
             }
             if (sPosition != "")
             {
-                sql1 = sql1 + " and position='" + SqlText(sPosition) + "'";
+                conditions = conditions + " and position='" + SqlText(sPosition) + "'";
             }
             if (sStudy != "")
             {
-                sql1 = sql1 + " and study='" + SqlText(sStudy) + "'";
+                conditions = conditions + " and study='" + SqlText(sStudy) + "'";
             }
             if (sStatus != "")
             {
-                sql1 = sql1 + " and status='" + SqlText(sStatus) + "'";
+                conditions = conditions + " and status='" + SqlText(sStatus) + "'";
             }
             if (dt1 != "")
             {
-                sql1 = sql1 + " and joinin>='" + SqlText(dt1) + "' ";
+                conditions = conditions + " and joinin>='" + SqlText(dt1) + "' ";
             }
             if (dt2 != "")
             {
-                sql1 = sql1 + " and joinin<='" + SqlText(dt2) + "'";
+                conditions = conditions + " and joinin<='" + SqlText(dt2) + "'";
             } 
-             opt = " select " + sType + " as name, count(*) as value  from hr_profiles  where  1=1  ";
-             opt = opt +  sql1;
-             opt = opt + " group by " + sType + " ";  
-            ds = DBHelper.Instance.ExeDataSet(opt);
+             sql = " select " + sType + " as name, count(*) as value  from hr_profiles  where  1=1  ";
+             sql = sql +  conditions;
+             sql = sql + " group by " + sType + " ";  
+            ds = DBHelper.Instance.ExeDataSet(sql);
             if (ds.Tables[0].Rows.Count > 0)
                 Response.Write(JsonHelper.DateTableToJson(ds.Tables[0]));
             else
