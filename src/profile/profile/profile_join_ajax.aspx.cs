@@ -52,17 +52,17 @@ namespace profile.profile
           //入职日期变更
             if (Request["t"] == "chane_date")
             {
-                 string leavedate = (Request["value"] ?? "").Replace("'", "''");
+                 string joindate = (Request["value"] ?? "").Replace("'", "''");
                 string idss = SqlIdList(Server.UrlDecode(Request["id"]));
-                strSql = "update hr_data_joinin set joindate='" + leavedate + "'   where  id in (" + idss + ") ";
+                strSql = "update hr_data_joinin set joindate='" + joindate + "'   where  id in (" + idss + ") ";
                 DBHelper.Instance.ExeNonquery(strSql);
 
             }
             if (Request["t"] == "chane_staffcode")
             {
-                string leavedate = (Request["value"] ?? "").Replace("'", "''");
+                string staffcode = (Request["value"] ?? "").Replace("'", "''");
                 string idss = SqlIdList(Server.UrlDecode(Request["id"]));
-                strSql = "update hr_data_joinin set staffcode='" + leavedate + "'   where  id in (" + idss + ") ";
+                strSql = "update hr_data_joinin set staffcode='" + staffcode + "'   where  id in (" + idss + ") ";
                 DBHelper.Instance.ExeNonquery(strSql);
 
             }
