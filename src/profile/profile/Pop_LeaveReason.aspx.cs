@@ -13,9 +13,9 @@ namespace profile.profile
         {
             if (!Page.IsPostBack)
             {
-                string[] s = File.ReadAllLines(Server.MapPath("~/app_data/leave_reason.txt"));
-                string[] rpt_zd_txt = s[0].Split(' ');
-                string[] rpt_bd_txt = s[1].Split(' ');
+                string[] lines = File.ReadAllLines(Server.MapPath("~/app_data/leave_reason.txt"));
+                string[] rpt_zd_txt = lines[0].Split(' ');
+                string[] rpt_bd_txt = lines[1].Split(' ');
                 rpt_zd.DataSource = rpt_zd_txt;
                 rpt_zd.DataBind();
 
