@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <p>模板：<a href="../template/<%= templte_name %>"><%= templte_name %></a></p>
+        <p>模板：<a href="../template/<%= template_name %>"><%= template_name %></a></p>
         <p>文件：<asp:FileUpload ID="FileUpload1" runat="server" /></p>
         <asp:Button ID="Button1" runat="server" Text="导入" OnClick="btn_submit_Click" />
     </form>

@@ -8,14 +8,14 @@ namespace profile.profile
     public partial class staff_history_import : System.Web.UI.Page
     {
 
-        public string templte_name = "";
+        public string template_name = "";
         //员工号不存在的行不导入，记下员工号
         private string notfound = "";
         
         protected void Page_Load(object sender, EventArgs e)
         {
             //执行时通过Request.QueryString["types"]控制操作：导入什么类型的记录档案
-            templte_name = "History_Template_" + Request.QueryString["types"] + ".xlsx";
+            template_name = "History_Template_" + Request.QueryString["types"] + ".xlsx";
 		}
 
 
