@@ -151,7 +151,7 @@ namespace profile.profile
                 d2 = "1900-1-1";
             }
 
-            string str_attach = "";
+            string attach1 = "";
             string attach2 = "";
             string filename1 = "";
             string filename2 = "";
@@ -160,7 +160,7 @@ namespace profile.profile
             if (this.f1.HasFile)
             {
                 filename1 = System.IO.Path.GetFileName(f1.PostedFile.FileName);
-                str_attach = AppHelper.SaveFile(this.f1);
+                attach1 = AppHelper.SaveFile(this.f1);
             }
             if (f2.HasFile)
             {
@@ -179,7 +179,7 @@ namespace profile.profile
                  new SqlParameter("@school", this.school.Text),
                  new SqlParameter("@majorin",this.majorin.Text),
                  new SqlParameter("@note",this.note.Text),
-                 new SqlParameter("@attach1",str_attach),
+                 new SqlParameter("@attach1",attach1),
                  new SqlParameter("@attach2",attach2 ),
                  new SqlParameter("@filename1",filename1 ),
                  new SqlParameter("@filename2",filename2 ),
