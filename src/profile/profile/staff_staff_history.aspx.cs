@@ -52,8 +52,7 @@ namespace profile.profile
 
         public string GetName(object _name)
         {
-            string name;
-            name = string.Concat(new object[] { _name });
+            string name = _name + "";
 
             int i = name.LastIndexOf("/") + 1;
             return name.Substring(i);
