@@ -49,7 +49,7 @@ namespace Dotnet.Admin
         /// 往数据库BulkCopy数据  
         /// </summary>  
         /// <param name="strTableName">目标表的表名</param>          
-        public void BuckCopy(string strTableName, DataTable dtData)
+        public void BulkCopy(string strTableName, DataTable dtData)
         {
             string connectionString = Helper.GetCon("connectionString");
 
@@ -70,7 +70,7 @@ namespace Dotnet.Admin
                 }
                    
                 sqlbulkcopy.WriteToServer(dtData);
-                sqlbulkcopy.Close(); ;
+                sqlbulkcopy.Close();
             }
         }
 
