@@ -24,14 +24,14 @@ namespace Dotnet.Admin
             SearchResult result = null;
             string failed = "";
 
-            SearchResultCollection reulst = search.FindAll();
-            int number = reulst.Count;
+            SearchResultCollection results = search.FindAll();
+            int number = results.Count;
 
             con.Open();
             myCommand.Connection = con;
             for (int i = 0; i < number; i++)
             {
-                result = reulst[i];
+                result = results[i];
 
                 myCommand.CommandText = @" 
                     if(not exists( select * from users_users where username=@username ))
