@@ -84,13 +84,13 @@ namespace Dotnet.Admin
         }
         protected void Button1_Click(object sender, EventArgs e)
         {
-            ArrayList array = new ArrayList();
+            ArrayList roleNames = new ArrayList();
             foreach (ListItem lt in ctlRoles.RightItems)
             {
-                array.Add(lt.Text);
+                roleNames.Add(lt.Text);
             }
 
-            string[] roles = (string[])array.ToArray(typeof(string));
+            string[] roles = (string[])roleNames.ToArray(typeof(string));
             //单个添加
             if (uid > 0)
             {
@@ -106,13 +106,13 @@ namespace Dotnet.Admin
                     string sql = "";
                     foreach (string role in roles)
                     {
-                        foreach (string uidtrm in uidarray)
+                        foreach (string userId in uidarray)
                         {
-                            if (role != "" && uidtrm != "")
+                            if (role != "" && userId != "")
                             {
-                                sql += @" if(not exists(select * from users_usersinroles where uid=" + uidtrm + " and rolename='" + role.Replace("'", "''") + @"' ))
+                                sql += @" if(not exists(select * from users_usersinroles where uid=" + userId + " and rolename='" + role.Replace("'", "''") + @"' ))
                                     begin
-                                     insert into users_usersinroles(uid,rolename) values(" + uidtrm + ",'" + role.Replace("'", "''") + @"' )
+                                     insert into users_usersinroles(uid,rolename) values(" + userId + ",'" + role.Replace("'", "''") + @"' )
                                     end  ; ";
                             }
 
@@ -144,9 +144,9 @@ namespace Dotnet.Admin
                 {
                     if (lt.Text != "")
                     {
-                        foreach (string uidtrm in uidarray)
+                        foreach (string userId in uidarray)
                         {
-                            sql += "  insert into users_usersinroles(uid,rolename) values(" + uidtrm + ",'" + lt.Text.Replace("'", "''") + "' );   ";
+                            sql += "  insert into users_usersinroles(uid,rolename) values(" + userId + ",'" + lt.Text.Replace("'", "''") + "' );   ";
                         }
                     }
                 }
