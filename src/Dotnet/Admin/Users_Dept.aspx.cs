@@ -56,15 +56,15 @@ namespace Dotnet.Admin
         protected void lb_update_order_Click(object sender, EventArgs e)
         {
             sql = "";
-            string type_id = "";
-            string type_order = "";
+            string dept_id = "";
+            string dept_order = "";
             foreach (GridViewRow row in GridView1.Rows)
             {
-                type_id = ((HiddenField)row.FindControl("hf_id")).Value;
-                type_order = ((TextBox)row.FindControl("txt_orderid")).Text;
+                dept_id = ((HiddenField)row.FindControl("hf_id")).Value;
+                dept_order = ((TextBox)row.FindControl("txt_orderid")).Text;
                 int orderValue;
                 int idValue;
-                if (!int.TryParse(type_order, out orderValue) || !int.TryParse(type_id, out idValue))
+                if (!int.TryParse(dept_order, out orderValue) || !int.TryParse(dept_id, out idValue))
                 {
                     continue;
                 }
