@@ -79,7 +79,7 @@ namespace Dotnet.Admin
             //缩略图的宽度、高度及压缩质量 
             int toWidth = 200;
             int toHeight = 250;
-            int rh = 100; //压缩质量
+            int quality = 100; //压缩质量
 
             System.Drawing.Image image = System.Drawing.Image.FromFile(oldImagePath);
 
@@ -98,7 +98,7 @@ namespace Dotnet.Admin
             }
             EncoderParameters encoderParams = new EncoderParameters();
             //设置压缩的比例1-100 
-            encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)rh);
+            encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
             b2.Save(newImagePath, jpegICI, encoderParams);
         }
         public bool ThumbnailCallback() { return true; }
