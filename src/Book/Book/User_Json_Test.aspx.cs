@@ -19,19 +19,19 @@ namespace Book.Book
 
             string sql = " select  staffid, staffcode, enname,displayname, sex,dept,stafftitle,tel,study,joinin,expireto, staffstatus  from v_profile    " ;
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
-            Response.Write(DateTableToJson(ds.Tables[0]));
+            Response.Write(DataTableToJson(ds.Tables[0]));
         }
 
-        public string DateTableToJson(DataTable tb)
+        public string DataTableToJson(DataTable tb)
         {
             StringBuilder JsonString = new StringBuilder();
             JsonString.Append("{\"data\":[");
             string item = "";
-            int rc = 1;
-            int rst = tb.Rows.Count;
+            int rowNumber = 1;
+            int rowCount = tb.Rows.Count;
             foreach (DataRow dr in tb.Rows)
             {
-                if (rc == rst)
+                if (rowNumber == rowCount)
                 {
                     item = "[\"" + dr["staffid"] + "\",\"" + dr["staffcode"] + "\",\"" + dr["enname"] + "\",\"" + dr["displayname"] + "\",\"" + dr["sex"] + "\",\"" + dr["dept"] + "\",\"" + dr["stafftitle"] + "\",\"" + dr["tel"] + "\",\"" + dr["study"] + "\",\"" + dr["joinin"] + "\",\"" + dr["expireto"] + "\",\"" + dr["staffstatus"] + "\"]";
                 }
@@ -40,7 +40,7 @@ namespace Book.Book
                     item = "[\"" + dr["staffid"] + "\",\"" + dr["staffcode"] + "\",\"" + dr["enname"] + "\",\"" + dr["displayname"] + "\",\"" + dr["sex"] + "\",\"" + dr["dept"] + "\",\"" + dr["stafftitle"] + "\",\"" + dr["tel"] + "\",\"" + dr["study"] + "\",\"" + dr["joinin"] + "\",\"" + dr["expireto"] + "\",\"" + dr["staffstatus"] + "\"],";
                 }
                 JsonString.Append(item);
-                rc = rc + 1;
+                rowNumber = rowNumber + 1;
             }
             JsonString.Append("]}");
             return JsonString.ToString();
