@@ -27,18 +27,18 @@ namespace Book.Book
         /// <summary>
         /// 转换数据表为json树形数据
         /// </summary>
-        /// <param name="tabel">数据集</param>
+        /// <param name="table">数据集</param>
         /// <param name="idCol">id的列名</param>
         /// <param name="txtCol">文本的列名</param>
         /// <param name="rela">关系的列</param>
         /// <param name="pId">parentId</param>
         /// <returns></returns>
-        public string GetTreeJsonByTable(DataTable tabel, string idCol, string txtCol, string rela, object pId)
+        public string GetTreeJsonByTable(DataTable table, string idCol, string txtCol, string rela, object pId)
         {
             string jsonResult = string.Empty;
             treeResult.Append(treesb.ToString());
             treesb.Clear();
-            if (tabel.Rows.Count > 0)
+            if (table.Rows.Count > 0)
             {
 
                 treesb.Append("[");
@@ -52,7 +52,7 @@ namespace Book.Book
                     filter = string.Format("{0}='{1}'", rela, pId);
                 }
 
-                DataRow[] selectRow = tabel.Select(filter);
+                DataRow[] selectRow = table.Select(filter);
                 if (selectRow.Length > 0)
                 {
                     foreach (DataRow row in selectRow)
@@ -60,10 +60,10 @@ namespace Book.Book
                         treesb.Append("{\"href\":\"#catid=" + row[idCol] + "\",\"link\":\"false\",\"text\":\"" + row[txtCol] + "\",\"tags\":\"" + row[idCol] + "\"");
 
                         //get is exist childTree
-                        if (tabel.Select(string.Format("{0}='{1}'", rela, row[idCol])).Length > 0)
+                        if (table.Select(string.Format("{0}='{1}'", rela, row[idCol])).Length > 0)
                         {
                             treesb.Append(",\"nodes\":");
-                            GetTreeJsonByTable(tabel, idCol, txtCol, rela, row[idCol]);
+                            GetTreeJsonByTable(table, idCol, txtCol, rela, row[idCol]);
                             treeResult.Append(treesb.ToString());
                             treesb.Clear();
                         }
