@@ -53,12 +53,6 @@ namespace Book
 
         protected void submit_Click(object sender, EventArgs e)
         {
-             string isstaff = "1";
-                                            string ismgr = "0";
-                                            string issec = "0";
-                                            isstaff = cb_isstaff.Checked ? "1" : "0";
-                                            ismgr = cb_ismgr.Checked ? "1" : "0";
-                                            issec = cb_issec.Checked ? "1" : "0";
             if (Helper.IsUseAd)
             {
                 UsersHelper.UpdateUser(UserHelper.GetUserId, username.Text, password.Text, email.Text, department.Text, txt_displayname.Text, tel.Text, fax.Text, office.Text, txt_title.Text, txt_staffcode.Text, image_small.Text, ddl_sex.SelectedItem.Value, txt_intro.Text, mobile.Text, "");
