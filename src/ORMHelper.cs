@@ -333,65 +333,64 @@ public class ORMHelper
         cmd.Parameters.AddWithValue("@opuid", opUid);
         cmd.Parameters.AddWithValue("@opname", opName);
 
-        string id2 = "";
+        string fieldName = "";
 
 
 
         foreach (Control uc in pnl.Controls)
         {
-            id2 = uc.ClientID;
+            fieldName = uc.ClientID;
 
             if (uc is TextBox)
             {
                 TextBox txt = (TextBox)uc;
-                if (!excludeID.Contains(";" + id2 + ";"))
+                if (!excludeID.Contains(";" + fieldName + ";"))
                 {
-                    if (id2.StartsWith("dt_"))
+                    if (fieldName.StartsWith("dt_"))
                     {
-                        id2 = id2.Substring(3);
+                        fieldName = fieldName.Substring(3);
                         if (string.IsNullOrEmpty(txt.Text))
                         {
-                            cmdText = cmdText + "   " + id2 + "= " + AddParameter(cmd, "1900-1-1") + ", ";
+                            cmdText = cmdText + "   " + fieldName + "= " + AddParameter(cmd, "1900-1-1") + ", ";
                         }
                         else
                         {
-                            cmdText = cmdText + "   " + id2 + "= " + AddParameter(cmd, txt.Text) + ", ";
+                            cmdText = cmdText + "   " + fieldName + "= " + AddParameter(cmd, txt.Text) + ", ";
                         }
                     }
                     else
                     {
-                        cmdText = cmdText + "   " + id2 + "= " + AddParameter(cmd, txt.Text.Replace("\r\n", "<br>")) + " ,";
+                        cmdText = cmdText + "   " + fieldName + "= " + AddParameter(cmd, txt.Text.Replace("\r\n", "<br>")) + " ,";
                     }
                 }
             }
 
             if (uc is DropDownList)
             {
-                if (!excludeID.Contains(";" + id2 + ";"))
+                if (!excludeID.Contains(";" + fieldName + ";"))
                 {
-                    if (id2.StartsWith("ddl_"))
+                    if (fieldName.StartsWith("ddl_"))
                     {
-                        id2 = id2.Substring(4);
+                        fieldName = fieldName.Substring(4);
                     }
-                    cmdText = cmdText + "   " + id2 + "= " + AddParameter(cmd, ((DropDownList)uc).SelectedItem.Value) + " ,";
+                    cmdText = cmdText + "   " + fieldName + "= " + AddParameter(cmd, ((DropDownList)uc).SelectedItem.Value) + " ,";
                 }
             }
             if (uc is RadioButtonList)
             {
-                if (!excludeID.Contains(";" + id2 + ";"))
+                if (!excludeID.Contains(";" + fieldName + ";"))
                 {
-                    if (id2.StartsWith("rbl_"))
+                    if (fieldName.StartsWith("rbl_"))
                     {
-                        id2 = id2.Substring(4);
+                        fieldName = fieldName.Substring(4);
                     }
-                    cmdText = cmdText + "   " + id2 + "= " + AddParameter(cmd, ((RadioButtonList)uc).SelectedItem.Value) + " ,";
+                    cmdText = cmdText + "   " + fieldName + "= " + AddParameter(cmd, ((RadioButtonList)uc).SelectedItem.Value) + " ,";
                 }
             }
         }
 
 
-        object tmp = cmdText;
-        cmdText = tmp + "  opdate=getdate() where " + primaryKey + "=" + id ;
+        cmdText = cmdText + "  opdate=getdate() where " + primaryKey + "=" + id ;
         using (SqlConnection con = new SqlConnection(Helper.GetCon()))
         {
             cmd.Connection = con;
