@@ -34,7 +34,7 @@ public class ProfileHelper
         {
             // 检查该用户授权的部门
 
-            string deptId = GetAvaliableDept(UserHelper.GetUserId);
+            string deptId = GetAvailableDept(UserHelper.GetUserId);
             cmdText = " select id, fulldeptname as name from hr_dept where pid!=0 and id in (" + deptId + ") order by path asc ";
 
 
@@ -72,7 +72,7 @@ public class ProfileHelper
             // 检查该用户授权的部门
 
 
-            return " and deptid in (" + GetAvaliableDept(UserHelper.GetUserId) + ")";
+            return " and deptid in (" + GetAvailableDept(UserHelper.GetUserId) + ")";
         }
 
 
@@ -107,7 +107,7 @@ public class ProfileHelper
             }
             else
             {
-                cmdText += " and deptid in (" + GetAvaliableDept(userid) + ")";
+                cmdText += " and deptid in (" + GetAvailableDept(userid) + ")";
             }
         }
 
@@ -115,7 +115,7 @@ public class ProfileHelper
 
     }
 
-    public static string GetAvaliableDept(int uid)
+    public static string GetAvailableDept(int uid)
     {
         string key = "AvaliableDept_" + uid;
         string str = HttpContext.Current.Cache[key] as string;

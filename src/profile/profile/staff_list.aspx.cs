@@ -49,7 +49,7 @@ namespace profile.profile
 
             if (!this.Page.IsPostBack)
             {
-                this.ViewState["mydeptid"] = ProfileHelper.GetAvaliableDept(UserHelper.GetUserId);
+                this.ViewState["mydeptid"] = ProfileHelper.GetAvailableDept(UserHelper.GetUserId);
 
                 //职称
                 ddl_position.DataSource = Hrconfighelper.GetHrConfigByType("position");
