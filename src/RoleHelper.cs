@@ -75,17 +75,17 @@ public class RoleHelper
     {
 
 
-        bool? bl = HttpContext.Current.Session[key] as bool?;
-        if (!bl.HasValue)
+        bool? canView = HttpContext.Current.Session[key] as bool?;
+        if (!canView.HasValue)
         {
-            bl = UserHelper.IsInAnyRoles(roles);
-            HttpContext.Current.Session[key] = bl;
+            canView = UserHelper.IsInAnyRoles(roles);
+            HttpContext.Current.Session[key] = canView;
 
         }
-        if (bl.HasValue)
+        if (canView.HasValue)
         {
 
-            return bl.Value;
+            return canView.Value;
         }
         else
         {
