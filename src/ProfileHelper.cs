@@ -212,12 +212,12 @@ public class ProfileHelper
     {
         string str = "";
         email = email.Replace("，", ",").Replace(";", ",").Replace("；", ",").Trim();
-        string[] emailArry = email.Split(',');
-        for (int i = emailArry.Length, j = 0; j < i; j++)
+        string[] emailArray = email.Split(',');
+        for (int i = emailArray.Length, j = 0; j < i; j++)
         {
-            if (emailArry[j].Contains("@") && emailArry[j].Contains("."))
+            if (emailArray[j].Contains("@") && emailArray[j].Contains("."))
             {
-                str += emailArry[j] + ",";
+                str += emailArray[j] + ",";
             }
         }
         if (str.EndsWith(","))
