@@ -135,9 +135,9 @@ namespace profile.profile
             string adjust = this.adjust.Text == "" ? "0" : this.adjust.Text;
 
 
-            double t0 = 0;
+            double total = 0;
 
-            t0 = double.Parse(basic)
+            total = double.Parse(basic)
                 + double.Parse(overtime)
                 + double.Parse(bonus)
                 + double.Parse(othersubsidy)
@@ -241,7 +241,7 @@ namespace profile.profile
                                               new SqlParameter("@adjust",adjust),
                                               new SqlParameter("@fullday",fullday),
       
-                                              new SqlParameter("@total",t0),
+                                              new SqlParameter("@total",total),
 
                                               new SqlParameter("@year",ddl_year.Text),
                                               new SqlParameter("@month",ddl_month.Text )
@@ -274,9 +274,9 @@ namespace profile.profile
             string adjust = this.adjust.Text == "" ? "0" : this.adjust.Text;
 
 
-            double t0 = 0;
+            double total = 0;
 
-            t0 = double.Parse(basic)
+            total = double.Parse(basic)
                 + double.Parse(overtime)
                 + double.Parse(bonus)
                 + double.Parse(othersubsidy)
@@ -310,7 +310,7 @@ namespace profile.profile
                                               new SqlParameter("@tax",tax),
                                               new SqlParameter("@adjust",adjust),
                                               new SqlParameter("@fullday",fullday),
-                                              new SqlParameter("@total",t0),
+                                              new SqlParameter("@total",total),
                                               new SqlParameter("@id",id)
                                            };
 
