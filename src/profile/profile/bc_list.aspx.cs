@@ -106,10 +106,10 @@ namespace profile.profile
             // updated.
             if (ds != null)
             {
-                DataTable rpt_users = ds.Tables[0];
-                DataTable rpt_leave = ds.Tables[1];
+                DataTable users = ds.Tables[0];
+                DataTable leave = ds.Tables[1];
 
-                CountWeekAndDay(datemonth, rpt_users, rpt_leave);
+                CountWeekAndDay(datemonth, users, leave);
 
             }
 
@@ -158,8 +158,8 @@ namespace profile.profile
                  on hr_bc_list.staffcode=B.staffcode   where  datetime>='" + fromdate + "' and datetime<'" + todate + "'  ";
             }
 
-            DataSet rpt_ds = DBHelper.Instance.ExeDataSet(sql);
-            return rpt_ds;
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
+            return ds;
         }
 
 
