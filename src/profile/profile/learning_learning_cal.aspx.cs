@@ -74,44 +74,44 @@ namespace profile.profile
         public DataSet GetData(DateTime dt)
         {
             string coursetype = ddl_coursetype.SelectedItem.Value;
-            string condi1 = "";
-            string condi2 = "";
-            condi1 = dt.Year + "-" + dt.Month + "-1";
-            DateTime dtto1 = DateTime.Parse(condi1);
-            dtto1 = dtto1.AddMonths(1);
-            condi2 = dtto1.ToString("yyyy-MM-dd");
+            string fromdate = "";
+            string todate = "";
+            fromdate = dt.Year + "-" + dt.Month + "-1";
+            DateTime nextmonth = DateTime.Parse(fromdate);
+            nextmonth = nextmonth.AddMonths(1);
+            todate = nextmonth.ToString("yyyy-MM-dd");
             string sql = "";
             if (ddl_coursetype.SelectedItem.Value == "")
             {
-                sql = sql + @"  select distinct courseno, coursename   from hr_courses   where  coursedate>='" + condi1 + "' and coursedate<'" + condi2 + "' ;  ";
-                sql = sql + @"  select courseno, coursename, faceto,coursetype, coursedate datetime  from hr_courses   where  coursedate>='" + condi1 + "' and coursedate<'" + condi2 + "' ;  ";
+                sql = sql + @"  select distinct courseno, coursename   from hr_courses   where  coursedate>='" + fromdate + "' and coursedate<'" + todate + "' ;  ";
+                sql = sql + @"  select courseno, coursename, faceto,coursetype, coursedate datetime  from hr_courses   where  coursedate>='" + fromdate + "' and coursedate<'" + todate + "' ;  ";
             }
             else
             {
-                sql = sql + @"  select distinct courseno, coursename   from hr_courses       where coursetype='" + coursetype.Replace("'", "''") + "' and coursedate>='" + condi1 + "' and coursedate<'" + condi2 + "' ;  ";
-                sql = sql + @"  select courseno, coursename, faceto,coursetype,coursedate datetime  from hr_courses       where coursetype='" + coursetype.Replace("'", "''") + "' and coursedate>='" + condi1 + "' and coursedate<'" + condi2 + "' ;  ";
+                sql = sql + @"  select distinct courseno, coursename   from hr_courses       where coursetype='" + coursetype.Replace("'", "''") + "' and coursedate>='" + fromdate + "' and coursedate<'" + todate + "' ;  ";
+                sql = sql + @"  select courseno, coursename, faceto,coursetype,coursedate datetime  from hr_courses       where coursetype='" + coursetype.Replace("'", "''") + "' and coursedate>='" + fromdate + "' and coursedate<'" + todate + "' ;  ";
             }
 
-            DataSet users = DBHelper.Instance.ExeDataSet(sql);
-            return users;
+            DataSet ds = DBHelper.Instance.ExeDataSet(sql);
+            return ds;
         }
 
         // 计算月份的周和日期
         private void CountWeekAndDay(DateTime dt, DataTable users, DataTable leave)
         {
-            string fliter1, fliter2, color, web;
+            string filter, courseno, color, faceto;
 
-            fliter1 = "";
-            fliter2 = "";
+            filter = "";
+            courseno = "";
             color = "";
-            web = "";
+            faceto = "";
 
-            int num = users.Rows.Count;
+            int coursecount = users.Rows.Count;
             int cols = DateTime.DaysInMonth(dt.Year, dt.Month)+1;
-            DateTime firday = DateTime.Parse(dt.Year + "-" + dt.Month + "-01");
-            for (int i = 0; i <= num; i++)
+            DateTime firstday = DateTime.Parse(dt.Year + "-" + dt.Month + "-01");
+            for (int i = 0; i <= coursecount; i++)
             {
-                web = "";
+                faceto = "";
                 HtmlTableRow tbrOutside = new HtmlTableRow();
                 if (i == 0)
                 {
@@ -125,7 +125,7 @@ namespace profile.profile
                             tdInside.Controls.Add(new LiteralControl("<div class=bioheader>课程名\\" + dt.Year + "年" + dt.Month + "月" + "</div>"));
                             tbrOutside.Cells.Add(tdInside);
                         }
-                        else if (firday.AddDays(j - 1).DayOfWeek.ToString() != "Saturday" && firday.AddDays(j - 1).DayOfWeek.ToString() != "Sunday")
+                        else if (firstday.AddDays(j - 1).DayOfWeek.ToString() != "Saturday" && firstday.AddDays(j - 1).DayOfWeek.ToString() != "Sunday")
                         {
                             HtmlTableCell tdInside = new HtmlTableCell("th");
                             tdInside.Attributes.Add("class", "tbheader");
@@ -155,10 +155,10 @@ namespace profile.profile
                         }
                         else
                         {
-                            fliter2 = users.Rows[i - 1]["courseno"].ToString();
-                            fliter1 = "  datetime= #" + firday.AddDays(j - 1) + "# ";
+                            courseno = users.Rows[i - 1]["courseno"].ToString();
+                            filter = "  datetime= #" + firstday.AddDays(j - 1) + "# ";
                             DataView dv = new DataView(leave);
-                            dv.RowFilter = " courseno='" + fliter2 + "' and  " + fliter1;
+                            dv.RowFilter = " courseno='" + courseno + "' and  " + filter;
                             HtmlTableCell tdInside = new HtmlTableCell();
                             if (dv.Count > 0)
                             {
@@ -166,8 +166,8 @@ namespace profile.profile
                                 tdInside.Attributes.Add("class", "tbcell");
                                 tdInside.Attributes.Add("id", "tdid_" + i + "_" + j);
 
-                                web = dv[0]["faceto"] + "";
-                                switch (web)
+                                faceto = dv[0]["faceto"] + "";
+                                switch (faceto)
                                 {
                                     case "全体人员":
                                         color = "<div title='面向全体人员' style='color:#ffffff;background-color:#ff9966'>全</div>";
