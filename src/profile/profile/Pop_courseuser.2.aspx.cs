@@ -83,21 +83,21 @@ end
         private void SearchUser()
         {
 
-            string a = ddl_dept.SelectedItem.Value;//分类
-            string b = txt_username.Text;
+            string dept = ddl_dept.SelectedItem.Value;
+            string displayname = txt_username.Text;
 
 
 
 
             string sql1 = " select staffid as id,staffcode,displayname,dept,enname,title  from v_profile where 1=1 ";
 
-            if (a != "")
+            if (dept != "")
             {
-                sql1 = sql1 + " and dept=N'" + a.Replace("'", "''") + "' ";
+                sql1 = sql1 + " and dept=N'" + dept.Replace("'", "''") + "' ";
             }
-            if (b != "")
+            if (displayname != "")
             {
-                sql1 = sql1 + " and displayname like N'%" + b.Replace("'", "''") + "%' ";
+                sql1 = sql1 + " and displayname like N'%" + displayname.Replace("'", "''") + "%' ";
 
             }
             if (cb_hidecourse.Checked)
@@ -105,9 +105,9 @@ end
                 sql1 = sql1 + " and staffid not in ( select distinct(uid) from hr_course_users  where cno='" + courseno.Value.Replace("'", "''") + "') ";
             }
             sql1 += "   order by dept asc ";
-            var ss = DBHelper.Instance.ExeDataSet(sql1);
+            var ds = DBHelper.Instance.ExeDataSet(sql1);
 
-            BhMover1.LeftListDataSource = ss;
+            BhMover1.LeftListDataSource = ds;
             BhMover1.LeftListDataValueField = "id";
             BhMover1.LeftListDataTextField = "displayname";
             BhMover1.DataBind();

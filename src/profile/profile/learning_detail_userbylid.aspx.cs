@@ -23,7 +23,7 @@ namespace profile.profile
         {
 
             string ssql = " select deptname  from hr_dept   order by path asc ";
-            string bindsql = "";
+            string bindvalue = "";
             string bindname = "";
 
             DataSet ds = DBHelper.Instance.ExeDataSet(ssql);
@@ -31,8 +31,8 @@ namespace profile.profile
             {
 
                 bindname = r["deptname"] + "";
-                bindsql = r["deptname"].ToString();
-                ddl_dept.Items.Add(new ListItem(bindname, bindsql));
+                bindvalue = r["deptname"].ToString();
+                ddl_dept.Items.Add(new ListItem(bindname, bindvalue));
 
             }
         }

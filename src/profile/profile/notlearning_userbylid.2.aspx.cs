@@ -23,8 +23,8 @@ namespace profile.profile
             sql1 = sql1 + " and staffid not in ( select distinct(uid) from hr_course_users where cno='" + courseno.Replace("'", "''") + "') ";
             sql1 += "   order by dept asc ";
 
-            var ss = DBHelper.Instance.ExeDataSet(sql1);
-            lv_member.DataSource = ss;
+            var ds = DBHelper.Instance.ExeDataSet(sql1);
+            lv_member.DataSource = ds;
             lv_member.DataBind();
 
         }
