@@ -52,7 +52,6 @@ namespace profile.profile
         /// <param name="tran">清理数据所在的事务</param>
         public void BuckCopy(string strTableName, System.Data.DataTable dtData, System.Data.SqlClient.SqlTransaction tran)
         {
-            System.Data.DataTable table = new System.Data.DataTable();
             System.Collections.Generic.List<string[]> list = new System.Collections.Generic.List<string[]>();
             //xls列名和库中的列名
             list.Add(new string[2] { "staffid", "员工ID" });

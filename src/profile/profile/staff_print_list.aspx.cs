@@ -174,7 +174,7 @@ dept ,
                 //绘制划线
                 HSSFClientAnchor anchor = new HSSFClientAnchor(0, 125, 1023, 125, 0, rowsindex + 2, 10, rowsindex + 2);
                 HSSFSimpleShape shape = patriarch.CreateSimpleShape(anchor);
-                shape.ShapeType = 20;
+                shape.ShapeType = HSSFSimpleShape.OBJECT_TYPE_LINE;
                 shape.LineStyle = NPOI.SS.UserModel.LineStyle.DashDotDotSys;
             }
             string filepath = "../temp/" + Guid.NewGuid() + ".xls";

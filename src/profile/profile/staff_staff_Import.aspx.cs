@@ -181,8 +181,6 @@ namespace profile.profile
         {
             // 获取连接数据库的字符串
             string connectionString = Helper.GetCon("connectionString");
-            // 获取表的结构，且没有任何数据
-            DataTable dtTableStructure = new DataTable();
             // 创建SqlBulkCopy对象
             using (SqlBulkCopy sqlbulkcopy = new SqlBulkCopy(connectionString, SqlBulkCopyOptions.KeepIdentity))
             {

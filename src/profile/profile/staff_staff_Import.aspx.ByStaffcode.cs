@@ -17,25 +17,21 @@ namespace profile.profile
             string dbFields = " displayname$ enname$ title$ staffcode$ dept$ sex$    position$     email $    mobile $ politics $ idcardtype $ idcard $  workcity $    birthday $   address2 $  country $  address $  joinin $   status $   bankname $     bankcardno  $  ocompany $   shiyongstart $   shiyongend  $  zzdate $   htstart      $ htend  $       firstworkdate $    graduate  $  study $  majorin $   marry  $  haschild $  privateemail  $ ugtname1 $    ugtrelation1  $  ugtcompany1  $       ugttel1  $    ugtname2 $   ugtrelation2     $ ugtcompany2 $   ugttel2 $       note   $    leavedate $     leavereason $   leaveto$";
 
              
-            string sb = excelHeaders;
-            string[] sbs = sb.Split('$');
-            foreach (string t in sbs)
+            string[] names = excelHeaders.Split('$');
+            foreach (string t in names)
             {
-                var tt = t;
-                if (tt.Trim() != "")
+                if (t.Trim() != "")
                 {
-                    cols.Add(tt.Trim());
+                    cols.Add(t.Trim());
                 }
             }
 
-            string sb2 = dbFields;
-            sbs = sb2.Split('$');
-            foreach (string t in sbs)
+            names = dbFields.Split('$');
+            foreach (string t in names)
             {
-                var tt = t;
-                if (tt.Trim() != "")
+                if (t.Trim() != "")
                 {
-                    dbcolumn.Add(tt.Trim());
+                    dbcolumn.Add(t.Trim());
                 }
             }
 
@@ -43,13 +39,13 @@ namespace profile.profile
             DataColumnCollection columns = dt.Columns;
 
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            string rt = "";
+            string field = "";
             foreach (DataColumn dc in columns)
             {
-                rt = GetColByText(cols, dbcolumn, dc.ColumnName);
-                if (rt != "")
+                field = GetColByText(cols, dbcolumn, dc.ColumnName);
+                if (field != "")
                 {
-                    dic.Add(dc.ColumnName, rt);
+                    dic.Add(dc.ColumnName, field);
                 }
             }
             ImportData(dt, dic);
@@ -63,7 +59,7 @@ namespace profile.profile
         public void ImportData(DataTable dtSource, Dictionary<string, string> dic)
         {
 
-            string dt = DateTime.Now.ToString();
+            string opdate = DateTime.Now.ToString();
 
             System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(Helper.GetCon());
             System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand();
@@ -85,7 +81,7 @@ namespace profile.profile
                     cmd.Parameters.Clear();
                     cmd.Parameters.AddWithValue("@staffcode", staffcode);
                     cmd.Parameters.AddWithValue("@opname", username);
-                    cmd.Parameters.AddWithValue("@opdate", dt);
+                    cmd.Parameters.AddWithValue("@opdate", opdate);
                     cmd.Parameters.AddWithValue("@opuid", userid);
 
                     sql = " if ( not exists ( select * from hr_profiles where staffcode=@staffcode ))  begin insert into hr_profiles (opusername, ";
