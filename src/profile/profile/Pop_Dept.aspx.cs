@@ -116,7 +116,7 @@ namespace profile.profile
         /// node's text in a disabledTreeviewNode span and checks it. The return stops only the
         /// current level, so outer levels keep searching their remaining siblings.
         /// </summary>
-        void checkNode1(TreeNodeCollection tv, string sNodeValue)
+        void checkDisabledNode(TreeNodeCollection tv, string sNodeValue)
         {
             foreach (TreeNode tn in tv)
             {
@@ -129,7 +129,7 @@ namespace profile.profile
 
                 }
                 if (tn.ChildNodes != null)
-                    checkNode1(tn.ChildNodes, sNodeValue);
+                    checkDisabledNode(tn.ChildNodes, sNodeValue);
             }
         }
 

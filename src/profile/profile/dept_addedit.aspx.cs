@@ -69,11 +69,11 @@ namespace profile.profile
                     txt_deptname.Text = dr["deptname"].ToString();
 
                     txt_orderid.Text = dr["orderid"].ToString();
-                    string st = dr["pid"].ToString();
+                    string parentid = dr["pid"].ToString();
                     try
                     {
 
-                        ddl_parentname.Items.FindByValue(st).Selected = true;
+                        ddl_parentname.Items.FindByValue(parentid).Selected = true;
                     }
                     catch
                     { }
@@ -243,16 +243,16 @@ end
 
 
 
-            object obj1 = DBHelper.Instance.ExeScalar(sql, pms);
+            object result = DBHelper.Instance.ExeScalar(sql, pms);
             //更改自己
 
-            if (obj1 == DBNull.Value || obj1 == null)
+            if (result == DBNull.Value || result == null)
             {
                 Helper.Result(this, "系统发生错误，请联系管理员");
                 return;
             }
 
-            if (int.Parse(obj1.ToString()) > 0)
+            if (int.Parse(result.ToString()) > 0)
             {
 
             }

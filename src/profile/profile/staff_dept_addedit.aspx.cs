@@ -116,18 +116,18 @@ namespace profile.profile
                                         
                                     };
 
-            object obj;
-            obj = DBHelper.Instance.ExeScalar(strSQL, arrParam);
+            object newid;
+            newid = DBHelper.Instance.ExeScalar(strSQL, arrParam);
 
             if (parentid == "0")
             {
-                DBHelper.Instance.ExeNonquery(" update hr_dept set fulldeptname='', path='." + obj + ".' where id="+ obj);
+                DBHelper.Instance.ExeNonquery(" update hr_dept set fulldeptname='', path='." + newid + ".' where id="+ newid);
             }
             else
             {
                 SqlParameter[] pathParam ={
                                         new SqlParameter("@parentid",parentid),
-                                        new SqlParameter("@newid",obj.ToString()),
+                                        new SqlParameter("@newid",newid.ToString()),
                                         new SqlParameter("@deptname",pagename)
                                     };
                 DBHelper.Instance.ExeScalar(@" 
@@ -158,15 +158,15 @@ namespace profile.profile
             }
             else
             {
-                string parentpath = "";
-                string parentfulldeptname="";
+                string currentpath = "";
+                string currentfulldeptname="";
                 string newparentpath = "";
                 string newparentfulldeptname = "";
 
                 SqlDataReader reader = DBHelper.Instance.ExeDataReader("select path, fulldeptname from hr_dept where id=" + treeid);
                 reader.Read();
-                parentpath = reader["path"].ToString();
-                parentfulldeptname = reader["fulldeptname"].ToString();
+                currentpath = reader["path"].ToString();
+                currentfulldeptname = reader["fulldeptname"].ToString();
                 reader.Close();
 
                 if (ddl_parentname.SelectedItem.Value != "0")
@@ -185,7 +185,7 @@ namespace profile.profile
                     newparentpath = ".";
                     newparentfulldeptname = "";
                 }
-                if (newparentpath.StartsWith(parentpath))
+                if (newparentpath.StartsWith(currentpath))
                 {
                     Helper.Result(this, "无法将自己部门移动到自己部门中");
                     return;
@@ -261,8 +261,8 @@ end
                         string newfulldeptname = newparentfulldeptname+"/"+deptname;
 
                         //先修改子类（只改自己和下级，全称只换开头自己这一段；顶级部门的全称为空，下级全称不变）
-                        string sqlchild = " update hr_dept set   path=replace(path,'" + parentpath.Replace("'", "''") + @"','" + newpath.Replace("'", "''") + @"'), fulldeptname=@fullpath+substring(fulldeptname,@start,1000) where path like @path+'%'";
-                        DBHelper.Instance.ExeNonquery(sqlchild, new SqlParameter("@fullpath", parentfulldeptname == "" ? "" : newfulldeptname), new SqlParameter("@start", parentfulldeptname.Length + 1), new SqlParameter("@path", parentpath));
+                        string sqlchild = " update hr_dept set   path=replace(path,'" + currentpath.Replace("'", "''") + @"','" + newpath.Replace("'", "''") + @"'), fulldeptname=@fullpath+substring(fulldeptname,@start,1000) where path like @path+'%'";
+                        DBHelper.Instance.ExeNonquery(sqlchild, new SqlParameter("@fullpath", currentfulldeptname == "" ? "" : newfulldeptname), new SqlParameter("@start", currentfulldeptname.Length + 1), new SqlParameter("@path", currentpath));
                         //再修改自己
                         string sqlparent = " update hr_dept set path='" + newpath.Replace("'", "''") + @"', fulldeptname='" + newfulldeptname.Replace("'", "''") + @"' where id=" + treeid;
                         DBHelper.Instance.ExeNonquery(sqlparent);
