@@ -121,11 +121,11 @@ namespace profile.profile
         }
 
 
-        public string Warning(object stractStatus,object endDate)
+        public string Warning(object contractStatus,object endDate)
         {
             try
             {
-                if (stractStatus.ToString() == "有效")
+                if (contractStatus.ToString() == "有效")
                 {
 
                     if (DateTime.Today.AddDays(3) > DateTime.Parse(endDate.ToString()))

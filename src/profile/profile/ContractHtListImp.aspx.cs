@@ -82,7 +82,7 @@ namespace profile.profile
 
             object obj = "";
 
-            string creater = "";
+            string creator = "";
 
             //增量导入
             foreach (DataRow dr in table.Rows)
@@ -113,7 +113,7 @@ namespace profile.profile
                 begindate = dr["开始日期"].ToString().Trim();
                 enddate = dr["结束日期"].ToString().Trim();
                 docdate = dr["签订日期"].ToString().Trim();
-                creater = dr["经办人"].ToString().Trim();
+                creator = dr["经办人"].ToString().Trim();
 
                 updateprofile = dr["是否更新档案"].ToString().Trim();
 
@@ -135,7 +135,7 @@ namespace profile.profile
                 comm.Parameters.AddWithValue("@begintime", begindate);
                 comm.Parameters.AddWithValue("@endtime", enddate);
                 comm.Parameters.AddWithValue("@orderdate", docdate);
-                comm.Parameters.AddWithValue("@opusername", creater);
+                comm.Parameters.AddWithValue("@opusername", creator);
 
                 comm.ExecuteNonQuery();
 

@@ -46,9 +46,9 @@ namespace profile.profile
 
                 string str_atta = "";
 
-                DataRow[] drArry = ds.Tables[1].Select("contractid=" + dr["contrID"]);
+                DataRow[] drArray = ds.Tables[1].Select("contractid=" + dr["contrID"]);
 
-                foreach (DataRow _dr in drArry)
+                foreach (DataRow _dr in drArray)
                 {
                     str_atta += "<a href=Binn.ashx?id=" + _dr["docid"] + "&guid=" + _dr["guid"] + " target=_blank>"+ HttpUtility.HtmlEncode(_dr["filename"].ToString())+"</a>&nbsp;&nbsp;";
                 }

@@ -127,15 +127,15 @@ namespace profile.profile
 
 
                     Connection.Open();
-                    object d = InsertCommand.ExecuteScalar();
+                    object docid = InsertCommand.ExecuteScalar();
                     Connection.Close();
-                    string t = "  insert into hr_contract_doc(docid,guid) values(@p0,@p1) ";
+                    string sql = "  insert into hr_contract_doc(docid,guid) values(@p0,@p1) ";
                     if (id != null)
                     {
 
-                        t = "  insert into hr_contract_doc(docid,contractid,guid) values(@p0,@p2, @p1) ";
+                        sql = "  insert into hr_contract_doc(docid,contractid,guid) values(@p0,@p2, @p1) ";
                     }
-                    ExecuteNonQuery(t, d, hf_guid.Value, id);
+                    ExecuteNonQuery(sql, docid, hf_guid.Value, id);
                     BindC();
                 }
             }
@@ -277,11 +277,11 @@ namespace profile.profile
         {
             if (cb_autoupdate.Checked)
             {
-                string t1 = dt_begintime.Text;
-                string t2 = dt_endtime.Text;
+                string begintime = dt_begintime.Text;
+                string endtime = dt_endtime.Text;
 
                 string sql2 = " update hr_profiles set htstart=@p0, htend=@p1 where staffid=@p2";
-                ExecuteNonQuery(sql2, t1, t2, staffid.Text);
+                ExecuteNonQuery(sql2, begintime, endtime, staffid.Text);
             }
 
             if (cb_updateshiyong.Checked)

@@ -134,7 +134,6 @@ namespace profile.profile
                 string contentType = FileUpload1.PostedFile.ContentType;
                 string filename = System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName);
                 string ext = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).Replace(".", "");
-                string history = samaccount;
 
 
                 Byte[] binData = new Byte[length];
@@ -147,7 +146,7 @@ namespace profile.profile
                 cmd.CommandText = " insert into hr_docs(samaccount,history,filename,ext,length,contentType,size,doctype,docname,docno,isdelete,guid) values (@samaccount,@history,@filename,@ext,@length,@contenttype,@size,@doctype,@docname,@docno,0,@guid);  select SCOPE_IDENTITY()";
 
                 SqlParameter samaccount_para = new SqlParameter("@samaccount", SqlDbType.NVarChar, 200);
-                samaccount_para.Value = history;
+                samaccount_para.Value = samaccount;
                 cmd.Parameters.Add(samaccount_para);
 
                 SqlParameter history_para = new SqlParameter("@history", SqlDbType.Image);

@@ -14,8 +14,8 @@ namespace profile.profile.ajax_profile
         {
             string ids = Server.UrlDecode(Request["id"]);
             string strsql = "";
-            string[] temp = ids.Split(',');
-            foreach (string s in temp)
+            string[] idlist = ids.Split(',');
+            foreach (string s in idlist)
             {
                 long n;
                 if (s != "" && s != "-1" && long.TryParse(s, out n))
