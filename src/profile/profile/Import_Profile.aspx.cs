@@ -36,7 +36,7 @@ namespace profile.profile
                 //先清理数据（与导入同在一个事务中，导入失败则不清理）
                 if (cb_del.Checked)
                     new System.Data.SqlClient.SqlCommand(" truncate table hr_profiles ", con, tran).ExecuteNonQuery();
-                BuckCopy("hr_profiles", DT, tran);
+                BulkCopy("hr_profiles", DT, tran);
                 tran.Commit();
             }
 
@@ -50,7 +50,7 @@ namespace profile.profile
         /// <param name="strTableName"></param>
         /// <param name="dtData"></param>
         /// <param name="tran">清理数据所在的事务</param>
-        public void BuckCopy(string strTableName, System.Data.DataTable dtData, System.Data.SqlClient.SqlTransaction tran)
+        public void BulkCopy(string strTableName, System.Data.DataTable dtData, System.Data.SqlClient.SqlTransaction tran)
         {
             System.Collections.Generic.List<string[]> list = new System.Collections.Generic.List<string[]>();
             //xls列名和库中的列名

@@ -73,7 +73,7 @@ namespace profile.profile
 
             DataTable dt = ExcelHelper.ExcelToTable(path);
 
-            BuckCopy("hr_salary", dt);
+            BulkCopy("hr_salary", dt);
 
             //只删除导入的年月（新导入的行年月仍为空，不会被删除）
             if (cb_del.Checked)
@@ -120,7 +120,7 @@ namespace profile.profile
 
         }
 
-        public void BuckCopy(string strTableName, DataTable dtData)
+        public void BulkCopy(string strTableName, DataTable dtData)
         {
 
             //转换空值为0

@@ -164,7 +164,7 @@ namespace profile.profile
 
 
             // 执行导入操作
-            BuckCopy("hr_profiles", dt, list);
+            BulkCopy("hr_profiles", dt, list);
 
             string sql = " update hr_profiles set  dept=deptname,  deptid=hr_dept.id  from hr_profiles left join hr_dept on hr_profiles.dept=hr_dept.fulldeptname where hr_profiles.guid='"+guid+"'";
             DBHelper.Instance.ExeNonquery(sql);
@@ -172,12 +172,12 @@ namespace profile.profile
            
         }
         /// <summary>
-        /// 用BuckCopy大容量导入数据到数据库中
+        /// 用BulkCopy大容量导入数据到数据库中
         /// </summary>
         /// <param name="strTableName">表名</param>
         /// <param name="dtData">数据表</param>
         /// <param name="list">从哪个列到哪个列</param>
-        public void BuckCopy(string strTableName, DataTable dtData, List<String[]> list)
+        public void BulkCopy(string strTableName, DataTable dtData, List<String[]> list)
         {
             // 获取连接数据库的字符串
             string connectionString = Helper.GetCon("connectionString");
