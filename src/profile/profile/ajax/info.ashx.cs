@@ -26,8 +26,8 @@ namespace profile.profile.ajax
             strsql += " select * from hr_contract_doc where  contractid in ( select id from hr_contracts where staffid in (" + ids + ") );";
             strsql+=" select uid as staffid, courseno,  CONVERT(varchar(10), begintime, 23) as  begintime ,coursename,coursetype,teacher,place from hr_courses  inner join hr_learning_users on hr_courses.id=hr_learning_users.lid  where uid in (" + ids + "); ";
             DataSet ds = DBHelper.Instance.ExeDataSet(strsql);
-            string staffs = " staffs=" + XX.ToJson(ds.Tables[0]) + "; ";
-            string historys = " historys=" + XX.ToJson(ds.Tables[1]) + "; ";
+            string staffs = " staffs=" + JsonExtensions.ToJson(ds.Tables[0]) + "; ";
+            string historys = " historys=" + JsonExtensions.ToJson(ds.Tables[1]) + "; ";
             //取得合同附件
             System.Collections.ArrayList al = new System.Collections.ArrayList();
             htitem hi;
@@ -56,7 +56,7 @@ namespace profile.profile.ajax
             }
             JavaScriptSerializer jserializer = new JavaScriptSerializer();
             string hts = " hts=" + jserializer.Serialize(al)+ "; ";
-            string learnings = " learnings=" + XX.ToJson(ds.Tables[4]) + "; ";
+            string learnings = " learnings=" + JsonExtensions.ToJson(ds.Tables[4]) + "; ";
             string rst = staffs + historys + hts+learnings;
             Response.Write(rst);
         }
@@ -71,7 +71,7 @@ namespace profile.profile.ajax
         }
     }
     //扩展方法
-    public static class XX
+    public static class JsonExtensions
     {
         public static string ToJson(this DataTable dt)
         {
