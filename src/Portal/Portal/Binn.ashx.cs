@@ -17,12 +17,12 @@ namespace Portal.Portal
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ClearContent();
-            string op = context.Request.QueryString["guid"];
+            string guid = context.Request.QueryString["guid"];
            
             string id = context.Request.QueryString["id"];
 
             context.Response.ClearContent();
-            this.ProcessDoc(context, id, op);
+            this.ProcessDoc(context, id, guid);
         }
 
         public void ProcessDoc(HttpContext context, string id, string guid)
@@ -30,7 +30,7 @@ namespace Portal.Portal
             this.ProcessDoc(context, id, guid, true);
         }
 
-        public void ProcessDoc(HttpContext context, string id, string guid, bool isOpenInBroswer)
+        public void ProcessDoc(HttpContext context, string id, string guid, bool isOpenInBrowser)
         {
 
             if (guid == null)
@@ -54,9 +54,9 @@ namespace Portal.Portal
 
             string contentType = dr1["contenttype"].ToString();
             int length = int.Parse(dr1["length"].ToString());
-            byte[] photo_bits = (byte[])dr1["history"];
+            byte[] fileBytes = (byte[])dr1["history"];
             context.Response.ContentType = contentType;
-            if (isOpenInBroswer)
+            if (isOpenInBrowser)
             {
                 context.Response.AddHeader("Content-Disposition", "inline;filename=" + System.Web.HttpUtility.UrlEncode(Encoding.UTF8.GetBytes(dr1["filename"].ToString())));
             }
@@ -66,7 +66,7 @@ namespace Portal.Portal
 
             }
             dr1.Close();
-            context.Response.BinaryWrite(photo_bits);
+            context.Response.BinaryWrite(fileBytes);
             context.Response.End();
         }
 
