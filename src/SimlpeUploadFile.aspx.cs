@@ -20,10 +20,10 @@ public partial class SimlpeUploadFile : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-        string filesa = System.IO.Path.GetFileName(this.f.PostedFile.FileName);
+        string postedFileName = System.IO.Path.GetFileName(this.f.PostedFile.FileName);
         string ext = System.IO.Path.GetExtension(this.f.FileName).ToLower();
-        string extsa = Helper.ReadConfigValue(Helper.ReadConfigXml("~/app_data/allow_ext.xml"), "allow_ext").ToString();
-        if (!extsa.Contains(ext))
+        string allowedExts = Helper.ReadConfigValue(Helper.ReadConfigXml("~/app_data/allow_ext.xml"), "allow_ext").ToString();
+        if (!allowedExts.Contains(ext))
         {
            
 
@@ -31,19 +31,19 @@ public partial class SimlpeUploadFile : System.Web.UI.Page
             return;
         }
 
-        string files = AppHelper.SaveFile(f);
-        string files2 = this.TextBox1.Text;
+        string savedUrl = AppHelper.SaveFile(f);
+        string displayName = this.TextBox1.Text;
  
-        string uploadPath = files;
+        string uploadPath = savedUrl;
         string fileName = "";
 
-        if (files2 == "")
+        if (displayName == "")
         {
-            fileName = " <a href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(filesa) + "</a>";
+            fileName = " <a href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(postedFileName) + "</a>";
         }
         else
         {
-            fileName = " <a href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(files2) + "</a>";
+            fileName = " <a href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(displayName) + "</a>";
         }
         #region
         string js="<script>"
@@ -60,7 +60,7 @@ public partial class SimlpeUploadFile : System.Web.UI.Page
         else if (Request.QueryString["f"] == "contract")
         {
             string cid1 = Request.QueryString["cid"];
-            fileName = " <a target=_blank href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(files2 == "" ? filesa : files2) + "</a>";
+            fileName = " <a target=_blank href=\"" + uploadPath + "\">" + HttpUtility.HtmlEncode(displayName == "" ? postedFileName : displayName) + "</a>";
             RegisterClientScriptBlock("uploads", "<script>parent.document.getElementById('" + HttpUtility.JavaScriptStringEncode(cid1) + "').value='"+HttpUtility.JavaScriptStringEncode(fileName)+"'; parent.layer.closeAll();</script>");
         }
         else if(Request.QueryString["t"]=="insertimg"){fileName = " <a target=_blank href=\"" + uploadPath + "\"> <img src=" + uploadPath + " style=\"max-width:700px;\" /></a>";
@@ -78,7 +78,7 @@ string js1="<script>"
              string datenum=System.DateTime.Now.ToString("yyMMddHHmmss");
         string divid="div_"+datenum;
         string cid=Request.QueryString["cid"];
-        string js2="window.opener.AddAttach('" + HttpUtility.JavaScriptStringEncode(cid) + "','" + divid + "','" + uploadPath + "','" + HttpUtility.JavaScriptStringEncode(filesa) + "'); self.close();";
+        string js2="window.opener.AddAttach('" + HttpUtility.JavaScriptStringEncode(cid) + "','" + divid + "','" + uploadPath + "','" + HttpUtility.JavaScriptStringEncode(postedFileName) + "'); self.close();";
         this.Page.RegisterStartupScript("uploads", "<script>" + js2 + "</script>");}
 
         else
