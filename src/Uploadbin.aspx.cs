@@ -45,7 +45,7 @@ public class Uploadbin : System.Web.UI.Page
         string contentType = FileUpload1.PostedFile.ContentType;
         string filename = Path.GetFileName(FileUpload1.PostedFile.FileName);
         string extension = Path.GetExtension(FileUpload1.PostedFile.FileName).Replace(".","");
-        string history = samaccount;
+        string creator = samaccount;
         byte[] image = new byte[length];
         float size = length/1024f;
         FileUpload1.PostedFile.InputStream.Read(image, 0, length);
@@ -58,7 +58,7 @@ public class Uploadbin : System.Web.UI.Page
         cmd.CommandText = " insert into hr_docs(samaccount,history,filename,ext,length,contentType,size,doctype,docname,docno,isdelete,guid) values (@samaccount,@history,@filename,@ext,@length,@contenttype,@size,@doctype,@docname,@docno,0,@guid);  select SCOPE_IDENTITY()";
 
         SqlParameter account = new SqlParameter("@samaccount", SqlDbType.NVarChar, 200);
-        account.Value = history;
+        account.Value = creator;
         cmd.Parameters.Add(account);
 
         SqlParameter history1 = new SqlParameter("@history", SqlDbType.Image);

@@ -43,15 +43,15 @@ namespace profile.profile
                     int length = FileUpload1.PostedFile.ContentLength;
                     string contentType = FileUpload1.PostedFile.ContentType;
 
-                    string doctype = "";
+                    string docname = "";
                     string fname = System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName);
                     if (txt_name.Text == "")
                     {
-                        doctype = fname;
+                        docname = fname;
                     }
                     else
                     {
-                        doctype = txt_name.Text;
+                        docname = txt_name.Text;
                     }
 
 
@@ -77,7 +77,7 @@ namespace profile.profile
 
                     InsertCommand.Parameters.AddWithValue("@guid", guidid);
                     InsertCommand.Parameters.AddWithValue("@doctype", rbl_types.SelectedItem.Value);
-                    InsertCommand.Parameters.AddWithValue("@docname", doctype);
+                    InsertCommand.Parameters.AddWithValue("@docname", docname);
                     InsertCommand.Parameters.AddWithValue("@docno", "");
                     InsertCommand.Parameters.AddWithValue("@staffid", staffid);
 
