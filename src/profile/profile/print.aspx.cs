@@ -60,28 +60,28 @@ namespace profile.profile
 
         public void RestoreUserInfo(DataTable dt_user)
         {
-            string part = "";
-            string i = "";
+            string ctrlType = "";
+            string fieldValue = "";
             DataRow dr = dt_user.Rows.Count > 0 ? dt_user.Rows[0] : null;
             if (dr != null)
             {
                 foreach (System.Web.UI.Control c in pnl.Controls)
                 {
-                    part = c.GetType().Name;
-                    switch (part)
+                    ctrlType = c.GetType().Name;
+                    switch (ctrlType)
                     {
                         case "TextBox":
-                            i = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
+                            fieldValue = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
                             if (c.ID.StartsWith("dt_"))
                             {
-                                if (i != "")
+                                if (fieldValue != "")
                                 {
-                                    ((TextBox)c).Text = DateTime.Parse(i).ToString("yyyy-MM-dd");
+                                    ((TextBox)c).Text = DateTime.Parse(fieldValue).ToString("yyyy-MM-dd");
                                 }
                             }
                             else
                             {
-                                ((TextBox)c).Text = i;
+                                ((TextBox)c).Text = fieldValue;
 
                             }
 
@@ -89,20 +89,20 @@ namespace profile.profile
                             break;
 
                         case "Label":
-                            i = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
+                            fieldValue = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
 
 
 
                             if (c.ID.StartsWith("dt_"))
                             {
-                                if (i != "")
+                                if (fieldValue != "")
                                 {
-                                    ((Label)c).Text = DateTime.Parse(i).ToString("yyyy-MM-dd");
+                                    ((Label)c).Text = DateTime.Parse(fieldValue).ToString("yyyy-MM-dd");
                                 }
                             }
                             else
                             {
-                                ((Label)c).Text = HttpUtility.HtmlEncode(i);
+                                ((Label)c).Text = HttpUtility.HtmlEncode(fieldValue);
 
                             }
 
@@ -112,11 +112,11 @@ namespace profile.profile
 
                         case "DropDownList":
                             ((DropDownList)c).SelectedIndex = -1;
-                            i = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
+                            fieldValue = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
 
                             try
                             {
-                                ((DropDownList)c).Items.FindByText(i).Selected = true;
+                                ((DropDownList)c).Items.FindByText(fieldValue).Selected = true;
                             }
                             catch { }
 
@@ -125,11 +125,11 @@ namespace profile.profile
 
                         case "RadioButtonList":
 
-                            i = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
+                            fieldValue = dr[c.ID.Replace("dt_", "").Replace("ddl_", "").Replace("rbl_", "")].ToString();
                             ((RadioButtonList)c).SelectedIndex = -1;
                             try
                             {
-                                ((RadioButtonList)c).Items.FindByText(i).Selected = true;
+                                ((RadioButtonList)c).Items.FindByText(fieldValue).Selected = true;
                             }
                             catch { }
 
