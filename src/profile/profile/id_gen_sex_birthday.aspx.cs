@@ -64,25 +64,25 @@ namespace profile.profile
                 if (idcard.Length == 15 || idcard.Length == 18)
                 {
                     string birthday = "";
-                    string num = "";
+                    string seqcode = "";
                     string sex = "";
                     if (idcard.Length == 18)
                     {
                         // In the 18-digit layout, characters 6–13 are yyyyMMdd and 14–16 the
                         // sequence code, e.g. a birth part of 19900512 gives 1990-05-12.
                         birthday = idcard.Substring(6, 4) + "-" + idcard.Substring(10, 2) + "-" + idcard.Substring(12, 2);
-                        num = idcard.Substring(14, 3);
+                        seqcode = idcard.Substring(14, 3);
                     }
                     if (idcard.Length == 15)
                     {
                         // The 15-digit layout has a two-digit year that is taken as 19xx, e.g. a
                         // birth part of 850312 gives 1985-03-12.
                         birthday = "19" + idcard.Substring(6, 2) + "-" + idcard.Substring(8, 2) + "-" + idcard.Substring(10, 2);
-                        num = idcard.Substring(12, 3);
+                        seqcode = idcard.Substring(12, 3);
                     }
                     // The parity of the three-digit sequence code chooses the sex value: even
                     // gives the first value below and odd the second.
-                    if (int.Parse(num) % 2 == 0)
+                    if (int.Parse(seqcode) % 2 == 0)
                     {
                         sex = "女";
                     }
