@@ -13,10 +13,10 @@ namespace profile.profile.ajax
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string username = Request["username"];
-            if (username != "")
+            string staffcode = Request["username"];
+            if (staffcode != "")
             {
-                string sqlstr = " select COUNT(*) from hr_profiles where staffcode='" + (username ?? "").Replace("'", "''") + "' ";
+                string sqlstr = " select COUNT(*) from hr_profiles where staffcode='" + (staffcode ?? "").Replace("'", "''") + "' ";
                 object idcount = DBHelper.Instance.ExeScalar(sqlstr);
                 Response.Write(idcount.ToString());
             }
