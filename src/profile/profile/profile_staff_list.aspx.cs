@@ -59,8 +59,8 @@ namespace profile.profile
      
         public void ListView_Sorting(object sender, ListViewSortEventArgs e)
         {
-            string direction = "";
-            ViewState["sort"] = direction = e.SortExpression;
+            string sortExpression = "";
+            ViewState["sort"] = sortExpression = e.SortExpression;
            
             ((LinkButton)lv_lists.FindControl("lb_staffcode")).CssClass = "glyphicon glyphicon-sort";
             ((LinkButton)lv_lists.FindControl("lb_displayname")).CssClass = "glyphicon glyphicon-sort";
@@ -76,7 +76,7 @@ namespace profile.profile
 
          
 
-            LinkButton lb = lv_lists.FindControl("lb_" +direction) as LinkButton;
+            LinkButton lb = lv_lists.FindControl("lb_" +sortExpression) as LinkButton;
             if (ViewState["dir"] + "" == "asc")
             {
                 lb.CssClass = "glyphicon glyphicon-sort-by-attributes-alt";
@@ -343,10 +343,10 @@ leaveto 离职去向
 
             DataSet ds = DBHelper.Instance.ExeDataSet(sqlexport);
 
-            string tgx = Server.MapPath("../temp/");
-            if (!System.IO.Directory.Exists(tgx))
+            string tempPath = Server.MapPath("../temp/");
+            if (!System.IO.Directory.Exists(tempPath))
             {
-                System.IO.Directory.CreateDirectory(tgx);
+                System.IO.Directory.CreateDirectory(tempPath);
             }
             string filename = Guid.NewGuid() + ".xlsx";
 
