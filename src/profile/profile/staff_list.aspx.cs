@@ -175,9 +175,9 @@ namespace profile.profile
         {
             string sDate = System.DateTime.Now.ToString("MM/dd");
             string sql = " select count(*) from hr_profiles where CONVERT(varchar(5), birthday, 1)='" + sDate + "' and  isdelete=0 and status!='离职'    ";
-            object i = DBHelper.Instance.ExeScalar(sql);
+            object count = DBHelper.Instance.ExeScalar(sql);
           
-            lt_shengri.Text = i.ToString();
+            lt_shengri.Text = count.ToString();
 
         }
 
@@ -193,8 +193,8 @@ namespace profile.profile
                 sql += ProfileHelper.GetMyDeptFilter();
             }
 
-            object i = DBHelper.Instance.ExeScalar(sql);
-            lt_hetongdaoqi.Text = i.ToString();
+            object count = DBHelper.Instance.ExeScalar(sql);
+            lt_hetongdaoqi.Text = count.ToString();
         }
 
         protected void search_Click(object sender, EventArgs e)
