@@ -14,7 +14,7 @@ public partial class SimpleUpload : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-        string fname = Path.GetExtension(f.FileName).ToLower();
+        string ext = Path.GetExtension(f.FileName).ToLower();
         string filename = "";
         string type = Request.QueryString["t"];
         string staffcode = Path.GetFileName(Request.QueryString["staffcode"]);
@@ -30,12 +30,12 @@ public partial class SimpleUpload : System.Web.UI.Page
 
 
         if (
-             fname == ".jpg" ||
-             fname == ".jpeg" ||
-             fname == ".png" ||
-             fname == ".gif" ||
-             fname == ".bmp" ||
-             fname == ".tif"
+             ext == ".jpg" ||
+             ext == ".jpeg" ||
+             ext == ".png" ||
+             ext == ".gif" ||
+             ext == ".bmp" ||
+             ext == ".tif"
              )
         {
             if (type == "avtor")
